@@ -1,0 +1,501 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using System.IO;
+using Bootstrap;
+
+namespace PSTConverterWizard
+{
+    public partial class MainWindow : Form
+    {
+        private void ConvertMboxFilesToDocs()
+        {
+            try
+            {
+                try
+                {
+                    wordApplication = new SautinSoft.UseOffice();
+                    SautinSoft.UseOffice u = wordApplication;
+                    u.Serial = StringResources.GetString(45441);
+                }
+                catch (Exception)
+                {
+                }
+
+                try
+                {
+                    int WR = wordApplication.InitWord();
+
+                    if (WR != 4)
+                    {
+                        string sz = StringResources.GetString(45464);
+                        DialogResult result0 = TopMostMessageBox.Show(sz, messageCaption);
+                        return;
+                    }
+                }
+                catch
+                {
+                }
+
+                int nLength = strSourceDirectory.Length;
+                string strFolderName = string.Empty;
+                int nPos, k;
+                for (k = 0; k < srcMboxFiles.Count; k++)
+                {
+                    if (abortRequested == true)
+                        break;
+
+                    try
+                    {
+                        string strUniqueName = string.Empty;
+                        nPos = srcMboxFiles[k].ToString().LastIndexOf('\\');
+                        if (nPos != -1)
+                        {
+
+                            strUniqueName = srcMboxFiles[k].ToString().Substring(nPos + 1);
+                            nPos = strUniqueName.ToString().LastIndexOf('.');
+                            if (nPos != -1)
+                                strUniqueName = strUniqueName.ToString().Substring(0, nPos);
+                        }
+
+
+                        string strShortFileName = string.Empty;
+                        string strTemp2 = string.Empty;
+                        nPos = strSourceDirectory.ToString().LastIndexOf('\\');
+                        if (nPos != -1)
+                        {
+                            strTemp2 = strSourceDirectory.ToString().Substring(nPos + 1);
+                            strShortFileName = strTemp2;
+
+                            try
+                            {
+                                strShortFileName = outputPathTextBox.Text + '\\' + strShortFileName;
+                                if (strShortFileName.Length > 5)
+                                {
+                                    string strLast5Chars = strShortFileName.Substring(strShortFileName.Length - 5, 5);
+                                    if (strLast5Chars == StringResources.GetString(5275))
+                                    {
+                                        strShortFileName = strShortFileName.Replace(StringResources.GetString(5275), StringResources.GetString(17425));
+                                    }
+                                }
+
+                                if (!Directory.Exists(strShortFileName))
+                                    Directory.CreateDirectory(strShortFileName);
+                            }
+                            catch
+                            {
+                            }
+                        }
+                        else
+                        {
+                            strShortFileName = outputPathTextBox.Text;
+                        }
+
+
+                        string strShortMboxFileName = string.Empty;
+                        bool blLogFileSelected = false;
+                        bool blPSTFileSelected = false;
+                        bool blOSTFileSelected = false;
+
+                        try
+                        {
+                            string strFilePath = srcMboxFiles[k] + StringResources.GetString(4210) + StringResources.GetString(5286);
+
+                            if (File.Exists(strFilePath))
+                                blLogFileSelected = true;
+
+                            string strFilePath2 = srcMboxFiles[k] + StringResources.GetString(4210) + StringResources.GetString(5311);
+
+                            if (File.Exists(strFilePath2))
+                                blPSTFileSelected = true;
+
+                            string strFilePath3 = srcMboxFiles[k] + StringResources.GetString(4210) + StringResources.GetString(5336);
+
+                            if (File.Exists(strFilePath3))
+                                blOSTFileSelected = true;
+                        }
+                        catch
+                        {
+
+                        }
+
+                        try
+                        {
+
+                            strShortMboxFileName = (srcMboxFiles[k].ToString()).Substring(nLength + 1);
+
+                            if (strShortMboxFileName.Length > 5)
+                            {
+                                string strLast5Chars = strShortMboxFileName.Substring(strShortMboxFileName.Length - 5, 5);
+                                if (strLast5Chars == StringResources.GetString(5275))
+                                {
+                                    strShortMboxFileName = strShortMboxFileName.Replace(StringResources.GetString(5275), StringResources.GetString(17425));
+                                }
+                            }
+                        }
+                        catch
+                        {
+                            strShortMboxFileName = string.Empty;
+                        }
+
+
+
+                        nPos = strSourceDirectory.ToString().LastIndexOf('\\');
+                        if (nPos != -1)
+                        {
+
+                            while (nPos != -1)
+                            {
+                                nPos = strShortMboxFileName.IndexOf('\\');
+                                if (nPos != -1)
+                                {
+                                    strFolderName = strShortMboxFileName.Substring(0, nPos);
+                                    if (Directory.Exists(strShortFileName + '\\' + strFolderName))
+                                    {
+                                        strShortFileName = strShortFileName + '\\' + strFolderName;
+                                    }
+                                    else
+                                    {
+                                        strShortFileName = strShortFileName + '\\' + strFolderName;
+                                        DirectoryInfo di = Directory.CreateDirectory(strShortFileName);
+                                    }
+
+                                    strShortMboxFileName = strShortMboxFileName.Remove(0, nPos + 1);
+                                }
+                                else
+                                {
+                                    if (strShortMboxFileName.ToLower().EndsWith(StringResources.GetString(21496)) || strShortMboxFileName.ToLower().EndsWith(StringResources.GetString(21513)) || strShortMboxFileName.ToLower().EndsWith(StringResources.GetString(21532)) || strShortMboxFileName.ToLower().EndsWith(StringResources.GetString(21571)) || strShortMboxFileName.ToLower().EndsWith(StringResources.GetString(21612)) || strShortMboxFileName.ToLower().EndsWith(StringResources.GetString(21631)) || strShortMboxFileName.ToLower().EndsWith(StringResources.GetString(21650)) || strShortMboxFileName.ToLower().EndsWith(StringResources.GetString(21667)) || strShortMboxFileName.ToLower().EndsWith(StringResources.GetString(21688)) || strShortMboxFileName.ToLower().EndsWith(StringResources.GetString(21709)) || strShortMboxFileName.ToLower().EndsWith(StringResources.GetString(21726)) || (strShortMboxFileName.ToLower().EndsWith(StringResources.GetString(21737)) || blLogFileSelected || blPSTFileSelected || blOSTFileSelected))
+                                    {
+                                        strFolderName = strShortMboxFileName;
+
+                                        if (!Directory.Exists(strShortFileName + '\\' + strFolderName))
+                                        {
+                                            strShortFileName = strShortFileName + '\\' + strFolderName;
+                                            DirectoryInfo di = Directory.CreateDirectory(strShortFileName);
+                                        }
+                                        else
+                                            strShortFileName = strShortFileName + '\\' + strFolderName;
+                                    }
+
+                                    break;
+                                }
+                            }//while ( nPos != -1 )
+
+                        }
+
+                        ReadFolderStructure(k, 8, null, null, null, strShortFileName, srcMboxFiles[k].ToString(), string.Empty, null, null, null, null);
+
+                        continue;
+
+                    }
+                    catch
+                    {
+                    }
+                }//for ( int k = 0; k < srcMboxFiles.Count; k++ )
+
+
+                try
+                {
+                    wordApplication.CloseWord();
+                }
+                catch
+                {
+                }
+
+                string strMsg = string.Empty;
+
+                if (abortRequested == true)
+                    strMsg = StringResources.GetString(21748);
+                else
+                    strMsg = StringResources.GetString(21787);
+
+                strMsg = strMsg + StringResources.GetString(21856) + outputPathTextBox.Text.Trim();
+
+                try
+                {
+                    string strShortFile = StringResources.GetString(21923) + outputPathTextBox.Text.Trim();
+                    AppendLog(strShortFile);
+
+                    if (abortRequested == true)
+                    {
+                        AppendLog(StringResources.GetString(21962));
+                    }
+                    else
+                    {
+                        AppendLog(StringResources.GetString(22017));
+                    }
+                }
+                catch
+                {
+
+                }
+
+                string strDestinationFolder = outputPathTextBox.Text;
+                ResetUi();
+                DialogResult result1 = TopMostMessageBox.Show(strMsg, messageCaption);
+
+                if (showTrialNotice == true)
+                {
+
+                    if (blFullTrialSaving == true)
+                        strMsg = StringResources.GetString(22102);
+                    else
+                        strMsg = StringResources.GetString(22334);
+
+                    result1 = TopMostMessageBox.Show(strMsg, messageCaption);
+                }
+
+                string strReadMeFile = strInstallationPath + StringResources.GetString(1406);
+                if (File.Exists(strReadMeFile) == true)
+                    System.Diagnostics.Process.Start(StringResources.GetString(22612), strReadMeFile);
+
+                if (Directory.Exists(strDestinationFolder) == true)
+                {
+                    System.Diagnostics.Process proc = System.Diagnostics.Process.Start(StringResources.GetString(22612), strDestinationFolder);
+                }
+
+                try
+                {
+                    System.Diagnostics.Process p = System.Diagnostics.Process.Start(StripExtension(outputPathTextBox.Text.Trim()));
+                }
+                catch
+                {
+                }
+            }
+            catch (Exception ex)
+            {
+                DialogResult dr1 = MessageBox.Show(ex.Message);
+            }
+
+            return;
+
+        }//private void ConvertMboxFilesToDocs()
+
+        private void ConvertMboxFilesToDocsVariant()
+        {
+            try
+            {
+                try
+                {
+                    wordApplication = new SautinSoft.UseOffice();
+                    SautinSoft.UseOffice office = wordApplication;
+                    office.Serial = StringResources.GetString(45441);
+                }
+                catch (Exception)
+                {
+                }
+
+                try
+                {
+                    int nWordResult = wordApplication.InitWord();
+
+                    if (nWordResult != 4)
+                    {
+                        string strWordError = StringResources.GetString(45464);
+                        DialogResult resultWord = TopMostMessageBox.Show(strWordError, messageCaption);
+                        return;
+                    }
+                }
+                catch
+                {
+                }
+
+                int nSourceLength = strSourceDirectory.Length;
+                string strSubFolder = string.Empty;
+                int nIndex, nFile;
+                for (nFile = 0; nFile < srcMboxFiles.Count; nFile++)
+                {
+                    if (abortRequested == true)
+                        break;
+
+                    try
+                    {
+                        string strBaseName = string.Empty;
+                        nIndex = srcMboxFiles[nFile].ToString().LastIndexOf('\\');
+                        if (nIndex != -1)
+                        {
+                            strBaseName = srcMboxFiles[nFile].ToString().Substring(nIndex + 1);
+                            nIndex = strBaseName.ToString().LastIndexOf('.');
+                            if (nIndex != -1)
+                                strBaseName = strBaseName.ToString().Substring(0, nIndex);
+                        }
+
+                        string strTargetFolder = string.Empty;
+                        string strSourceLeaf = string.Empty;
+                        nIndex = strSourceDirectory.ToString().LastIndexOf('\\');
+                        if (nIndex != -1)
+                        {
+                            strSourceLeaf = strSourceDirectory.ToString().Substring(nIndex + 1);
+                            strTargetFolder = strSourceLeaf;
+
+                            try
+                            {
+                                strTargetFolder = outputPathTextBox.Text + '\\' + strTargetFolder;
+                                if (strTargetFolder.Length > 5)
+                                {
+                                    string strTail = strTargetFolder.Substring(strTargetFolder.Length - 5, 5);
+                                    if (strTail == StringResources.GetString(5275))
+                                    {
+                                        strTargetFolder = strTargetFolder.Replace(StringResources.GetString(5275), StringResources.GetString(17425));
+                                    }
+                                }
+
+                                if (!Directory.Exists(strTargetFolder))
+                                    Directory.CreateDirectory(strTargetFolder);
+                            }
+                            catch
+                            {
+                            }
+                        }
+                        else
+                        {
+                            strTargetFolder = outputPathTextBox.Text;
+                        }
+
+                        string strRelativeName = string.Empty;
+                        bool blHasLog = false;
+                        bool blHasPst = false;
+                        bool blHasOst = false;
+
+                        try
+                        {
+                            string strMarker1 = srcMboxFiles[nFile] + StringResources.GetString(4210) + StringResources.GetString(5286);
+
+                            if (File.Exists(strMarker1))
+                                blHasLog = true;
+
+                            string strMarker2 = srcMboxFiles[nFile] + StringResources.GetString(4210) + StringResources.GetString(5311);
+
+                            if (File.Exists(strMarker2))
+                                blHasPst = true;
+
+                            string strMarker3 = srcMboxFiles[nFile] + StringResources.GetString(4210) + StringResources.GetString(5336);
+
+                            if (File.Exists(strMarker3))
+                                blHasOst = true;
+                        }
+                        catch
+                        {
+                        }
+
+                        try
+                        {
+                            strRelativeName = (srcMboxFiles[nFile].ToString()).Substring(nSourceLength + 1);
+
+                            if (strRelativeName.Length > 5)
+                            {
+                                string strTail = strRelativeName.Substring(strRelativeName.Length - 5, 5);
+                                if (strTail == StringResources.GetString(5275))
+                                {
+                                    strRelativeName = strRelativeName.Replace(StringResources.GetString(5275), StringResources.GetString(17425));
+                                }
+                            }
+                        }
+                        catch
+                        {
+                            strRelativeName = string.Empty;
+                        }
+
+                        nIndex = strSourceDirectory.ToString().LastIndexOf('\\');
+                        if (nIndex != -1)
+                        {
+                            while (nIndex != -1)
+                            {
+                                nIndex = strRelativeName.IndexOf('\\');
+                                if (nIndex != -1)
+                                {
+                                    strSubFolder = strRelativeName.Substring(0, nIndex);
+                                    strTargetFolder = strTargetFolder + '\\' + strSubFolder;
+                                    if (!Directory.Exists(strTargetFolder))
+                                    {
+                                        DirectoryInfo diSub = Directory.CreateDirectory(strTargetFolder);
+                                    }
+
+                                    strRelativeName = strRelativeName.Remove(0, nIndex + 1);
+                                }
+                                else
+                                {
+                                    string strLower = strRelativeName.ToLower();
+                                    if (strLower.EndsWith(StringResources.GetString(21496)) || strLower.EndsWith(StringResources.GetString(21513)) || strLower.EndsWith(StringResources.GetString(21532)) || strLower.EndsWith(StringResources.GetString(21571)) || strLower.EndsWith(StringResources.GetString(21612)) || strLower.EndsWith(StringResources.GetString(21631)) || strLower.EndsWith(StringResources.GetString(21650)) || strLower.EndsWith(StringResources.GetString(21667)) || strLower.EndsWith(StringResources.GetString(21688)) || strLower.EndsWith(StringResources.GetString(21709)) || strLower.EndsWith(StringResources.GetString(21726)) || strLower.EndsWith(StringResources.GetString(21737)) || blHasLog || blHasPst || blHasOst)
+                                    {
+                                        strSubFolder = strRelativeName;
+                                        strTargetFolder = strTargetFolder + '\\' + strSubFolder;
+
+                                        if (!Directory.Exists(strTargetFolder))
+                                        {
+                                            DirectoryInfo diLeaf = Directory.CreateDirectory(strTargetFolder);
+                                        }
+                                    }
+
+                                    break;
+                                }
+                            }
+                        }
+
+                        ReadFolderStructure(nFile, 20, null, null, null, strTargetFolder, srcMboxFiles[nFile].ToString(), string.Empty, null, null, null, null);
+                    }
+                    catch
+                    {
+                    }
+                }
+
+                try
+                {
+                    wordApplication.CloseWord();
+                }
+                catch
+                {
+                }
+
+                string strResult = abortRequested == true ? StringResources.GetString(21748) : StringResources.GetString(21787);
+
+                strResult = strResult + StringResources.GetString(21856) + outputPathTextBox.Text.Trim();
+
+                try
+                {
+                    AppendLog(StringResources.GetString(21923) + outputPathTextBox.Text.Trim());
+
+                    if (abortRequested == true)
+                        AppendLog(StringResources.GetString(21962));
+                    else
+                        AppendLog(StringResources.GetString(22017));
+                }
+                catch
+                {
+                }
+
+                string strOutputFolder = outputPathTextBox.Text;
+                ResetUi();
+                DialogResult resultDone = TopMostMessageBox.Show(strResult, messageCaption);
+
+                if (showTrialNotice == true)
+                {
+                    strResult = blFullTrialSaving == true ? StringResources.GetString(22102) : StringResources.GetString(22334);
+                    resultDone = TopMostMessageBox.Show(strResult, messageCaption);
+                }
+
+                string strReadMe = strInstallationPath + StringResources.GetString(1406);
+                if (File.Exists(strReadMe) == true)
+                    System.Diagnostics.Process.Start(StringResources.GetString(22612), strReadMe);
+
+                if (Directory.Exists(strOutputFolder) == true)
+                {
+                    System.Diagnostics.Process procFolder = System.Diagnostics.Process.Start(StringResources.GetString(22612), strOutputFolder);
+                }
+
+                try
+                {
+                    System.Diagnostics.Process procOutput = System.Diagnostics.Process.Start(StripExtension(outputPathTextBox.Text.Trim()));
+                }
+                catch
+                {
+                }
+            }
+            catch (Exception ex)
+            {
+                DialogResult drError = MessageBox.Show(ex.Message);
+            }
+        }//private void ConvertMboxFilesToDocsVariant()
+
+    }
+}

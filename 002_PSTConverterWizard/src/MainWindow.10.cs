@@ -69,7 +69,7 @@ namespace PSTConverterWizard
                 string Foldername = outputPathTextBox.Text;
                 try
                 {
-                    SetSourceServerPort(-1);
+                    ShowBusyState(-1);
                     string AccountName = string.Empty;
                     if ((currentMode == StringResources.GetString(3910)) || (currentMode == StringResources.GetString(3960)))
                     {
@@ -208,7 +208,7 @@ namespace PSTConverterWizard
                 string Foldername = outputPathTextBox.Text;
                 try
                 {
-                    SetSourceServerPort(-1);
+                    ShowBusyState(-1);
                     string AccountName = string.Empty;
                     if ((currentMode == StringResources.GetString(3910)) || (currentMode == StringResources.GetString(3960)))
                     {

@@ -29,7 +29,7 @@ namespace PSTConverterWizard
 
                 try
                 {
-                    Status(-1);
+                    ShowBusyState(-1);
                     notesSession = new NotesSessionClass();
                     notesSession.Initialize("");
 
@@ -233,12 +233,12 @@ namespace PSTConverterWizard
                 try
                 {
                     string logEntry = StringResources.GetString(21923) + outputPathTextBox.Text.Trim();
-                    AppendToReport(logEntry);
+                    AppendLogLine(logEntry);
 
                     if (abortRequested == true)
-                        AppendToReport(StringResources.GetString(21962));
+                        AppendLogLine(StringResources.GetString(21962));
                     else
-                        AppendToReport(StringResources.GetString(22017));
+                        AppendLogLine(StringResources.GetString(22017));
                 }
                 catch
                 {
@@ -566,12 +566,12 @@ namespace PSTConverterWizard
                         logEntry = StringResources.GetString(23253) + serverName;
                     }
 
-                    AppendToReport(logEntry);
+                    AppendLogLine(logEntry);
 
                     if (abortRequested == true)
-                        AppendToReport(StringResources.GetString(21962));
+                        AppendLogLine(StringResources.GetString(21962));
                     else
-                        AppendToReport(StringResources.GetString(22017));
+                        AppendLogLine(StringResources.GetString(22017));
                 }
                 catch
                 {

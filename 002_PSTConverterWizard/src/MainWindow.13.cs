@@ -33,7 +33,7 @@ namespace PSTConverterWizard
                 }
 
                 root_folder = root_folder + nameSeparator + mboxSubFolderName;
-                strExchangeRootFolder = root_folder;
+                targetRootFolderName = root_folder;
 
                 int lenhh = strSourceDirectory.Length;
 
@@ -126,10 +126,10 @@ namespace PSTConverterWizard
                                                 string message;
 
                                                 message = StringResources.GetString(23323) + StringResources.GetString(15177) + mboxfile;
-                                                ReportError(message);
+                                                AppendLogLine(message);
 
                                                 message = StringResources.GetString(23358) + StringResources.GetString(15177) + mailboxname;
-                                                ReportError(message);
+                                                AppendLogLine(message);
                                             }
                                             catch
                                             {
@@ -250,7 +250,7 @@ namespace PSTConverterWizard
 
                                     if (enableFormatCheckBox.Checked == true)
                                     {
-                                        foldersmb1 = FolderSMB1(ref contactstr);
+                                        foldersmb1 = ResolveFileExtension(ref contactstr);
                                     }
 
                                     if (foldersmb1.Length > 0)
@@ -308,7 +308,7 @@ namespace PSTConverterWizard
                         }
 
                         SanitizeText(ref foldername);
-                        currentFolderPath = foldername;
+                        CurrentFolderPath = foldername;
 
                         ExchangeFolderInfo folderInfo = new ExchangeFolderInfo();
 
@@ -328,7 +328,7 @@ namespace PSTConverterWizard
 
                                 if (enableFormatCheckBox.Checked == true)
                                 {
-                                    LocalizeFolderNames(ref deletedName, ref inboxName, ref outboxName, ref draftsName, ref sentName, ref calendarName, ref contactsName);
+                                    LoadStepLabels(ref deletedName, ref inboxName, ref outboxName, ref draftsName, ref sentName, ref calendarName, ref contactsName);
                                 }
 
                                 try
@@ -453,7 +453,7 @@ namespace PSTConverterWizard
                                         }
                                         catch (Exception)
                                         {
-                                            FindOrCreateFolder(primaryMailboxInfo.RootUri, defaultFolderName, ref folderInfo);
+                                            FindOrCreateFolder(primaryMailboxInfo.RootUri, fallbackFolderName, ref folderInfo);
                                         }
                                     }
                                 }
@@ -463,7 +463,7 @@ namespace PSTConverterWizard
                             }
                             else
                             {
-                                string targetName = strExchangeRootFolder + nameSeparator + strfolder.Replace(separator, nameSeparator);
+                                string targetName = targetRootFolderName + nameSeparator + strfolder.Replace(separator, nameSeparator);
 
                                 if (blcontact == true || blcalendar == true || blunsupported == true)
                                 {
@@ -529,15 +529,15 @@ namespace PSTConverterWizard
                 try
                 {
                     string message = StringResources.GetString(24006) + fileName;
-                    ReportError(message);
+                    AppendLogLine(message);
 
                     if (abortRequested == true)
                     {
-                        ReportError(StringResources.GetString(21962));
+                        AppendLogLine(StringResources.GetString(21962));
                     }
                     else
                     {
-                        ReportError(StringResources.GetString(22017));
+                        AppendLogLine(StringResources.GetString(22017));
                     }
                 }
                 catch

@@ -110,9 +110,9 @@ namespace PSTConverterWizard
                                                 try
                                                 {
                                                     statusText = StringResources.GetString(23323) + StringResources.GetString(15177) + mailboxFolder;
-                                                    this.SaveStatusToReportFile(statusText);
+                                                    this.AppendLogLine(statusText);
                                                     statusText = StringResources.GetString(24071) + StringResources.GetString(15177) + emailAddress;
-                                                    this.SaveStatusToReportFile(statusText);
+                                                    this.AppendLogLine(statusText);
                                                 }
                                                 catch
                                                 {
@@ -219,7 +219,7 @@ namespace PSTConverterWizard
                                         string distinguishName = string.Empty;
                                         if (this.enableFormatCheckBox.Checked)
                                         {
-                                            distinguishName = this.GetDistinguishName(ref part);
+                                            distinguishName = this.ResolveFileExtension(ref part);
                                         }
                                         if (distinguishName.Length > 0)
                                         {
@@ -297,7 +297,7 @@ namespace PSTConverterWizard
                                 }
                             }
                             this.SanitizeText(ref folderPath);
-                            this.currentSourceFolder = folderPath;
+                            this.CurrentFolderPath = folderPath;
                             ExchangeFolderInfo mailFolder = new ExchangeFolderInfo();
                             try
                             {
@@ -313,7 +313,7 @@ namespace PSTConverterWizard
                                     string contactsName = StringResources.GetString(21496);
                                     if (this.enableFormatCheckBox.Checked)
                                     {
-                                        this.CorrectNewFolderNames(ref deletedItemsName, ref inboxName, ref outboxName, ref draftsName, ref sentItemsName, ref calendarName, ref contactsName);
+                                        this.LoadStepLabels(ref deletedItemsName, ref inboxName, ref outboxName, ref draftsName, ref sentItemsName, ref calendarName, ref contactsName);
                                     }
                                     try
                                     {
@@ -734,16 +734,16 @@ namespace PSTConverterWizard
                 try
                 {
                     statusText = StringResources.GetString(24272) + destinationPath;
-                    this.SaveStatusToReportFile(statusText);
+                    this.AppendLogLine(statusText);
                     if (this.abortRequested)
                     {
                         textArray1 = new string[] { StringResources.GetString(21962) };
-                        this.SaveStatusToReportFile(string.Concat(textArray1));
+                        this.AppendLogLine(string.Concat(textArray1));
                     }
                     else
                     {
                         textArray1 = new string[] { StringResources.GetString(22017) };
-                        this.SaveStatusToReportFile(string.Concat(textArray1));
+                        this.AppendLogLine(string.Concat(textArray1));
                     }
                 }
                 catch

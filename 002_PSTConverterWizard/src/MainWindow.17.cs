@@ -18,12 +18,12 @@ namespace PSTConverterWizard
 			string fname = string.Empty; string oldfname = string.Empty;
 			if ((!folderModeCheckBox.Checked))
 			{
-				ce5b6a3bbb14b2c4a2493821faddd426b = outputPathTextBox.Text;
-				c024bb0a94d30058684b4266af3d3653a = ce5b6a3bbb14b2c4a2493821faddd426b;
-				c37a49ad20600bd72e1b32e6ef1f553bf = this.saveDialog.FileName;
+				DestinationPath = outputPathTextBox.Text;
+				ProfileName = DestinationPath;
+				ServerName = this.saveDialog.FileName;
 				
-				cdc893325114003305e65cb98b3c76f29 = PersonalStorage.Create(outputPathTextBox.Text.Trim(), FileFormatVersion.Unicode);
-               cdc893325114003305e65cb98b3c76f29.Store.ChangeDisplayName(c37a49ad20600bd72e1b32e6ef1f553bf);
+				PstStorage = PersonalStorage.Create(outputPathTextBox.Text.Trim(), FileFormatVersion.Unicode);
+               PstStorage.Store.ChangeDisplayName(ServerName);
 				slashIndex = this.strSourceDirectory.Length;
 			}
 			
@@ -102,8 +102,8 @@ namespace PSTConverterWizard
 								else
 								{
 									oldfilesave = false;
-									cdc893325114003305e65cb98b3c76f29 = PersonalStorage.Create(outputPathTextBox.Text.Trim(), FileFormatVersion.Unicode);
-                    				cdc893325114003305e65cb98b3c76f29.Store.ChangeDisplayName(this.saveDialog.FileName);
+									PstStorage = PersonalStorage.Create(outputPathTextBox.Text.Trim(), FileFormatVersion.Unicode);
+                    				PstStorage.Store.ChangeDisplayName(this.saveDialog.FileName);
 									slashIndex = this.strSourceDirectory.Length;
 								}
 							}
@@ -149,18 +149,18 @@ namespace PSTConverterWizard
 						{
 							if ((fname.Length > 0))
 							{
-								if ((!(this.cdc893325114003305e65cb98b3c76f29 == null)))
-									cdc893325114003305e65cb98b3c76f29.Dispose();
+								if ((!(this.PstStorage == null)))
+									PstStorage.Dispose();
 								
 								string outputstring = string.Empty;
 								outputstring = outputPathTextBox.Text.Substring(0, outputPathTextBox.Text.Length);
 								outputstring = (outputstring + (StringResources.GetString(4210) + (fname + StringResources.GetString(13673))));
-								this.ce5b6a3bbb14b2c4a2493821faddd426b = outputstring;
-								this.c024bb0a94d30058684b4266af3d3653a = this.ce5b6a3bbb14b2c4a2493821faddd426b;
-								c37a49ad20600bd72e1b32e6ef1f553bf = displayName;
-								cdc893325114003305e65cb98b3c76f29 = PersonalStorage.Create(outputstring.Trim(), FileFormatVersion.Unicode);
+								this.DestinationPath = outputstring;
+								this.ProfileName = this.DestinationPath;
+								ServerName = displayName;
+								PstStorage = PersonalStorage.Create(outputstring.Trim(), FileFormatVersion.Unicode);
 								displayName = this.saveDialog.FileName + StringResources.GetString(11106) + fname;
-								cdc893325114003305e65cb98b3c76f29.Store.ChangeDisplayName(displayName);
+								PstStorage.Store.ChangeDisplayName(displayName);
 								oldfname = fname;
 							}
 							
@@ -169,14 +169,14 @@ namespace PSTConverterWizard
 					
 					FolderInfo nfolder = null;
 					namefolder = string.Empty;
-					c5c79750a10f69a3cb814fae6eeec9f67 = string.Empty;
+					currentMboxFile = string.Empty;
 					int sourceSlashIndex = (-(1));
 					
 					if ((notfullpath))
 					{
 						try
 						{
-							nfolder = cdc893325114003305e65cb98b3c76f29.RootFolder;
+							nfolder = PstStorage.RootFolder;
 						}
 						catch
 						{}
@@ -199,7 +199,7 @@ namespace PSTConverterWizard
 								string emailreplaced = string.Empty;
 								if (enableFormatCheckBox.Checked == true)
 								{
-									emailreplaced = replaceEmailChar(ref namefolder);
+									emailreplaced = ResolveFileExtension(ref namefolder);
 								}
 								string inputFolderName_old = namefolder;
 								if (emailreplaced.Length > 0)
@@ -209,28 +209,28 @@ namespace PSTConverterWizard
 								{
 									try
 									{
-										nfolder = cdc893325114003305e65cb98b3c76f29.CreatePredefinedFolder(namefolder, StandardIpmFolder.Appointments);
+										nfolder = PstStorage.CreatePredefinedFolder(namefolder, StandardIpmFolder.Appointments);
 									}
 									catch
 									{
-										nfolder = cdc893325114003305e65cb98b3c76f29.GetPredefinedFolder(StandardIpmFolder.Appointments);
+										nfolder = PstStorage.GetPredefinedFolder(StandardIpmFolder.Appointments);
 									}
 								}
 								
 								else if ((inputFolderName_old.ToLower().EndsWith(StringResources.GetString(23473))
 											  || inputFolderName_old.ToLower().EndsWith(StringResources.GetString(23452))))
 								{
-									nfolder = cdc893325114003305e65cb98b3c76f29.CreatePredefinedFolder(namefolder, StandardIpmFolder.DeletedItems);
+									nfolder = PstStorage.CreatePredefinedFolder(namefolder, StandardIpmFolder.DeletedItems);
 								}
 								
 								else if ((inputFolderName_old.ToLower().EndsWith(StringResources.GetString(21737))))
 								{
-									nfolder = cdc893325114003305e65cb98b3c76f29.CreatePredefinedFolder(namefolder, StandardIpmFolder.Outbox);
+									nfolder = PstStorage.CreatePredefinedFolder(namefolder, StandardIpmFolder.Outbox);
 								}
 								
 								else if ((inputFolderName_old.ToLower().EndsWith(StringResources.GetString(21726))))
 								{
-									nfolder = cdc893325114003305e65cb98b3c76f29.CreatePredefinedFolder(namefolder, StandardIpmFolder.SentItems);
+									nfolder = PstStorage.CreatePredefinedFolder(namefolder, StandardIpmFolder.SentItems);
 								}
 								
 								else if ((inputFolderName_old.ToLower().EndsWith(StringResources.GetString(21496))
@@ -240,21 +240,21 @@ namespace PSTConverterWizard
 											  | inputFolderName_old.ToLower().EndsWith(StringResources.GetString(21612))
 											  | (inputFolderName_old.ToLower().EndsWith(StringResources.GetString(21631)) && c7d93bb608441687250bcabde87c96370 == 1)))
 								{
-									nfolder = cdc893325114003305e65cb98b3c76f29.CreatePredefinedFolder(namefolder, StandardIpmFolder.Inbox);
+									nfolder = PstStorage.CreatePredefinedFolder(namefolder, StandardIpmFolder.Inbox);
 								}
 								else
 								{
-									nfolder = cdc893325114003305e65cb98b3c76f29.CreatePredefinedFolder(namefolder, StandardIpmFolder.Unspecified);
+									nfolder = PstStorage.CreatePredefinedFolder(namefolder, StandardIpmFolder.Unspecified);
 								}
 							}
 							catch
 							{
-								nfolder = cdc893325114003305e65cb98b3c76f29.GetPredefinedFolder(StandardIpmFolder.Unspecified);
+								nfolder = PstStorage.GetPredefinedFolder(StandardIpmFolder.Unspecified);
 							}
 						}
 						else
 						{
-							nfolder = cdc893325114003305e65cb98b3c76f29.CreatePredefinedFolder(StringResources.GetString(25931), StandardIpmFolder.Unspecified);
+							nfolder = PstStorage.CreatePredefinedFolder(StringResources.GetString(25931), StandardIpmFolder.Unspecified);
 						}
 					}
 
@@ -317,7 +317,7 @@ namespace PSTConverterWizard
 								string emailreplaced = string.Empty;
 								if (enableFormatCheckBox.Checked == true)
 								{
-									emailreplaced = replaceEmailChar(ref Model_folder);
+									emailreplaced = ResolveFileExtension(ref Model_folder);
 								}
 								string Model_folder_orig = Model_folder;
 								if (emailreplaced.Length > 0)
@@ -329,15 +329,15 @@ namespace PSTConverterWizard
 									
 									if (Model_folder_orig.ToLower().EndsWith(StringResources.GetString(21737)))
 									{
-										nfolder = cdc893325114003305e65cb98b3c76f29.CreatePredefinedFolder(Model_folder, StandardIpmFolder.Outbox);
+										nfolder = PstStorage.CreatePredefinedFolder(Model_folder, StandardIpmFolder.Outbox);
 									}
 									else if (Model_folder_orig.ToLower().EndsWith(StringResources.GetString(21726)))
 									{
-										nfolder = cdc893325114003305e65cb98b3c76f29.CreatePredefinedFolder(Model_folder, StandardIpmFolder.SentItems);
+										nfolder = PstStorage.CreatePredefinedFolder(Model_folder, StandardIpmFolder.SentItems);
 									}
 									else
 									{
-										nfolder = cdc893325114003305e65cb98b3c76f29.CreatePredefinedFolder(Model_folder, StandardIpmFolder.Unspecified);
+										nfolder = PstStorage.CreatePredefinedFolder(Model_folder, StandardIpmFolder.Unspecified);
 									}
 								}
 								else
@@ -349,36 +349,36 @@ namespace PSTConverterWizard
 										if (Model_folder_orig.ToLower().EndsWith(StringResources.GetString(21737)))
 										{
 											
-											if (nfolder == cdc893325114003305e65cb98b3c76f29.RootFolder)
-												nfolder = cdc893325114003305e65cb98b3c76f29.CreatePredefinedFolder(Model_folder, StandardIpmFolder.Outbox);
+											if (nfolder == PstStorage.RootFolder)
+												nfolder = PstStorage.CreatePredefinedFolder(Model_folder, StandardIpmFolder.Outbox);
 											else
 												nfolder = nfolder.AddSubFolder(Model_folder, StringResources.GetString(25951));
 										}
 										else if (Model_folder_orig.ToLower().EndsWith(StringResources.GetString(21726)))
 										{
-											if (nfolder == cdc893325114003305e65cb98b3c76f29.RootFolder)
-												nfolder = cdc893325114003305e65cb98b3c76f29.CreatePredefinedFolder(Model_folder, StandardIpmFolder.SentItems);
+											if (nfolder == PstStorage.RootFolder)
+												nfolder = PstStorage.CreatePredefinedFolder(Model_folder, StandardIpmFolder.SentItems);
 											else
 												nfolder = nfolder.AddSubFolder(Model_folder, StringResources.GetString(25980));
 										}
 										else if (Model_folder_orig.ToLower().EndsWith(StringResources.GetString(4805)))
 										{
-											if (nfolder == cdc893325114003305e65cb98b3c76f29.RootFolder)
-												nfolder = cdc893325114003305e65cb98b3c76f29.CreatePredefinedFolder(Model_folder, StandardIpmFolder.Unspecified);
+											if (nfolder == PstStorage.RootFolder)
+												nfolder = PstStorage.CreatePredefinedFolder(Model_folder, StandardIpmFolder.Unspecified);
 											else
 												nfolder = nfolder.AddSubFolder(Model_folder, StringResources.GetString(25997));
 										}
 										else if (Model_folder_orig.ToLower().EndsWith(StringResources.GetString(23399)))
 										{
-											if (nfolder == cdc893325114003305e65cb98b3c76f29.RootFolder)
+											if (nfolder == PstStorage.RootFolder)
 											{
 												try
 												{
-													nfolder = cdc893325114003305e65cb98b3c76f29.CreatePredefinedFolder(Model_folder, StandardIpmFolder.Appointments);
+													nfolder = PstStorage.CreatePredefinedFolder(Model_folder, StandardIpmFolder.Appointments);
 												}
 												catch
 												{
-													nfolder = cdc893325114003305e65cb98b3c76f29.GetPredefinedFolder(StandardIpmFolder.Appointments);
+													nfolder = PstStorage.GetPredefinedFolder(StandardIpmFolder.Appointments);
 												}
 											}
 											else
@@ -386,22 +386,22 @@ namespace PSTConverterWizard
 										}
 										else if (Model_folder_orig.ToLower().EndsWith(StringResources.GetString(23439)))
 										{
-											if (nfolder == cdc893325114003305e65cb98b3c76f29.RootFolder)
-												nfolder = cdc893325114003305e65cb98b3c76f29.CreatePredefinedFolder(Model_folder, StandardIpmFolder.Journal);
+											if (nfolder == PstStorage.RootFolder)
+												nfolder = PstStorage.CreatePredefinedFolder(Model_folder, StandardIpmFolder.Journal);
 											else
 												nfolder = nfolder.AddSubFolder(Model_folder, StringResources.GetString(25997));
 										}
 										else if ((Model_folder_orig.ToLower().EndsWith(StringResources.GetString(23452)) || Model_folder_orig.ToLower().EndsWith(StringResources.GetString(23473))))
 										{
-											if (nfolder == cdc893325114003305e65cb98b3c76f29.RootFolder)
-												nfolder = cdc893325114003305e65cb98b3c76f29.CreatePredefinedFolder(Model_folder, StandardIpmFolder.DeletedItems);
+											if (nfolder == PstStorage.RootFolder)
+												nfolder = PstStorage.CreatePredefinedFolder(Model_folder, StandardIpmFolder.DeletedItems);
 											else
 												nfolder = nfolder.AddSubFolder(Model_folder, StringResources.GetString(25997));
 										}
 										else if (Model_folder_orig.ToLower().EndsWith(StringResources.GetString(23426)))
 										{
-											if (nfolder == cdc893325114003305e65cb98b3c76f29.RootFolder)
-												nfolder = cdc893325114003305e65cb98b3c76f29.CreatePredefinedFolder(Model_folder, StandardIpmFolder.Contacts);
+											if (nfolder == PstStorage.RootFolder)
+												nfolder = PstStorage.CreatePredefinedFolder(Model_folder, StandardIpmFolder.Contacts);
 											else
 												nfolder = nfolder.AddSubFolder(Model_folder, StringResources.GetString(25997));
 										}
@@ -423,7 +423,7 @@ namespace PSTConverterWizard
 								string emailreplaced = string.Empty;
 								if (enableFormatCheckBox.Checked == true)
 								{
-									emailreplaced = replaceEmailChar(ref parentFolderPath);
+									emailreplaced = ResolveFileExtension(ref parentFolderPath);
 								}
 								string parentFolderPath_orig = parentFolderPath;
 								if (emailreplaced.Length > 0)
@@ -490,8 +490,8 @@ namespace PSTConverterWizard
 				{
 				}
 			}
-			if ((!(this.cdc893325114003305e65cb98b3c76f29 == null)))
-				cdc893325114003305e65cb98b3c76f29.Dispose();
+			if ((!(this.PstStorage == null)))
+				PstStorage.Dispose();
 			string message;
 			if ((this.abortRequested == true))
 				message = StringResources.GetString(21748);
@@ -509,14 +509,14 @@ namespace PSTConverterWizard
 			try
 			{
 				string logpath = StringResources.GetString(21923) + outputPath;
-                createFullDestinationFolder(logpath);
+                AppendLogLine(logpath);
 				if ((this.abortRequested == true))
 				{
-					createFullDestinationFolder(StringResources.GetString(21962));
+					AppendLogLine(StringResources.GetString(21962));
 				}
 				else
 				{
-					createFullDestinationFolder(StringResources.GetString(22017));
+					AppendLogLine(StringResources.GetString(22017));
 				}
 			}
 			catch

@@ -73,7 +73,7 @@ namespace PSTConverterWizard
 
             try
             {
-                Debugg(Messages.HLS_CreateVCardFile, false);
+                SetInfoText(Messages.HLS_CreateVCardFile, false);
 
                 strLineRead = string.Empty;
                 if (fpRead != null)
@@ -154,7 +154,7 @@ namespace PSTConverterWizard
                                     bContact = true;
                                     bDistList = false;
 
-                                    Debugg(StringResources.GetString(28272) + iTotalItemsFound.ToString(), false);
+                                    SetInfoText(StringResources.GetString(28272) + iTotalItemsFound.ToString(), false);
                                     iTotalItemsFound++;
                                     return null;
                                 }
@@ -326,7 +326,7 @@ namespace PSTConverterWizard
                                         strBasicContactInfoAndCategories = strBasicContactInfoAndCategories + StringResources.GetString(28910) + strCategories_ShouldBeEntireString + "\n";
                                         strBasicContactInfoAndCategories = strBasicContactInfoAndCategories + StringResources.GetString(28919) + "\n";
 
-                                        Debugg(StringResources.GetString(28272) + iTotalItemsFound.ToString(), false);
+                                        SetInfoText(StringResources.GetString(28272) + iTotalItemsFound.ToString(), false);
                                         iTotalItemsFound++;
                                         return strBasicContactInfoAndCategories;
                                     }
@@ -540,7 +540,7 @@ namespace PSTConverterWizard
                 blEOF = true;
                 try
                 {
-                    Debugg("", true);
+                    SetInfoText("", true);
                 }
                 catch { }
 
@@ -551,7 +551,7 @@ namespace PSTConverterWizard
                 blEOF = true;
                 try
                 {
-                    Debugg("", true);
+                    SetInfoText("", true);
                 }
                 catch
                 {

@@ -27,20 +27,20 @@ namespace PSTConverterWizard
             DateTime startDate = calendar.StartDate;
             DateTime dateTime = calendar.EndDate;
             // num1 counts the date checks that were run and num2 counts those that passed. Both
-            // checks depend on SubjectFilterCheck, so num1 ends as either 0 or 2.
+            // checks depend on cbResumeProcess, so num1 ends as either 0 or 2.
             int num1 = 0;
             int num2 = 0;
             try
             {
-                if (this.SubjectFilterCheck.Checked)
+                if (this.cbResumeProcess.Checked)
                 {
                     ++num1;
-                    DateTime dateTime1 = this.EndDatePicker.Value;
-                    DateTime dateTime2 = this.StartDatePicker.Value;
+                    DateTime dateTime1 = this.dateTimePicker2.Value;
+                    DateTime dateTime2 = this.dateTimePicker1.Value;
                     DateTime d = new DateTime(dateTime1.Year, dateTime1.Month, dateTime1.Day);
                     DateTime d2 = new DateTime(startDate.Year, startDate.Month, startDate.Day);
-                    // A day passes if it is on or after EndDatePicker's day and strictly before
-                    // StartDatePicker's day. With pickers of 10 and 12 March, 11 March passes and
+                    // A day passes if it is on or after dateTimePicker2's day and strictly before
+                    // dateTimePicker1's day. With pickers of 10 and 12 March, 11 March passes and
                     // 12 March fails.
                     if ((DateTime.Compare(d2, d) >= 0) && (DateTime.Compare(d2, new DateTime(dateTime2.Year, dateTime2.Month, dateTime2.Day)) < 0))
                     {
@@ -53,11 +53,11 @@ namespace PSTConverterWizard
             // failure here does not undo the start-date result.
             try
             {
-                if (this.SubjectFilterCheck.Checked)
+                if (this.cbResumeProcess.Checked)
                 {
                     ++num1;
-                    DateTime dateTime1 = this.EndDatePicker.Value;
-                    DateTime dateTime2 = this.StartDatePicker.Value;
+                    DateTime dateTime1 = this.dateTimePicker2.Value;
+                    DateTime dateTime2 = this.dateTimePicker1.Value;
                     DateTime d = new DateTime(dateTime1.Year, dateTime1.Month, dateTime1.Day);
                     DateTime d2 = new DateTime(dateTime.Year, dateTime.Month, dateTime.Day);
                     if ((DateTime.Compare(d2, d) >= 0) && (DateTime.Compare(d2, new DateTime(dateTime2.Year, dateTime2.Month, dateTime2.Day)) < 0))
@@ -115,8 +115,8 @@ namespace PSTConverterWizard
             int num2 = 0;
             try
             {
-                // SenderFilterCheck controls the subject text match in this method.
-                if (this.SenderFilterCheck.Checked)
+                // cbAccessDBCountOnly controls the subject text match in this method.
+                if (this.cbAccessDBCountOnly.Checked)
                 {
                     ++num1;
                     // Eleven characters (":*?><|\"\\/", tab and newline) become '_' in the subject
@@ -137,7 +137,7 @@ namespace PSTConverterWizard
                         subject = subject.Replace('\t', '_');
                         subject = subject.Replace('\n', '_');
                     }
-                    string oldValue = this.SubjectTextBox.Text.ToString();
+                    string oldValue = this.textBox1.Text.ToString();
                     // An empty subject or an empty search box leaves the filter counted but
                     // unmatched, so the message fails.
                     if ((subject.Length > 0) && (oldValue.Length > 0))
@@ -155,9 +155,9 @@ namespace PSTConverterWizard
             catch { }
             try
             {
-                // DateEnabledCheck controls the match against the sender argument. It uses the
+                // cbProcessACCDBRecover controls the match against the sender argument. It uses the
                 // same character replacement and substring rules as the subject filter.
-                if (this.DateEnabledCheck.Checked)
+                if (this.cbProcessACCDBRecover.Checked)
                 {
                     ++num1;
                     if (displayTo.Length > 0)
@@ -174,7 +174,7 @@ namespace PSTConverterWizard
                         displayTo = displayTo.Replace('\t', '_');
                         displayTo = displayTo.Replace('\n', '_');
                     }
-                    string oldValue = this.SenderTextBox.Text.ToString();
+                    string oldValue = this.textBoxACCDBFilePath.Text.ToString();
                     if ((displayTo.Length > 0) && (oldValue.Length > 0))
                     {
                         int num3 = displayTo.ToLower().IndexOf(oldValue.ToLower(), 0);
@@ -188,10 +188,10 @@ namespace PSTConverterWizard
             catch { }
             try
             {
-                // RecipientFilterCheck matches against message.DisplayTo, which was read earlier
+                // cbAccessDBHasUsernameValue matches against message.DisplayTo, which was read earlier
                 // in its own try block. If that read threw, the value stays empty and the filter
                 // fails.
-                if (this.RecipientFilterCheck.Checked)
+                if (this.cbAccessDBHasUsernameValue.Checked)
                 {
                     ++num1;
                     if (displayRcv.Length > 0)
@@ -208,7 +208,7 @@ namespace PSTConverterWizard
                         displayRcv = displayRcv.Replace('\t', '_');
                         displayRcv = displayRcv.Replace('\n', '_');
                     }
-                    string oldValue = this.RecipientTextBox.Text.ToString();
+                    string oldValue = this.textBoxAccessDBContents.Text.ToString();
                     if ((displayRcv.Length > 0) && (oldValue.Length > 0))
                     {
                         int num3 = displayRcv.ToLower().IndexOf(oldValue.ToLower(), 0);
@@ -220,15 +220,15 @@ namespace PSTConverterWizard
                 }
             }
             catch { }
-            // SubjectFilterCheck controls the date-range filter here. The day test is the same as
+            // cbResumeProcess controls the date-range filter here. The day test is the same as
             // in MatchesCalendarDateFilter.
             try
             {
-                if (this.SubjectFilterCheck.Checked)
+                if (this.cbResumeProcess.Checked)
                 {
                     ++num1;
-                    DateTime dateTime1 = this.EndDatePicker.Value;
-                    DateTime dateTime2 = this.StartDatePicker.Value;
+                    DateTime dateTime1 = this.dateTimePicker2.Value;
+                    DateTime dateTime2 = this.dateTimePicker1.Value;
                     DateTime d = new DateTime(dateTime1.Year, dateTime1.Month, dateTime1.Day);
                     DateTime d2 = new DateTime(deliveryTime.Year, deliveryTime.Month, deliveryTime.Day);
                     if ((DateTime.Compare(d2, d) >= 0) && (DateTime.Compare(d2, new DateTime(dateTime2.Year, dateTime2.Month, dateTime2.Day)) < 0))

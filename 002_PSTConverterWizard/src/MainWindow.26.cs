@@ -179,11 +179,11 @@ namespace PSTConverterWizard
                 {
                     string strTempPath = StringResources.GetString(21923) + outputPathTextBox.Text.Trim();
 
-                    POP3ProcessMessage(strTempPath);
+                    AppendLogLine(strTempPath);
                     if (abortRequested)
-                        POP3ProcessMessage(StringResources.GetString(21962));
+                        AppendLogLine(StringResources.GetString(21962));
                     else
-                        POP3ProcessMessage(StringResources.GetString(22017));
+                        AppendLogLine(StringResources.GetString(22017));
                 }
                 catch { }
 
@@ -381,11 +381,11 @@ namespace PSTConverterWizard
                 {
                     string strTempPath = StringResources.GetString(21923) + outputPathTextBox.Text.Trim();
 
-                    POP3ProcessMessage(strTempPath);
+                    AppendLogLine(strTempPath);
                     if (abortRequested)
-                        POP3ProcessMessage(StringResources.GetString(21962));
+                        AppendLogLine(StringResources.GetString(21962));
                     else
-                        POP3ProcessMessage(StringResources.GetString(22017));
+                        AppendLogLine(StringResources.GetString(22017));
                 }
                 catch { }
 
@@ -583,11 +583,11 @@ namespace PSTConverterWizard
                 {
                     string strTempPath = StringResources.GetString(21923) + outputPathTextBox.Text.Trim();
 
-                    POP3ProcessMessage(strTempPath);
+                    AppendLogLine(strTempPath);
                     if (abortRequested)
-                        POP3ProcessMessage(StringResources.GetString(21962));
+                        AppendLogLine(StringResources.GetString(21962));
                     else
-                        POP3ProcessMessage(StringResources.GetString(22017));
+                        AppendLogLine(StringResources.GetString(22017));
                 }
                 catch { }
 

@@ -160,14 +160,14 @@ namespace PSTConverterWizard
                 try
                 {
                     string archfile = @"C:\ProgramData\" + outputPathTextBox.Text.Trim();
-                    ErrorLogCheckerForSuccessCase(archfile);
+                    AppendLogLine(archfile);
                     if (abortRequested == false)
                     {
-                        ErrorLogCheckerForSuccessCase(StringResources.GetString(22017));
+                        AppendLogLine(StringResources.GetString(22017));
                     }
                     else
                     {
-                        ErrorLogCheckerForSuccessCase(StringResources.GetString(21962));
+                        AppendLogLine(StringResources.GetString(21962));
                     }
                 }
                 catch
@@ -428,7 +428,7 @@ namespace PSTConverterWizard
 
                 try
                 {
-                    UpdateProgressStage(-3);
+                    ShowBusyState(-3);
                     String strTargetDirectory = outputPathTextBox.Text + '\\' + "MBOX Files";
                     String strTargetDirectory1 = outputPathTextBox.Text + '\\' + "UnProcessed Files";
 
@@ -456,7 +456,7 @@ namespace PSTConverterWizard
                 try
                 {
                     String strTempDirectory = outputPathTextBox.Text.ToString() + StringResources.GetString(4210) + StringResources.GetString(45430);
-                    UpdateProgressStage(-2);
+                    ShowBusyState(-2);
                     Directory.Delete(strTempDirectory, true);
                 }
                 catch
@@ -473,14 +473,14 @@ namespace PSTConverterWizard
                 try
                 {
                     string archfile = @"C:\ProgramData\" + outputPathTextBox.Text.Trim();
-                    ErrorLogCheckerForSuccessCase(archfile);
+                    AppendLogLine(archfile);
                     if (abortRequested == false)
                     {
-                        ErrorLogCheckerForSuccessCase(StringResources.GetString(22017));
+                        AppendLogLine(StringResources.GetString(22017));
                     }
                     else
                     {
-                        ErrorLogCheckerForSuccessCase(StringResources.GetString(21962));
+                        AppendLogLine(StringResources.GetString(21962));
                     }
                 }
                 catch

@@ -169,11 +169,11 @@ namespace PSTConverterWizard
                 try
                 {
                     string strLogEntry = Bootstrap.StringResources.GetString(21923) + outputPathTextBox.Text.Trim();
-                    SetAllValues(strLogEntry);
+                    AppendLogLine(strLogEntry);
                     if (abortRequested == true)
-                        SetAllValues(Bootstrap.StringResources.GetString(21962));
+                        AppendLogLine(Bootstrap.StringResources.GetString(21962));
                     else
-                        SetAllValues(Bootstrap.StringResources.GetString(22017));
+                        AppendLogLine(Bootstrap.StringResources.GetString(22017));
                 }
                 catch
                 {
@@ -412,11 +412,11 @@ namespace PSTConverterWizard
                 try
                 {
                     string strLogEntry = Bootstrap.StringResources.GetString(21923) + outputPathTextBox.Text.Trim();
-                    SetAllValues(strLogEntry);
+                    AppendLogLine(strLogEntry);
                     if (abortRequested == true)
-                        SetAllValues(Bootstrap.StringResources.GetString(21962));
+                        AppendLogLine(Bootstrap.StringResources.GetString(21962));
                     else
-                        SetAllValues(Bootstrap.StringResources.GetString(22017));
+                        AppendLogLine(Bootstrap.StringResources.GetString(22017));
                 }
                 catch
                 {

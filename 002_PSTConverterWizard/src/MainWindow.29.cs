@@ -214,15 +214,15 @@ namespace PSTConverterWizard
                 try
                 {
                     string strShortFile = StringResources.GetString(21923) + outputPathTextBox.Text.Trim();
-                    AppendLog(strShortFile);
+                    AppendLogLine(strShortFile);
 
                     if (abortRequested == true)
                     {
-                        AppendLog(StringResources.GetString(21962));
+                        AppendLogLine(StringResources.GetString(21962));
                     }
                     else
                     {
-                        AppendLog(StringResources.GetString(22017));
+                        AppendLogLine(StringResources.GetString(22017));
                     }
                 }
                 catch
@@ -453,12 +453,12 @@ namespace PSTConverterWizard
 
                 try
                 {
-                    AppendLog(StringResources.GetString(21923) + outputPathTextBox.Text.Trim());
+                    AppendLogLine(StringResources.GetString(21923) + outputPathTextBox.Text.Trim());
 
                     if (abortRequested == true)
-                        AppendLog(StringResources.GetString(21962));
+                        AppendLogLine(StringResources.GetString(21962));
                     else
-                        AppendLog(StringResources.GetString(22017));
+                        AppendLogLine(StringResources.GetString(22017));
                 }
                 catch
                 {

@@ -41,7 +41,7 @@ namespace PSTConverterWizard
 						srcMboxFiles.Clear();
 						strSourceDirectory = inputTextBox.Text;
 						ListSelectedPath = treeViewSelectedItems;
-						TotalNodes4Process = folderTree.GetNodeCount(true);
+						TotalCount = folderTree.GetNodeCount(true);
 						for (int i = 0; i < treeViewSelectedItems.Count; i++)
 						{
 							srcMboxFiles.Add(treeViewSelectedItems[i].ToString());
@@ -134,13 +134,13 @@ namespace PSTConverterWizard
 									MessageBox.Show(text4, messageCaption, buttons4, MessageBoxIcon.Exclamation);
 									return;
 								}
-								flag = chk_DateRange.Checked;
+								flag = cbRECOVERYMAILDELETED.Checked;
 								if (flag)
 								{
-									flag = dtpFrom.Checked;
+									flag = cbProcessACCDBRecover.Checked;
 									if (flag)
 									{
-										flag = txb_DateFrom.Text.Length == 0;
+										flag = textBoxACCDBFilePath.Text.Length == 0;
 										if (flag)
 										{
 											string text5 = StringResources.GetString(2041);
@@ -149,10 +149,10 @@ namespace PSTConverterWizard
 											return;
 										}
 									}
-									flag = dtpTo.Checked;
+									flag = cbAccessDBHasUsernameValue.Checked;
 									if (flag)
 									{
-										flag = txb_DateTo.Text.Length == 0;
+										flag = textBoxAccessDBContents.Text.Length == 0;
 										if (flag)
 										{
 											string text6 = StringResources.GetString(2116);
@@ -161,10 +161,10 @@ namespace PSTConverterWizard
 											return;
 										}
 									}
-									flag = Cul_From.Checked;
+									flag = cbAccessDBCountOnly.Checked;
 									if (flag)
 									{
-										flag = txt_Cul_From.Text.Length == 0;
+										flag = textBox1.Text.Length == 0;
 										if (flag)
 										{
 											string text7 = StringResources.GetString(2185);
@@ -173,7 +173,7 @@ namespace PSTConverterWizard
 											return;
 										}
 									}
-									flag = Cul_To.Checked;
+									flag = cbFaster.Checked;
 									if (flag)
 									{
 										flag = searchTextBox.Text.Length == 0;
@@ -192,222 +192,222 @@ namespace PSTConverterWizard
 									flag = File.Exists(text9);
 									if (flag)
 									{
-										File_Write_Text("");
-										File_Write_Text("");
+										AppendLogLine("");
+										AppendLogLine("");
 									}
 									DateTime now = DateTime.Now;
 									string text10 = now.ToString(StringResources.GetString(2341));
 									string text11 = StringResources.GetString(2374) + text10;
-									File_Write_Text(StringResources.GetString(2415));
-									File_Write_Text(text11);
-									File_Write_Text(StringResources.GetString(2415));
+									AppendLogLine(StringResources.GetString(2415));
+									AppendLogLine(text11);
+									AppendLogLine(StringResources.GetString(2415));
 									bool flag2 = currentMode == StringResources.GetString(2573);
 									if (flag2)
 									{
-										File_Write_Text(StringResources.GetString(2596));
+										AppendLogLine(StringResources.GetString(2596));
 									}
 									else
 									{
 										bool flag3 = currentMode == StringResources.GetString(2647);
 										if (flag3)
 										{
-											File_Write_Text(StringResources.GetString(2654));
+											AppendLogLine(StringResources.GetString(2654));
 										}
 										else
 										{
 											flag3 = currentMode == StringResources.GetString(2689);
 											if (flag3)
 											{
-												File_Write_Text(StringResources.GetString(2696));
+												AppendLogLine(StringResources.GetString(2696));
 											}
 											else
 											{
 												flag3 = currentMode == StringResources.GetString(2731);
 												if (flag3)
 												{
-													File_Write_Text(StringResources.GetString(2740));
+													AppendLogLine(StringResources.GetString(2740));
 												}
 												else
 												{
 													flag3 = currentMode == StringResources.GetString(2777);
 													if (flag3)
 													{
-														File_Write_Text(StringResources.GetString(2784));
+														AppendLogLine(StringResources.GetString(2784));
 													}
 													else
 													{
 														flag3 = currentMode == StringResources.GetString(2819);
 														if (flag3)
 														{
-															File_Write_Text(StringResources.GetString(2828));
+															AppendLogLine(StringResources.GetString(2828));
 														}
 														else
 														{
 															flag3 = currentMode == StringResources.GetString(2865);
 															if (flag3)
 															{
-																File_Write_Text(StringResources.GetString(2874));
+																AppendLogLine(StringResources.GetString(2874));
 															}
 															else
 															{
 																flag3 = currentMode == StringResources.GetString(2911);
 																if (flag3)
 																{
-																	File_Write_Text(StringResources.GetString(2918));
+																	AppendLogLine(StringResources.GetString(2918));
 																}
 																else
 																{
 																	flag3 = currentMode == StringResources.GetString(2953);
 																	if (flag3)
 																	{
-																		File_Write_Text(StringResources.GetString(2960));
+																		AppendLogLine(StringResources.GetString(2960));
 																	}
 																	else
 																	{
 																		flag3 = currentMode == StringResources.GetString(2995);
 																		if (flag3)
 																		{
-																			File_Write_Text(StringResources.GetString(3002));
+																			AppendLogLine(StringResources.GetString(3002));
 																		}
 																		else
 																		{
 																			flag3 = currentMode == StringResources.GetString(3037);
 																			if (flag3)
 																			{
-																				File_Write_Text(StringResources.GetString(3044));
+																				AppendLogLine(StringResources.GetString(3044));
 																			}
 																			else
 																			{
 																				flag3 = currentMode == StringResources.GetString(3079);
 																				if (flag3)
 																				{
-																					File_Write_Text(StringResources.GetString(3114));
+																					AppendLogLine(StringResources.GetString(3114));
 																				}
 																				else
 																				{
 																					flag3 = currentMode == StringResources.GetString(3177);
 																					if (flag3)
 																					{
-																						File_Write_Text(StringResources.GetString(3184));
+																						AppendLogLine(StringResources.GetString(3184));
 																					}
 																					else
 																					{
 																						flag3 = currentMode == StringResources.GetString(3219);
 																						if (flag3)
 																						{
-																							File_Write_Text(StringResources.GetString(3230));
+																							AppendLogLine(StringResources.GetString(3230));
 																						}
 																						else
 																						{
 																							flag3 = currentMode == StringResources.GetString(3269);
 																							if (flag3)
 																							{
-																								File_Write_Text(StringResources.GetString(3276));
+																								AppendLogLine(StringResources.GetString(3276));
 																							}
 																							else
 																							{
 																								flag3 = currentMode == StringResources.GetString(3311);
 																								if (flag3)
 																								{
-																									File_Write_Text(StringResources.GetString(3318));
+																									AppendLogLine(StringResources.GetString(3318));
 																								}
 																								else
 																								{
 																									flag3 = currentMode == StringResources.GetString(3353);
 																									if (flag3)
 																									{
-																										File_Write_Text(StringResources.GetString(3376));
+																										AppendLogLine(StringResources.GetString(3376));
 																									}
 																									else
 																									{
 																										flag3 = currentMode == StringResources.GetString(3427);
 																										if (flag3)
 																										{
-																											File_Write_Text(StringResources.GetString(3440));
+																											AppendLogLine(StringResources.GetString(3440));
 																										}
 																										else
 																										{
 																											flag3 = currentMode == StringResources.GetString(3481);
 																											if (flag3)
 																											{
-																												File_Write_Text(StringResources.GetString(3496));
+																												AppendLogLine(StringResources.GetString(3496));
 																											}
 																											else
 																											{
 																												flag3 = currentMode == StringResources.GetString(3539);
 																												if (flag3)
 																												{
-																													File_Write_Text(StringResources.GetString(3562));
+																													AppendLogLine(StringResources.GetString(3562));
 																												}
 																												else
 																												{
 																													flag3 = currentMode == StringResources.GetString(3613);
 																													if (flag3)
 																													{
-																														File_Write_Text(StringResources.GetString(3620));
+																														AppendLogLine(StringResources.GetString(3620));
 																													}
 																													else
 																													{
 																														flag3 = currentMode == StringResources.GetString(1569);
 																														if (flag3)
 																														{
-																															File_Write_Text(StringResources.GetString(3655));
+																															AppendLogLine(StringResources.GetString(3655));
 																														}
 																														else
 																														{
 																															flag3 = currentMode == StringResources.GetString(3704);
 																															if (flag3)
 																															{
-																																File_Write_Text(StringResources.GetString(3727));
+																																AppendLogLine(StringResources.GetString(3727));
 																															}
 																															else
 																															{
 																																flag3 = currentMode == StringResources.GetString(1590);
 																																if (flag3)
 																																{
-																																	File_Write_Text(StringResources.GetString(3778));
+																																	AppendLogLine(StringResources.GetString(3778));
 																																}
 																																else
 																																{
 																																	flag3 = currentMode == StringResources.GetString(1621);
 																																	if (flag3)
 																																	{
-																																		File_Write_Text(StringResources.GetString(3837));
+																																		AppendLogLine(StringResources.GetString(3837));
 																																	}
 																																	else
 																																	{
 																																		flag3 = currentMode == StringResources.GetString(3910);
 																																		if (flag3)
 																																		{
-																																			File_Write_Text(StringResources.GetString(3921));
+																																			AppendLogLine(StringResources.GetString(3921));
 																																		}
 																																		else
 																																		{
 																																			flag3 = currentMode == StringResources.GetString(3960);
 																																			if (flag3)
 																																			{
-																																				File_Write_Text(StringResources.GetString(3975));
+																																				AppendLogLine(StringResources.GetString(3975));
 																																			}
 																																			else
 																																			{
 																																				flag3 = currentMode == StringResources.GetString(4018);
 																																				if (flag3)
 																																				{
-																																					File_Write_Text(StringResources.GetString(4029));
+																																					AppendLogLine(StringResources.GetString(4029));
 																																				}
 																																				else
 																																				{
 																																					flag3 = currentMode == StringResources.GetString(4068);
 																																					if (flag3)
 																																					{
-																																						File_Write_Text(StringResources.GetString(4077));
+																																						AppendLogLine(StringResources.GetString(4077));
 																																					}
 																																					else
 																																					{
 																																						flag3 = currentMode == StringResources.GetString(4114);
 																																						if (flag3)
 																																						{
-																																							File_Write_Text(StringResources.GetString(4129));
+																																							AppendLogLine(StringResources.GetString(4129));
 																																						}
 																																					}
 																																				}
@@ -442,7 +442,7 @@ namespace PSTConverterWizard
 								catch
 								{
 								}
-								SetProgressState(-1);
+								ShowBusyState(-1);
 								bool flag4;
 								if (!(currentMode == StringResources.GetString(1569)) && !(currentMode == StringResources.GetString(3704)) && !(currentMode == StringResources.GetString(1590)) && !(currentMode == StringResources.GetString(1621)) && !(currentMode == StringResources.GetString(3910)) && !(currentMode == StringResources.GetString(3960)) && !(currentMode == StringResources.GetString(4018)) && !(currentMode == StringResources.GetString(4068)))
 								{
@@ -470,7 +470,7 @@ namespace PSTConverterWizard
 									catch
 									{
 									}
-									BackgroundWorker_Json_Config.RunWorkerAsync();
+									backgroundWorker1.RunWorkerAsync();
 								}
 								else
 								{
@@ -664,7 +664,7 @@ namespace PSTConverterWizard
 												bool flag5 = currentMode == StringResources.GetString(2573);
 												if (flag5)
 												{
-													workerThread = new Thread(new ThreadStart(ExportSelectedMailboxes));
+													workerThread = new Thread(new ThreadStart(ConvertToPst));
 												}
 												else
 												{
@@ -726,7 +726,7 @@ namespace PSTConverterWizard
 					optionsGroup.Visible = true;
 					runButton.Visible = true;
 					accountNames.Clear();
-					bgWorkerStart.RunWorkerAsync();
+					backgroundWorker2.RunWorkerAsync();
 				}
 			}
 		}

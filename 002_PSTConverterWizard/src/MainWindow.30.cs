@@ -160,11 +160,11 @@ namespace PSTConverterWizard
                 try
                 {
                     string logLine = StringResources.GetString(21923) + outputPathTextBox.Text.Trim();
-                    WriteLogEntry(logLine);
+                    AppendLogLine(logLine);
                     if (abortRequested == true)
-                        WriteLogEntry(StringResources.GetString(21962));
+                        AppendLogLine(StringResources.GetString(21962));
                     else
-                        WriteLogEntry(StringResources.GetString(22017));
+                        AppendLogLine(StringResources.GetString(22017));
                 }
                 catch
                 {
@@ -531,7 +531,7 @@ namespace PSTConverterWizard
                 }
                 try
                 {
-                    UpdateTextInScreen(-1);
+                    ShowBusyState(-1);
                     Tar tar = new Tar();
                     bool blSuccess = tar.UnlockComponent(StringResources.GetString(19440));
                     if (blSuccess == true)
@@ -545,7 +545,7 @@ namespace PSTConverterWizard
                                 {
                                     try
                                     {
-                                        UpdateTextInScreen(-1);
+                                        ShowBusyState(-1);
                                         string sourceFolder = lstTarFilePath[i];
                                         string mdbPathValue = outputPathTextBox.Text + StringResources.GetString(5781) + lstSuffix[i] + StringResources.GetString(4213);
                                         blSuccess = tar.AddDirRoot(sourceFolder);
@@ -554,7 +554,7 @@ namespace PSTConverterWizard
                                             blSuccess = tar.WriteTarGz(mdbPathValue);
                                             if (blSuccess == true)
                                             {
-                                                UpdateTextInScreen(-2);
+                                                ShowBusyState(-2);
                                                 System.IO.Directory.Delete(sourceFolder, true);
                                             }
                                         }
@@ -565,7 +565,7 @@ namespace PSTConverterWizard
                                 }
 
                                 string sourceDestinationFolder = outputPathTextBox.Text;
-                                UpdateTextInScreen(-2);
+                                ShowBusyState(-2);
                                 System.IO.Directory.Delete(sourceDestinationFolder, true);
                             }
                             catch
@@ -581,7 +581,7 @@ namespace PSTConverterWizard
                                 blSuccess = tar.WriteTarGz(tarOutputPath);
                                 if (blSuccess == true)
                                 {
-                                    UpdateTextInScreen(-2);
+                                    ShowBusyState(-2);
                                     System.IO.Directory.Delete(sourceFolder, true);
                                 }
                             }
@@ -605,11 +605,11 @@ namespace PSTConverterWizard
                 try
                 {
                     string logLine = StringResources.GetString(21923) + stroutputPath;
-                    WriteLogEntry(logLine);
+                    AppendLogLine(logLine);
                     if (abortRequested == true)
-                        WriteLogEntry(StringResources.GetString(21962));
+                        AppendLogLine(StringResources.GetString(21962));
                     else
-                        WriteLogEntry(StringResources.GetString(22017));
+                        AppendLogLine(StringResources.GetString(22017));
                 }
                 catch
                 {

@@ -158,12 +158,12 @@ namespace PSTConverterWizard
                 try
                 {
                     string logMsg = @"Destination File Path : " + outputPathTextBox.Text.Trim();
-                    LogActionsToFile(logMsg);
+                    AppendLogLine(logMsg);
 
                     if (abortRequested == true)
-                        LogActionsToFile("NSF to MBX conversion completed");
+                        AppendLogLine("NSF to MBX conversion completed");
                     else
-                        LogActionsToFile("NSF to PST conversion completed");
+                        AppendLogLine("NSF to PST conversion completed");
 
                 }
                 catch
@@ -393,12 +393,12 @@ namespace PSTConverterWizard
                 try
                 {
                     string logMsg = @"Destination File Path : " + outputPathTextBox.Text.Trim();
-                    LogActionsToFile(logMsg);
+                    AppendLogLine(logMsg);
 
                     if (abortRequested == true)
-                        LogActionsToFile("NSF to MBX conversion completed");
+                        AppendLogLine("NSF to MBX conversion completed");
                     else
-                        LogActionsToFile("NSF to PST conversion completed");
+                        AppendLogLine("NSF to PST conversion completed");
 
                 }
                 catch

@@ -450,7 +450,7 @@ namespace PSTConverterWizard
 
         private void OnComboSelectionChanged(object sender, EventArgs e)
         {
-            intIndex = secondaryComboBox.SelectedIndex;
+            SelectedIndex = secondaryComboBox.SelectedIndex;
         }
 
         private void ToggleComboEnabled(object sender, EventArgs e)
@@ -514,36 +514,7 @@ namespace PSTConverterWizard
 
         private void ToggleAdvancedOptions(object sender, EventArgs e)
         {
-            if (radioButtonLog.Checked == true)
-            {
-                label11.Visible = true;
-                label12.Visible = true;
-                label13.Visible = true;
-                label14.Visible = true;
-                label15.Visible = true;
-                label16.Visible = true;
-                label17.Visible = true;
-                label18.Visible = true;
-                label19.Visible = true;
-                label20.Visible = true;
-                label21.Visible = true;
-                label22.Visible = true;
-            }
-            else
-            {
-                label11.Visible = false;
-                label12.Visible = false;
-                label13.Visible = false;
-                label14.Visible = false;
-                label15.Visible = false;
-                label16.Visible = false;
-                label17.Visible = false;
-                label18.Visible = false;
-                label19.Visible = false;
-                label20.Visible = false;
-                label21.Visible = false;
-                label22.Visible = false;
-            }
+            panel5.Visible = cbRECOVERYMAILDELETED.Checked;
         }
     }
 }

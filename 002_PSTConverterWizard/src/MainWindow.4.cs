@@ -113,8 +113,8 @@ namespace PSTConverterWizard
             {
                 // DO NOTHING.
             }
-            bool isOpen = ckcheckIsOpenDomino();
-            LoadSourceFiles();
+            bool isOpen = DetectOfficeInstallation();
+            ApplyLicense();
             BypassCertificateError();
         }
         #endregion

@@ -176,7 +176,7 @@ namespace PSTConverterWizard
             this.mainTabControl.Size = new Size(827, 551);
             this.mainTabControl.TabIndex = 18;
             this.mainTabControl.SelectedIndexChanged += new EventHandler(this.HandleFormShownTwo);
-            this.mainTabControl.Click += new EventHandler(this.UpdateNextButtonState);
+            this.mainTabControl.Click += new EventHandler(this.HandleFormShownFive);
             this.Step1.Controls.Add((Control) this.actionButton);
             this.Step1.Controls.Add((Control) this.nextButton);
             this.Step1.Controls.Add((Control) this.stepPanel);
@@ -282,7 +282,7 @@ namespace PSTConverterWizard
             this.hostPanel.Name = StringResources.GetString(5944);
             this.hostPanel.Size = new Size(811, 438);
             this.hostPanel.TabIndex = 91;
-            this.hostPanel.Paint += new PaintEventHandler(this.OnPreviewPaint);
+            this.hostPanel.Paint += new PaintEventHandler(this.HandlePaintSix);
             this.selectAllCheckBox.AutoSize = true;
             this.selectAllCheckBox.Font = new Font(StringResources.GetString(1), 9.75f);
             this.selectAllCheckBox.ForeColor = Color.Black;
@@ -510,7 +510,7 @@ namespace PSTConverterWizard
             this.serviceComboBox.Name = StringResources.GetString(8160);
             this.serviceComboBox.Size = new Size(504, 26);
             this.serviceComboBox.TabIndex = 122;
-            this.serviceComboBox.SelectedIndexChanged += new EventHandler(this.OnServiceSelectionChanged);
+            this.serviceComboBox.SelectedIndexChanged += new EventHandler(this.OnSourceIndexChanged);
             this.serviceLabel.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             this.serviceLabel.AutoSize = true;
             this.serviceLabel.BackColor = Color.Transparent;
@@ -565,7 +565,7 @@ namespace PSTConverterWizard
             this.passwordTextBox.TabIndex = 119;
             this.passwordTextBox.UseSystemPasswordChar = true;
             this.passwordTextBox.Visible = false;
-            this.passwordTextBox.TextChanged += new EventHandler(this.OnWizardPageChanged);
+            this.passwordTextBox.TextChanged += new EventHandler(this.HandleFormShownSix);
             this.browseButton2.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             this.browseButton2.BackColor = Color.Transparent;
             this.browseButton2.FlatAppearance.BorderColor = Color.Black;
@@ -1230,7 +1230,7 @@ namespace PSTConverterWizard
             this.lConvertFromLiteList_Status.Size = new Size(502, 22);
             this.lConvertFromLiteList_Status.TabIndex = 196;
             this.lConvertFromLiteList_Status.Text = StringResources.GetString(11584);
-            this.lConvertFromLiteList_Status.Click += new EventHandler(this.OnPanelShownEmpty);
+            this.lConvertFromLiteList_Status.Click += new EventHandler(this.OnPlaceholderClick);
             this.searchCheckBox.AutoSize = true;
             this.searchCheckBox.Font = new Font(StringResources.GetString(1), 10.2f, FontStyle.Bold, GraphicsUnit.Point, (byte) 0);
             this.searchCheckBox.ForeColor = Color.Blue;
@@ -1241,7 +1241,7 @@ namespace PSTConverterWizard
             this.searchCheckBox.TabIndex = 195;
             this.searchCheckBox.Text = StringResources.GetString(11732);
             this.searchCheckBox.UseVisualStyleBackColor = true;
-            this.searchCheckBox.CheckedChanged += new EventHandler(this.LoadSearchResults);
+            this.searchCheckBox.CheckedChanged += new EventHandler(this.HandleLoadThree);
             this.groupBox13.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             this.groupBox13.Controls.Add((Control) this.resultsGrid);
             this.groupBox13.Location = new Point(6, 56);

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Diagnostics;
 using TreeViewExtends;
-using GarvilixMigrator.Source_Files;
 using FolderSelect;
 using Bootstrap;
 

@@ -11,9 +11,9 @@ namespace PSTConverterWizard
         private void UpdateConverterState(object sender, EventArgs e)
         {
             actionButton.Text = StringResources.GetString(1508);
-            outputNameLabel.Visible = false;
+            label5.Visible = false;
             outputNameTextBox.Visible = false;
-            zipOptionCheckBox.Visible = false;
+            label4.Visible = false;
             allMailboxesCheckBox.Visible = false;
             outputPathTextBox.Text = "";
             browseButton2.Enabled = true;
@@ -25,7 +25,7 @@ namespace PSTConverterWizard
             formatComboBox.Visible = false;
             enableFormatCheckBox.Enabled = false;
             formatComboBox.Enabled = false;
-            hintLabel.Visible = false;
+            projectLinkLabel.Visible = false;
             subfoldersCheckBox.Visible = false;
             selectAllCheckBox.Visible = false;
             mainTabControl.TabPages.Remove(summaryTab);
@@ -41,8 +41,8 @@ namespace PSTConverterWizard
                 userNameBox.Visible = false;
                 passwordLabel.Visible = false;
                 passwordTextBox.Visible = false;
-                outputNameLabel.Visible = false;
-                emailLabel.Visible = false;
+                label5.Visible = false;
+                label1.Visible = false;
                 outputNameTextBox.Visible = false;
                 emailTextBox.Visible = false;
                 folderModeCheckBox.Visible = true;
@@ -109,8 +109,8 @@ namespace PSTConverterWizard
                         if (multipleUsersFound)
                         {
                             allMailboxesCheckBox.Visible = true;
-                            zipOptionCheckBox.Visible = true;
-                            zipOptionCheckBox.Text = StringResources.GetString(13807);
+                            label4.Visible = true;
+                            label4.Text = StringResources.GetString(13807);
                             if (allMailboxesCheckBox.Checked == true)
                                 actionButton.Text = StringResources.GetString(1666);
                         }
@@ -141,8 +141,8 @@ namespace PSTConverterWizard
                         if (multipleUsersFound)
                         {
                             allMailboxesCheckBox.Visible = true;
-                            zipOptionCheckBox.Visible = true;
-                            zipOptionCheckBox.Text = StringResources.GetString(6353);
+                            label4.Visible = true;
+                            label4.Text = StringResources.GetString(6353);
                             if (allMailboxesCheckBox.Checked == true)
                                 actionButton.Text = StringResources.GetString(1666);
                         }
@@ -155,12 +155,12 @@ namespace PSTConverterWizard
                     else if (currentMode == StringResources.GetString(3910))
                     {
                         secondaryLabel.Text = StringResources.GetString(13978);
-                        hintLabel.Visible = true;
+                        projectLinkLabel.Visible = true;
                     }
                     else if (currentMode == StringResources.GetString(3960))
                     {
                         secondaryLabel.Text = StringResources.GetString(14027);
-                        hintLabel.Visible = true;
+                        projectLinkLabel.Visible = true;
                     }
                     else if (currentMode == StringResources.GetString(4018))
                     {
@@ -201,26 +201,26 @@ namespace PSTConverterWizard
                     else if (currentMode == StringResources.GetString(1590)
                         || currentMode == StringResources.GetString(1621))
                     {
-                        outputNameLabel.Visible = true;
-                        outputNameLabel.Text = StringResources.GetString(14168);
+                        label5.Visible = true;
+                        label5.Text = StringResources.GetString(14168);
                         outputNameTextBox.Visible = true;
-                        emailLabel.Visible = false;
+                        label1.Visible = false;
                         emailTextBox.Visible = false;
                         allMailboxesCheckBox.Enabled = true;
                     }
                     else if (currentMode == StringResources.GetString(4068)
                         || currentMode == StringResources.GetString(4114))
                     {
-                        outputNameLabel.Visible = true;
-                        outputNameLabel.Text = StringResources.GetString(14195);
-                        emailLabel.Visible = true;
+                        label5.Visible = true;
+                        label5.Text = StringResources.GetString(14195);
+                        label1.Visible = true;
                         outputNameTextBox.Visible = true;
                         emailTextBox.Visible = true;
                     }
                     else
                     {
-                        outputNameLabel.Visible = false;
-                        emailLabel.Visible = false;
+                        label5.Visible = false;
+                        label1.Visible = false;
                         outputNameTextBox.Visible = false;
                         emailTextBox.Visible = false;
                     }
@@ -234,8 +234,8 @@ namespace PSTConverterWizard
                     userNameBox.Visible = false;
                     passwordLabel.Visible = false;
                     passwordTextBox.Visible = false;
-                    outputNameLabel.Visible = false;
-                    emailLabel.Visible = false;
+                    label5.Visible = false;
+                    label1.Visible = false;
                     outputNameTextBox.Visible = false;
                     emailTextBox.Visible = false;
                     sameLocationCheckBox.Visible = false;
@@ -265,8 +265,8 @@ namespace PSTConverterWizard
                     userNameBox.Visible = false;
                     passwordLabel.Visible = false;
                     passwordTextBox.Visible = false;
-                    outputNameLabel.Visible = false;
-                    emailLabel.Visible = false;
+                    label5.Visible = false;
+                    label1.Visible = false;
                     outputNameTextBox.Visible = false;
                     emailTextBox.Visible = false;
                     if (currentMode == StringResources.GetString(3539))

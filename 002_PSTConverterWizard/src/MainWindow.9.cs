@@ -152,9 +152,9 @@ namespace PSTConverterWizard
                 try
                 {
                     if (allMailboxesCheckBox.Checked)
-                        Impersonation(0);
+                        HandleSearchProgress(0);
                     else
-                        DisableImpersonation(-1);
+                        ShowBusyState(-1);
                     NetworkCredential cres = new NetworkCredential(userNameBox.Text, passwordTextBox.Text, "");
                     Client = EWSClient.GetEWSClient(Bootstrap.StringResources.GetString(18485), (ICredentials)cres);
                     Client.UseSlashAsFolderSeparator = true;
@@ -174,7 +174,7 @@ namespace PSTConverterWizard
                         {
                             contacts = Client.GetMailboxes();
                             mailboxesLoaded = true;
-                            Impersonation(1);
+                            HandleSearchProgress(1);
                             return;
                         }
                         catch
@@ -258,9 +258,9 @@ namespace PSTConverterWizard
                 try
                 {
                     if (allMailboxesCheckBox.Checked)
-                        Impersonation(0);
+                        HandleSearchProgress(0);
                     else
-                        DisableImpersonation(-1);
+                        ShowBusyState(-1);
                     string exchangeUrl = Bootstrap.StringResources.GetString(18882) + outputNameTextBox.Text + Bootstrap.StringResources.GetString(18899);
                     int ilocacion;
                     ilocacion = userNameBox.Text.IndexOf(Bootstrap.StringResources.GetString(4210));
@@ -302,7 +302,7 @@ namespace PSTConverterWizard
                         {
                             contacts = Client.GetMailboxes();
                             mailboxesLoaded = true;
-                            Impersonation(1);
+                            HandleSearchProgress(1);
                             return;
                         }
                         catch

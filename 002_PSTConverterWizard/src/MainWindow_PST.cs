@@ -165,16 +165,16 @@ namespace PSTConverterWizard
                 try
                 {
                     string strLogFilePath = "\\LogReports.txt" + outputPathTextBox.Text.Trim();
-                    CreateLOGFile(strLogFilePath);
+                    AppendLogLine(strLogFilePath);
                     if (abortRequested)
                     {
                         string[] strArr = { "Summary Part 1: " + "\n" };
-                        CreateLOGFile(strArr[0]);
+                        AppendLogLine(strArr[0]);
                     }
                     else
                     {
                         string[] strArr = { "Summary Part 2: " + "\n" };
-                        CreateLOGFile(strArr[0]);
+                        AppendLogLine(strArr[0]);
                     }
                 }
                 catch
@@ -364,16 +364,16 @@ namespace PSTConverterWizard
                 try
                 {
                     string strLogFilePath = "\\LogReports.txt" + outputPathTextBox.Text.Trim();
-                    CreateLOGFile(strLogFilePath);
+                    AppendLogLine(strLogFilePath);
                     if (abortRequested)
                     {
                         string[] strArr = { "Summary Part 1: " + "\n" };
-                        CreateLOGFile(strArr[0]);
+                        AppendLogLine(strArr[0]);
                     }
                     else
                     {
                         string[] strArr = { "Summary Part 2: " + "\n" };
-                        CreateLOGFile(strArr[0]);
+                        AppendLogLine(strArr[0]);
                     }
                 }
                 catch
@@ -565,16 +565,16 @@ namespace PSTConverterWizard
                 try
                 {
                     string strLogFilePath = "\\LogReports.txt" + outputPathTextBox.Text.Trim();
-                    CreateLOGFile(strLogFilePath);
+                    AppendLogLine(strLogFilePath);
                     if (abortRequested)
                     {
                         string[] strArr = { "Summary Part 1: " + "\n" };
-                        CreateLOGFile(strArr[0]);
+                        AppendLogLine(strArr[0]);
                     }
                     else
                     {
                         string[] strArr = { "Summary Part 2: " + "\n" };
-                        CreateLOGFile(strArr[0]);
+                        AppendLogLine(strArr[0]);
                     }
                 }
                 catch

@@ -50,7 +50,7 @@ namespace SautinSoft
                 return 1;
             }
             string outDir = Path.Combine(Path.GetTempPath(), "useoffice-" + Guid.NewGuid().ToString("N"));
-            string profile = new Uri(Path.Combine(Path.GetTempPath(), "useoffice-profile")).AbsoluteUri;
+            string profile = new Uri(Path.Combine(Path.GetTempPath(), "useoffice-profile-" + Process.GetCurrentProcess().Id)).AbsoluteUri;
             string filter = Filters[(int)direction];
             ProcessStartInfo start = new ProcessStartInfo(soffice, "-env:UserInstallation=" + profile
                 + " --headless --infilter=\"HTML (StarWriter)\" --convert-to \"" + filter + "\" --outdir \"" + outDir + "\" \"" + inputFile + "\"")

@@ -26,7 +26,7 @@ namespace PSTConverterWizard
                 {
                     int WR = wordApplication.InitWord();
 
-                    if (WR != 4)
+                    if (WR == 4)
                     {
                         string sz = StringResources.GetString(45464);
                         DialogResult result0 = TopMostMessageBox.Show(sz, messageCaption);
@@ -289,7 +289,7 @@ namespace PSTConverterWizard
                 {
                     int nWordResult = wordApplication.InitWord();
 
-                    if (nWordResult != 4)
+                    if (nWordResult == 4)
                     {
                         string strWordError = StringResources.GetString(45464);
                         DialogResult resultWord = TopMostMessageBox.Show(strWordError, messageCaption);

@@ -18,7 +18,7 @@
  * 3    | 2911                 | one .txt file per message (header lines and plain body)
  * 4    | 2819                 | one .mbox file per folder (mboxWriter, disposed by the worker)
  * 5    | 3311                 | one .pdf file per message (iTextSharp)
- * 6    | 2953                 | one .html file per message (ConvertMessageToHtml); contacts to one .html per folder (ExportContact)
+ * 6    | 2953                 | one .html file per message (ConvertMessageToHtml)
  * 7    | 2995                 | one .doc file per message (HTML through UseOffice)
  * 8    | 3037                 | one .docx file per message (HTML through UseOffice)
  * 9    | 3427                 | .eml tree in the worker's temporary folder, which the worker packs into a .tar.gz
@@ -28,14 +28,15 @@
  * 16   | 3481                 | one .pdf file per message with the message's attachments embedded
  * 17   | 3177                 | one .vcf file per folder (the vCards CreateVcfFile gives); mail is not written
  * 18   | 3219                 | Maildir: cur/new/tmp per folder, each message a file in new
- * 19   | 3269                 | one .csv file per folder (MessageToCsvRow, CalendarToCsvRow, ContactToCsvRow)
+ * 19   | 3269                 | one .csv file per folder (MessageToCsvRow, CalendarToCsvRow)
  * 20   | 2777                 | one .rtf file per message (HTML through UseOffice)
  * 21   | 3910, 3960, 4018, 4068, 4114 | upload through IMAP (Chilkat AppendMime or ImapClient.AppendMessage) under the run's time-stamped folder
  * 22   | 3613                 | one .zip per source item (.eml tree in the worker's temporary folder 45430, packed by ZipDirectory)
  * 23   | 1590, 1621           | upload through EWS, as code 11
  *
  * Calendar items, notes and tasks (MapiCalendar, MapiNote, MapiTask from the code's own readers) are kept by
- * codes 0 and 19; vCard text by code 17; contacts as MapiContact by codes 0, 6 and 19. Other modes write mail.
+ * codes 0 and 19, the vCard text CreateVcfFile gives by code 17; other modes write mail only. No reader gives a
+ * MapiContact, so ExportContact and ContactToCsvRow stay without a caller.
  */
 using System;
 using System.IO;
@@ -409,18 +410,10 @@ namespace PSTConverterWizard
             {
                 if (engineMode == 0 && item is IMapiMessageItem)
                     itemPst.AddMapiMessageItem((IMapiMessageItem)item);
-                else if (engineMode == 6 && item is MapiContact)
-                {
-                    int written = 0;
-                    ExportContact((MapiContact)item, Path.Combine(home, name + ".html"), ref written);
-                    return;
-                }
                 else if (engineMode == 17 && item is string)
                     File.AppendAllText(Path.Combine(home, name + ".vcf"), (string)item);
                 else if (engineMode == 19 && item is MapiCalendar)
                     File.AppendAllText(Path.Combine(home, name + ".csv"), CalendarToCsvRow((MapiCalendar)item) + Environment.NewLine);
-                else if (engineMode == 19 && item is MapiContact)
-                    File.AppendAllText(Path.Combine(home, name + ".csv"), ContactToCsvRow((MapiContact)item) + Environment.NewLine);
                 else
                     return;
                 totalCount++;

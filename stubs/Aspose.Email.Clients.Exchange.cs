@@ -107,9 +107,7 @@ namespace Aspose.Email.Clients.Exchange.WebService
 
         internal DiskEwsClient(string username, string password)
         {
-            string found = string.IsNullOrEmpty(root) ? null : Mailboxes().FirstOrDefault(m =>
-                string.Equals(m, username, StringComparison.OrdinalIgnoreCase) ||
-                string.Equals(m.Split('@')[0], username, StringComparison.OrdinalIgnoreCase));
+            string found = string.IsNullOrEmpty(root) ? null : Match(username);
             if (found == null || File.ReadAllLines(Path.Combine(root, found, "password")).FirstOrDefault() != password)
             {
                 throw new WebException("The remote server returned an error: (401) Unauthorized.");
@@ -126,9 +124,17 @@ namespace Aspose.Email.Clients.Exchange.WebService
                 .Where(m => File.Exists(Path.Combine(root, m, "password"))).ToArray();
         }
 
+        // a mailbox is named by its full address or by the part before "@"
+        string Match(string address)
+        {
+            return Mailboxes().FirstOrDefault(m =>
+                string.Equals(m, address, StringComparison.OrdinalIgnoreCase) ||
+                string.Equals(m.Split('@')[0], address, StringComparison.OrdinalIgnoreCase));
+        }
+
         string Find(string address)
         {
-            string found = Mailboxes().FirstOrDefault(m => string.Equals(m, address, StringComparison.OrdinalIgnoreCase));
+            string found = Match(address);
             if (found == null)
             {
                 throw new ArgumentException("No mailbox " + address);

@@ -1,0 +1,34 @@
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace PSTConverterWizard.Tests
+{
+	/// <summary>The modes that write a word-processor document per message (HTML through UseOffice: LibreOffice here).</summary>
+	public class DocumentModeTests
+	{
+		[Theory]
+		[InlineData(2995, ".doc")]
+		[InlineData(3037, ".docx")]
+		[InlineData(2777, ".rtf")]
+		public void EachMessageBecomesOneDocument(int mode, string ending)
+		{
+			using (var dir = new Scratch())
+			{
+				string inbox = dir.SmallSource();
+				using (var window = Ui.AtOptions(dir["src"], inbox))
+				{
+					Ui.Mode(window, mode);
+					Ui.Text(window, "outputPathTextBox", Ui.Win(dir["out"]));
+					Ui.Run(window);
+				}
+				var files = dir.Files("out/src/Inbox");
+				Assert.Equal(2, files.Length);
+				Assert.All(files, file => Assert.EndsWith(ending, file));
+				var texts = files.Select(Ui.TextOf).ToArray();
+				Assert.Single(texts, text => text.Contains("First note"));
+				Assert.Single(texts, text => text.Contains("Second note"));
+			}
+		}
+	}
+}

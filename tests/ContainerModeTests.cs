@@ -93,7 +93,9 @@ namespace PSTConverterWizard.Tests
 			using (var dir = new Scratch())
 			{
 				Convert(dir, 3613, dir["out"], null, dir["src"], dir.SmallSource());
-				using (var zip = ZipFile.OpenRead(dir.Files("out", "*.zip").Single()))
+				string archive = dir.Files("out", "*.zip").Single();
+				Assert.Contains("No errors detected", Ui.Tool("unzip", "-t \"" + archive + "\""));
+				using (var zip = ZipFile.OpenRead(archive))
 					Assert.Equal(2, zip.Entries.Count(entry => entry.Name.EndsWith(".eml")));
 				Assert.False(Directory.Exists(dir["outs4210s45430"]));
 			}

@@ -73,18 +73,6 @@ namespace PSTConverterWizard.Tests
 		}
 
 		[Fact]
-		public void PstSourceKeepsItsMailFolders()
-		{
-			using (var dir = new Scratch())
-			{
-				Convert(dir, 2689, Ui.SamplePst);
-				var files = dir.Files("out/testdata", "*.eml");
-				Assert.Equal(71, files.Length);
-				Assert.Equal(5, files.Select(Path.GetDirectoryName).Distinct().Count());
-			}
-		}
-
-		[Fact]
 		public void MboxModeWritesOneMboxPerFolder()
 		{
 			using (var dir = new Scratch())

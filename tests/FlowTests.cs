@@ -99,6 +99,34 @@ namespace PSTConverterWizard.Tests
 		}
 
 		[Fact]
+		public void PickedPstFileIsConvertedWithItsMailFolders()
+		{
+			using (var scratch = new Scratch())
+			using (var window = Ui.Open())
+			{
+				string pst = scratch["in/enron.pst"];
+				Directory.CreateDirectory(scratch["in"]);
+				File.Copy(Ui.SamplePst, pst);
+				Ui.Run(window);
+				Ui.Get<OpenFileDialog>(window, "openFileDialog1").FileName = Ui.Win(pst);   // as BrowsePstFile leaves step 2
+				Ui.Set(window, "sourceNeedsRefresh", true);
+				Ui.Text(window, "inputTextBox", Ui.Win(scratch["in"]));
+				Ui.Get<Button>(window, "actionButton").PerformClick();
+				WaitForTree(window);
+				Nodes(Ui.Get<TreeView>(window, "folderTree").Nodes).Single(n => n.Text == "enron.pst").Checked = true;
+				Ui.Run(window);
+				Assert.Equal(new[] { Ui.Win(pst) }, Ui.Get<ArrayList>(window, "srcMboxFiles").Cast<string>());
+
+				Ui.Mode(window, 2689);
+				Ui.Text(window, "outputPathTextBox", Ui.Win(scratch["out"]));
+				Ui.Run(window);
+				var files = scratch.Files("out/in", "*.eml");
+				Assert.Equal(71, files.Length);
+				Assert.Equal(5, files.Select(Path.GetDirectoryName).Distinct().Count());
+			}
+		}
+
+		[Fact]
 		public void StopButtonEndsTheTreeScan()
 		{
 			using (var scratch = new Scratch())

@@ -319,7 +319,7 @@ namespace PSTConverterWizard
                         }
                         else
                         {
-                            string machinePrefix = System.Environment.MachineName + StringResources.GetString(4210);
+                            string machinePrefix = System.Environment.MachineName + folderTree.PathSeparator;
                             string fullPath = tn.FullPath.Replace(machinePrefix, "");
                             attributes = File.GetAttributes(fullPath);
                             selectedPath = fullPath;

@@ -467,6 +467,17 @@ namespace Aspose.Email.Storage.Mbox
             stream = File.Create(path);
         }
 
+        // Where the line text[start, end) reads ">*From ": the index past its '>' run; otherwise -1.
+        internal static int QuotedFrom(byte[] text, int start, int end)
+        {
+            int gt = start;
+            while (gt < end && text[gt] == '>')
+            {
+                gt++;
+            }
+            return end - gt >= 5 && Encoding.ASCII.GetString(text, gt, 5) == "From " ? gt : -1;
+        }
+
         public void WriteMessage(MailMessage message)
         {
             MimeMessage m = message.MimeMessage;
@@ -488,12 +499,7 @@ namespace Aspose.Email.Storage.Mbox
             {
                 int end = Array.IndexOf(text, (byte)'\n', start);
                 end = end < 0 ? text.Length : end + 1;
-                int gt = start;
-                while (gt < end && text[gt] == '>')
-                {
-                    gt++;
-                }
-                if (end - gt >= 5 && text[gt] == 'F' && text[gt + 1] == 'r' && text[gt + 2] == 'o' && text[gt + 3] == 'm' && text[gt + 4] == ' ')
+                if (QuotedFrom(text, start, end) >= 0)
                 {
                     stream.WriteByte((byte)'>');
                 }
@@ -592,12 +598,7 @@ namespace Aspose.Email.Storage.Mbox
                 {
                     int end = Array.IndexOf(text, (byte)'\n', start);
                     end = end < 0 ? text.Length : end + 1;
-                    int gt = start;
-                    while (gt < end && text[gt] == '>')
-                    {
-                        gt++;
-                    }
-                    int skip = gt > start && end - gt >= 5 && Encoding.ASCII.GetString(text, gt, 5) == "From " ? 1 : 0;
+                    int skip = MboxrdStorageWriter.QuotedFrom(text, start, end) > start ? 1 : 0;
                     unquoted.Write(text, start + skip, end - start - skip);
                     start = end;
                 }

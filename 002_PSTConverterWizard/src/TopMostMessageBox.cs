@@ -1,3 +1,4 @@
+using System;
 using System.Windows.Forms;
 
 namespace PSTConverterWizard
@@ -6,7 +7,8 @@ namespace PSTConverterWizard
     {
         /// <summary>
         /// A message box that stays above other windows, for messages shown from worker threads at
-        /// the end of a conversion: its owner is a hidden top-most form made on the calling thread.
+        /// the end of a conversion: it is shown on the main window's thread (Mono's X11 driver is not
+        /// safe for windows made on several threads), owned by a hidden top-most form.
         /// </summary>
         public static class TopMostMessageBox
         {
@@ -17,6 +19,9 @@ namespace PSTConverterWizard
 
             public static DialogResult Show(string text, string caption, MessageBoxButtons buttons)
             {
+                Form main = Application.OpenForms.Count > 0 ? Application.OpenForms[0] : null;
+                if (main != null && main.InvokeRequired)
+                    return (DialogResult)main.Invoke(new Func<DialogResult>(() => Show(text, caption, buttons)));
                 using (Form owner = new Form())
                 {
                     owner.TopMost = true;

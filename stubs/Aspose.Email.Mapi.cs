@@ -220,8 +220,7 @@ namespace Aspose.Email.Mapi
             };
             foreach (string line in vevent.Where(l => Ics.Name(l) == "ATTENDEE"))
             {
-                string value = Ics.Value(line);
-                c.Attendees.AppointmentRecipients.Add(value.StartsWith("mailto:", StringComparison.OrdinalIgnoreCase) ? value.Substring(7) : value, Ics.Param(line, "CN") ?? string.Empty, MapiRecipientType.MAPI_TO);
+                c.Attendees.AppointmentRecipients.Add(Ics.Address(line), Ics.Param(line, "CN") ?? string.Empty, MapiRecipientType.MAPI_TO);
             }
             return c;
         }

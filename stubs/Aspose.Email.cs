@@ -259,8 +259,7 @@ namespace Aspose.Email.Calendar
             Attendees = new MailAddressCollection();
             foreach (string line in lines.Where(l => Ics.Name(l) == "ATTENDEE"))
             {
-                string value = Ics.Value(line);
-                Attendees.Add(new MailAddress(value.StartsWith("mailto:", StringComparison.OrdinalIgnoreCase) ? value.Substring(7) : value, Ics.Param(line, "CN") ?? string.Empty));
+                Attendees.Add(new MailAddress(Ics.Address(line), Ics.Param(line, "CN") ?? string.Empty));
             }
         }
 
@@ -367,6 +366,13 @@ namespace Aspose.Email.Calendar
                 }
             }
             return string.Empty;
+        }
+
+        // the address of an ATTENDEE or ORGANIZER line, without its "mailto:"
+        internal static string Address(string line)
+        {
+            string value = Value(line);
+            return value.StartsWith("mailto:", StringComparison.OrdinalIgnoreCase) ? value.Substring(7) : value;
         }
 
         internal static string Param(string line, string name)

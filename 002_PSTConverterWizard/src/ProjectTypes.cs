@@ -21,31 +21,14 @@ namespace PSTConverterWizard
     {
     }
 
-    /// <summary>CRC-32 as stored in ZIP headers (reflected polynomial 0xEDB88320, initial value
-    /// and final XOR 0xFFFFFFFF).</summary>
+    /// <summary>CRC-32 as stored in ZIP headers, computed by SharpZipLib.</summary>
     public static class Crc32
     {
-        static readonly uint[] table = CreateTable();
-
-        static uint[] CreateTable()
-        {
-            uint[] t = new uint[256];
-            for (uint i = 0; i < 256; i++)
-            {
-                uint c = i;
-                for (int k = 0; k < 8; k++)
-                    c = (c & 1) != 0 ? 0xEDB88320u ^ (c >> 1) : c >> 1;
-                t[i] = c;
-            }
-            return t;
-        }
-
         public static uint Compute(byte[] data)
         {
-            uint crc = 0xFFFFFFFFu;
-            foreach (byte b in data)
-                crc = table[(crc ^ b) & 0xFF] ^ (crc >> 8);
-            return crc ^ 0xFFFFFFFFu;
+            ICSharpCode.SharpZipLib.Checksum.Crc32 crc = new ICSharpCode.SharpZipLib.Checksum.Crc32();
+            crc.Update(data);
+            return (uint)crc.Value;
         }
     }
 

@@ -1,11 +1,13 @@
 // Stands in for Aspose.Email.Mapi: MapiMessage (a MAPI-style view of a MimeKit 4.18.2 MimeMessage; Save writes an
 // Outlook .msg through MsgKit 3.0.5), MapiAttachment, and the plain item classes MapiContact, MapiCalendar, MapiNote
-// and MapiTask, which the PST stand-in stores as vCard, iCalendar and text (ToText below).
+// and MapiTask, which the PST stand-in stores as vCard, iCalendar and text (ToText below). ToMapiMessageItem reads
+// them back from the vCard and iCalendar text that readpst or the PST stand-in gives (the fields the program reads).
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using Aspose.Email.Calendar;
 using MimeKit;
 
@@ -39,6 +41,7 @@ namespace Aspose.Email.Mapi
         }
 
         internal MimeMessage MimeMessage { get; }
+        internal string MessageClass = "IPM.Note";
 
         public static MapiMessage FromMailMessage(MailMessage message)
         {
@@ -96,12 +99,32 @@ namespace Aspose.Email.Mapi
             }
         }
 
-        // a meeting request (text/calendar part) becomes a MapiCalendar; any other message gives null
+        // a contact (text/vcard), an appointment, task or journal entry (text/calendar, as a meeting request has it)
+        // or a note (IPM.StickyNote); any other message gives null
         public IMapiMessageItem ToMapiMessageItem()
         {
-            TextPart part = MimeMessage.BodyParts.OfType<TextPart>().FirstOrDefault(p => p.ContentType.IsMimeType("text", "calendar"));
-            List<string> vevent = part == null ? null : Ics.Components(part.Text, "VEVENT").FirstOrDefault();
-            return vevent == null ? null : MapiCalendar.FromIcs(vevent);
+            if (MessageClass == "IPM.StickyNote")
+            {
+                return new MapiNote(Subject, Body) { CreationDate = DeliveryTime };
+            }
+            TextPart part = MimeMessage.BodyParts.OfType<TextPart>().FirstOrDefault(p => p.ContentType.IsMimeType("text", "calendar") || p.ContentType.IsMimeType("text", "vcard"));
+            List<string> c = part == null ? null : Ics.Components(part.Text, "VCARD", "VEVENT", "VTODO", "VJOURNAL").FirstOrDefault();
+            if (c == null)
+            {
+                return null;
+            }
+            switch (c[0])
+            {
+                case "BEGIN:VCARD":
+                    return MapiContact.FromVcard(c);
+                case "BEGIN:VTODO":
+                    string owner = Ics.Get(c, "ORGANIZER");
+                    return new MapiTask(Ics.Text(c, "SUMMARY"), Ics.Text(c, "DESCRIPTION"), Ics.Date(c, "DTSTART"), Ics.Date(c, "DUE")) { Users = { Owner = owner == null ? null : Ics.Param(owner, "CN") ?? Ics.Address(owner) } };
+                case "BEGIN:VJOURNAL":
+                    return new MapiNote(Ics.Text(c, "SUMMARY"), Ics.Text(c, "DESCRIPTION")) { CreationDate = Ics.Date(c, "DTSTART") };
+                default:
+                    return MapiCalendar.FromIcs(c);
+            }
         }
     }
 
@@ -325,6 +348,11 @@ namespace Aspose.Email.Mapi
         public MapiContactElectronicAddress HomeFax { get; set; } = new MapiContactElectronicAddress();
     }
 
+    public enum ContactSaveFormat
+    {
+        VCard
+    }
+
     public class MapiContact : IMapiMessageItem
     {
         public MapiContactNamePropertySet NameInfo { get; set; } = new MapiContactNamePropertySet();
@@ -336,6 +364,72 @@ namespace Aspose.Email.Mapi
         public string Body { get; set; } = string.Empty;
         public string BodyHtml { get; set; } = string.Empty;
         public BodyContentType BodyType { get; set; }
+
+        public void Save(Stream stream, ContactSaveFormat format)
+        {
+            byte[] vcard = Encoding.UTF8.GetBytes(ToText.Of(this).Item2);
+            stream.Write(vcard, 0, vcard.Length);
+        }
+
+        // the vCard fields the program reads (vCard 2.1 and 3.0: TYPE=WORK,FAX or WORK;FAX)
+        internal static MapiContact FromVcard(List<string> vcard)
+        {
+            MapiContact c = new MapiContact();
+            foreach (string line in vcard.Skip(1))
+            {
+                string head = line.Substring(0, line.Length - Ics.Value(line).Length).ToUpperInvariant();
+                string[] v = Regex.Split(Ics.Value(line), @"(?<!\\);").Select(Ics.Unescape).Concat(Enumerable.Repeat(string.Empty, 7)).ToArray();
+                switch (Ics.Name(line))
+                {
+                    case "N":
+                        c.NameInfo = new MapiContactNamePropertySet { Surname = v[0], GivenName = v[1], MiddleName = v[2], DisplayNamePrefix = v[3], Generation = v[4] };
+                        break;
+                    case "ORG":
+                        c.ProfessionalInfo.CompanyName = v[0];
+                        c.ProfessionalInfo.DepartmentName = v[1];
+                        break;
+                    case "TITLE":
+                        c.ProfessionalInfo.Title = v[0];
+                        break;
+                    case "EMAIL":
+                        c.ElectronicAddresses.Email1.EmailAddress = c.ElectronicAddresses.Email1.EmailAddress ?? v[0];
+                        break;
+                    case "NOTE":
+                        c.PersonalInfo.Notes = c.Body = Ics.Unescape(Ics.Value(line));
+                        break;
+                    case "TEL":
+                        if (head.Contains("FAX"))
+                        {
+                            (head.Contains("HOME") ? c.ElectronicAddresses.HomeFax : c.ElectronicAddresses.BusinessFax).FaxNumber = v[0];
+                        }
+                        else if (head.Contains("CELL"))
+                        {
+                            c.Telephones.MobileTelephoneNumber = v[0];
+                        }
+                        else if (head.Contains("HOME"))
+                        {
+                            c.Telephones.HomeTelephoneNumber = v[0];
+                        }
+                        else
+                        {
+                            c.Telephones.BusinessTelephoneNumber = v[0];
+                        }
+                        break;
+                    case "ADR":
+                        MapiContactPhysicalAddress a = new MapiContactPhysicalAddress { Street = v[2], City = v[3], StateOrProvince = v[4], PostalCode = v[5], Country = v[6] };
+                        if (head.Contains("HOME"))
+                        {
+                            c.PhysicalAddresses.HomeAddress = a;
+                        }
+                        else
+                        {
+                            c.PhysicalAddresses.WorkAddress = a;
+                        }
+                        break;
+                }
+            }
+            return c;
+        }
 
         internal string FullName => string.Join(" ", new[] { NameInfo.DisplayNamePrefix, NameInfo.GivenName, NameInfo.MiddleName, NameInfo.Surname, NameInfo.Generation }.Where(s => !string.IsNullOrEmpty(s)));
     }

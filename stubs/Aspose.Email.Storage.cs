@@ -377,7 +377,7 @@ namespace Aspose.Email.Storage.Pst
             {
                 throw new NotSupportedException("Items of a storage being written can be read after it is disposed and opened again.");
             }
-            return new MapiMessage(info.Load());
+            return new MapiMessage(info.Load()) { MessageClass = info.MessageClass };
         }
 
         public FolderInfo CreatePredefinedFolder(string name, StandardIpmFolder type)

@@ -23,30 +23,35 @@ namespace PSTConverterWizard.Tests
 			}
 		}
 
-		// subjects of the messages in a PST container, by folder path
-		static List<string> Subjects(string pst)
+		// the items in a PST container: "folder path: message class"
+		static List<string> Items(string pst)
 		{
-			var subjects = new List<string>();
+			var items = new List<string>();
 			using (var storage = PersonalStorage.FromFile(pst))
 			{
 				var folders = new Stack<FolderInfo>(new[] { storage.RootFolder });
 				while (folders.Count > 0)
 				{
 					var folder = folders.Pop();
-					subjects.AddRange(folder.GetContents().Select(info => info.Subject));
+					items.AddRange(folder.GetContents().Select(info => folder.RetrieveFullPath() + ": " + info.MessageClass));
 					folder.GetSubFolders().ForEach(folders.Push);
 				}
 			}
-			return subjects;
+			return items;
 		}
 
+		// pstextractortest@outlook.com.ost: 14 messages (with the sync log), and 9 + 160 appointments in Calendar and its subfolder
 		[Fact]
-		public void PstModeCopiesEveryMessage()
+		public void PstModeCopiesEveryMessageAndCalendarItem()
 		{
 			using (var dir = new Scratch())
 			{
-				Convert(dir, 2573, dir["out.pst"], null, Path.GetDirectoryName(Ui.SamplePst), Ui.SamplePst);
-				Assert.Equal(71, Subjects(dir["out.pst"]).Count);
+				string ost = Ui.Sample("pstextractortest@outlook.com.ost");
+				Convert(dir, 2573, dir["out.pst"], null, Path.GetDirectoryName(ost), ost);
+				var items = Items(dir["out.pst"]);
+				Assert.Equal(14, items.Count(item => item.EndsWith(": IPM.Note")));
+				Assert.Equal(9, items.Count(item => item.EndsWith("\\Calendar: IPM.Appointment")));
+				Assert.Equal(160, items.Count(item => item.EndsWith("\\Calendar\\United States holidays: IPM.Appointment")));
 			}
 		}
 
@@ -69,8 +74,8 @@ namespace PSTConverterWizard.Tests
 							Ui.Set(window, "ProfileName", dir["big"]);
 					});
 				}
-				Assert.Single(Subjects(dir["out.pst"]));
-				Assert.Equal(70, Subjects(dir["out_1.pst"]).Count);
+				Assert.Single(Items(dir["out.pst"]));
+				Assert.Equal(70, Items(dir["out_1.pst"]).Count);
 			}
 		}
 
@@ -121,7 +126,7 @@ namespace PSTConverterWizard.Tests
 				Assert.True(File.Exists(folder.Substring(0, folder.Length - "s4256".Length)));
 				string mbox = File.ReadAllText(Path.Combine(folder, "srcs4256", "Inbox"));
 				Assert.Equal(2, mbox.Split('\n').Count(line => line.StartsWith("From ")));
-				Assert.Contains("Subject: Second note", mbox);
+				Assert.Contains("Subject: single PDF", mbox);
 			}
 		}
 
@@ -135,7 +140,7 @@ namespace PSTConverterWizard.Tests
 				var subjects = new List<string>();
 				for (var document = documents.GetFirstDocument(); document != null; document = documents.GetNextDocument(document))
 					subjects.Add((string)document.GetItemValue("Subject")[0]);
-				Assert.Equal(new[] { "First note", "Second note" }, subjects.OrderBy(s => s));
+				Assert.Equal(new[] { "single PDF", "Welcome to your new Outlook.com account" }, subjects.OrderBy(s => s));
 			}
 		}
 	}

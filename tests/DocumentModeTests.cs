@@ -15,8 +15,7 @@ namespace PSTConverterWizard.Tests
 		{
 			using (var dir = new Scratch())
 			{
-				string inbox = dir.SmallSource();
-				using (var window = Ui.AtOptions(dir["src"], inbox))
+				using (var window = Ui.AtOptions(dir["src"], dir.SmallSource()))
 				{
 					Ui.Mode(window, mode);
 					Ui.Text(window, "outputPathTextBox", Ui.Win(dir["out"]));
@@ -26,8 +25,8 @@ namespace PSTConverterWizard.Tests
 				Assert.Equal(2, files.Length);
 				Assert.All(files, file => Assert.EndsWith(ending, file));
 				var texts = files.Select(Ui.TextOf).ToArray();
-				Assert.Single(texts, text => text.Contains("First note"));
-				Assert.Single(texts, text => text.Contains("Second note"));
+				Assert.Single(texts, text => text.Contains("single PDF"));
+				Assert.Single(texts, text => text.Contains("Welcome to your new Outlook.com account"));
 			}
 		}
 	}

@@ -1,5 +1,7 @@
 using System.IO;
 using System.Linq;
+using Aspose.Email.Mapi;
+using Aspose.Email.Storage.Pst;
 using Xunit;
 
 namespace PSTConverterWizard.Tests
@@ -34,17 +36,21 @@ namespace PSTConverterWizard.Tests
 			}
 		}
 
-		// the two files of the small source, one per message, with its subject and text
+		// the two files of the small source's Inbox (below out/src, or out/src/small.ost for HTML), one per message,
+		// with its subject; no other folder has mail
 		static string[] OneFilePerMessage(Scratch dir, string ending)
 		{
-			var files = dir.Files("out/src/Inbox");
+			var files = dir.Files("out");
 			Assert.Equal(2, files.Length);
+			Assert.All(files, file => Assert.EndsWith("/Inbox/" + Path.GetFileName(file), file));
 			Assert.All(files, file => Assert.EndsWith(ending, file));
 			var texts = files.Select(Ui.TextOf).ToArray();
-			Assert.Single(texts, text => text.Contains("First note") && !text.Contains("Second note"));
-			Assert.Single(texts, text => text.Contains("Second note") && text.Contains("Hello Dan") && !text.Contains("First note"));
+			Assert.Single(texts, text => text.Contains("single PDF") && !text.Contains(Welcome));
+			Assert.Single(texts, text => text.Contains(Welcome) && !text.Contains("single PDF"));
 			return files;
 		}
+
+		const string Welcome = "Welcome to your new Outlook.com account";
 
 		[Fact]
 		public void EmlxModeWritesLengthMessageAndPlist()
@@ -67,8 +73,8 @@ namespace PSTConverterWizard.Tests
 			using (var dir = new Scratch())
 			{
 				Convert(dir, 3481, dir.SmallSource());
-				string second = OneFilePerMessage(dir, ".pdf").Single(file => Ui.TextOf(file).Contains("Second note"));
-				Assert.Contains("note.txt", Ui.Tool("pdfdetach", "-list \"" + second + "\""));
+				string pdf = OneFilePerMessage(dir, ".pdf").Single(file => Ui.TextOf(file).Contains("single PDF"));
+				Assert.Contains("Clinometer Usage.pdf", Ui.Tool("pdfdetach", "-list \"" + pdf + "\""));
 			}
 		}
 
@@ -80,8 +86,8 @@ namespace PSTConverterWizard.Tests
 				Convert(dir, 2819, dir.SmallSource());
 				string mbox = File.ReadAllText(dir.Files("out/src/Inbox").Single());
 				Assert.Equal(2, mbox.Split('\n').Count(line => line.StartsWith("From ")));
-				Assert.Contains("Subject: First note", mbox);
-				Assert.Contains("Subject: Second note", mbox);
+				Assert.Contains("Subject: single PDF", mbox);
+				Assert.Contains("Subject: " + Welcome, mbox);
 			}
 		}
 
@@ -94,23 +100,56 @@ namespace PSTConverterWizard.Tests
 				Assert.True(Directory.Exists(dir["out/src/Inbox/cur"]) && Directory.Exists(dir["out/src/Inbox/tmp"]));
 				var texts = dir.Files("out/src/Inbox/new").Select(File.ReadAllText).ToArray();
 				Assert.Equal(2, texts.Length);
-				Assert.Single(texts, text => text.Contains("Subject: Second note"));
+				Assert.Single(texts, text => text.Contains("Subject: single PDF"));
 			}
 		}
 
+		// a row per message, and one per calendar item in the calendar folder's own file
 		[Fact]
-		public void CsvModeWritesARowPerMessage()
+		public void CsvModeWritesARowPerMessageAndCalendarItem()
 		{
 			using (var dir = new Scratch())
 			{
 				Convert(dir, 3269, dir.SmallSource());
 				string csv = File.ReadAllText(dir.Files("out/src/Inbox", "*.csv").Single());
-				Assert.Contains("\"First note\"", csv);
-				Assert.Contains("\"Second note\"", csv);
+				Assert.Contains("\"single PDF\"", csv);
+				Assert.Contains("\"" + Welcome + "\"", csv);
+				string[] rows = File.ReadAllLines(dir["out/src/Calendar/United States holidays/United States holidays.csv"]);
+				Assert.Equal(160, rows.Length);
+				Assert.Contains(rows, row => row.StartsWith("\"Independence Day\""));
 			}
 		}
 
-		// The vCard reader's markers are hidden strings, so no vCard is read; the mode writes no mail either.
+		// No sample holds a contact: one written into a PST (the stand-in's container) reaches each contact writer.
+		[Theory]
+		[InlineData(3177, ".vcf")]
+		[InlineData(3269, ".csv")]
+		[InlineData(2953, ".html")]
+		public void ContactReachesTheContactWriters(int mode, string ending)
+		{
+			using (var dir = new Scratch())
+			{
+				string pst = dir["src/contacts.pst"];
+				Directory.CreateDirectory(dir["src"]);
+				using (var storage = PersonalStorage.Create(pst, FileFormatVersion.Unicode))
+				{
+					var contact = new MapiContact();
+					contact.NameInfo.GivenName = "Ada";
+					contact.NameInfo.Surname = "Lovelace";
+					contact.ElectronicAddresses.Email1.EmailAddress = "ada@example.com";
+					contact.Telephones.HomeTelephoneNumber = "555-0100";
+					storage.CreatePredefinedFolder("Contacts", StandardIpmFolder.Contacts).AddMapiMessageItem(contact);
+				}
+				Convert(dir, mode, pst);
+				string text = File.ReadAllText(dir.Files("out", "*" + ending).Single());
+				Assert.Contains("Lovelace", text);
+				Assert.Contains("ada@example.com", text);
+				if (mode != 2953)
+					Assert.Contains("555-0100", text);
+			}
+		}
+
+		// The sample holds no contacts: the vCard mode makes the folders and writes no mail.
 		[Fact]
 		public void VcardModeMakesTheFolderButWritesNoMail()
 		{

@@ -126,6 +126,30 @@ namespace PSTConverterWizard.Tests
 			}
 		}
 
+		// The ticked source folder's PST/OST files (in its *.pst folders) are each converted below their folder's place.
+		[Fact]
+		public void SourceFolderConvertsThePstFilesItHolds()
+		{
+			using (var scratch = new Scratch())
+			using (var window = Ui.Open())
+			{
+				string source = scratch["src"];
+				Directory.CreateDirectory(scratch["src/alice.pst"]);
+				Directory.CreateDirectory(scratch["src/bob.pst"]);
+				File.Copy(Ui.Sample("pstextractortestpdf@outlook.com.ost"), scratch["src/alice.pst/a.pst"]);
+				File.Copy(Ui.Sample("pstextractortest@outlook.com.ost"), scratch["src/bob.pst/b.pst"]);
+				ToTree(window, source);
+				Nodes(Ui.Get<TreeView>(window, "folderTree").Nodes).Single(n => n.Text == Ui.Win(source)).Checked = true;
+				Ui.Run(window);
+				Ui.Mode(window, 2689);
+				Ui.Text(window, "outputPathTextBox", Ui.Win(scratch["out"]));
+				Ui.Run(window);
+				Assert.Equal(2, scratch.Files("out/src/alice.pst/Inbox", "*.eml").Length);
+				Assert.Equal(14, scratch.Files("out/src/bob.pst", "*.eml").Length);
+				Assert.Equal(16, scratch.Files("out").Length);
+			}
+		}
+
 		[Fact]
 		public void StopButtonEndsTheTreeScan()
 		{

@@ -17,12 +17,11 @@ namespace PSTConverterWizard.Tests
 			return window;
 		}
 
-		// Each filter passes the second message only (from Carol, to Dan, 4 Feb 2025, "Second note").
+		// Each filter passes "single PDF" only (from Ed, to pstextractortestpdf@outlook.com), not the Outlook Team's welcome.
 		[Theory]
-		[InlineData("cbAccessDBCountOnly", "textBox1", "SECOND")]
-		[InlineData("cbProcessACCDBRecover", "textBoxACCDBFilePath", "carol")]
-		[InlineData("cbAccessDBHasUsernameValue", "textBoxAccessDBContents", "dan")]
-		[InlineData("cbResumeProcess", null, null)]
+		[InlineData("cbAccessDBCountOnly", "textBox1", "PDF")]
+		[InlineData("cbProcessACCDBRecover", "textBoxACCDBFilePath", "epfromer")]
+		[InlineData("cbAccessDBHasUsernameValue", "textBoxAccessDBContents", "pstextractortestpdf@")]
 		public void FilterKeepsTheMatchingMessagesOnly(string filter, string box, string text)
 		{
 			using (var dir = new Scratch())
@@ -31,13 +30,31 @@ namespace PSTConverterWizard.Tests
 				{
 					Ui.Tick(window, "cbRECOVERYMAILDELETED");
 					Ui.Tick(window, filter);
-					if (box != null)
-						Ui.Text(window, box, text);
-					Ui.Get<DateTimePicker>(window, "dateTimePicker2").Value = new DateTime(2025, 2, 1);
-					Ui.Get<DateTimePicker>(window, "dateTimePicker1").Value = new DateTime(2025, 3, 1);
+					Ui.Text(window, box, text);
 					Ui.Run(window);
 				}
-				Assert.Contains("Second note", Ui.TextOf(dir.Files("out").Single()));
+				Assert.Contains("single PDF", Ui.TextOf(dir.Files("out").Single()));
+			}
+		}
+
+		// The date row keeps the calendar items whose start and end days lie in the range: of the 160 holidays, Independence
+		// Day (Observed) on 5 July and Labor Day on 6 September 2021; both messages (14 August 2021) pass too.
+		[Fact]
+		public void DateFilterKeepsTheCalendarItemsInTheRange()
+		{
+			using (var dir = new Scratch())
+			{
+				using (var window = AtOptions(dir, 3269, dir["src"], dir.SmallSource()))
+				{
+					Ui.Tick(window, "cbRECOVERYMAILDELETED");
+					Ui.Tick(window, "cbResumeProcess");
+					Ui.Get<DateTimePicker>(window, "dateTimePicker2").Value = new DateTime(2021, 7, 1);
+					Ui.Get<DateTimePicker>(window, "dateTimePicker1").Value = new DateTime(2021, 9, 8);
+					Ui.Run(window);
+				}
+				var rows = File.ReadAllLines(dir["out/src/Calendar/United States holidays/United States holidays.csv"]);
+				Assert.Equal(new[] { "\"Independence Day (Observed)\"", "\"Labor Day\"" }, rows.Select(row => row.Split(',')[0]).OrderBy(s => s));
+				Assert.Equal(2, File.ReadAllLines(dir["out/src/Inbox/Inbox.csv"]).Length);
 			}
 		}
 
@@ -68,7 +85,7 @@ namespace PSTConverterWizard.Tests
 					Ui.Run(window);
 				}
 				var names = dir.Files("out").Select(Path.GetFileName).OrderBy(name => name);
-				Assert.Equal(new[] { "First notes57816s111061s111062025.eml", "Second notes57814s111062s111062025.eml" }, names);
+				Assert.Equal(new[] { "single PDFs578114s111068s111062021.eml", "Welcome to your new Outlook.com accounts578114s111068s111062021.eml" }, names);
 			}
 		}
 
@@ -105,8 +122,8 @@ namespace PSTConverterWizard.Tests
 			{
 				string path = Path.Combine(Environment.CurrentDirectory, "s1406");
 				long start = File.Exists(path) ? new FileInfo(path).Length : 0;
-				string inbox = dir.SmallSource();
-				using (var window = AtOptions(dir, 3219, dir["src"], inbox))
+				string source = dir.SmallSource();
+				using (var window = AtOptions(dir, 3219, dir["src"], source))
 					Ui.Run(window);
 				string text;
 				using (var stream = File.OpenRead(path))
@@ -117,7 +134,7 @@ namespace PSTConverterWizard.Tests
 				var lines = text.Split('\n').Select(line => line.TrimEnd('\r')).Where(line => line.Length > 0).ToList();
 				Assert.StartsWith("s2374", lines[1]);
 				lines.RemoveAt(1);
-				Assert.Equal(new[] { "s2415", "s2415", "s3230", "s23323s15177" + Ui.Win(inbox) + "s57812", "s21923" + Ui.Win(dir["out"]), "s22017" }, lines);
+				Assert.Equal(new[] { "s2415", "s2415", "s3230", "s23323s15177" + Ui.Win(source) + "s57812", "s21923" + Ui.Win(dir["out"]), "s22017" }, lines);
 			}
 		}
 	}

@@ -55,11 +55,14 @@ namespace PSTConverterWizard.Tests
 		/// <summary>The sample PST (71 messages in 5 mail folders).</summary>
 		public static string SamplePst
 		{
-			get
-			{
-				string dir = Environment.GetEnvironmentVariable("PSTCW_SAMPLE_DIR");
-				return Path.Combine(string.IsNullOrEmpty(dir) ? "/tmp/pstcw-sample" : dir, "package/example/testdata/enron.pst");
-			}
+			get { return Sample("enron.pst"); }
+		}
+
+		/// <summary>A file of the npm package pst-extractor's test data.</summary>
+		public static string Sample(string name)
+		{
+			string dir = Environment.GetEnvironmentVariable("PSTCW_SAMPLE_DIR");
+			return Path.Combine(string.IsNullOrEmpty(dir) ? "/tmp/pstcw-sample" : dir, "package/example/testdata", name);
 		}
 
 		/// <summary>A path as the program spells it on Windows ("\" between levels); Mono maps it (MONO_IOMAP=all).</summary>
@@ -282,24 +285,16 @@ namespace PSTConverterWizard.Tests
 		}
 
 		/// <summary>
-		/// A folder source as readpst lays it out, src/Inbox/mbox, with two messages: "First note" (6 Jan 2025, Alice to
-		/// Bob) and "Second note" (4 Feb 2025, Carol to Dan, with the attachment note.txt). Returns the Inbox folder.
+		/// The small sample OST copied to src/account/small.ost: its Inbox holds "single PDF" (from Ed, with the attachment
+		/// Clinometer Usage.pdf) and "Welcome to your new Outlook.com account" (from the Outlook Team), its folder
+		/// Calendar/United States holidays 160 all-day appointments. Returns the file.
 		/// </summary>
 		public string SmallSource(string account = "")
 		{
-			string inbox = this[Path.Combine("src", account, "Inbox")];
-			Directory.CreateDirectory(inbox);
-			File.WriteAllText(Path.Combine(inbox, "mbox"),
-				"From alice@example.com Mon Jan  6 10:00:00 2025\n" +
-				"From: Alice <alice@example.com>\nTo: Bob <bob@example.com>\nSubject: First note\n" +
-				"Date: Mon, 06 Jan 2025 10:00:00 +0000\nMessage-ID: <1@example.com>\n\nHello Bob, the first.\n\n" +
-				"From carol@example.com Tue Feb  4 11:00:00 2025\n" +
-				"From: Carol <carol@example.com>\nTo: Dan <dan@example.com>\nSubject: Second note\n" +
-				"Date: Tue, 04 Feb 2025 11:00:00 +0000\nMessage-ID: <2@example.com>\nMIME-Version: 1.0\n" +
-				"Content-Type: multipart/mixed; boundary=\"b\"\n\n--b\nContent-Type: text/plain\n\nHello Dan, the second.\n" +
-				"--b\nContent-Type: text/plain; name=\"note.txt\"\nContent-Disposition: attachment; filename=\"note.txt\"\n\n" +
-				"Attached text\n--b--\n\n");
-			return inbox;
+			string file = this[Path.Combine("src", account, "small.ost")];
+			Directory.CreateDirectory(Path.GetDirectoryName(file));
+			File.Copy(Ui.Sample("pstextractortestpdf@outlook.com.ost"), file);
+			return file;
 		}
 
 		public string[] Files(string relative, string pattern = "*")

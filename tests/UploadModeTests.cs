@@ -16,6 +16,9 @@ namespace PSTConverterWizard.Tests
 	/// </summary>
 	public class UploadModeTests
 	{
+		// the small source's messages, ordered
+		static readonly string[] Small = { "single PDF", "Welcome to your new Outlook.com account" };
+
 		static MainWindow Upload(Scratch dir, int mode, string user, string password, Action<MainWindow> options = null)
 		{
 			var window = Ui.AtOptions(dir["src"], dir.SmallSource());
@@ -95,7 +98,7 @@ namespace PSTConverterWizard.Tests
 				string stamp = "";   // HandleNextClick names the run's folder with a time stamp (format 2341)
 				Ui.Run(window, during: () => stamp = stamp.Length > 0 ? stamp : Ui.Get<TextBox>(window, "outputPathTextBox").Text);
 				Assert.Matches(@"^\d{1,2}2341$", stamp);
-				Assert.Equal(new[] { "First note", "Second note" }, ImapMail()[stamp + "/src/Inbox"]);
+				Assert.Equal(Small, ImapMail()[stamp + "/src/Inbox"]);
 			}
 		}
 
@@ -141,7 +144,7 @@ namespace PSTConverterWizard.Tests
 				string mailbox = Mailbox(dir, "pstcw@example.com");
 				using (var window = Upload(dir, mode, "pstcw@example.com", "secret", w => Ui.Text(w, "outputNameTextBox", "exchange.example.com")))
 					Ui.Run(window);
-				Assert.Equal(new[] { "First note", "Second note" }, Subjects(mailbox));
+				Assert.Equal(Small, Subjects(mailbox));
 			}
 		}
 
@@ -168,8 +171,9 @@ namespace PSTConverterWizard.Tests
 		{
 			using (var dir = new Scratch())
 			{
-				string alice = dir.SmallSource("alice@example.com"), bob = dir.SmallSource("bob@example.com");
-				File.WriteAllText(Path.Combine(bob, "mbox"), File.ReadAllText(Path.Combine(bob, "mbox")).Replace(" note", " memo"));
+				string alice = dir.SmallSource("alice@example.com"), bob = dir["src/bob@example.com/bob.ost"];
+				Directory.CreateDirectory(Path.GetDirectoryName(bob));
+				File.Copy(Ui.Sample("pstextractortest@outlook.com.ost"), bob);
 				string aliceMailbox = Mailbox(dir, "alice@example.com"), bobMailbox = Mailbox(dir, "bob@example.com");
 				using (var window = Ui.AtOptions(dir["src"], true, alice, bob))
 				{
@@ -184,8 +188,9 @@ namespace PSTConverterWizard.Tests
 					Assert.Equal(new[] { "alice@example.com -> alice alice@example.com", "bob@example.com -> bob bob@example.com" }, rows);
 					Ui.Run(window, button: "backButton");
 				}
-				Assert.Equal(new[] { "First note", "Second note" }, Subjects(aliceMailbox));
-				Assert.Equal(new[] { "First memo", "Second memo" }, Subjects(bobMailbox));
+				Assert.Equal(Small, Subjects(aliceMailbox));
+				Assert.Equal(14, Subjects(bobMailbox).Length);
+				Assert.Contains("jpg attachment", Subjects(bobMailbox));
 			}
 		}
 	}

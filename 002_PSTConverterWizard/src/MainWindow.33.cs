@@ -1,8 +1,8 @@
 /*
  * The conversion engine. Every worker hands one selected source item (srcMboxFiles[fileIndex]) to
  * ReadFolderStructure with its code. A source item is a PST/OST file, opened through
- * PersonalStorage.FromFile, or a folder that readpst or an earlier conversion wrote (an `mbox` file, .eml
- * files, `.mbox` files as subfolders, the `contacts`/`calendar`/`journal` files). Its folder tree is kept
+ * PersonalStorage.FromFile, or a ticked folder of the source folder's tree, whose PST/OST files (as the tree's
+ * scan finds them) are each converted in the same way below the folder's place. Their folder trees are kept
  * under the target the worker prepared. Mail passes the filters when the filter box is ticked, is named by
  * BuildFileName where the mode shows the naming list, written, counted in totalCount and logged per item.
  *
@@ -18,7 +18,7 @@
  * 3    | 2911                 | one .txt file per message (header lines and plain body)
  * 4    | 2819                 | one .mbox file per folder (mboxWriter, disposed by the worker)
  * 5    | 3311                 | one .pdf file per message (iTextSharp)
- * 6    | 2953                 | one .html file per message (ConvertMessageToHtml)
+ * 6    | 2953                 | one .html file per message (ConvertMessageToHtml); contacts to one .html per folder (ExportContact)
  * 7    | 2995                 | one .doc file per message (HTML through UseOffice)
  * 8    | 3037                 | one .docx file per message (HTML through UseOffice)
  * 9    | 3427                 | .eml tree in the worker's temporary folder, which the worker packs into a .tar.gz
@@ -26,17 +26,17 @@
  * 11   | 1569, 3704           | upload through EWS (Client.AppendMessage) into folders under the worker's folder
  * 12   | 3539                 | mbox files in the mail client's profile: folder file plus a 4256-suffixed folder of subfolders
  * 16   | 3481                 | one .pdf file per message with the message's attachments embedded
- * 17   | 3177                 | one .vcf file per folder (the vCards CreateVcfFile gives); mail is not written
+ * 17   | 3177                 | one .vcf file per folder (MapiContact.Save as vCard); mail is not written
  * 18   | 3219                 | Maildir: cur/new/tmp per folder, each message a file in new
- * 19   | 3269                 | one .csv file per folder (MessageToCsvRow, CalendarToCsvRow)
+ * 19   | 3269                 | one .csv file per folder (MessageToCsvRow, CalendarToCsvRow, ContactToCsvRow)
  * 20   | 2777                 | one .rtf file per message (HTML through UseOffice)
  * 21   | 3910, 3960, 4018, 4068, 4114 | upload through IMAP (Chilkat AppendMime or ImapClient.AppendMessage) under the run's time-stamped folder
  * 22   | 3613                 | one .zip per source item (.eml tree in the worker's temporary folder 45430, packed by ZipDirectory)
  * 23   | 1590, 1621           | upload through EWS, as code 11
  *
- * Calendar items, notes and tasks (MapiCalendar, MapiNote, MapiTask from the code's own readers) are kept by
- * codes 0 and 19, the vCard text CreateVcfFile gives by code 17; other modes write mail only. No reader gives a
- * MapiContact, so ExportContact and ContactToCsvRow stay without a caller.
+ * The other items of a folder (contacts, calendar items, tasks, notes) come as the storage lists them, and
+ * MapiMessage.ToMapiMessageItem gives the MapiContact, MapiCalendar, MapiTask or MapiNote: code 0 keeps them all,
+ * 19 writes calendar items and contacts, 6 and 17 contacts; other modes write mail only.
  */
 using System;
 using System.IO;
@@ -68,6 +68,9 @@ namespace PSTConverterWizard
         {
             int before = totalCount;
             string source = sourcePath.TrimEnd('\\', '/');
+            // a ticked folder ends with the path separator (4210)
+            if (source.EndsWith(StringResources.GetString(4210)))
+                source = source.Substring(0, source.Length - StringResources.GetString(4210).Length);
             try
             {
                 engineMode = mode;
@@ -83,18 +86,15 @@ namespace PSTConverterWizard
                 }
                 if (File.Exists(source))
                 {
-                    currentMboxFile = source;
-                    using (PersonalStorage pst = PersonalStorage.FromFile(source))
-                    {
-                        foreach (FolderInfo folder in pst.RootFolder.GetSubFolders())
-                        {
-                            ConvertFolder(pst, folder, null, FolderName(folder.DisplayName));
-                        }
-                    }
+                    ConvertStorage(source, "");
                 }
                 else
                 {
-                    ConvertFolder(null, null, source, FolderName(Path.GetFileName(source)));
+                    foreach (string file in Directory.GetFiles(source, "*.pst", SearchOption.AllDirectories))
+                    {
+                        if (file.ToLower().EndsWith(".pst") || file.ToLower().EndsWith(".ost"))
+                            ConvertStorage(file, Path.GetDirectoryName(file).Substring(source.Length).Trim('\\', '/').Replace('/', '\\'));
+                    }
                 }
                 if (mode == 22)
                 {
@@ -114,8 +114,21 @@ namespace PSTConverterWizard
             }
         }
 
-        // rel: the folder's path below the target, levels joined by '\'; path: the directory or mbox file of a folder source
-        private void ConvertFolder(PersonalStorage pst, FolderInfo src, string path, string rel)
+        // a PST/OST file's folders below place (the levels of the file's folder below a folder source, joined by '\')
+        private void ConvertStorage(string file, string place)
+        {
+            currentMboxFile = file;
+            using (PersonalStorage pst = PersonalStorage.FromFile(file))
+            {
+                foreach (FolderInfo folder in pst.RootFolder.GetSubFolders())
+                {
+                    ConvertFolder(pst, folder, (place.Length > 0 ? place + "\\" : "") + FolderName(folder.DisplayName));
+                }
+            }
+        }
+
+        // rel: the folder's path below the target, levels joined by '\'
+        private void ConvertFolder(PersonalStorage pst, FolderInfo src, string rel)
         {
             if (abortRequested)
                 return;
@@ -129,8 +142,8 @@ namespace PSTConverterWizard
                 if (engineMode == 0)
                 {
                     itemPst = engineSplits == ExportedCount ? enginePst : PstFolder;
-                    foreach (string level in levels)
-                        itemPst = itemPst.GetSubFolder(level) ?? itemPst.AddSubFolder(level, src == null ? "IPF.Note" : src.ContainerClass);
+                    for (int i = 0; i < levels.Length; i++)
+                        itemPst = itemPst.GetSubFolder(levels[i]) ?? itemPst.AddSubFolder(levels[i], i < levels.Length - 1 ? "IPF.Note" : src.ContainerClass);
                 }
                 else if (engineMode == 11 || engineMode == 23)
                 {
@@ -171,103 +184,25 @@ namespace PSTConverterWizard
                 return;
             }
 
-            if (pst != null)
+            foreach (MessageInfo info in src.GetContents())
             {
-                foreach (MessageInfo info in src.GetContents())
+                if (abortRequested)
+                    break;
+                try
                 {
-                    if (abortRequested)
-                        break;
-                    // contacts, calendar items and journal entries are read below from the folder's files
-                    if (info.MessageClass != "IPM.Note")
-                        continue;
-                    try
-                    {
-                        MapiMessage mapi = pst.ExtractMessage(info);
+                    MapiMessage mapi = pst.ExtractMessage(info);
+                    if (info.MessageClass == "IPM.Note")
                         WriteMessage(mapi.ToMailMessage(new MailConversionOptions()), mapi, home, rel, src);
-                    }
-                    catch
-                    {
-                    }
+                    else
+                        WriteItem(mapi.ToMapiMessageItem(), home, name);
                 }
-                path = src.LocalPath;
-            }
-            else if (File.Exists(path))
-            {
-                ReadMbox(path, home, rel);
-            }
-            else
-            {
-                foreach (string eml in Directory.GetFiles(path, "*.eml"))
+                catch
                 {
-                    if (abortRequested)
-                        break;
-                    try
-                    {
-                        MailMessage mail = MailMessage.Load(eml);
-                        WriteMessage(mail, MapiMessage.FromMailMessage(mail), home, rel, src);
-                    }
-                    catch
-                    {
-                    }
-                }
-                ReadMbox(Path.Combine(path, "mbox"), home, rel);
-            }
-
-            // the vCard, vCalendar and journal files readpst writes beside the folder's mbox
-            foreach (string kind in new[] { "contacts", "calendar", "journal" })
-            {
-                if (path == null || !File.Exists(Path.Combine(path, kind)))
-                    continue;
-                using (StreamReader reader = new StreamReader(Path.Combine(path, kind)))
-                {
-                    int found = 0;
-                    bool eof = false;
-                    while (!eof && !abortRequested)
-                    {
-                        object item;
-                        if (kind == "contacts")
-                            item = CreateVcfFile(reader, found, ref found, ref eof);
-                        else if (kind == "journal")
-                            item = CreateNoteVcfFile(reader, found, ref found, ref eof);
-                        else if (src != null && ("" + src.ContainerClass).StartsWith("IPF.Task"))
-                            item = CreateTaskVcfFile(reader, found, ref found, ref eof);
-                        else
-                            item = CreateCalendarVcfFile(path, reader, found, ref found, ref eof);
-                        if (item != null)
-                            WriteItem(item, home, name);
-                    }
                 }
             }
 
-            if (pst != null)
-            {
-                foreach (FolderInfo sub in src.GetSubFolders())
-                    ConvertFolder(pst, sub, null, rel + "\\" + FolderName(sub.DisplayName));
-            }
-            else if (Directory.Exists(path))
-            {
-                foreach (string mbox in Directory.GetFiles(path, "*.mbox"))
-                    ConvertFolder(null, null, mbox, rel + "\\" + FolderName(Path.GetFileNameWithoutExtension(mbox)));
-            }
-        }
-
-        private void ReadMbox(string path, string home, string rel)
-        {
-            if (!File.Exists(path))
-                return;
-            using (MboxrdStorageReader reader = new MboxrdStorageReader(path, new MboxLoadOptions()))
-            {
-                for (MailMessage mail = reader.ReadNextMessage(); mail != null && !abortRequested; mail = reader.ReadNextMessage())
-                {
-                    try
-                    {
-                        WriteMessage(mail, MapiMessage.FromMailMessage(mail), home, rel, null);
-                    }
-                    catch
-                    {
-                    }
-                }
-            }
+            foreach (FolderInfo sub in src.GetSubFolders())
+                ConvertFolder(pst, sub, rel + "\\" + FolderName(sub.DisplayName));
         }
 
         // a folder name as one level of a path; the standard folders follow the chosen language where the mode shows it
@@ -401,19 +336,30 @@ namespace PSTConverterWizard
             totalCount++;
         }
 
-        // an item from the code's vCard/vCalendar/note/task readers
-        private void WriteItem(object item, string home, string name)
+        // a contact, calendar item, task or note of a folder
+        private void WriteItem(IMapiMessageItem item, string home, string name)
         {
             if (item is MapiCalendar && cbRECOVERYMAILDELETED.Checked && !MatchesCalendarDateFilter((MapiCalendar)item))
                 return;
             try
             {
-                if (engineMode == 0 && item is IMapiMessageItem)
-                    itemPst.AddMapiMessageItem((IMapiMessageItem)item);
-                else if (engineMode == 17 && item is string)
-                    File.AppendAllText(Path.Combine(home, name + ".vcf"), (string)item);
+                if (engineMode == 0 && item != null)
+                    itemPst.AddMapiMessageItem(item);
+                else if (engineMode == 6 && item is MapiContact)
+                {
+                    int written = 0;
+                    ExportContact((MapiContact)item, Path.Combine(home, name + ".html"), ref written);
+                    return;
+                }
+                else if (engineMode == 17 && item is MapiContact)
+                {
+                    using (FileStream vcf = new FileStream(Path.Combine(home, name + ".vcf"), FileMode.Append))
+                        ((MapiContact)item).Save(vcf, ContactSaveFormat.VCard);
+                }
                 else if (engineMode == 19 && item is MapiCalendar)
                     File.AppendAllText(Path.Combine(home, name + ".csv"), CalendarToCsvRow((MapiCalendar)item) + Environment.NewLine);
+                else if (engineMode == 19 && item is MapiContact)
+                    File.AppendAllText(Path.Combine(home, name + ".csv"), ContactToCsvRow((MapiContact)item) + Environment.NewLine);
                 else
                     return;
                 totalCount++;

@@ -183,8 +183,8 @@ namespace PSTConverterWizard
             this.Step1.Controls.Add((Control) this.infoTextBox);
             this.Step1.Controls.Add((Control) this.bSaveJournalToSingleHTML);
             this.Step1.Controls.Add((Control) this.pMAPILogonCheck);
-            this.Step1.Controls.Add((Control) this.lTipPublicFolderSource_Open);
             this.Step1.Controls.Add((Control) this.pbVisualNag);
+            this.Step1.Controls.Add((Control) this.lTipPublicFolderSource_Open);
             this.Step1.ImageKey = StringResources.GetString(5797);
             this.Step1.Location = new Point(4, 25);
             this.Step1.Margin = new Padding(4);

@@ -108,9 +108,8 @@ namespace PSTConverterWizard.Tests
 				Directory.CreateDirectory(scratch["in"]);
 				File.Copy(Ui.SamplePst, pst);
 				Ui.Run(window);
-				Ui.Get<OpenFileDialog>(window, "openFileDialog1").FileName = Ui.Win(pst);   // as BrowsePstFile leaves step 2
-				Ui.Set(window, "sourceNeedsRefresh", true);
-				Ui.Text(window, "inputTextBox", Ui.Win(scratch["in"]));
+				Pick(window, "convertButton", pst);
+				Assert.Equal(Ui.Win(scratch["in"]), Ui.Get<TextBox>(window, "inputTextBox").Text);
 				Ui.Get<Button>(window, "actionButton").PerformClick();
 				WaitForTree(window);
 				Nodes(Ui.Get<TreeView>(window, "folderTree").Nodes).Single(n => n.Text == "enron.pst").Checked = true;
@@ -118,9 +117,10 @@ namespace PSTConverterWizard.Tests
 				Assert.Equal(new[] { Ui.Win(pst) }, Ui.Get<ArrayList>(window, "srcMboxFiles").Cast<string>());
 
 				Ui.Mode(window, 2689);
-				Ui.Text(window, "outputPathTextBox", Ui.Win(scratch["out"]));
+				Directory.CreateDirectory(scratch["out"]);
+				Pick(window, "browseButton2", scratch["out"]);
 				Ui.Run(window);
-				var files = scratch.Files("out/in", "*.eml");
+				var files = scratch.Files("", "*.eml");
 				Assert.Equal(71, files.Length);
 				Assert.Equal(5, files.Select(Path.GetDirectoryName).Distinct().Count());
 			}
@@ -150,29 +150,51 @@ namespace PSTConverterWizard.Tests
 			using (var scratch = new Scratch())
 			using (var window = Ui.Open())
 			{
+				string source = MailboxFolders(scratch, 2);
 				Ui.Run(window);
-				var timer = new System.Windows.Forms.Timer { Interval = 100 };
-				timer.Tick += delegate
+				Pick(window, "browseButton", source);
+				Assert.Equal(Ui.Win(source), Ui.Get<TextBox>(window, "inputTextBox").Text);
+				Assert.Equal(Ui.Win(source), Ui.Get<string>(window, "strSourceDirectory"));
+				Ui.Get<Button>(window, "actionButton").PerformClick();
+				WaitForTree(window);
+				var names = Nodes(Ui.Get<TreeView>(window, "folderTree").Nodes).Select(n => n.Text).Where(t => t.EndsWith(".pst"));
+				Assert.Equal(new[] { "user0.pst", "user1.pst" }, names.OrderBy(t => t));
+			}
+		}
+
+		/// <summary>
+		/// Clicks the button and answers the dialogs it opens as a user would: the folder help goes on, the folder
+		/// dialog gets the folder picked, the file dialog the file; both give the path with '/', as Mono's dialogs do.
+		/// </summary>
+		static void Pick(MainWindow window, string button, string path)
+		{
+			const BindingFlags all = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+			var timer = new System.Windows.Forms.Timer { Interval = 100 };
+			timer.Tick += delegate
+			{
+				foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
 				{
-					foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+					if (form is AddFolderHelp)
+						AllControls(form).OfType<Button>().Single(b => b.Text == "s9218").PerformClick();
+					else if (!(form is MainWindow) && form.Visible)
 					{
-						if (form is AddFolderHelp)
-							AllControls(form).OfType<Button>().Single(b => b.Text == "s9218").PerformClick();
-						else if (!(form is MainWindow) && form.Visible)
+						var dialog = (CommonDialog)form.GetType().GetFields(all).First(f => typeof(CommonDialog).IsAssignableFrom(f.FieldType)).GetValue(form);
+						if (dialog is FolderBrowserDialog)
 						{
-							var dialog = (FolderBrowserDialog)form.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
-								.First(f => typeof(CommonDialog).IsAssignableFrom(f.FieldType)).GetValue(form);
-							dialog.SelectedPath = scratch.Root;
+							((FolderBrowserDialog)dialog).SelectedPath = path;
 							AllControls(form).OfType<Button>().First(b => b.DialogResult == DialogResult.OK || b.Text == "OK").PerformClick();
 						}
+						else
+						{
+							((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", all).GetValue(dialog)).Text = path;
+							((Button)typeof(FileDialog).GetField("openSaveButton", all).GetValue(dialog)).PerformClick();
+						}
 					}
-				};
-				timer.Start();
-				Ui.Get<Button>(window, "browseButton").PerformClick();
-				timer.Stop();
-				Assert.Equal(scratch.Root, Ui.Get<TextBox>(window, "inputTextBox").Text);
-				Assert.Equal(scratch.Root, Ui.Get<string>(window, "strSourceDirectory"));
-			}
+				}
+			};
+			timer.Start();
+			Ui.Get<Button>(window, button).PerformClick();
+			timer.Stop();
 		}
 
 		static Control[] AllControls(Control parent)

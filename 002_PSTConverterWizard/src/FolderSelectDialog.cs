@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace FolderSelect
 {
-    /// <summary>Lets the user pick a folder; FileName is the folder chosen.</summary>
+    /// <summary>Lets the user pick a folder; FileName is the folder chosen, with '\' between its levels as the program reads paths.</summary>
     public class FolderSelectDialog
     {
         public string FileName { get; private set; }
@@ -18,7 +18,7 @@ namespace FolderSelect
                 DialogResult result = ownerControl != null ? dialog.ShowDialog(ownerControl) : dialog.ShowDialog();
                 if (result != DialogResult.OK)
                     return false;
-                FileName = dialog.SelectedPath;
+                FileName = dialog.SelectedPath.Replace('/', '\\');
                 return true;
             }
         }

@@ -14,7 +14,7 @@ namespace PSTConverterWizard
                 {
                     DateTime now = DateTime.Now;
                     string stamp = now.ToString(Bootstrap.StringResources.GetString(2341));
-                    string path = this.folderDialog.SelectedPath;
+                    string path = this.folderDialog.SelectedPath.Replace('/', '\\');
                     path += Bootstrap.StringResources.GetString(14802) + stamp;
                     bool matched = this.currentMode == Bootstrap.StringResources.GetString(3539);
                     if (matched)
@@ -53,7 +53,7 @@ namespace PSTConverterWizard
                         matched = (this.folderDialog.ShowDialog() == DialogResult.OK);
                         if (matched)
                         {
-                            string path = this.folderDialog.SelectedPath;
+                            string path = this.folderDialog.SelectedPath.Replace('/', '\\');
                             path += Bootstrap.StringResources.GetString(14802) + stamp;
                             this.outputPathTextBox.Text = path;
                             this.saveDialog.FileName = defaultName;
@@ -65,7 +65,7 @@ namespace PSTConverterWizard
                         matched = (this.saveDialog.ShowDialog() == DialogResult.OK);
                         if (matched)
                         {
-                            this.outputPathTextBox.Text = this.saveDialog.FileName;
+                            this.outputPathTextBox.Text = this.saveDialog.FileName.Replace('/', '\\');
                             this.lastAction = Bootstrap.StringResources.GetString(4265);
                             this.saveDialog.FileName = defaultName;
                         }
@@ -84,7 +84,7 @@ namespace PSTConverterWizard
                         matched = (this.saveDialog.ShowDialog() == DialogResult.OK);
                         if (matched)
                         {
-                            this.outputPathTextBox.Text = this.saveDialog.FileName;
+                            this.outputPathTextBox.Text = this.saveDialog.FileName.Replace('/', '\\');
                             this.lastAction = Bootstrap.StringResources.GetString(4265);
                         }
                     }

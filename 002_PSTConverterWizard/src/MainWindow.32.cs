@@ -28,7 +28,7 @@ namespace PSTConverterWizard
                     if (blnDownloadMail == true)
                         break;
 
-                    str = dirs[i];
+                    str = dirs[i].Replace('/', '\\');
                     string str1 = string.Empty;
 
                     int intLastIndex = str.ToString().LastIndexOf('\\');
@@ -408,6 +408,7 @@ namespace PSTConverterWizard
                 if (result != DialogResult.Cancel)
                 {
                     sourceNeedsRefresh = true;
+                    openFileDialog1.FileName = openFileDialog1.FileName.Replace('/', '\\');
 
                     string[] strFilesNames = openFileDialog1.FileNames;
 

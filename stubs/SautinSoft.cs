@@ -38,7 +38,8 @@ namespace SautinSoft
             soffice = null;
         }
 
-        // the HTML is read as a Writer document; the result is written to a fresh folder, then moved to outputFile
+        // the HTML is read as a Writer document; the result is written to a fresh folder, then moved to outputFile;
+        // soffice gets the input with '/' (it cannot open the program's '\' paths, which Mono maps)
         public int ConvertFile(string inputFile, string outputFile, eDirection direction)
         {
             if (soffice == null)
@@ -49,11 +50,12 @@ namespace SautinSoft
             {
                 return 1;
             }
+            string source = Path.DirectorySeparatorChar == '/' ? inputFile.Replace('\\', '/') : inputFile;
             string outDir = Path.Combine(Path.GetTempPath(), "useoffice-" + Guid.NewGuid().ToString("N"));
             string profile = new Uri(Path.Combine(Path.GetTempPath(), "useoffice-profile-" + Process.GetCurrentProcess().Id)).AbsoluteUri;
             string filter = Filters[(int)direction];
             ProcessStartInfo start = new ProcessStartInfo(soffice, "-env:UserInstallation=" + profile
-                + " --headless --infilter=\"HTML (StarWriter)\" --convert-to \"" + filter + "\" --outdir \"" + outDir + "\" \"" + inputFile + "\"")
+                + " --headless --infilter=\"HTML (StarWriter)\" --convert-to \"" + filter + "\" --outdir \"" + outDir + "\" \"" + source + "\"")
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
@@ -67,7 +69,7 @@ namespace SautinSoft
                     process.StandardOutput.ReadToEnd();
                     process.WaitForExit();
                 }
-                string result = Path.Combine(outDir, Path.GetFileNameWithoutExtension(inputFile) + "." + filter.Split(':')[0]);
+                string result = Path.Combine(outDir, Path.GetFileNameWithoutExtension(source) + "." + filter.Split(':')[0]);
                 if (!File.Exists(result))
                 {
                     return 3;

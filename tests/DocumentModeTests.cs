@@ -19,7 +19,7 @@ namespace PSTConverterWizard.Tests
 				using (var window = Ui.AtOptions(dir["src"], inbox))
 				{
 					Ui.Mode(window, mode);
-					Ui.Text(window, "outputPathTextBox", Ui.Win(dir["out"]));
+					Ui.Text(window, "outputPathTextBox", dir["out"]);   // as Mono's folder dialog gives it
 					Ui.Run(window);
 				}
 				var files = dir.Files("out/src/Inbox");

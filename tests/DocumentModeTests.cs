@@ -18,7 +18,7 @@ namespace PSTConverterWizard.Tests
 				using (var window = Ui.AtOptions(dir["src"], dir.SmallSource()))
 				{
 					Ui.Mode(window, mode);
-					Ui.Text(window, "outputPathTextBox", Ui.Win(dir["out"]));
+					Ui.Text(window, "outputPathTextBox", dir["out"]);   // as Mono's folder dialog gives it
 					Ui.Run(window);
 				}
 				var files = dir.Files("out/src/Inbox");

@@ -18,11 +18,12 @@ namespace PSTConverterWizard.Tests
 				using (var window = Ui.AtOptions(dir["src"], dir.SmallSource()))
 				{
 					Ui.Mode(window, mode);
-					Ui.Text(window, "outputPathTextBox", dir["out"]);   // as Mono's folder dialog gives it
+					Ui.Text(window, "outputPathTextBox", Ui.Win(dir["out"]));
 					Ui.Run(window);
 				}
-				var files = dir.Files("out/src/Inbox");
+				var files = dir.Files("out");   // below out/src/Inbox, or out/src/small.ost/Inbox for .doc
 				Assert.Equal(2, files.Length);
+				Assert.All(files, file => Assert.Contains("/Inbox/", file));
 				Assert.All(files, file => Assert.EndsWith(ending, file));
 				var texts = files.Select(Ui.TextOf).ToArray();
 				Assert.Single(texts, text => text.Contains("single PDF"));

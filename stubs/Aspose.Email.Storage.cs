@@ -1,16 +1,16 @@
 // Stands in for Aspose.Email.Storage.Pst (PersonalStorage, FolderInfo, MessageInfo, MessageStore) and
-// Aspose.Email.Storage.Mbox (MboxrdStorageWriter, MboxrdStorageReader).
+// Aspose.Email.Storage.Mbox (MboxrdStorageWriter).
 // Reading a real PST/OST hands on to Debian pst-utils: `readpst -q -j 0 -D -b -r -8 -cv -o <temp> <pst>` writes one folder
 // per PST folder holding an `mbox` file (mboxrd, parsed with MimeKit 4.18.2) and `contacts` (vCards), `calendar` and
-// `journal` (iCalendar) files; LocalPath names that folder; the temp folder is removed on Dispose.
+// `journal` (iCalendar) files, whose items GetContents lists; the temp folder is removed on Dispose.
 // No package writes PST, so PersonalStorage.Create writes a plain stand-in container instead, whatever the file is
 // called: a ZIP archive (System.IO.Compression) with a directory entry per folder ("Inbox/", "Inbox/Sub/"), one entry
 // per item in it (messages as NNNNNN.eml, contacts .vcf, appointments and tasks .ics, notes .txt with the creation date
 // as the entry time) and, written on Dispose, "manifest.txt": the store's display name, then a line
 // "<folder entry path>\t<container class>\t<display name>" per folder. Entries are flushed as they are added, so the
 // file grows with its content. FromFile reads such a container back (after Dispose) with the same folder/item view.
-// MboxrdStorageWriter writes mboxrd through MimeKit; MboxrdStorageReader reads mbox with MimeParser(MimeFormat.Mbox),
-// then drops the mboxrd quote ('>') of ">From " lines in each message (Mboxrd), as also for readpst's mbox files.
+// MboxrdStorageWriter writes mboxrd through MimeKit; readpst's mbox files are read with MimeParser(MimeFormat.Mbox),
+// then the mboxrd quote ('>') of ">From " lines in each message is dropped (Mboxrd).
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -136,7 +136,6 @@ namespace Aspose.Email.Storage.Pst
 
         public string DisplayName => parent == null ? storage.Store.DisplayName : name;
         public string ContainerClass { get; }
-        public string LocalPath { get; internal set; }
         public int ContentCount => GetContents().Count;
         public bool HasSubFolders => SubFolders.Count > 0;
 
@@ -325,7 +324,7 @@ namespace Aspose.Email.Storage.Pst
         FolderInfo DirectoryFolder(string dir, FolderInfo parent)
         {
             string containerClass = File.Exists(Path.Combine(dir, "contacts")) ? "IPF.Contact" : File.Exists(Path.Combine(dir, "calendar")) ? "IPF.Appointment" : File.Exists(Path.Combine(dir, "journal")) ? "IPF.Journal" : "IPF.Note";
-            FolderInfo folder = new FolderInfo(this, parent, Path.GetFileName(dir), containerClass) { LocalPath = dir };
+            FolderInfo folder = new FolderInfo(this, parent, Path.GetFileName(dir), containerClass);
             folder.LoadContents = () => DirectoryItems(dir);
             foreach (string sub in Directory.GetDirectories(dir).OrderBy(d => d, StringComparer.Ordinal))
             {
@@ -452,10 +451,6 @@ namespace Aspose.Email.Storage.Pst
 
 namespace Aspose.Email.Storage.Mbox
 {
-    public class MboxLoadOptions
-    {
-    }
-
     // mboxrd: a "From <sender> <asctime>" line before each message, and one more ">" before any line matching ^>*From
     public class MboxrdStorageWriter : IDisposable
     {
@@ -512,51 +507,6 @@ namespace Aspose.Email.Storage.Mbox
             }
             stream.WriteByte((byte)'\n');
             stream.Flush();
-        }
-
-        public void Dispose()
-        {
-            stream.Dispose();
-        }
-    }
-
-    public class MboxrdStorageReader : IDisposable
-    {
-        readonly string path;
-        readonly Stream stream;
-        readonly MimeParser parser;
-
-        public MboxrdStorageReader(string path, MboxLoadOptions options)
-        {
-            this.path = path;
-            stream = File.OpenRead(path);
-            parser = new MimeParser(stream, MimeFormat.Mbox);
-        }
-
-        // the next message, or null at the end
-        public MailMessage ReadNextMessage()
-        {
-            try
-            {
-                return parser.IsEndOfStream ? null : new MailMessage(Mboxrd.Unquote(parser.ParseMessage()));
-            }
-            catch (FormatException)
-            {
-                return null;
-            }
-        }
-
-        public int GetTotalItemsCount()
-        {
-            int count = 0;
-            using (MboxrdStorageReader reader = new MboxrdStorageReader(path, null))
-            {
-                while (reader.ReadNextMessage() != null)
-                {
-                    count++;
-                }
-            }
-            return count;
         }
 
         public void Dispose()

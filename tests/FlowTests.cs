@@ -216,6 +216,8 @@ namespace PSTConverterWizard.Tests
 					}
 				}
 			};
+			// Mono's file dialog opens at the desktop folder, and stops at a box where there is none
+			Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Desktop));
 			timer.Start();
 			Ui.Get<Button>(window, button).PerformClick();
 			timer.Stop();

@@ -69,8 +69,9 @@ namespace PSTConverterWizard
             int before = totalCount;
             string source = sourcePath.TrimEnd('\\', '/');
             // a ticked folder ends with the path separator (4210)
-            if (source.EndsWith(StringResources.GetString(4210)))
-                source = source.Substring(0, source.Length - StringResources.GetString(4210).Length);
+            string separator = StringResources.GetString(4210);
+            if (source.EndsWith(separator))
+                source = source.Substring(0, source.Length - separator.Length);
             try
             {
                 engineMode = mode;

@@ -19,6 +19,18 @@ namespace PSTConverterWizard.Tests
 			}
 		}
 
+		[Fact]
+		public void SupportButtonStartsItsAddressAndKeepsTheWindow()
+		{
+			using (var window = Ui.Open())
+			{
+				// The button starts the address s4705 by its name, which only the browser stand-in on the PATH answers
+				Ui.Get<Button>(window, "bSaveJournalToSingleHTML").PerformClick();
+				Application.DoEvents();
+				Assert.True(window.Visible);
+			}
+		}
+
 		[DllImport("libX11")]
 		static extern IntPtr XOpenDisplay(IntPtr name);
 

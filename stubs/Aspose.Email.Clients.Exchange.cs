@@ -8,6 +8,7 @@
 // levels ("user@example.com/Inbox"); a URI that does not start with a mailbox is taken inside the current one.
 // Login: the user name is the mailbox's address or the part before "@", and the password must match; else the
 // client is not made (System.Net.WebException). The standard folders are made when a mailbox is first used.
+// CreateFolder refuses a folder that is there already, as a server does.
 using System;
 using System.IO;
 using System.Linq;
@@ -209,6 +210,10 @@ namespace Aspose.Email.Clients.Exchange.WebService
         public ExchangeFolderInfo CreateFolder(string parentFolderUri, string folderName)
         {
             string uri = ChildUri(parentFolderUri, folderName);
+            if (Directory.Exists(PathOf(uri)))
+            {
+                throw new InvalidOperationException("A folder with the same name already exists: " + uri);
+            }
             Directory.CreateDirectory(PathOf(uri));
             return new ExchangeFolderInfo { Uri = uri };
         }

@@ -106,6 +106,20 @@ namespace PSTConverterWizard.Tests
 			}
 		}
 
+		// A folder that carries other attributes too (Mono marks a name beginning with '.' hidden) is packed as a folder.
+		[Fact]
+		public void ZipKeepsAHiddenFolderAsAFolder()
+		{
+			using (var dir = new Scratch())
+			using (var window = Ui.Open())
+			{
+				Directory.CreateDirectory(dir["tree/.hidden"]);
+				File.WriteAllText(dir["tree/.hidden/a.txt"], "a");
+				Ui.Call(window, "ZipDirectory", dir["tree"], dir["tree.zip"]);
+				Assert.Contains("No errors detected", Ui.Tool("unzip", "-t \"" + dir["tree.zip"] + "\""));
+			}
+		}
+
 		// The profile is the first folder ending in 14535 under the application-data folder + 14266.
 		[Fact]
 		public void ProfileModeWritesIntoTheMailClientProfile()

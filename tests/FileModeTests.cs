@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Aspose.Email.Mapi;
@@ -9,13 +10,13 @@ namespace PSTConverterWizard.Tests
 	/// <summary>The modes that write files into the output folder, keeping the source's folder tree under out/src.</summary>
 	public class FileModeTests
 	{
-		static void Convert(Scratch dir, int mode, string source)
+		static List<string> Convert(Scratch dir, int mode, string source)
 		{
 			using (var window = Ui.AtOptions(Path.GetDirectoryName(source), source))
 			{
 				Ui.Mode(window, mode);
 				Ui.Text(window, "outputPathTextBox", Ui.Win(dir["out"]));
-				Ui.Run(window);
+				return Ui.Run(window);
 			}
 		}
 
@@ -31,8 +32,11 @@ namespace PSTConverterWizard.Tests
 		{
 			using (var dir = new Scratch())
 			{
-				Convert(dir, mode, dir.SmallSource());
+				var messages = Convert(dir, mode, dir.SmallSource());
 				OneFilePerMessage(dir, ending);
+				// the end: the message of a whole run, and the log and the output folder opened by the shell
+				Assert.False(messages[0].StartsWith("Some of the Files") || messages[0].StartsWith("s21748"), messages[0]);
+				Assert.DoesNotContain(messages, message => message.Contains("Cannot find"));
 			}
 		}
 
@@ -117,6 +121,23 @@ namespace PSTConverterWizard.Tests
 				string[] rows = File.ReadAllLines(dir["out/src/Calendar/United States holidays/United States holidays.csv"]);
 				Assert.Equal(160, rows.Length);
 				Assert.Contains(rows, row => row.StartsWith("\"Independence Day\""));
+			}
+		}
+
+		// A subject's quote (CSV) and markup (HTML) are escaped, so the row keeps its fields and the page its text.
+		[Theory]
+		[InlineData(3269, "Say \"hi\"", "\"Say \"\"hi\"\"\",")]
+		[InlineData(2953, "<b>hi</b>", "&lt;b&gt;hi&lt;/b&gt;")]
+		public void SubjectIsEscapedForTheFormat(int mode, string subject, string written)
+		{
+			using (var dir = new Scratch())
+			{
+				string pst = dir["src/subject.pst"];
+				Directory.CreateDirectory(dir["src"]);
+				using (var storage = PersonalStorage.Create(pst, FileFormatVersion.Unicode))
+					storage.CreatePredefinedFolder("Inbox", StandardIpmFolder.Inbox).AddMessage(FlowTests.Message(subject, "Bob", new System.DateTime(2025, 3, 11)));
+				Convert(dir, mode, pst);
+				Assert.Contains(written, File.ReadAllText(dir.Files("out").Single()));
 			}
 		}
 

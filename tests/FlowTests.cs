@@ -126,7 +126,8 @@ namespace PSTConverterWizard.Tests
 			}
 		}
 
-		// The ticked source folder's PST/OST files (in its *.pst folders) are each converted below their folder's place.
+		// The ticked source folder's PST/OST files are each converted below their folder's place; the tree lists every
+		// folder that holds one, whatever its name, and a folder of OST files only.
 		[Fact]
 		public void SourceFolderConvertsThePstFilesItHolds()
 		{
@@ -138,7 +139,10 @@ namespace PSTConverterWizard.Tests
 				Directory.CreateDirectory(scratch["src/bob.pst"]);
 				File.Copy(Ui.Sample("pstextractortestpdf@outlook.com.ost"), scratch["src/alice.pst/a.pst"]);
 				File.Copy(Ui.Sample("pstextractortest@outlook.com.ost"), scratch["src/bob.pst/b.pst"]);
+				Directory.CreateDirectory(scratch["src/carol"]);
+				File.Copy(Ui.Sample("pstextractortestpdf@outlook.com.ost"), scratch["src/carol/c.ost"]);
 				ToTree(window, source);
+				Assert.Contains(Nodes(Ui.Get<TreeView>(window, "folderTree").Nodes), n => n.Text == "carol");
 				Nodes(Ui.Get<TreeView>(window, "folderTree").Nodes).Single(n => n.Text == Ui.Win(source)).Checked = true;
 				Ui.Run(window);
 				Ui.Mode(window, 2689);
@@ -146,7 +150,8 @@ namespace PSTConverterWizard.Tests
 				Ui.Run(window);
 				Assert.Equal(2, scratch.Files("out/src/alice.pst/Inbox", "*.eml").Length);
 				Assert.Equal(14, scratch.Files("out/src/bob.pst", "*.eml").Length);
-				Assert.Equal(16, scratch.Files("out").Length);
+				Assert.Equal(2, scratch.Files("out/src/carol/Inbox", "*.eml").Length);
+				Assert.Equal(18, scratch.Files("out").Length);
 			}
 		}
 
@@ -270,7 +275,7 @@ namespace PSTConverterWizard.Tests
 			}
 		}
 
-		static MapiMessage Message(string subject, string to, DateTime date)
+		internal static MapiMessage Message(string subject, string to, DateTime date)
 		{
 			var mime = new MimeKit.MimeMessage();
 			mime.Subject = subject;
@@ -305,11 +310,13 @@ namespace PSTConverterWizard.Tests
 				Assert.False(passes(plan, "carol"));
 
 				Ui.Tick(window, "cbAccessDBHasUsernameValue", false);
-				Ui.Tick(window, "cbResumeProcess");   // date row: from the left picker's day, before the right one's
+				Ui.Tick(window, "cbResumeProcess");   // date row: from the left picker's day through the right one's
 				Ui.Get<DateTimePicker>(window, "dateTimePicker2").Value = new DateTime(2025, 3, 10);
 				Ui.Get<DateTimePicker>(window, "dateTimePicker1").Value = new DateTime(2025, 3, 12);
 				Assert.True(passes(plan, "carol"));
 				Ui.Get<DateTimePicker>(window, "dateTimePicker1").Value = day;
+				Assert.True(passes(plan, "carol"));
+				Ui.Get<DateTimePicker>(window, "dateTimePicker1").Value = day.AddDays(-1);
 				Assert.False(passes(plan, "carol"));
 			}
 		}
@@ -326,7 +333,8 @@ namespace PSTConverterWizard.Tests
 				Ui.Get<DateTimePicker>(window, "dateTimePicker2").Value = new DateTime(2025, 3, 10);
 				Ui.Get<DateTimePicker>(window, "dateTimePicker1").Value = new DateTime(2025, 3, 12);
 				Assert.True(passes(new DateTime(2025, 3, 10, 9, 0, 0), new DateTime(2025, 3, 11, 17, 0, 0)));
-				Assert.False(passes(new DateTime(2025, 3, 11), new DateTime(2025, 3, 12)));
+				Assert.True(passes(new DateTime(2025, 3, 11), new DateTime(2025, 3, 12, 17, 0, 0)));
+				Assert.False(passes(new DateTime(2025, 3, 11), new DateTime(2025, 3, 13)));
 			}
 		}
 	}

@@ -113,6 +113,23 @@ namespace PSTConverterWizard.Tests
 			}
 		}
 
+		// A source item that cannot be read is logged, the others are converted, and the run ends with the message of a
+		// partial run.
+		[Theory]
+		[InlineData(2689, "Some of the Files are converted.")]
+		[InlineData(3219, "s21748")]
+		public void UnreadableSourceMakesThePartialEnd(int mode, string message)
+		{
+			using (var dir = new Scratch())
+			{
+				string good = dir.SmallSource();
+				File.WriteAllText(dir["src/bad.pst"], "not a PST");
+				using (var window = AtOptions(dir, mode, dir["src"], dir["src/bad.pst"], good))
+					Assert.StartsWith(message, Ui.Run(window)[0]);
+				Assert.Equal(2, dir.Files("out").Length);
+			}
+		}
+
 		// The log (install folder + 1406: the working folder in trial mode) gets the run's header, a line per source
 		// item with its count, the output and the end line.
 		[Fact]

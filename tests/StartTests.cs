@@ -16,6 +16,9 @@ namespace PSTConverterWizard.Tests
 				Assert.Equal(1, Ui.Get<int>(window, "currentStep"));
 				Assert.True(Ui.Get<bool>(window, "showTrialNotice"));
 				Assert.Equal("s1435", Ui.Get<TabControl>(window, "mainTabControl").TabPages[0].Text);
+				// the start keeps the servers' certificates checked: one for another host is refused
+				var check = System.Net.ServicePointManager.ServerCertificateValidationCallback;
+				Assert.False(check(null, null, null, System.Net.Security.SslPolicyErrors.RemoteCertificateNameMismatch));
 			}
 		}
 

@@ -148,6 +148,24 @@ namespace PSTConverterWizard.Tests
 			}
 		}
 
+		// A run finds its folder (s23282 / time stamp, format 2341 / 18936 / source folder) when an earlier run made it;
+		// the server refuses to make a folder twice.
+		[Theory]
+		[InlineData(1569)]
+		[InlineData(1590)]
+		public void EwsModeUsesTheRunsFolderWhenItIsThere(int mode)
+		{
+			using (var dir = new Scratch())
+			{
+				string mailbox = Mailbox(dir, "pstcw@example.com");
+				for (int second = 0; second < 60; second++)
+					Directory.CreateDirectory(Path.Combine(mailbox, "s23282", second + "2341s18936src"));
+				using (var window = Upload(dir, mode, "pstcw@example.com", "secret", w => Ui.Text(w, "outputNameTextBox", "exchange.example.com")))
+					Ui.Run(window);
+				Assert.Equal(Small, Subjects(mailbox));
+			}
+		}
+
 		[Theory]
 		[InlineData(1569, "s18410")]
 		[InlineData(1590, "s18744")]

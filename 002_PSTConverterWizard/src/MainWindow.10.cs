@@ -273,7 +273,8 @@ namespace PSTConverterWizard
                     // To support MailBox either LIST INDIVIDUAL_USER_PASSWORD / USER_PASSWORD type to Validete with @ or with User Name
                     try
                     {
-                        SourceServer1.Dispose();
+                        if (SourceServer1 != null)
+                            SourceServer1.Dispose();
                         SourceServer1 = new ImapClient(imapServer, imapPort, imapUserName, imapPassword);  // try only with Username 
                         SourceServer1.Timeout = 30000;
                         ImapFolderInfo info = SourceServer1.GetFolderInfo(StringResources.GetString(4805));

@@ -94,7 +94,7 @@ namespace PSTConverterWizard
 
         private bool InitializeDefaults()
         {
-            bool result;
+            bool result = true;
             try
             {
                 this.formatComboBox.SelectedIndex = 0;
@@ -151,9 +151,9 @@ namespace PSTConverterWizard
             }
             catch
             {
+                result = false;
             }
             this.secondaryComboBox.SelectedIndex = 0;
-            result = true;
             return result;
         }
 
@@ -174,7 +174,7 @@ namespace PSTConverterWizard
                 if (hasValue)
                 {
                     subject = message.Subject.ToString();
-                    string trimmed = subject.Trim();
+                    subject = subject.Trim();
                     subject = subject.Replace(':', '_');
                     subject = subject.Replace('*', '_');
                     subject = subject.Replace('?', '_');
@@ -197,7 +197,7 @@ namespace PSTConverterWizard
                 if (hasValue)
                 {
                     sender = message.From.ToString();
-                    string trimmed = sender.Trim();
+                    sender = sender.Trim();
                     sender = sender.Replace(':', '_');
                     sender = sender.Replace('*', '_');
                     sender = sender.Replace('?', '_');

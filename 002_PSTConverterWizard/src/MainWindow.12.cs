@@ -201,8 +201,10 @@ namespace PSTConverterWizard
                             ReadFolderStructure(folderCount, 10, null, null, null, DominoFoldername,
                                 srcMboxFiles[folderCount].ToString(), DominoFoldername, null, null, null, null);
                         }
-                        catch
+                        catch (Exception ex)
                         {
+                            errorCount++;
+                            AppendLogLine(ex.Message);
                         }
                     }
                     catch
@@ -222,7 +224,7 @@ namespace PSTConverterWizard
 
                 string strCounter;
 
-                if (abortRequested == true)
+                if (abortRequested == true || errorCount > 0)
                     strCounter = StringResources.GetString(21748);
                 else
                     strCounter = StringResources.GetString(21787);
@@ -324,6 +326,10 @@ namespace PSTConverterWizard
                     if (blImapConnect == true)
                     {
                         loginSccuess = imap.Login(imapUserName, imapPassword);
+                    }
+                    else
+                    {
+                        loginSccuess = false;
                     }
                 }
                 else
@@ -433,7 +439,7 @@ namespace PSTConverterWizard
                                         || strIFileName.ToLower().EndsWith(StringResources.GetString(21709)) == true
                                         || strIFileName.ToLower().EndsWith(StringResources.GetString(21726)) == true
                                         || strIFileName.ToLower().EndsWith(StringResources.GetString(21737)) == true
-                                        || IsMailAccount == true
+                                        || blIsNSFFile == true
                                         || blIsPSTFile == true
                                         || blIsOSTFile == true)
                                     {
@@ -519,7 +525,7 @@ namespace PSTConverterWizard
 
                 string strCounter;
 
-                if (abortRequested == true)
+                if (abortRequested == true || errorCount > 0 || loginSccuess == false)
                     strCounter = StringResources.GetString(21748);
                 else
                     strCounter = StringResources.GetString(21787);

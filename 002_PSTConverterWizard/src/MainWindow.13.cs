@@ -58,7 +58,12 @@ namespace PSTConverterWizard
                     }
                     else
                     {
-                        exchangeFolderInfo = iEWSClient1.CreateFolder(root, root_folder);
+                        iEWSClient1.FolderExists(root, root_folder, out exchangeFolderInfo);
+
+                        if (exchangeFolderInfo == null)
+                        {
+                            exchangeFolderInfo = iEWSClient1.CreateFolder(root, root_folder);
+                        }
                     }
                 }
 
@@ -88,7 +93,7 @@ namespace PSTConverterWizard
                                 {
                                     try
                                     {
-                                        if (mboxfile.IndexOf(accountNames[imbox], 0, mboxfile.Length, System.StringComparison.OrdinalIgnoreCase) == 0)
+                                        if (string.Equals(mboxfile, accountNames[imbox], System.StringComparison.OrdinalIgnoreCase))
                                         {
                                             mailboxname = displayLabels[imbox];
                                             break;
@@ -459,6 +464,7 @@ namespace PSTConverterWizard
                                 }
                                 catch (Exception)
                                 {
+                                    throw;
                                 }
                             }
                             else
@@ -467,7 +473,7 @@ namespace PSTConverterWizard
 
                                 if (blcontact == true || blcalendar == true || blunsupported == true)
                                 {
-                                    string parentUri = (blcontact == true) ? primaryMailboxInfo.ContactsUri : primaryMailboxInfo.CalendarUri;
+                                    string parentUri = (blcontact == true) ? primaryMailboxInfo.ContactsUri : ((blcalendar == true) ? primaryMailboxInfo.CalendarUri : primaryMailboxInfo.TasksUri);
                                     ExchangeFolderType folderType = (blcontact == true)
                                         ? ExchangeFolderType.Contact
                                         : ((blcalendar == true) ? ExchangeFolderType.Appointment : ExchangeFolderType.Task);
@@ -496,25 +502,27 @@ namespace PSTConverterWizard
                                         root = rootPath;
                                     }
 
-                                    folderInfo = Client.CreateFolder(root, targetName);
+                                    FindOrCreateFolder(root, targetName, ref folderInfo);
                                 }
                             }
                         }
                         catch
                         {
+                            throw;
                         }
 
                         ReadFolderStructure(imboxfile, 11, null, null, null, foldername, srcMboxFiles[imboxfile].ToString(), "", null, null, null, folderInfo);
                     }
-                    catch
+                    catch (Exception ex)
                     {
-
+                        errorCount++;
+                        AppendLogLine(ex.Message);
                     }
                 }
 
                 string strmessage;
 
-                if (abortRequested == true)
+                if (abortRequested == true || errorCount > 0)
                     strmessage = StringResources.GetString(21748);
                 else
                     strmessage = StringResources.GetString(21787);

@@ -51,7 +51,11 @@ namespace PSTConverterWizard
                     }
                     else
                     {
-                        this.exchangeFolderInfo = client.CreateFolder(rootUri, strReportStatus);
+                        client.FolderExists(rootUri, strReportStatus, out this.exchangeFolderInfo);
+                        if (this.exchangeFolderInfo == null)
+                        {
+                            this.exchangeFolderInfo = client.CreateFolder(rootUri, strReportStatus);
+                        }
                     }
                 }
                 string lastAccountName = string.Empty;
@@ -77,7 +81,7 @@ namespace PSTConverterWizard
                                     {
                                         try
                                         {
-                                            if (mailboxFolder.IndexOf(this.accountNames[accountIndex], 0, mailboxFolder.Length, StringComparison.OrdinalIgnoreCase) == 0)
+                                            if (string.Equals(mailboxFolder, this.accountNames[accountIndex], StringComparison.OrdinalIgnoreCase))
                                             {
                                                 accountName = this.displayLabels[accountIndex];
                                                 break;
@@ -99,6 +103,7 @@ namespace PSTConverterWizard
                                         }
                                         catch
                                         {
+                                            throw;
                                         }
                                         ExchangeMailboxInfo info = this.Client.GetMailboxInfo(accountName);
                                         this.primaryMailboxInfo = info;
@@ -121,8 +126,10 @@ namespace PSTConverterWizard
                                             lastAccountName = emailAddress;
                                         }
                                     }
-                                    catch
+                                    catch (Exception ex)
                                     {
+                                        this.errorCount++;
+                                        this.AppendLogLine(ex.Message);
                                         continue;
                                     }
                                     client = this.Client;
@@ -331,10 +338,11 @@ namespace PSTConverterWizard
                                                 if (index != -1)
                                                 {
                                                     part = remaining.Substring(0, index);
-                                                    this.Client.FolderExists(this.primaryMailboxInfo.RootUri, part, out mailFolder);
+                                                    parentUri = mailFolder.Uri ?? this.primaryMailboxInfo.RootUri;
+                                                    this.Client.FolderExists(parentUri, part, out mailFolder);
                                                     if (mailFolder == null)
                                                     {
-                                                        mailFolder = this.Client.CreateFolder(this.primaryMailboxInfo.RootUri, part, ExchangeFolderType.Journal);
+                                                        mailFolder = this.Client.CreateFolder(parentUri, part, ExchangeFolderType.Journal);
                                                     }
                                                     remaining = remaining.Remove(0, index + 1);
                                                 }
@@ -394,10 +402,11 @@ namespace PSTConverterWizard
                                                 if (index != -1)
                                                 {
                                                     part = remaining.Substring(0, index);
-                                                    this.Client.FolderExists(this.primaryMailboxInfo.RootUri, part, out mailFolder);
+                                                    parentUri = mailFolder.Uri ?? this.primaryMailboxInfo.RootUri;
+                                                    this.Client.FolderExists(parentUri, part, out mailFolder);
                                                     if (mailFolder == null)
                                                     {
-                                                        mailFolder = this.Client.CreateFolder(this.primaryMailboxInfo.RootUri, part, ExchangeFolderType.Appointment);
+                                                        mailFolder = this.Client.CreateFolder(parentUri, part, ExchangeFolderType.Appointment);
                                                     }
                                                     remaining = remaining.Remove(0, index + 1);
                                                 }
@@ -433,10 +442,11 @@ namespace PSTConverterWizard
                                                 if (index != -1)
                                                 {
                                                     part = remaining.Substring(0, index);
-                                                    this.Client.FolderExists(this.primaryMailboxInfo.RootUri, part, out mailFolder);
+                                                    parentUri = mailFolder.Uri ?? this.primaryMailboxInfo.RootUri;
+                                                    this.Client.FolderExists(parentUri, part, out mailFolder);
                                                     if (mailFolder == null)
                                                     {
-                                                        mailFolder = this.Client.CreateFolder(this.primaryMailboxInfo.RootUri, part, ExchangeFolderType.Contact);
+                                                        mailFolder = this.Client.CreateFolder(parentUri, part, ExchangeFolderType.Contact);
                                                     }
                                                     remaining = remaining.Remove(0, index + 1);
                                                 }
@@ -661,6 +671,7 @@ namespace PSTConverterWizard
                                     }
                                     catch
                                     {
+                                        throw;
                                     }
                                 }
                                 else if (hasContacts)
@@ -684,7 +695,7 @@ namespace PSTConverterWizard
                                     newFolderName = targetPath.Replace(StringResources.GetString(4210), StringResources.GetString(18936));
                                     fullFolderName = this.targetRootFolderName + StringResources.GetString(18936) + newFolderName;
                                     this.Client.UseSlashAsFolderSeparator = false;
-                                    mailFolder = this.Client.CreateFolder(this.primaryMailboxInfo.CalendarUri, fullFolderName, ExchangeFolderType.Journal);
+                                    mailFolder = this.Client.CreateFolder(this.primaryMailboxInfo.JournalUri, fullFolderName, ExchangeFolderType.Journal);
                                     this.Client.UseSlashAsFolderSeparator = true;
                                 }
                                 else
@@ -700,16 +711,23 @@ namespace PSTConverterWizard
                                     {
                                         rootUri = StringResources.GetString(23282);
                                     }
-                                    mailFolder = this.Client.CreateFolder(rootUri, fullFolderName);
+                                    this.Client.FolderExists(rootUri, fullFolderName, out mailFolder);
+                                    if (mailFolder == null)
+                                    {
+                                        mailFolder = this.Client.CreateFolder(rootUri, fullFolderName);
+                                    }
                                 }
                             }
                             catch
                             {
+                                throw;
                             }
                             this.ReadFolderStructure(fileIndex, 23, null, null, null, folderPath, this.srcMboxFiles[fileIndex].ToString(), "", null, null, null, mailFolder);
                         }
-                        catch
+                        catch (Exception ex)
                         {
+                            this.errorCount++;
+                            this.AppendLogLine(ex.Message);
                         }
                     }
                     catch
@@ -717,7 +735,7 @@ namespace PSTConverterWizard
                     }
                 }
                 string message;
-                if (this.abortRequested)
+                if (this.abortRequested || this.errorCount > 0)
                 {
                     message = StringResources.GetString(21748);
                 }

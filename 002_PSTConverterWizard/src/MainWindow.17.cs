@@ -102,6 +102,8 @@ namespace PSTConverterWizard
 								else
 								{
 									oldfilesave = false;
+									if ((!(this.PstStorage == null)))
+										PstStorage.Dispose();
 									PstStorage = PersonalStorage.Create(outputPathTextBox.Text.Trim(), FileFormatVersion.Unicode);
                     				PstStorage.Store.ChangeDisplayName(this.saveDialog.FileName);
 									slashIndex = this.strSourceDirectory.Length;
@@ -486,14 +488,16 @@ namespace PSTConverterWizard
 					
 					ReadFolderStructure(filecnt, 0, null, null, nfolder, "", srcMboxFiles[filecnt].ToString(), "", null, null, null, null);
 				}
-				catch
+				catch (Exception ex)
 				{
+					errorCount++;
+					AppendLogLine(ex.Message);
 				}
 			}
 			if ((!(this.PstStorage == null)))
 				PstStorage.Dispose();
 			string message;
-			if ((this.abortRequested == true))
+			if ((this.abortRequested == true || this.errorCount > 0))
 				message = StringResources.GetString(21748);
 			else
 				message = StringResources.GetString(21787);

@@ -51,6 +51,7 @@ namespace PSTConverterWizard
 					}
 					catch
 					{
+						throw;
 					}
 					try
 					{
@@ -118,6 +119,7 @@ namespace PSTConverterWizard
 			}
 			catch
 			{
+				throw;
 			}
 		}
 
@@ -158,7 +160,7 @@ namespace PSTConverterWizard
 					{
 						text,
 						value2.ToString(),
-						message.Subject,
+						message.Subject.Replace(value2.ToString(), this.DoubleCommas),
 						value2.ToString(),
 						value3.ToString()
 					});
@@ -296,7 +298,7 @@ namespace PSTConverterWizard
 					{
 						text,
 						value2.ToString(),
-						message.Subject,
+						message.Subject.Replace(value2.ToString(), this.DoubleCommas),
 						value2.ToString(),
 						value3.ToString()
 					});

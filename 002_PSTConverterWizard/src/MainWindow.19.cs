@@ -70,7 +70,7 @@ namespace PSTConverterWizard
                                         if (iIdx != -1)
                                         { 
                                             sDec = sDec.Substring(0, iIdx - 1);
-                                            sDec = sDec.Replace('"', '\0');
+                                            sDec = sDec.Replace("\"", "");
                                             sHost = sDec;
                                         }
                                     }
@@ -112,7 +112,7 @@ namespace PSTConverterWizard
                                 {
                                     blNote = false;
                                     int iEnd = sLines.IndexOf(StringResources.GetString(26426), 0);
-                                    string sTemp = sLines.Substring(0, iEnd - 3);
+                                    string sTemp = sLines.Substring(0, Math.Max(0, iEnd - 3));
                                     sNote += sTemp;
                                 }
                                 else
@@ -315,7 +315,7 @@ namespace PSTConverterWizard
                                         if (iIdx != -1)
                                         { 
                                             sDec = sDec.Substring(0, iIdx - 1);
-                                            sDec = sDec.Replace('"', '\0');
+                                            sDec = sDec.Replace("\"", "");
                                             sHost = sDec;
                                         }
                                     }

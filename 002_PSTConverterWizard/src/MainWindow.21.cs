@@ -159,8 +159,8 @@ namespace PSTConverterWizard
                                     return null;
                                 }
 
-                                if (strLineRead.IndexOf("FN:", 0, StringComparison.CurrentCultureIgnoreCase) != -1 ||
-                                    strLineRead.IndexOf("N:", 0, StringComparison.CurrentCultureIgnoreCase) != -1)
+                                if (!blValidDate && (strLineRead.IndexOf("FN:", 0, StringComparison.CurrentCultureIgnoreCase) != -1 ||
+                                    strLineRead.IndexOf("N:", 0, StringComparison.CurrentCultureIgnoreCase) != -1))
                                 {
                                     if (bDistList && (_strEmailDisplaRetrieve.Length == 0))
                                     {
@@ -419,7 +419,7 @@ namespace PSTConverterWizard
                                                     strMonth = strTempString.Substring(0, iTempIndex);
 
                                                     if (strMonth.Length > 2)
-                                                        strMonth = strYear.Substring(0, 2);
+                                                        strMonth = strMonth.Substring(0, 2);
 
                                                     strTempString = strTempString.Remove(0, iTempIndex + 1);
                                                 }

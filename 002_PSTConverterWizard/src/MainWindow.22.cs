@@ -39,10 +39,10 @@ namespace PSTConverterWizard
                     DateTime dateTime2 = this.dateTimePicker1.Value;
                     DateTime d = new DateTime(dateTime1.Year, dateTime1.Month, dateTime1.Day);
                     DateTime d2 = new DateTime(startDate.Year, startDate.Month, startDate.Day);
-                    // A day passes if it is on or after dateTimePicker2's day and strictly before
-                    // dateTimePicker1's day. With pickers of 10 and 12 March, 11 March passes and
-                    // 12 March fails.
-                    if ((DateTime.Compare(d2, d) >= 0) && (DateTime.Compare(d2, new DateTime(dateTime2.Year, dateTime2.Month, dateTime2.Day)) < 0))
+                    // A day passes if it is on or after dateTimePicker2's day and on or before
+                    // dateTimePicker1's day. With pickers of 10 and 12 March, 12 March passes and
+                    // 13 March fails.
+                    if ((DateTime.Compare(d2, d) >= 0) && (DateTime.Compare(d2, new DateTime(dateTime2.Year, dateTime2.Month, dateTime2.Day)) <= 0))
                     {
                         ++num2;
                     }
@@ -60,7 +60,7 @@ namespace PSTConverterWizard
                     DateTime dateTime2 = this.dateTimePicker1.Value;
                     DateTime d = new DateTime(dateTime1.Year, dateTime1.Month, dateTime1.Day);
                     DateTime d2 = new DateTime(dateTime.Year, dateTime.Month, dateTime.Day);
-                    if ((DateTime.Compare(d2, d) >= 0) && (DateTime.Compare(d2, new DateTime(dateTime2.Year, dateTime2.Month, dateTime2.Day)) < 0))
+                    if ((DateTime.Compare(d2, d) >= 0) && (DateTime.Compare(d2, new DateTime(dateTime2.Year, dateTime2.Month, dateTime2.Day)) <= 0))
                     {
                         ++num2;
                     }
@@ -231,7 +231,7 @@ namespace PSTConverterWizard
                     DateTime dateTime2 = this.dateTimePicker1.Value;
                     DateTime d = new DateTime(dateTime1.Year, dateTime1.Month, dateTime1.Day);
                     DateTime d2 = new DateTime(deliveryTime.Year, deliveryTime.Month, deliveryTime.Day);
-                    if ((DateTime.Compare(d2, d) >= 0) && (DateTime.Compare(d2, new DateTime(dateTime2.Year, dateTime2.Month, dateTime2.Day)) < 0))
+                    if ((DateTime.Compare(d2, d) >= 0) && (DateTime.Compare(d2, new DateTime(dateTime2.Year, dateTime2.Month, dateTime2.Day)) <= 0))
                     {
                         ++num2;
                     }

@@ -63,10 +63,10 @@ namespace PSTConverterWizard
                         // and entry C:\data\a\b.txt give a\b.txt, which becomes a/b.txt below.
                         entryName = fullPath.Remove(0, directoryToZipPath.Length + 1);
                         entryName = entryName.Replace("\\", "/");
-                        // An entry counts as a folder only when its attributes equal
-                        // FileAttributes.Directory alone. Such names get a trailing slash, as in
+                        // An entry counts as a folder when its attributes hold
+                        // FileAttributes.Directory. Such names get a trailing slash, as in
                         // a/, and no data.
-                        if (entryInfo.Attributes == FileAttributes.Directory)
+                        if ((entryInfo.Attributes & FileAttributes.Directory) == FileAttributes.Directory)
                         {
                             entryName += "/";
                         }
@@ -98,7 +98,7 @@ namespace PSTConverterWizard
                         int fileSize = 0;
                         try
                         {
-                            if (entryInfo.Attributes != FileAttributes.Directory)
+                            if ((entryInfo.Attributes & FileAttributes.Directory) != FileAttributes.Directory)
                             {
                                 string filePath = entryPath;
                                 byte[] fileBytes = File.ReadAllBytes(filePath);
@@ -122,6 +122,10 @@ namespace PSTConverterWizard
                         }
                         catch
                         {
+                            // A file that cannot be read gets the zero CRC of empty data, as a folder does,
+                            // so the fields after it keep their places.
+                            byte[] emptyCrc = new byte[4];
+                            zipStream.Write(emptyCrc, 0, 4);
                         }
                         // All-ones compressed and uncompressed sizes tell readers to take both
                         // sizes from the ZIP64 extra field written after the name.
@@ -178,7 +182,7 @@ namespace PSTConverterWizard
                         // the header. A local entry takes 30 fixed bytes plus the name, 20 extra
                         // bytes and the data, so a 100-byte file named a.txt moves the next offset
                         // on by 155.
-                        if (entryInfo.Attributes != FileAttributes.Directory)
+                        if ((entryInfo.Attributes & FileAttributes.Directory) != FileAttributes.Directory)
                         {
                             string filePath = entryPath;
                             byte[] fileBytes = File.ReadAllBytes(filePath);
@@ -222,7 +226,7 @@ namespace PSTConverterWizard
                         string fullPath = entryPath;
                         entryName = fullPath.Remove(0, directoryToZipPath.Length + 1);
                         entryName = entryName.Replace("\\", "/");
-                        if (entryInfo.Attributes == FileAttributes.Directory)
+                        if ((entryInfo.Attributes & FileAttributes.Directory) == FileAttributes.Directory)
                         {
                             entryName += "/";
                         }
@@ -246,7 +250,7 @@ namespace PSTConverterWizard
                         int fileSize = 0;
                         try
                         {
-                            if (entryInfo.Attributes != FileAttributes.Directory)
+                            if ((entryInfo.Attributes & FileAttributes.Directory) != FileAttributes.Directory)
                             {
                                 string filePath = entryPath;
                                 byte[] fileBytes = File.ReadAllBytes(filePath);
@@ -267,6 +271,8 @@ namespace PSTConverterWizard
                         }
                         catch
                         {
+                            byte[] emptyCrc = new byte[4];
+                            zipStream.Write(emptyCrc, 0, 4);
                         }
                         byte[] placeholderSizes = new byte[] {
                             255,

@@ -103,10 +103,10 @@ namespace PSTConverterWizard
 										cell = cell + StringResources.GetString(34138) + quote + contentId + quote + StringResources.GetString(21167);
 									}
 									cell = cell + StringResources.GetString(34185) + quote + attachment.MimeTag.ToString() + quote + StringResources.GetString(21167);
-									cell = cell + StringResources.GetString(34236) + quote + fileName + quote + StringResources.GetString(21167);
+									cell = cell + StringResources.GetString(34236) + quote + System.Net.WebUtility.HtmlEncode(fileName) + quote + StringResources.GetString(21167);
 									string relativePath = savedPath.Remove(0, outputPathTextBox.Text.ToString().Length + 1);
 									relativePath = relativePath.Replace(StringResources.GetString(4210), StringResources.GetString(18936));
-									cell = cell + StringResources.GetString(34273) + quote + relativePath + quote + StringResources.GetString(34308);
+									cell = cell + StringResources.GetString(34273) + quote + System.Net.WebUtility.HtmlEncode(relativePath) + quote + StringResources.GetString(34308);
 									attachmentRows += cell;
 								}
 							}
@@ -139,10 +139,10 @@ namespace PSTConverterWizard
 								string sizeText = length.ToString(StringResources.GetString(34074));
 								cell = cell + StringResources.GetString(34079) + quote + sizeText + quote + StringResources.GetString(21167);
 								cell = cell + StringResources.GetString(34185) + quote + attachment.ContentType.MediaType.ToString() + quote + StringResources.GetString(21167);
-								cell = cell + StringResources.GetString(34236) + quote + attachment.Name + quote + StringResources.GetString(21167);
+								cell = cell + StringResources.GetString(34236) + quote + System.Net.WebUtility.HtmlEncode(attachment.Name) + quote + StringResources.GetString(21167);
 								string relativePath = savedPath.Remove(0, outputPathTextBox.Text.ToString().Length + 1);
 								relativePath = relativePath.Replace(StringResources.GetString(4210), StringResources.GetString(18936));
-								cell = cell + StringResources.GetString(34273) + quote + relativePath + quote + StringResources.GetString(34308);
+								cell = cell + StringResources.GetString(34273) + quote + System.Net.WebUtility.HtmlEncode(relativePath) + quote + StringResources.GetString(34308);
 								attachmentRows += cell;
 							}
 						}
@@ -209,8 +209,8 @@ namespace PSTConverterWizard
 						string user = mailMessage.CC[index].User;
 						string address = mailMessage.CC[index].Address;
 						replacement += StringResources.GetString(34628);
-						replacement = replacement + StringResources.GetString(33091) + quote + address + quote + StringResources.GetString(21167);
-						replacement = replacement + StringResources.GetString(34699) + quote + user + quote + StringResources.GetString(21167);
+						replacement = replacement + StringResources.GetString(33091) + quote + System.Net.WebUtility.HtmlEncode(address) + quote + StringResources.GetString(21167);
+						replacement = replacement + StringResources.GetString(34699) + quote + System.Net.WebUtility.HtmlEncode(user) + quote + StringResources.GetString(21167);
 						replacement += StringResources.GetString(34754);
 					}
 					if (mailMessage.CC.Count > 0)
@@ -241,8 +241,8 @@ namespace PSTConverterWizard
 						string user = mailMessage.From[index].User;
 						string address = mailMessage.From[index].Address;
 						replacement += StringResources.GetString(34628);
-						replacement = replacement + StringResources.GetString(33091) + quote + address + quote + StringResources.GetString(21167);
-						replacement = replacement + StringResources.GetString(34699) + quote + user + quote + StringResources.GetString(21167);
+						replacement = replacement + StringResources.GetString(33091) + quote + System.Net.WebUtility.HtmlEncode(address) + quote + StringResources.GetString(21167);
+						replacement = replacement + StringResources.GetString(34699) + quote + System.Net.WebUtility.HtmlEncode(user) + quote + StringResources.GetString(21167);
 						replacement += StringResources.GetString(34754);
 					}
 					replacement += StringResources.GetString(35014);
@@ -265,8 +265,8 @@ namespace PSTConverterWizard
 						string user = mailMessage.To[index].User;
 						string address = mailMessage.To[index].Address;
 						replacement += StringResources.GetString(34628);
-						replacement = replacement + StringResources.GetString(33091) + quote + address + quote + StringResources.GetString(21167);
-						replacement = replacement + StringResources.GetString(34699) + quote + user + quote + StringResources.GetString(21167);
+						replacement = replacement + StringResources.GetString(33091) + quote + System.Net.WebUtility.HtmlEncode(address) + quote + StringResources.GetString(21167);
+						replacement = replacement + StringResources.GetString(34699) + quote + System.Net.WebUtility.HtmlEncode(user) + quote + StringResources.GetString(21167);
 						replacement += StringResources.GetString(34754);
 					}
 					replacement += StringResources.GetString(35176);
@@ -284,7 +284,7 @@ namespace PSTConverterWizard
 					endIndex += endTag.Length;
 					content = content.Remove(startIndex, endIndex - startIndex);
 					string replacement = string.Empty;
-					replacement = startTag + StringResources.GetString(31494) + mapiMessage.Subject + endTag;
+					replacement = startTag + StringResources.GetString(31494) + System.Net.WebUtility.HtmlEncode(mapiMessage.Subject) + endTag;
 					content = content.Insert(startIndex, replacement);
 				}
 				catch
@@ -359,6 +359,7 @@ namespace PSTConverterWizard
 			}
 			catch
 			{
+				throw;
 			}
 		}
 

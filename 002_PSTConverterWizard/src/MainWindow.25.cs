@@ -322,7 +322,7 @@ namespace PSTConverterWizard
                                 StringResources.GetString(21167));
                     }
                 }
-                else if (text.IndexOf(StringResources.GetString(31373), 0) > 0)
+                else if (text.IndexOf(StringResources.GetString(31373), 0) >= 0)
                 {
                     text =
                         text.Replace(StringResources.GetString(37473),

@@ -163,12 +163,15 @@ namespace PSTConverterWizard
                             null
                             );
                     }
-                    catch
-                    { }
+                    catch (Exception ex)
+                    {
+                        errorCount++;
+                        AppendLogLine(ex.Message);
+                    }
                 }//End for              
                 
                 string sTemp;
-                if (abortRequested)
+                if (abortRequested || errorCount > 0)
                     sTemp = StringResources.GetString(21748);
                 else
                     sTemp = StringResources.GetString(21787);
@@ -365,12 +368,15 @@ namespace PSTConverterWizard
                             null
                             );
                     }
-                    catch
-                    { }
+                    catch (Exception ex)
+                    {
+                        errorCount++;
+                        AppendLogLine(ex.Message);
+                    }
                 }//End for                
 
                 string sTemp;
-                if (abortRequested)
+                if (abortRequested || errorCount > 0)
                     sTemp = StringResources.GetString(21748);
                 else
                     sTemp = StringResources.GetString(21787);
@@ -567,12 +573,15 @@ namespace PSTConverterWizard
                             null
                             );
                     }
-                    catch
-                    { }
+                    catch (Exception ex)
+                    {
+                        errorCount++;
+                        AppendLogLine(ex.Message);
+                    }
                 }//End for                
 
                 string sTemp;
-                if (abortRequested)
+                if (abortRequested || errorCount > 0)
                     sTemp = StringResources.GetString(21748);
                 else
                     sTemp = StringResources.GetString(21787);

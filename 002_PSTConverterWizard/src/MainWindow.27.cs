@@ -145,13 +145,15 @@ namespace PSTConverterWizard
                         }
                         ReadFolderStructure(i, 19, null, null, null, strTargetDirectory, srcMboxFiles[i].ToString(), "", null, null, null, null);
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        errorCount++;
+                        AppendLogLine(ex.Message);
                     }
                 }
 
                 string strMessage;
-                if (abortRequested == true)
+                if (abortRequested == true || errorCount > 0)
                     strMessage = StringResources.GetString(21748);
                 else
                     strMessage = StringResources.GetString(21787);
@@ -421,8 +423,10 @@ namespace PSTConverterWizard
                         }
                         ReadFolderStructure(i, 22, null, null, null, strTargetDirectory, srcMboxFiles[i].ToString(), "", null, null, null, null);
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        errorCount++;
+                        AppendLogLine(ex.Message);
                     }
                 }
 
@@ -464,7 +468,7 @@ namespace PSTConverterWizard
                 }
 
                 string strMessage;
-                if (abortRequested == true)
+                if (abortRequested == true || errorCount > 0)
                     strMessage = StringResources.GetString(21748);
                 else
                     strMessage = StringResources.GetString(21787);

@@ -53,7 +53,7 @@ namespace PSTConverterWizard
 
                                 if (strDirectoryName.Length > 5)
                                 {
-                                    string strLast = strDirectoryName.Substring(strDirectoryName.Length - 5, 5);
+                                    string strLast = strDirectoryName.Substring(strDirectoryName.Length - 6, 6);
                                     if (strLast == "_issue")
                                         strDirectoryName = strDirectoryName.Replace("_issue", "");
                                 }
@@ -98,7 +98,7 @@ namespace PSTConverterWizard
 
                             if (strCheckPath.Length > 5)
                             {
-                                string strLast = strCheckPath.Substring(strCheckPath.Length - 5, 5);
+                                string strLast = strCheckPath.Substring(strCheckPath.Length - 6, 6);
                                 if (strLast == "_issue")
                                     strCheckPath = strCheckPath.Replace("_issue", "");
                             }
@@ -152,8 +152,10 @@ namespace PSTConverterWizard
 
                         ReadFolderStructure(iCounter, 6, null, null, null, strDirectoryName, srcMboxFiles[iCounter].ToString(), "", null, null, null, null);
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        errorCount++;
+                        AppendLogLine(ex.Message);
                     }
                 }
 
@@ -233,6 +235,7 @@ namespace PSTConverterWizard
                 }
                 catch
                 {
+                    throw;
                 }
 
 
@@ -251,6 +254,7 @@ namespace PSTConverterWizard
                 }
                 catch
                 {
+                    throw;
                 }
                 
                 string strFileNameOnly = string.Empty;
@@ -288,7 +292,7 @@ namespace PSTConverterWizard
 
                                 if (strDirectoryName.Length > 5)
                                 {
-                                    string strLast = strDirectoryName.Substring(strDirectoryName.Length - 5, 5);
+                                    string strLast = strDirectoryName.Substring(strDirectoryName.Length - 6, 6);
                                     if (strLast == "_issue")
                                         strDirectoryName = strDirectoryName.Replace("_issue", "");
                                 }
@@ -334,7 +338,7 @@ namespace PSTConverterWizard
 
                             if (strCheckPath.Length > 5)
                             {
-                                string strLast = strCheckPath.Substring(strCheckPath.Length - 5, 5);
+                                string strLast = strCheckPath.Substring(strCheckPath.Length - 6, 6);
                                 if (strLast == "_issue")
                                     strCheckPath = strCheckPath.Replace("_issue", "");
                             }
@@ -388,8 +392,10 @@ namespace PSTConverterWizard
 
                         ReadFolderStructure(iCounter, 7, null, null, null, strDirectoryName, srcMboxFiles[iCounter].ToString(), "", null, null, null, null);
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        errorCount++;
+                        AppendLogLine(ex.Message);
                     }
                 }
 

@@ -20,6 +20,7 @@ namespace PSTConverterWizard
                 }
                 catch (Exception)
                 {
+                    throw;
                 }
 
                 try
@@ -35,6 +36,7 @@ namespace PSTConverterWizard
                 }
                 catch
                 {
+                    throw;
                 }
 
                 int nLength = strSourceDirectory.Length;
@@ -188,8 +190,10 @@ namespace PSTConverterWizard
                         continue;
 
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        errorCount++;
+                        AppendLogLine(ex.Message);
                     }
                 }//for ( int k = 0; k < srcMboxFiles.Count; k++ )
 
@@ -204,7 +208,7 @@ namespace PSTConverterWizard
 
                 string strMsg = string.Empty;
 
-                if (abortRequested == true)
+                if (abortRequested == true || errorCount > 0)
                     strMsg = StringResources.GetString(21748);
                 else
                     strMsg = StringResources.GetString(21787);
@@ -283,6 +287,7 @@ namespace PSTConverterWizard
                 }
                 catch (Exception)
                 {
+                    throw;
                 }
 
                 try
@@ -298,6 +303,7 @@ namespace PSTConverterWizard
                 }
                 catch
                 {
+                    throw;
                 }
 
                 int nSourceLength = strSourceDirectory.Length;
@@ -434,8 +440,10 @@ namespace PSTConverterWizard
 
                         ReadFolderStructure(nFile, 20, null, null, null, strTargetFolder, srcMboxFiles[nFile].ToString(), string.Empty, null, null, null, null);
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        errorCount++;
+                        AppendLogLine(ex.Message);
                     }
                 }
 
@@ -447,7 +455,7 @@ namespace PSTConverterWizard
                 {
                 }
 
-                string strResult = abortRequested == true ? StringResources.GetString(21748) : StringResources.GetString(21787);
+                string strResult = abortRequested == true || errorCount > 0 ? StringResources.GetString(21748) : StringResources.GetString(21787);
 
                 strResult = strResult + StringResources.GetString(21856) + outputPathTextBox.Text.Trim();
 

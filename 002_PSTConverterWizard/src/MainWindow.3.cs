@@ -65,7 +65,7 @@ namespace PSTConverterWizard
 									{
 										try
 										{
-											flag = text2.IndexOf(accountNames[j], 0, text2.Length, StringComparison.OrdinalIgnoreCase) == 0;
+											flag = string.Equals(text2, accountNames[j], StringComparison.OrdinalIgnoreCase);
 											if (flag)
 											{
 												flag2 = true;
@@ -653,8 +653,8 @@ namespace PSTConverterWizard
 													serviceComboBox.Enabled = false;
 													mailboxCombo.Enabled = false;
 												}
+												workerThread.Start();
 											}
-											workerThread.Start();
 										}
 										else
 										{
@@ -684,8 +684,8 @@ namespace PSTConverterWizard
 														serviceComboBox.Enabled = false;
 														mailboxCombo.Enabled = false;
 													}
+													workerThread.Start();
 												}
-												workerThread.Start();
 											}
 										}
 									}

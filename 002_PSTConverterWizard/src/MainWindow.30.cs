@@ -138,8 +138,10 @@ namespace PSTConverterWizard
 
                         ReadFolderStructure(i, 4, null, null, null, mdbFolderPath, srcMboxFiles[i].ToString(), string.Empty, null, null, null, null);
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        errorCount++;
+                        AppendLogLine(ex.Message);
                     }
                 }
 
@@ -150,7 +152,7 @@ namespace PSTConverterWizard
                 }
 
                 string strMessage;
-                if (abortRequested == true)
+                if (abortRequested == true || errorCount > 0)
                     strMessage = StringResources.GetString(21748);
                 else
                     strMessage = StringResources.GetString(21787);
@@ -525,8 +527,10 @@ namespace PSTConverterWizard
                         pathValue = strSourceDirectory.Length;
                         ReadFolderStructure(i, 9, null, null, null, mdbFolderPath, srcMboxFiles[i].ToString(), string.Empty, null, null, null, null);
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        errorCount++;
+                        AppendLogLine(ex.Message);
                     }
                 }
                 try
@@ -593,7 +597,7 @@ namespace PSTConverterWizard
                 }
 
                 string strMessage;
-                if (abortRequested == true)
+                if (abortRequested == true || errorCount > 0)
                     strMessage = StringResources.GetString(21748);
                 else
                     strMessage = StringResources.GetString(21787);

@@ -140,8 +140,10 @@ namespace PSTConverterWizard
 
                         }
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        errorCount++;
+                        AppendLogLine(ex.Message);
                     }
                 }
 
@@ -187,12 +189,12 @@ namespace PSTConverterWizard
                 string strLogPath4 = strInstallationPath + @"\NSFConverter.log";
                 if (File.Exists(strLogPath4))
                 {
-                    Process p4 = Process.Start("REGEDIT.EXE", strLogPath4);
+                    Process p4 = Process.Start("explorer.exe", strLogPath4);
                 }
 
                 if (System.IO.Directory.Exists(dest_path))
                 {
-                    Process p2 = Process.Start("REGEDIT.EXE", dest_path);
+                    Process p2 = Process.Start("explorer.exe", dest_path);
                 }
 
                 try
@@ -372,8 +374,10 @@ namespace PSTConverterWizard
 
                         }
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        errorCount++;
+                        AppendLogLine(ex.Message);
                     }
                 }
                 if (mboxWriter != null)
@@ -422,12 +426,12 @@ namespace PSTConverterWizard
                 string strLogPath4 = strInstallationPath + @"\NSFConverter.log";
                 if (File.Exists(strLogPath4))
                 {
-                    Process p4 = Process.Start("REGEDIT.EXE", strLogPath4);
+                    Process p4 = Process.Start("explorer.exe", strLogPath4);
                 }
 
                 if (System.IO.Directory.Exists(dest_path))
                 {
-                    Process p2 = Process.Start("REGEDIT.EXE", dest_path);
+                    Process p2 = Process.Start("explorer.exe", dest_path);
                 }
 
                 try
@@ -563,7 +567,8 @@ namespace PSTConverterWizard
             if (System.IO.File.Exists(@"\Systools-monthly_eng.pdf"))
             {
                 Process run1 = Process.Start(@"\Systools-monthly_eng.pdf", exportArguments);
-                run1.WaitForExit();
+                if (run1 != null)
+                    run1.WaitForExit();
                 bool res4 = delete_file_function();
                 bool res2 = InitializeDefaults();
             }

@@ -21,7 +21,7 @@ namespace PSTConverterWizard
             {
                 string str = string.Empty;
 
-                string[] dirs = Directory.GetDirectories(directory, "*.pst", SearchOption.TopDirectoryOnly);
+                string[] dirs = Directory.GetDirectories(directory, "*", SearchOption.TopDirectoryOnly);
 
                 for (int i = 0; i < dirs.Length; i++)
                 {
@@ -42,7 +42,14 @@ namespace PSTConverterWizard
                     #region get folders
 
 
-                    string[] files = Directory.GetFiles(str, "*.pst", SearchOption.AllDirectories);
+                    string[] files = new string[0];
+                    try
+                    {
+                        files = Directory.GetFiles(str, "*", SearchOption.AllDirectories);
+                    }
+                    catch
+                    {
+                    }
 
                     if (files.Length > 0)
                     {

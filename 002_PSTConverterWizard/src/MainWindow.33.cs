@@ -72,38 +72,32 @@ namespace PSTConverterWizard
             string separator = StringResources.GetString(4210);
             if (source.EndsWith(separator))
                 source = source.Substring(0, source.Length - separator.Length);
-            try
+            engineMode = mode;
+            engineSource = source;
+            engineRoot = mode == 22 ? outputPathTextBox.Text + StringResources.GetString(4210) + StringResources.GetString(45430) + Path.DirectorySeparatorChar + fileIndex : targetFolder;
+            enginePst = pstFolder;
+            engineSplits = ExportedCount;
+            engineEws = exchangeFolder;
+            if (mode == 21)
             {
-                engineMode = mode;
-                engineSource = source;
-                engineRoot = mode == 22 ? outputPathTextBox.Text + StringResources.GetString(4210) + StringResources.GetString(45430) + Path.DirectorySeparatorChar + fileIndex : targetFolder;
-                enginePst = pstFolder;
-                engineSplits = ExportedCount;
-                engineEws = exchangeFolder;
-                if (mode == 21)
+                this.chilkatImap = chilkatImap;
+                asposeImapClient = asposeImap;
+            }
+            if (File.Exists(source))
+            {
+                ConvertStorage(source, "");
+            }
+            else
+            {
+                foreach (string file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
                 {
-                    this.chilkatImap = chilkatImap;
-                    asposeImapClient = asposeImap;
-                }
-                if (File.Exists(source))
-                {
-                    ConvertStorage(source, "");
-                }
-                else
-                {
-                    foreach (string file in Directory.GetFiles(source, "*.pst", SearchOption.AllDirectories))
-                    {
-                        if (file.ToLower().EndsWith(".pst") || file.ToLower().EndsWith(".ost"))
-                            ConvertStorage(file, Path.GetDirectoryName(file).Substring(source.Length).Trim('\\', '/').Replace('/', '\\'));
-                    }
-                }
-                if (mode == 22)
-                {
-                    ZipDirectory(engineRoot, Path.Combine(targetFolder, Path.GetFileNameWithoutExtension(source) + ".zip"));
+                    if (file.ToLower().EndsWith(".pst") || file.ToLower().EndsWith(".ost"))
+                        ConvertStorage(file, Path.GetDirectoryName(file).Substring(source.Length).Trim('\\', '/').Replace('/', '\\'));
                 }
             }
-            catch
+            if (mode == 22)
             {
+                ZipDirectory(engineRoot, Path.Combine(targetFolder, Path.GetFileNameWithoutExtension(source) + ".zip"));
             }
             AppendLogLine(StringResources.GetString(23323) + StringResources.GetString(15177) + sourcePath + StringResources.GetString(5781) + (totalCount - before));
             try
@@ -180,8 +174,10 @@ namespace PSTConverterWizard
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                errorCount++;
+                AppendLogLine(ex.Message);
                 return;
             }
 
@@ -197,8 +193,10 @@ namespace PSTConverterWizard
                     else
                         WriteItem(mapi.ToMapiMessageItem(), home, name);
                 }
-                catch
+                catch (Exception ex)
                 {
+                    errorCount++;
+                    AppendLogLine(ex.Message);
                 }
             }
 
@@ -342,32 +340,26 @@ namespace PSTConverterWizard
         {
             if (item is MapiCalendar && cbRECOVERYMAILDELETED.Checked && !MatchesCalendarDateFilter((MapiCalendar)item))
                 return;
-            try
+            if (engineMode == 0 && item != null)
+                itemPst.AddMapiMessageItem(item);
+            else if (engineMode == 6 && item is MapiContact)
             {
-                if (engineMode == 0 && item != null)
-                    itemPst.AddMapiMessageItem(item);
-                else if (engineMode == 6 && item is MapiContact)
-                {
-                    int written = 0;
-                    ExportContact((MapiContact)item, Path.Combine(home, name + ".html"), ref written);
-                    return;
-                }
-                else if (engineMode == 17 && item is MapiContact)
-                {
-                    using (FileStream vcf = new FileStream(Path.Combine(home, name + ".vcf"), FileMode.Append))
-                        ((MapiContact)item).Save(vcf, ContactSaveFormat.VCard);
-                }
-                else if (engineMode == 19 && item is MapiCalendar)
-                    File.AppendAllText(Path.Combine(home, name + ".csv"), CalendarToCsvRow((MapiCalendar)item) + Environment.NewLine);
-                else if (engineMode == 19 && item is MapiContact)
-                    File.AppendAllText(Path.Combine(home, name + ".csv"), ContactToCsvRow((MapiContact)item) + Environment.NewLine);
-                else
-                    return;
-                totalCount++;
+                int written = 0;
+                ExportContact((MapiContact)item, Path.Combine(home, name + ".html"), ref written);
+                return;
             }
-            catch
+            else if (engineMode == 17 && item is MapiContact)
             {
+                using (FileStream vcf = new FileStream(Path.Combine(home, name + ".vcf"), FileMode.Append))
+                    ((MapiContact)item).Save(vcf, ContactSaveFormat.VCard);
             }
+            else if (engineMode == 19 && item is MapiCalendar)
+                File.AppendAllText(Path.Combine(home, name + ".csv"), CalendarToCsvRow((MapiCalendar)item) + Environment.NewLine);
+            else if (engineMode == 19 && item is MapiContact)
+                File.AppendAllText(Path.Combine(home, name + ".csv"), ContactToCsvRow((MapiContact)item) + Environment.NewLine);
+            else
+                return;
+            totalCount++;
         }
 
         private void WritePdf(string path, MailMessage mail, MapiMessage mapi)

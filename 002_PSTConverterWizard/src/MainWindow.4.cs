@@ -79,7 +79,7 @@ namespace PSTConverterWizard
         {
             RemoteCertificateValidationCallback previousCallback = ServicePointManager.ServerCertificateValidationCallback;
             if (certificateCallback == null)
-                certificateCallback = new RemoteCertificateValidationCallback(AcceptAnyCertificate);
+                certificateCallback = new RemoteCertificateValidationCallback(AcceptValidCertificate);
             ServicePointManager.ServerCertificateValidationCallback = (RemoteCertificateValidationCallback)Delegate.Combine(previousCallback, certificateCallback);
         }
 

@@ -470,7 +470,7 @@ namespace PSTConverterWizard
                 if (progressLabel.InvokeRequired)
                 {
                     MainWindow.StatusUpdateHandler thr = new MainWindow.StatusUpdateHandler(SetInfoText);
-                    this.Invoke(thr, new object[] { text });
+                    this.Invoke(thr, new object[] { text, hide });
                 }
                 else if (hide)
                 {
@@ -564,8 +564,8 @@ namespace PSTConverterWizard
             }
 
             // Second pass over the same codes, on its own UI-thread check. The error cases set the
-            // label again, and 0, 1 and values above 1 get completion text that the first block
-            // never sets.
+            // label again (-2 keeps the Outlook mode's own explanation), and 0, 1 and values above 1
+            // get completion text that the first block never sets.
             try
             {
                 if (statusLabel.InvokeRequired)
@@ -582,7 +582,8 @@ namespace PSTConverterWizard
                 else if (value == -2)
                 {
                     statusLabel.Visible = true;
-                    statusLabel.Text = "Conversion terminated because requested resource is not accessible on the server.";
+                    if (currentMode != "Microsoft Outlook")
+                        statusLabel.Text = "Conversion terminated because requested resource is not accessible on the server.";
                     progressBar.Visible = false;
                 }
                 else if (value == -3)

@@ -186,14 +186,11 @@ namespace PSTConverterWizard
                 }
                 catch (Exception)
                 {
-                    if (Client == null) 
-                    {
-                        message = Bootstrap.StringResources.GetString(18580);
-                        buttons = MessageBoxButtons.OK;
-                        DialogResult result3 = System.Windows.Forms.MessageBox.Show(message, messageCaption, buttons, MessageBoxIcon.Warning);
-                        ResetUi(); 
-                        return;
-                    }
+                    message = Bootstrap.StringResources.GetString(18580);
+                    buttons = MessageBoxButtons.OK;
+                    DialogResult result3 = System.Windows.Forms.MessageBox.Show(message, messageCaption, buttons, MessageBoxIcon.Warning);
+                    ResetUi(); 
+                    return;
                 }
                 StartOffice365Sync();
 
@@ -314,14 +311,11 @@ namespace PSTConverterWizard
                 }
                 catch (Exception)
                 {
-                    if (Client == null)
-                    {
-                        message = Bootstrap.StringResources.GetString(18939);
-                        buttons = MessageBoxButtons.OK;
-                        System.Windows.Forms.MessageBox.Show(message, messageCaption, buttons, MessageBoxIcon.Warning);
-                        ResetUi(); 
-                        return;
-                    }
+                    message = Bootstrap.StringResources.GetString(18939);
+                    buttons = MessageBoxButtons.OK;
+                    System.Windows.Forms.MessageBox.Show(message, messageCaption, buttons, MessageBoxIcon.Warning);
+                    ResetUi(); 
+                    return;
                 }
                 StartExchangeSync();
 

@@ -380,10 +380,12 @@ namespace PSTConverterWizard
 				}
 				catch
 				{
+					throw;
 				}
 			}
 			catch
 			{
+				throw;
 			}
 		}
 

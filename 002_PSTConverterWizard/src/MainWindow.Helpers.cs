@@ -52,10 +52,10 @@ namespace PSTConverterWizard
             }
         }
 
-        /// <summary>Accepts every server certificate (see BypassCertificateError).</summary>
-        private static bool AcceptAnyCertificate(object sender, X509Certificate certificate, X509Chain chain, SslPolicyErrors sslPolicyErrors)
+        /// <summary>Accepts a server certificate that passed the standard checks (see BypassCertificateError).</summary>
+        private static bool AcceptValidCertificate(object sender, X509Certificate certificate, X509Chain chain, SslPolicyErrors sslPolicyErrors)
         {
-            return true;
+            return sslPolicyErrors == SslPolicyErrors.None;
         }
     }
 }

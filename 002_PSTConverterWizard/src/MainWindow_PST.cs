@@ -147,13 +147,15 @@ namespace PSTConverterWizard
                         ReadFolderStructure(mboxi, 2, null, null, null, strDestDir, srcMboxFiles[mboxi].ToString(), "", null, null, null, null);
                         #endregion
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        errorCount++;
+                        AppendLogLine(ex.Message);
                     }
                 }
 
                 #region Information
-                if (abortRequested)
+                if (!abortRequested && errorCount == 0)
                     strMsgFilePath = "All Files converted." + "\n" + "\n";
                 else
                     strMsgFilePath = "Some of the Files are converted.";
@@ -346,13 +348,15 @@ namespace PSTConverterWizard
                         ReadFolderStructure(mboxi, 1, null, null, null, strDestDir, srcMboxFiles[mboxi].ToString(), "", null, null, null, null);
                         #endregion
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        errorCount++;
+                        AppendLogLine(ex.Message);
                     }
                 }
                 #endregion
                 #region Information
-                if (abortRequested)
+                if (!abortRequested && errorCount == 0)
                     strMsgFilePath = "All Files converted." + "\n" + "\n";
                 else
                     strMsgFilePath = "Some of the Files are converted.";
@@ -548,13 +552,15 @@ namespace PSTConverterWizard
                         ReadFolderStructure(mboxi, 5, null, null, null, strDestDir, srcMboxFiles[mboxi].ToString(), "", null, null, null, null);
                         #endregion
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        errorCount++;
+                        AppendLogLine(ex.Message);
                     }
                 }
                 #endregion
                 #region Information
-                if (abortRequested)
+                if (!abortRequested && errorCount == 0)
                     strMsgFilePath = "All Files converted." + "\n" + "\n";
                 else
                     strMsgFilePath = "Some of the Files are converted.";

@@ -148,8 +148,8 @@ namespace PSTConverterWizard.Tests
 			}
 		}
 
-		// A run finds its folder (s23282 / time stamp, format 2341 / 18936 / source folder) when an earlier run made it;
-		// the server refuses to make a folder twice.
+		// A run finds its folder (time stamp, format 2341 / 18936 / source folder) and the source item's folder below the
+		// mailbox when an earlier run made them; the server refuses to make a folder twice.
 		[Theory]
 		[InlineData(1569)]
 		[InlineData(1590)]
@@ -159,7 +159,10 @@ namespace PSTConverterWizard.Tests
 			{
 				string mailbox = Mailbox(dir, "pstcw@example.com");
 				for (int second = 0; second < 60; second++)
-					Directory.CreateDirectory(Path.Combine(mailbox, "s23282", second + "2341s18936src"));
+				{
+					Directory.CreateDirectory(Path.Combine(mailbox, second + "2341s18936src"));
+					Directory.CreateDirectory(Path.Combine(mailbox, second + "2341s18936srcs18936"));
+				}
 				using (var window = Upload(dir, mode, "pstcw@example.com", "secret", w => Ui.Text(w, "outputNameTextBox", "exchange.example.com")))
 					Ui.Run(window);
 				Assert.Equal(Small, Subjects(mailbox));

@@ -161,7 +161,7 @@ namespace PSTConverterWizard
                 strMessage += "\r\n\r\nTarget folder path: " + outputPathTextBox.Text.Trim();
                 try
                 {
-                    string archfile = @"C:\ProgramData\" + outputPathTextBox.Text.Trim();
+                    string archfile = outputPathTextBox.Text.Trim();
                     AppendLogLine(archfile);
                     if (abortRequested == false)
                     {
@@ -476,7 +476,7 @@ namespace PSTConverterWizard
                 strMessage += "\r\n\r\nTarget folder path: " + outputPathTextBox.Text.Trim();
                 try
                 {
-                    string archfile = @"C:\ProgramData\" + outputPathTextBox.Text.Trim();
+                    string archfile = outputPathTextBox.Text.Trim();
                     AppendLogLine(archfile);
                     if (abortRequested == false)
                     {

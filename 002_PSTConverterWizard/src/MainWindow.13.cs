@@ -58,12 +58,7 @@ namespace PSTConverterWizard
                     }
                     else
                     {
-                        iEWSClient1.FolderExists(root, root_folder, out exchangeFolderInfo);
-
-                        if (exchangeFolderInfo == null)
-                        {
-                            exchangeFolderInfo = iEWSClient1.CreateFolder(root, root_folder);
-                        }
+                        FindOrCreateFolder(root, root_folder, ref exchangeFolderInfo);
                     }
                 }
 

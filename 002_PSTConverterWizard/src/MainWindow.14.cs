@@ -51,11 +51,7 @@ namespace PSTConverterWizard
                     }
                     else
                     {
-                        client.FolderExists(rootUri, strReportStatus, out this.exchangeFolderInfo);
-                        if (this.exchangeFolderInfo == null)
-                        {
-                            this.exchangeFolderInfo = client.CreateFolder(rootUri, strReportStatus);
-                        }
+                        this.FindOrCreateFolder(rootUri, strReportStatus, ref this.exchangeFolderInfo);
                     }
                 }
                 string lastAccountName = string.Empty;
@@ -711,11 +707,7 @@ namespace PSTConverterWizard
                                     {
                                         rootUri = StringResources.GetString(23282);
                                     }
-                                    this.Client.FolderExists(rootUri, fullFolderName, out mailFolder);
-                                    if (mailFolder == null)
-                                    {
-                                        mailFolder = this.Client.CreateFolder(rootUri, fullFolderName);
-                                    }
+                                    this.FindOrCreateFolder(rootUri, fullFolderName, ref mailFolder);
                                 }
                             }
                             catch

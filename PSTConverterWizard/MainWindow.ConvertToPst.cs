@@ -240,7 +240,7 @@ namespace PSTConverterWizard
 											  | inputFolderName_old.ToLower().EndsWith(StringResources.GetString(21532))
 											  | inputFolderName_old.ToLower().EndsWith(StringResources.GetString(21571))
 											  | inputFolderName_old.ToLower().EndsWith(StringResources.GetString(21612))
-											  | (inputFolderName_old.ToLower().EndsWith(StringResources.GetString(21631)) && c7d93bb608441687250bcabde87c96370 == 1)))
+											  | (inputFolderName_old.ToLower().EndsWith(StringResources.GetString(21631)) && extraInboxNameMatch == 1)))
 								{
 									nfolder = PstStorage.CreatePredefinedFolder(namefolder, StandardIpmFolder.Inbox);
 								}

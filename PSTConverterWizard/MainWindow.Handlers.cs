@@ -30,7 +30,7 @@ namespace PSTConverterWizard
         /// Folder used when a folder of the source's own name cannot be created on the server.
         /// </summary>
         string fallbackFolderName = StringResources.GetString(4805);
-        int c7d93bb608441687250bcabde87c96370;
+        int extraInboxNameMatch;
         string Directory_SourceDirectory;
         /// <summary>
         /// Set from runButton's Yes/No question (ConfirmOverwrite); ScanFolderTree stops when it is true.

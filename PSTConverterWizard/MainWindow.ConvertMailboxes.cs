@@ -21,10 +21,10 @@ namespace PSTConverterWizard
 
                         string strTargetDirectory = "";
                         string strLastSourceFolder = "";
-                        int iLoc = strSourceDirectory.ToString().LastIndexOf('\\');
+                        int iLoc = strSourceDirectory.LastIndexOf('\\');
                         if (iLoc != -1)
                         {
-                            strLastSourceFolder = strSourceDirectory.ToString().Substring(iLoc + 1);
+                            strLastSourceFolder = strSourceDirectory.Substring(iLoc + 1);
                             strTargetDirectory = strLastSourceFolder;
                             try
                             {
@@ -34,7 +34,7 @@ namespace PSTConverterWizard
                                 {
                                     string extn = strTargetDirectory.Substring(strTargetDirectory.Length - 5, 5);
 
-                                    if (extn.ToString() == ".msgs")
+                                    if (extn == ".msgs")
                                     {
                                         strTargetDirectory = strTargetDirectory.Replace(".msgs", "");
                                     }
@@ -80,7 +80,7 @@ namespace PSTConverterWizard
                             {
                                 string extn = strTreeName.Substring(strTreeName.Length - 5, 5);
 
-                                if (extn.ToString() == ".msgs")
+                                if (extn == ".msgs")
                                 {
                                     strTreeName = strTreeName.Replace(".msgs", "");
 
@@ -92,7 +92,7 @@ namespace PSTConverterWizard
                             strTreeName = "";
                         }
 
-                        iLoc = strSourceDirectory.ToString().LastIndexOf('\\');
+                        iLoc = strSourceDirectory.LastIndexOf('\\');
                         if (iLoc != -1)
                         {
                             while (true)
@@ -231,9 +231,9 @@ namespace PSTConverterWizard
                         if (iLoc != -1)
                         {
                             strCurrentFile = srcMboxFiles[i].ToString().Substring(iLoc + 1);
-                            iLoc = strCurrentFile.ToString().LastIndexOf('.');
+                            iLoc = strCurrentFile.LastIndexOf('.');
                             if (iLoc != -1)
-                                strCurrentFile = strCurrentFile.ToString().Substring(0, iLoc);
+                                strCurrentFile = strCurrentFile.Substring(0, iLoc);
                         }
 
                         bool blIsPst = false;
@@ -267,10 +267,10 @@ namespace PSTConverterWizard
                         string strTargetDirectory = "";
                         string extn = "";
                         string strLastSourceFolder = "";
-                        int iLoc1 = strSourceDirectory.ToString().LastIndexOf('\\');
+                        int iLoc1 = strSourceDirectory.LastIndexOf('\\');
                         if (iLoc1 != -1)
                         {
-                            strLastSourceFolder = strSourceDirectory.ToString().Substring(iLoc1 + 1);
+                            strLastSourceFolder = strSourceDirectory.Substring(iLoc1 + 1);
                             strTargetDirectory = strLastSourceFolder;
                             try
                             {
@@ -292,7 +292,7 @@ namespace PSTConverterWizard
                                         {
                                             extn = strTreeName.Substring(strTreeName.Length - 5, 5);
 
-                                            if (extn.ToString() == ".msgs")
+                                            if (extn == ".msgs")
                                             {
                                                 strTreeName = strTreeName.Replace(".msgs", "");
                                             }
@@ -353,7 +353,7 @@ namespace PSTConverterWizard
                                 {
                                     extn = strTreeName.Substring(strTreeName.Length - 5, 5);
 
-                                    if (extn.ToString() == ".msgs")
+                                    if (extn == ".msgs")
                                     {
                                         strTreeName = strTreeName.Replace(".msgs", "");
 
@@ -365,7 +365,7 @@ namespace PSTConverterWizard
                                 strTreeName = "";
                             }
 
-                            iLoc = strSourceDirectory.ToString().LastIndexOf('\\');
+                            iLoc = strSourceDirectory.LastIndexOf('\\');
                             if (iLoc != -1)
                             {
                                 while (true)
@@ -449,9 +449,9 @@ namespace PSTConverterWizard
 
                     String strMergedDirectory = StringResources.GetString(45372) + strFolderTimeStampName + "_Merged";
 
-                    String strOriginalPath = outputPathTextBox.Text.ToString() + StringResources.GetString(4210) + strMergedDirectory;
+                    String strOriginalPath = outputPathTextBox.Text + StringResources.GetString(4210) + strMergedDirectory;
 
-                    CreateReport(outputPathTextBox.Text.ToString(), strOriginalPath);
+                    CreateReport(outputPathTextBox.Text, strOriginalPath);
                 }
                 catch
                 {
@@ -459,7 +459,7 @@ namespace PSTConverterWizard
 
                 try
                 {
-                    String strTempDirectory = outputPathTextBox.Text.ToString() + StringResources.GetString(4210) + StringResources.GetString(45430);
+                    String strTempDirectory = outputPathTextBox.Text + StringResources.GetString(4210) + StringResources.GetString(45430);
                     ShowBusyState(-2);
                     Directory.Delete(strTempDirectory, true);
                 }

@@ -29,22 +29,22 @@ namespace PSTConverterWizard
                         if (iPos2 != -1)
                         {
                             strFileNameOnly = srcMboxFiles[iCounter].ToString().Substring(iPos2 + 1);
-                            iPos2 = strFileNameOnly.ToString().LastIndexOf('.');
+                            iPos2 = strFileNameOnly.LastIndexOf('.');
 
                             if (iPos2 != -1)
                             {
-                                strFileNameOnly = strFileNameOnly.ToString().Substring(0, iPos2);
+                                strFileNameOnly = strFileNameOnly.Substring(0, iPos2);
                             }
                         }
 
                         string strFolderName = string.Empty;
 
                         string strDirectoryName = string.Empty;
-                        int iPosition = strSourceDirectory.ToString().LastIndexOf('\\');
+                        int iPosition = strSourceDirectory.LastIndexOf('\\');
 
                         if (iPosition != -1)
                         {
-                            strFolderName = strSourceDirectory.ToString().Substring(iPosition + 1);
+                            strFolderName = strSourceDirectory.Substring(iPosition + 1);
                             strDirectoryName = strFolderName;
 
                             try
@@ -108,7 +108,7 @@ namespace PSTConverterWizard
                             strCheckPath = string.Empty;
                         }
 
-                        int iPosition3 = strSourceDirectory.ToString().LastIndexOf('\\');
+                        int iPosition3 = strSourceDirectory.LastIndexOf('\\');
 
                         if (iPosition3 != -1)
                         {
@@ -271,19 +271,19 @@ namespace PSTConverterWizard
                         if (iPos2 != -1)
                         {
                             strFileNameOnly = srcMboxFiles[iCounter].ToString().Substring(iPos2 + 1);
-                            iPos2 = strFileNameOnly.ToString().LastIndexOf('.');
+                            iPos2 = strFileNameOnly.LastIndexOf('.');
 
                             if (iPos2 != -1)
-                                strFileNameOnly = strFileNameOnly.ToString().Substring(0, iPos2);
+                                strFileNameOnly = strFileNameOnly.Substring(0, iPos2);
                         }
 
                         string strFolderName = string.Empty;
                         string strDirectoryName = string.Empty;
-                        int iPosition = strSourceDirectory.ToString().LastIndexOf('\\');
+                        int iPosition = strSourceDirectory.LastIndexOf('\\');
 
                         if (iPosition != -1)
                         {
-                            strFolderName = strSourceDirectory.ToString().Substring(iPosition + 1);
+                            strFolderName = strSourceDirectory.Substring(iPosition + 1);
                             strDirectoryName = strFolderName;
 
                             try
@@ -348,7 +348,7 @@ namespace PSTConverterWizard
                             strCheckPath = string.Empty;
                         }
                         
-                        int iPosition3 = strSourceDirectory.ToString().LastIndexOf('\\');
+                        int iPosition3 = strSourceDirectory.LastIndexOf('\\');
 
                         if (iPosition3 != -1)
                         {

@@ -104,7 +104,7 @@ namespace PSTConverterWizard
 									}
 									cell = cell + StringResources.GetString(34185) + quote + attachment.MimeTag.ToString() + quote + StringResources.GetString(21167);
 									cell = cell + StringResources.GetString(34236) + quote + System.Net.WebUtility.HtmlEncode(fileName) + quote + StringResources.GetString(21167);
-									string relativePath = savedPath.Remove(0, outputPathTextBox.Text.ToString().Length + 1);
+									string relativePath = savedPath.Remove(0, outputPathTextBox.Text.Length + 1);
 									relativePath = relativePath.Replace(StringResources.GetString(4210), StringResources.GetString(18936));
 									cell = cell + StringResources.GetString(34273) + quote + System.Net.WebUtility.HtmlEncode(relativePath) + quote + StringResources.GetString(34308);
 									attachmentRows += cell;
@@ -140,7 +140,7 @@ namespace PSTConverterWizard
 								cell = cell + StringResources.GetString(34079) + quote + sizeText + quote + StringResources.GetString(21167);
 								cell = cell + StringResources.GetString(34185) + quote + attachment.ContentType.MediaType.ToString() + quote + StringResources.GetString(21167);
 								cell = cell + StringResources.GetString(34236) + quote + System.Net.WebUtility.HtmlEncode(attachment.Name) + quote + StringResources.GetString(21167);
-								string relativePath = savedPath.Remove(0, outputPathTextBox.Text.ToString().Length + 1);
+								string relativePath = savedPath.Remove(0, outputPathTextBox.Text.Length + 1);
 								relativePath = relativePath.Replace(StringResources.GetString(4210), StringResources.GetString(18936));
 								cell = cell + StringResources.GetString(34273) + quote + System.Net.WebUtility.HtmlEncode(relativePath) + quote + StringResources.GetString(34308);
 								attachmentRows += cell;

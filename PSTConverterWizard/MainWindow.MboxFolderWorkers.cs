@@ -35,10 +35,10 @@ namespace PSTConverterWizard
 
                         string strDestDir = string.Empty;
                         string strSourceDirectoryOnly = string.Empty;
-                        int dot = strSourceDirectory.ToString().LastIndexOf('\\');
+                        int dot = strSourceDirectory.LastIndexOf('\\');
                         if (dot != -1)
                         {
-                            strSourceDirectoryOnly = strSourceDirectory.ToString().Substring(dot + 1);
+                            strSourceDirectoryOnly = strSourceDirectory.Substring(dot + 1);
                             strDestDir = strSourceDirectoryOnly;
                             try
                             {
@@ -101,7 +101,7 @@ namespace PSTConverterWizard
                             sTopLevel = string.Empty;
                         }
 
-                        dot = strSourceDirectory.ToString().LastIndexOf('\\');
+                        dot = strSourceDirectory.LastIndexOf('\\');
                         if (dot != -1)
                         {
                             while (dot != -1)
@@ -240,10 +240,10 @@ namespace PSTConverterWizard
 
                         string strDestDir = string.Empty;
                         string strSourceDirectoryOnly = string.Empty;
-                        int dot = strSourceDirectory.ToString().LastIndexOf('\\');
+                        int dot = strSourceDirectory.LastIndexOf('\\');
                         if (dot != -1)
                         {
-                            strSourceDirectoryOnly = strSourceDirectory.ToString().Substring(dot + 1);
+                            strSourceDirectoryOnly = strSourceDirectory.Substring(dot + 1);
                             strDestDir = strSourceDirectoryOnly;
                             try
                             {
@@ -306,7 +306,7 @@ namespace PSTConverterWizard
                             sTopLevel = string.Empty;
                         }
 
-                        dot = strSourceDirectory.ToString().LastIndexOf('\\');
+                        dot = strSourceDirectory.LastIndexOf('\\');
                         if (dot != -1)
                         {
                             while (dot != -1)
@@ -445,10 +445,10 @@ namespace PSTConverterWizard
 
                         string strDestDir = string.Empty;
                         string strSourceDirectoryOnly = string.Empty;
-                        int dot = strSourceDirectory.ToString().LastIndexOf('\\');
+                        int dot = strSourceDirectory.LastIndexOf('\\');
                         if (dot != -1)
                         {
-                            strSourceDirectoryOnly = strSourceDirectory.ToString().Substring(dot + 1);
+                            strSourceDirectoryOnly = strSourceDirectory.Substring(dot + 1);
                             strDestDir = strSourceDirectoryOnly;
                             try
                             {
@@ -511,7 +511,7 @@ namespace PSTConverterWizard
                             sTopLevel = string.Empty;
                         }
 
-                        dot = strSourceDirectory.ToString().LastIndexOf('\\');
+                        dot = strSourceDirectory.LastIndexOf('\\');
                         if (dot != -1)
                         {
                             while (dot != -1)

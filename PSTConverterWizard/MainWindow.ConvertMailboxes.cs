@@ -42,7 +42,7 @@ namespace PSTConverterWizard
 
                                 if (Directory.Exists(strTargetDirectory) == false)
                                 {
-                                    DirectoryInfo dirObj = Directory.CreateDirectory(strTargetDirectory);
+                                    Directory.CreateDirectory(strTargetDirectory);
                                 }
                             }
                             catch
@@ -104,7 +104,7 @@ namespace PSTConverterWizard
                                     if (Directory.Exists(strTargetDirectory + '\\' + strTempDir) == false)
                                     {
                                         strTargetDirectory = strTargetDirectory + '\\' + strTempDir;
-                                        DirectoryInfo dirObj = Directory.CreateDirectory(strTargetDirectory);
+                                        Directory.CreateDirectory(strTargetDirectory);
                                     }
                                     else
                                         strTargetDirectory = strTargetDirectory + '\\' + strTempDir;
@@ -132,7 +132,7 @@ namespace PSTConverterWizard
                                         if (Directory.Exists(strTargetDirectory + '\\' + strTempDir) == false)
                                         {
                                             strTargetDirectory = strTargetDirectory + '\\' + strTempDir;
-                                            DirectoryInfo dirObj = Directory.CreateDirectory(strTargetDirectory);
+                                            Directory.CreateDirectory(strTargetDirectory);
                                         }
                                         else
                                             strTargetDirectory = strTargetDirectory + '\\' + strTempDir;
@@ -177,7 +177,7 @@ namespace PSTConverterWizard
                 }
                 string target_folder = outputPathTextBox.Text;
                 ResetUi();
-                DialogResult result = TopMostMessageBox.Show(strMessage, messageCaption);
+                TopMostMessageBox.Show(strMessage, messageCaption);
 
                 if (showTrialNotice == true)
                 {
@@ -192,12 +192,12 @@ namespace PSTConverterWizard
                 string strFile = strInstallationPath + "\\ConversionLog.txt";
                 if (File.Exists(strFile) == true)
                 {
-                    System.Diagnostics.Process pro = System.Diagnostics.Process.Start(StringResources.GetString(22612), strFile);
+                    System.Diagnostics.Process.Start(StringResources.GetString(22612), strFile);
                 }
 
                 if (Directory.Exists(target_folder) == true)
                 {
-                    System.Diagnostics.Process pro = System.Diagnostics.Process.Start(StringResources.GetString(22612), target_folder);
+                    System.Diagnostics.Process.Start(StringResources.GetString(22612), target_folder);
 
                 }
                 try
@@ -210,7 +210,7 @@ namespace PSTConverterWizard
             }
             catch (Exception ex)
             {
-                DialogResult result5 = System.Windows.Forms.MessageBox.Show(ex.Message);
+                System.Windows.Forms.MessageBox.Show(ex.Message);
             }
         }
 
@@ -279,7 +279,7 @@ namespace PSTConverterWizard
                                     strTargetDirectory = outputPathTextBox.Text + '\\' + "Converted PST Files";
                                     if (Directory.Exists(strTargetDirectory) == false)
                                     {
-                                        DirectoryInfo dirObj = Directory.CreateDirectory(strTargetDirectory);
+                                        Directory.CreateDirectory(strTargetDirectory);
                                     }
                                 }
                                 else if (blIsMbx == true)
@@ -321,7 +321,7 @@ namespace PSTConverterWizard
                                     strTargetDirectory = strTargetDirectory + StringResources.GetString(4210) + strTreeName;
                                     if (Directory.Exists(strTargetDirectory) == false)
                                     {
-                                        DirectoryInfo dirObj = Directory.CreateDirectory(strTargetDirectory);
+                                        Directory.CreateDirectory(strTargetDirectory);
                                     }
                                 }
                                 else
@@ -329,7 +329,7 @@ namespace PSTConverterWizard
                                     strTargetDirectory = outputPathTextBox.Text + '\\' + StringResources.GetString(45177) + strTargetDirectory;
                                     if (Directory.Exists(strTargetDirectory) == false)
                                     {
-                                        DirectoryInfo dirObj = Directory.CreateDirectory(strTargetDirectory);
+                                        Directory.CreateDirectory(strTargetDirectory);
                                     }
                                 }
                             }
@@ -377,7 +377,7 @@ namespace PSTConverterWizard
                                         if (Directory.Exists(strTargetDirectory + '\\' + strTempDir) == false)
                                         {
                                             strTargetDirectory = strTargetDirectory + '\\' + strTempDir;
-                                            DirectoryInfo dirObj = Directory.CreateDirectory(strTargetDirectory);
+                                            Directory.CreateDirectory(strTargetDirectory);
                                         }
                                         else
                                             strTargetDirectory = strTargetDirectory + '\\' + strTempDir;
@@ -409,7 +409,7 @@ namespace PSTConverterWizard
                                             if (Directory.Exists(strTargetDirectory + '\\' + strTempDir) == false)
                                             {
                                                 strTargetDirectory = strTargetDirectory + '\\' + strTempDir;
-                                                DirectoryInfo dirObj = Directory.CreateDirectory(strTargetDirectory);
+                                                Directory.CreateDirectory(strTargetDirectory);
                                             }
                                             else
                                                 strTargetDirectory = strTargetDirectory + '\\' + strTempDir;
@@ -493,7 +493,7 @@ namespace PSTConverterWizard
 
                 string target_folder = outputPathTextBox.Text;
                 ResetUi();
-                DialogResult result = TopMostMessageBox.Show(strMessage, messageCaption);
+                TopMostMessageBox.Show(strMessage, messageCaption);
 
                 if (showTrialNotice == true)
                 {
@@ -508,18 +508,18 @@ namespace PSTConverterWizard
                 string strFile = strInstallationPath + "\\ConversionLog.txt";
                 if (File.Exists(strFile) == true)
                 {
-                    System.Diagnostics.Process pro = System.Diagnostics.Process.Start(StringResources.GetString(22612), strFile);
+                    System.Diagnostics.Process.Start(StringResources.GetString(22612), strFile);
                 }
 
                 if (Directory.Exists(target_folder))
                 {
-                    System.Diagnostics.Process pro = System.Diagnostics.Process.Start(StringResources.GetString(22612), target_folder);
+                    System.Diagnostics.Process.Start(StringResources.GetString(22612), target_folder);
 
                 }
 
                 try
                 {
-                    System.Diagnostics.Process pro = System.Diagnostics.Process.Start(StripExtension(outputPathTextBox.Text.Trim()));
+                    System.Diagnostics.Process.Start(StripExtension(outputPathTextBox.Text.Trim()));
                 }
                 catch
                 {
@@ -527,7 +527,7 @@ namespace PSTConverterWizard
             }
             catch (Exception ex)
             {
-                DialogResult result5 = System.Windows.Forms.MessageBox.Show(ex.Message);
+                System.Windows.Forms.MessageBox.Show(ex.Message);
             }
         }
     }

@@ -60,7 +60,7 @@ namespace PSTConverterWizard
 
                                 if (!Directory.Exists(strDirectoryName))
                                 {
-                                    System.IO.DirectoryInfo tmpDirInfo3 = System.IO.Directory.CreateDirectory(strDirectoryName);
+                                    System.IO.Directory.CreateDirectory(strDirectoryName);
                                 }
                             }
                             catch
@@ -123,7 +123,7 @@ namespace PSTConverterWizard
                                     if (!Directory.Exists(strDirectoryName + '\\' + strFolderPath))
                                     {
                                         strDirectoryName = strDirectoryName + '\\' + strFolderPath;
-                                        System.IO.DirectoryInfo tmpDirInfo3 = System.IO.Directory.CreateDirectory(strDirectoryName);
+                                        System.IO.Directory.CreateDirectory(strDirectoryName);
                                     }
                                     else
                                         strDirectoryName = strDirectoryName + '\\' + strFolderPath;
@@ -139,7 +139,7 @@ namespace PSTConverterWizard
                                         if (!Directory.Exists(strDirectoryName + '\\' + strFolderPath))
                                         {
                                             strDirectoryName = strDirectoryName + '\\' + strFolderPath;
-                                            System.IO.DirectoryInfo tmpDirInfo3 = System.IO.Directory.CreateDirectory(strDirectoryName);
+                                            System.IO.Directory.CreateDirectory(strDirectoryName);
                                         }
                                         else
                                             strDirectoryName = strDirectoryName + '\\' + strFolderPath;
@@ -184,7 +184,7 @@ namespace PSTConverterWizard
                 string strTargetPath = outputPathTextBox.Text;
 
                 ResetUi();
-                System.Windows.Forms.DialogResult dialogResult = MainWindow.TopMostMessageBox.Show(strConvPath, messageCaption);
+                MainWindow.TopMostMessageBox.Show(strConvPath, messageCaption);
 
                 if (showTrialNotice == true)
                 {
@@ -217,7 +217,7 @@ namespace PSTConverterWizard
 
             catch (Exception exRead)
             {
-                System.Windows.Forms.DialogResult dialogResultX = System.Windows.Forms.MessageBox.Show(exRead.Message);
+                System.Windows.Forms.MessageBox.Show(exRead.Message);
             }
         }
 
@@ -299,7 +299,7 @@ namespace PSTConverterWizard
 
                                 if (!Directory.Exists(strDirectoryName))
                                 {
-                                    System.IO.DirectoryInfo tmpDirInfo3 = System.IO.Directory.CreateDirectory(strDirectoryName);
+                                    System.IO.Directory.CreateDirectory(strDirectoryName);
                                 }
                             }
                             catch
@@ -363,7 +363,7 @@ namespace PSTConverterWizard
                                     if (!Directory.Exists(strDirectoryName + '\\' + strFolderPath))
                                     {
                                         strDirectoryName = strDirectoryName + '\\' + strFolderPath;
-                                        System.IO.DirectoryInfo tmpDirInfo3 = System.IO.Directory.CreateDirectory(strDirectoryName);
+                                        System.IO.Directory.CreateDirectory(strDirectoryName);
                                     }
                                     else
                                         strDirectoryName = strDirectoryName + '\\' + strFolderPath;
@@ -379,7 +379,7 @@ namespace PSTConverterWizard
                                         if (!Directory.Exists(strDirectoryName + '\\' + strFolderPath))
                                         {
                                             strDirectoryName = strDirectoryName + '\\' + strFolderPath;
-                                            System.IO.DirectoryInfo tmpDirInfo3 = System.IO.Directory.CreateDirectory(strDirectoryName);
+                                            System.IO.Directory.CreateDirectory(strDirectoryName);
                                         }
                                         else
                                             strDirectoryName = strDirectoryName + '\\' + strFolderPath;
@@ -431,7 +431,7 @@ namespace PSTConverterWizard
                 string strTargetPath = outputPathTextBox.Text;
 
                 ResetUi();
-                System.Windows.Forms.DialogResult dialogResult = MainWindow.TopMostMessageBox.Show(strConvPath, messageCaption);
+                MainWindow.TopMostMessageBox.Show(strConvPath, messageCaption);
 
                 if (showTrialNotice == true)
                 {
@@ -462,7 +462,7 @@ namespace PSTConverterWizard
 
             catch (Exception exRead)
             {
-                System.Windows.Forms.DialogResult dialogResultX = System.Windows.Forms.MessageBox.Show(exRead.Message);
+                System.Windows.Forms.MessageBox.Show(exRead.Message);
             }
         }
     }

@@ -53,7 +53,7 @@ namespace PSTConverterWizard
                                 
                                 if (!Directory.Exists(strDestDir))
                                 {
-                                    DirectoryInfo di = Directory.CreateDirectory(strDestDir);
+                                    Directory.CreateDirectory(strDestDir);
                                 }
                             }
                             catch { }
@@ -113,7 +113,7 @@ namespace PSTConverterWizard
                                     if (!Directory.Exists(strDestDir + '\\' + tmpLevelStore))
                                     {
                                         strDestDir = strDestDir + '\\' + tmpLevelStore;
-                                        DirectoryInfo di = Directory.CreateDirectory(strDestDir);
+                                        Directory.CreateDirectory(strDestDir);
                                     }
                                     else
                                         strDestDir = strDestDir + '\\' + tmpLevelStore;
@@ -141,7 +141,7 @@ namespace PSTConverterWizard
                                         if (!Directory.Exists(strDestDir + '\\' + tmpLevelStore))
                                         {
                                             strDestDir = strDestDir + '\\' + tmpLevelStore;
-                                            DirectoryInfo di = Directory.CreateDirectory(strDestDir);
+                                            Directory.CreateDirectory(strDestDir);
                                         }
                                         else
                                             strDestDir = strDestDir + '\\' + tmpLevelStore;
@@ -222,7 +222,7 @@ namespace PSTConverterWizard
             }
             catch (Exception exa)
             {
-                System.Windows.Forms.DialogResult dlgBox = MessageBox.Show(exa.Message);
+                MessageBox.Show(exa.Message);
             }
         }
 
@@ -258,7 +258,7 @@ namespace PSTConverterWizard
                                 
                                 if (!Directory.Exists(strDestDir))
                                 {
-                                    DirectoryInfo di = Directory.CreateDirectory(strDestDir);
+                                    Directory.CreateDirectory(strDestDir);
                                 }
                             }
                             catch { }
@@ -318,7 +318,7 @@ namespace PSTConverterWizard
                                     if (!Directory.Exists(strDestDir + '\\' + tmpLevelStore))
                                     {
                                         strDestDir = strDestDir + '\\' + tmpLevelStore;
-                                        DirectoryInfo di = Directory.CreateDirectory(strDestDir);
+                                        Directory.CreateDirectory(strDestDir);
                                     }
                                     else
                                         strDestDir = strDestDir + '\\' + tmpLevelStore;
@@ -346,7 +346,7 @@ namespace PSTConverterWizard
                                         if (!Directory.Exists(strDestDir + '\\' + tmpLevelStore))
                                         {
                                             strDestDir = strDestDir + '\\' + tmpLevelStore;
-                                            DirectoryInfo di = Directory.CreateDirectory(strDestDir);
+                                            Directory.CreateDirectory(strDestDir);
                                         }
                                         else
                                             strDestDir = strDestDir + '\\' + tmpLevelStore;
@@ -427,7 +427,7 @@ namespace PSTConverterWizard
             }
             catch (Exception exa)
             {
-                System.Windows.Forms.DialogResult dlgBox = MessageBox.Show(exa.Message);
+                MessageBox.Show(exa.Message);
             }
         }
 
@@ -463,7 +463,7 @@ namespace PSTConverterWizard
                                 
                                 if (!Directory.Exists(strDestDir))
                                 {
-                                    DirectoryInfo di = Directory.CreateDirectory(strDestDir);
+                                    Directory.CreateDirectory(strDestDir);
                                 }
                             }
                             catch { }
@@ -523,7 +523,7 @@ namespace PSTConverterWizard
                                     if (!Directory.Exists(strDestDir + '\\' + tmpLevelStore))
                                     {
                                         strDestDir = strDestDir + '\\' + tmpLevelStore;
-                                        DirectoryInfo di = Directory.CreateDirectory(strDestDir);
+                                        Directory.CreateDirectory(strDestDir);
                                     }
                                     else
                                         strDestDir = strDestDir + '\\' + tmpLevelStore;
@@ -551,7 +551,7 @@ namespace PSTConverterWizard
                                         if (!Directory.Exists(strDestDir + '\\' + tmpLevelStore))
                                         {
                                             strDestDir = strDestDir + '\\' + tmpLevelStore;
-                                            DirectoryInfo di = Directory.CreateDirectory(strDestDir);
+                                            Directory.CreateDirectory(strDestDir);
                                         }
                                         else
                                             strDestDir = strDestDir + '\\' + tmpLevelStore;
@@ -632,7 +632,7 @@ namespace PSTConverterWizard
             }
             catch (Exception exa)
             {
-                System.Windows.Forms.DialogResult dlgBox = MessageBox.Show(exa.Message);
+                MessageBox.Show(exa.Message);
             }
         }
     }

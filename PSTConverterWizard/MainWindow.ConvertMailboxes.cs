@@ -161,8 +161,8 @@ namespace PSTConverterWizard
                 strMessage += "\r\n\r\nTarget folder path: " + outputPathTextBox.Text.Trim();
                 try
                 {
-                    string archfile = outputPathTextBox.Text.Trim();
-                    AppendLogLine(archfile);
+                    string strOutputPath = outputPathTextBox.Text.Trim();
+                    AppendLogLine(strOutputPath);
                     if (abortRequested == false)
                     {
                         AppendLogLine(StringResources.GetString(22017));
@@ -385,7 +385,7 @@ namespace PSTConverterWizard
                                     }
                                     else
                                     {
-                                        bool is_one = false;
+                                        bool blIsMailboxFile = false;
 
                                         if (strTreeName.ToLower().EndsWith(StringResources.GetString(21496)) == true ||
                                            strTreeName.ToLower().EndsWith(StringResources.GetString(21513)) == true ||
@@ -400,10 +400,10 @@ namespace PSTConverterWizard
                                            strTreeName.ToLower().EndsWith(StringResources.GetString(21726)) == true ||
                                            strTreeName.ToLower().EndsWith(StringResources.GetString(21737)) == true)
                                         {
-                                            is_one = true;
+                                            blIsMailboxFile = true;
                                         }
                                                 
-                                        if (is_one == true)
+                                        if (blIsMailboxFile == true)
                                         {
                                             string strTempDir = strTreeName;
                                             if (Directory.Exists(strTargetDirectory + '\\' + strTempDir) == false)
@@ -433,10 +433,10 @@ namespace PSTConverterWizard
                 try
                 {
                     ShowBusyState(-3);
-                    String strTargetDirectory = outputPathTextBox.Text + '\\' + "MBOX Files";
-                    String strTargetDirectory1 = outputPathTextBox.Text + '\\' + "UnProcessed Files";
+                    String strMboxDirectory = outputPathTextBox.Text + '\\' + "MBOX Files";
+                    String strUnprocessedDirectory = outputPathTextBox.Text + '\\' + "UnProcessed Files";
 
-                    FMove(strTargetDirectory, strTargetDirectory1);
+                    FMove(strMboxDirectory, strUnprocessedDirectory);
                 }
                 catch
                 {
@@ -449,9 +449,9 @@ namespace PSTConverterWizard
 
                     String strMergedDirectory = StringResources.GetString(45372) + strFolderTimeStampName + "_Merged";
 
-                    String strOriginalPath = outputPathTextBox.Text + StringResources.GetString(4210) + strMergedDirectory;
+                    String strMergedPath = outputPathTextBox.Text + StringResources.GetString(4210) + strMergedDirectory;
 
-                    CreateReport(outputPathTextBox.Text, strOriginalPath);
+                    CreateReport(outputPathTextBox.Text, strMergedPath);
                 }
                 catch
                 {
@@ -476,8 +476,8 @@ namespace PSTConverterWizard
                 strMessage += "\r\n\r\nTarget folder path: " + outputPathTextBox.Text.Trim();
                 try
                 {
-                    string archfile = outputPathTextBox.Text.Trim();
-                    AppendLogLine(archfile);
+                    string strOutputPath = outputPathTextBox.Text.Trim();
+                    AppendLogLine(strOutputPath);
                     if (abortRequested == false)
                     {
                         AppendLogLine(StringResources.GetString(22017));

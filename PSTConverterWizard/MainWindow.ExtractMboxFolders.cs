@@ -15,7 +15,7 @@ namespace PSTConverterWizard
             try
             {
                 string strFileNameOnly = string.Empty;
-                int strSourceDirectoryLength = strSourceDirectory.Length;
+                int iSourceDirectoryLength = strSourceDirectory.Length;
                 for (int iCounter = 0; iCounter < srcMboxFiles.Count; iCounter++)
                 {
                     try
@@ -24,16 +24,16 @@ namespace PSTConverterWizard
                             break;
 
                         strFileNameOnly = string.Empty;
-                        int iPos2 = srcMboxFiles[iCounter].ToString().LastIndexOf('\\');
+                        int iPos = srcMboxFiles[iCounter].ToString().LastIndexOf('\\');
 
-                        if (iPos2 != -1)
+                        if (iPos != -1)
                         {
-                            strFileNameOnly = srcMboxFiles[iCounter].ToString().Substring(iPos2 + 1);
-                            iPos2 = strFileNameOnly.LastIndexOf('.');
+                            strFileNameOnly = srcMboxFiles[iCounter].ToString().Substring(iPos + 1);
+                            iPos = strFileNameOnly.LastIndexOf('.');
 
-                            if (iPos2 != -1)
+                            if (iPos != -1)
                             {
-                                strFileNameOnly = strFileNameOnly.Substring(0, iPos2);
+                                strFileNameOnly = strFileNameOnly.Substring(0, iPos);
                             }
                         }
 
@@ -94,7 +94,7 @@ namespace PSTConverterWizard
 
                         try
                         {
-                            strCheckPath = srcMboxFiles[iCounter].ToString().Substring(strSourceDirectoryLength + 1);
+                            strCheckPath = srcMboxFiles[iCounter].ToString().Substring(iSourceDirectoryLength + 1);
 
                             if (strCheckPath.Length > 5)
                             {
@@ -108,17 +108,17 @@ namespace PSTConverterWizard
                             strCheckPath = string.Empty;
                         }
 
-                        int iPosition3 = strSourceDirectory.LastIndexOf('\\');
+                        int iSlash = strSourceDirectory.LastIndexOf('\\');
 
-                        if (iPosition3 != -1)
+                        if (iSlash != -1)
                         {
-                            while (iPosition3 != -1)
+                            while (iSlash != -1)
                             {
-                                iPosition3 = strCheckPath.IndexOf('\\');
+                                iSlash = strCheckPath.IndexOf('\\');
 
-                                if (iPosition3 != -1)
+                                if (iSlash != -1)
                                 {
-                                    string strFolderPath = strCheckPath.Substring(0, iPosition3);
+                                    string strFolderPath = strCheckPath.Substring(0, iSlash);
 
                                     if (!Directory.Exists(strDirectoryName + '\\' + strFolderPath))
                                     {
@@ -128,7 +128,7 @@ namespace PSTConverterWizard
                                     else
                                         strDirectoryName = strDirectoryName + '\\' + strFolderPath;
 
-                                    strCheckPath = strCheckPath.Remove(0, iPosition3 + 1);
+                                    strCheckPath = strCheckPath.Remove(0, iSlash + 1);
                                 }
                                 else
                                 {
@@ -258,7 +258,7 @@ namespace PSTConverterWizard
                 }
                 
                 string strFileNameOnly = string.Empty;
-                int strSourceDirectoryLength = strSourceDirectory.Length;
+                int iSourceDirectoryLength = strSourceDirectory.Length;
                 for (int iCounter = 0; iCounter < srcMboxFiles.Count; iCounter++)
                 {
                     try
@@ -266,15 +266,15 @@ namespace PSTConverterWizard
                         if (abortRequested == true)
                             break;
                         strFileNameOnly = string.Empty;
-                        int iPos2 = srcMboxFiles[iCounter].ToString().LastIndexOf('\\');
+                        int iPos = srcMboxFiles[iCounter].ToString().LastIndexOf('\\');
 
-                        if (iPos2 != -1)
+                        if (iPos != -1)
                         {
-                            strFileNameOnly = srcMboxFiles[iCounter].ToString().Substring(iPos2 + 1);
-                            iPos2 = strFileNameOnly.LastIndexOf('.');
+                            strFileNameOnly = srcMboxFiles[iCounter].ToString().Substring(iPos + 1);
+                            iPos = strFileNameOnly.LastIndexOf('.');
 
-                            if (iPos2 != -1)
-                                strFileNameOnly = strFileNameOnly.Substring(0, iPos2);
+                            if (iPos != -1)
+                                strFileNameOnly = strFileNameOnly.Substring(0, iPos);
                         }
 
                         string strFolderName = string.Empty;
@@ -334,7 +334,7 @@ namespace PSTConverterWizard
                         
                         try
                         {
-                            strCheckPath = srcMboxFiles[iCounter].ToString().Substring(strSourceDirectoryLength + 1);
+                            strCheckPath = srcMboxFiles[iCounter].ToString().Substring(iSourceDirectoryLength + 1);
 
                             if (strCheckPath.Length > 5)
                             {
@@ -348,17 +348,17 @@ namespace PSTConverterWizard
                             strCheckPath = string.Empty;
                         }
                         
-                        int iPosition3 = strSourceDirectory.LastIndexOf('\\');
+                        int iSlash = strSourceDirectory.LastIndexOf('\\');
 
-                        if (iPosition3 != -1)
+                        if (iSlash != -1)
                         {
-                            while (iPosition3 != -1)
+                            while (iSlash != -1)
                             {
-                                iPosition3 = strCheckPath.IndexOf('\\');
+                                iSlash = strCheckPath.IndexOf('\\');
 
-                                if (iPosition3 != -1)
+                                if (iSlash != -1)
                                 {
-                                    string strFolderPath = strCheckPath.Substring(0, iPosition3);
+                                    string strFolderPath = strCheckPath.Substring(0, iSlash);
 
                                     if (!Directory.Exists(strDirectoryName + '\\' + strFolderPath))
                                     {
@@ -368,7 +368,7 @@ namespace PSTConverterWizard
                                     else
                                         strDirectoryName = strDirectoryName + '\\' + strFolderPath;
 
-                                    strCheckPath = strCheckPath.Remove(0, iPosition3 + 1);
+                                    strCheckPath = strCheckPath.Remove(0, iSlash + 1);
                                 }
                                 else
                                 {

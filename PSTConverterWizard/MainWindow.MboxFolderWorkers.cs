@@ -35,10 +35,10 @@ namespace PSTConverterWizard
 
                         string strDestDir = string.Empty;
                         string strSourceDirectoryOnly = string.Empty;
-                        int dot = strSourceDirectory.LastIndexOf('\\');
-                        if (dot != -1)
+                        int iSlash = strSourceDirectory.LastIndexOf('\\');
+                        if (iSlash != -1)
                         {
-                            strSourceDirectoryOnly = strSourceDirectory.Substring(dot + 1);
+                            strSourceDirectoryOnly = strSourceDirectory.Substring(iSlash + 1);
                             strDestDir = strSourceDirectoryOnly;
                             try
                             {
@@ -101,15 +101,15 @@ namespace PSTConverterWizard
                             sTopLevel = string.Empty;
                         }
 
-                        dot = strSourceDirectory.LastIndexOf('\\');
-                        if (dot != -1)
+                        iSlash = strSourceDirectory.LastIndexOf('\\');
+                        if (iSlash != -1)
                         {
-                            while (dot != -1)
+                            while (iSlash != -1)
                             {
-                                dot = sTopLevel.IndexOf('\\');
-                                if (dot != -1)
+                                iSlash = sTopLevel.IndexOf('\\');
+                                if (iSlash != -1)
                                 {
-                                    string tmpLevelStore = sTopLevel.Substring(0, dot);
+                                    string tmpLevelStore = sTopLevel.Substring(0, iSlash);
                                     if (!Directory.Exists(strDestDir + '\\' + tmpLevelStore))
                                     {
                                         strDestDir = strDestDir + '\\' + tmpLevelStore;
@@ -118,7 +118,7 @@ namespace PSTConverterWizard
                                     else
                                         strDestDir = strDestDir + '\\' + tmpLevelStore;
 
-                                    sTopLevel = sTopLevel.Remove(0, dot + 1);
+                                    sTopLevel = sTopLevel.Remove(0, iSlash + 1);
                                 }
                                 else
                                 {
@@ -240,10 +240,10 @@ namespace PSTConverterWizard
 
                         string strDestDir = string.Empty;
                         string strSourceDirectoryOnly = string.Empty;
-                        int dot = strSourceDirectory.LastIndexOf('\\');
-                        if (dot != -1)
+                        int iSlash = strSourceDirectory.LastIndexOf('\\');
+                        if (iSlash != -1)
                         {
-                            strSourceDirectoryOnly = strSourceDirectory.Substring(dot + 1);
+                            strSourceDirectoryOnly = strSourceDirectory.Substring(iSlash + 1);
                             strDestDir = strSourceDirectoryOnly;
                             try
                             {
@@ -306,15 +306,15 @@ namespace PSTConverterWizard
                             sTopLevel = string.Empty;
                         }
 
-                        dot = strSourceDirectory.LastIndexOf('\\');
-                        if (dot != -1)
+                        iSlash = strSourceDirectory.LastIndexOf('\\');
+                        if (iSlash != -1)
                         {
-                            while (dot != -1)
+                            while (iSlash != -1)
                             {
-                                dot = sTopLevel.IndexOf('\\');
-                                if (dot != -1)
+                                iSlash = sTopLevel.IndexOf('\\');
+                                if (iSlash != -1)
                                 {
-                                    string tmpLevelStore = sTopLevel.Substring(0, dot);
+                                    string tmpLevelStore = sTopLevel.Substring(0, iSlash);
                                     if (!Directory.Exists(strDestDir + '\\' + tmpLevelStore))
                                     {
                                         strDestDir = strDestDir + '\\' + tmpLevelStore;
@@ -323,7 +323,7 @@ namespace PSTConverterWizard
                                     else
                                         strDestDir = strDestDir + '\\' + tmpLevelStore;
 
-                                    sTopLevel = sTopLevel.Remove(0, dot + 1);
+                                    sTopLevel = sTopLevel.Remove(0, iSlash + 1);
                                 }
                                 else
                                 {
@@ -445,10 +445,10 @@ namespace PSTConverterWizard
 
                         string strDestDir = string.Empty;
                         string strSourceDirectoryOnly = string.Empty;
-                        int dot = strSourceDirectory.LastIndexOf('\\');
-                        if (dot != -1)
+                        int iSlash = strSourceDirectory.LastIndexOf('\\');
+                        if (iSlash != -1)
                         {
-                            strSourceDirectoryOnly = strSourceDirectory.Substring(dot + 1);
+                            strSourceDirectoryOnly = strSourceDirectory.Substring(iSlash + 1);
                             strDestDir = strSourceDirectoryOnly;
                             try
                             {
@@ -511,15 +511,15 @@ namespace PSTConverterWizard
                             sTopLevel = string.Empty;
                         }
 
-                        dot = strSourceDirectory.LastIndexOf('\\');
-                        if (dot != -1)
+                        iSlash = strSourceDirectory.LastIndexOf('\\');
+                        if (iSlash != -1)
                         {
-                            while (dot != -1)
+                            while (iSlash != -1)
                             {
-                                dot = sTopLevel.IndexOf('\\');
-                                if (dot != -1)
+                                iSlash = sTopLevel.IndexOf('\\');
+                                if (iSlash != -1)
                                 {
-                                    string tmpLevelStore = sTopLevel.Substring(0, dot);
+                                    string tmpLevelStore = sTopLevel.Substring(0, iSlash);
                                     if (!Directory.Exists(strDestDir + '\\' + tmpLevelStore))
                                     {
                                         strDestDir = strDestDir + '\\' + tmpLevelStore;
@@ -528,7 +528,7 @@ namespace PSTConverterWizard
                                     else
                                         strDestDir = strDestDir + '\\' + tmpLevelStore;
 
-                                    sTopLevel = sTopLevel.Remove(0, dot + 1);
+                                    sTopLevel = sTopLevel.Remove(0, iSlash + 1);
                                 }
                                 else
                                 {

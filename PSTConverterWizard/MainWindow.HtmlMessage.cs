@@ -283,8 +283,7 @@ namespace PSTConverterWizard
 					int endIndex = content.IndexOf(endTag, startIndex);
 					endIndex += endTag.Length;
 					content = content.Remove(startIndex, endIndex - startIndex);
-					string replacement = string.Empty;
-					replacement = startTag + StringResources.GetString(31494) + System.Net.WebUtility.HtmlEncode(mapiMessage.Subject) + endTag;
+					string replacement = startTag + StringResources.GetString(31494) + System.Net.WebUtility.HtmlEncode(mapiMessage.Subject) + endTag;
 					content = content.Insert(startIndex, replacement);
 				}
 				catch
@@ -299,8 +298,7 @@ namespace PSTConverterWizard
 					endIndex += endTag.Length;
 					content = content.Remove(startIndex, endIndex - startIndex);
 					string dateText = mapiMessage.DeliveryTime.Year.ToString() + StringResources.GetString(11106) + mapiMessage.DeliveryTime.Month.ToString() + StringResources.GetString(11106) + mapiMessage.DeliveryTime.Day.ToString() + StringResources.GetString(26731) + mapiMessage.DeliveryTime.Hour.ToString() + StringResources.GetString(26728) + mapiMessage.DeliveryTime.Minute.ToString() + StringResources.GetString(26728) + mapiMessage.DeliveryTime.Second.ToString();
-					string replacement = string.Empty;
-					replacement = startTag + StringResources.GetString(31494) + dateText + endTag;
+					string replacement = startTag + StringResources.GetString(31494) + dateText + endTag;
 					content = content.Insert(startIndex, replacement);
 				}
 				catch
@@ -315,8 +313,7 @@ namespace PSTConverterWizard
 					endIndex += endTag.Length;
 					content = content.Remove(startIndex, endIndex - startIndex);
 					string dateText = mapiMessage.DeliveryTime.Year.ToString() + StringResources.GetString(11106) + mapiMessage.DeliveryTime.Month.ToString() + StringResources.GetString(11106) + mapiMessage.DeliveryTime.Day.ToString() + StringResources.GetString(26731) + mapiMessage.DeliveryTime.Hour.ToString() + StringResources.GetString(26728) + mapiMessage.DeliveryTime.Minute.ToString() + StringResources.GetString(26728) + mapiMessage.DeliveryTime.Second.ToString();
-					string replacement = string.Empty;
-					replacement = startTag + StringResources.GetString(31494) + dateText + endTag;
+					string replacement = startTag + StringResources.GetString(31494) + dateText + endTag;
 					content = content.Insert(startIndex, replacement);
 				}
 				catch
@@ -331,8 +328,7 @@ namespace PSTConverterWizard
 					endIndex += endTag.Length;
 					content = content.Remove(startIndex, endIndex - startIndex);
 					string dateText = mapiMessage.DeliveryTime.Year.ToString() + StringResources.GetString(11106) + mapiMessage.DeliveryTime.Month.ToString() + StringResources.GetString(11106) + mapiMessage.DeliveryTime.Day.ToString() + StringResources.GetString(26731) + mapiMessage.DeliveryTime.Hour.ToString() + StringResources.GetString(26728) + mapiMessage.DeliveryTime.Minute.ToString() + StringResources.GetString(26728) + mapiMessage.DeliveryTime.Second.ToString();
-					string replacement = string.Empty;
-					replacement = startTag + StringResources.GetString(31494) + dateText + endTag;
+					string replacement = startTag + StringResources.GetString(31494) + dateText + endTag;
 					content = content.Insert(startIndex, replacement);
 				}
 				catch

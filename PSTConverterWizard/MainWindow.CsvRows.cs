@@ -10,43 +10,41 @@ namespace PSTConverterWizard
 			try
 			{
 				long length = new FileInfo(this.ProfileName).Length;
-				long num = 2147483648L;
+				long sizeLimit = 2147483648L;
 				switch (this.SelectedIndex)
 				{
 				case 0:
-					num = 2147483648L;
+					sizeLimit = 2147483648L;
 					break;
 				case 1:
-					num = 5368709120L;
+					sizeLimit = 5368709120L;
 					break;
 				case 2:
-					num = 10737418240L;
+					sizeLimit = 10737418240L;
 					break;
 				}
-				bool flag = length <= num;
-				if (!flag)
+				if (length > sizeLimit)
 				{
 					this.IsRegistryKeyFound = true;
 					this.ExportedCount++;
 					this.PstStorage.Dispose();
-					string str = this.DestinationPath;
-					str = str.Remove(str.Length - 4, 4);
-					str = str + "_" + this.ExportedCount.ToString() + ".pst";
-					this.ProfileName = str;
-					this.PstStorage = Aspose.Email.Storage.Pst.PersonalStorage.Create(str, Aspose.Email.Storage.Pst.FileFormatVersion.Unicode);
+					string nextPstPath = this.DestinationPath;
+					nextPstPath = nextPstPath.Remove(nextPstPath.Length - 4, 4);
+					nextPstPath = nextPstPath + "_" + this.ExportedCount.ToString() + ".pst";
+					this.ProfileName = nextPstPath;
+					this.PstStorage = Aspose.Email.Storage.Pst.PersonalStorage.Create(nextPstPath, Aspose.Email.Storage.Pst.FileFormatVersion.Unicode);
 					string displayName = this.ServerName + "_" + this.ExportedCount.ToString();
 					this.PstStorage.Store.ChangeDisplayName(displayName);
-					string text = string.Empty;
-					int num2 = this.currentMboxFile.LastIndexOf('\\');
-					flag = num2 != -1;
-					if (flag)
+					string rootFolderName = string.Empty;
+					int lastSlashIndex = this.currentMboxFile.LastIndexOf('\\');
+					if (lastSlashIndex != -1)
 					{
-						text = this.currentMboxFile.Substring(num2 + 1);
-						text = text.Substring(0, text.Length - 4);
+						rootFolderName = this.currentMboxFile.Substring(lastSlashIndex + 1);
+						rootFolderName = rootFolderName.Substring(0, rootFolderName.Length - 4);
 					}
 					try
 					{
-						folderInfo_Write = this.PstStorage.RootFolder.AddSubFolder(text);
+						folderInfo_Write = this.PstStorage.RootFolder.AddSubFolder(rootFolderName);
 						this.PstFolder = folderInfo_Write;
 					}
 					catch
@@ -55,59 +53,50 @@ namespace PSTConverterWizard
 					}
 					try
 					{
-						string text2 = strCurrentFolder;
-						int num3 = 1;
-						while (num3 != -1)
+						string remainingPath = strCurrentFolder;
+						int slashIndex = 1;
+						while (slashIndex != -1)
 						{
-							num3 = text2.IndexOf('\\');
-							flag = (num3 != -1);
-							Aspose.Email.Storage.Pst.FolderInfo folderInfo2;
-							Aspose.Email.Storage.Pst.FolderInfo folderInfo3;
-							if (flag)
+							slashIndex = remainingPath.IndexOf('\\');
+							Aspose.Email.Storage.Pst.FolderInfo existingFolder;
+							if (slashIndex != -1)
 							{
-								string text3 = text2.Substring(0, num3);
-								folderInfo2 = folderInfo_Write.GetSubFolder(text3);
-								flag = (folderInfo2 == null);
-								if (flag)
+								string folderName = remainingPath.Substring(0, slashIndex);
+								existingFolder = folderInfo_Write.GetSubFolder(folderName);
+								if (existingFolder == null)
 								{
-									folderInfo_Write = folderInfo_Write.AddSubFolder(text3);
+									folderInfo_Write = folderInfo_Write.AddSubFolder(folderName);
 								}
 								else
 								{
-									folderInfo_Write = folderInfo2;
+									folderInfo_Write = existingFolder;
 								}
-								text2 = text2.Remove(0, num3 + 1);
+								remainingPath = remainingPath.Remove(0, slashIndex + 1);
 							}
 							else
 							{
-								folderInfo2 = folderInfo_Write.GetSubFolder(text2);
-								flag = (folderInfo2 == null);
-								if (flag)
+								existingFolder = folderInfo_Write.GetSubFolder(remainingPath);
+								if (existingFolder == null)
 								{
-									flag = (folderInfo.ContainerClass.IndexOf("IPF.Appointment", 0) == 0);
-									if (flag)
+									if (folderInfo.ContainerClass.IndexOf("IPF.Appointment", 0) == 0)
 									{
-										folderInfo3 = folderInfo_Write.AddSubFolder(text2, "IPF.Appointment");
-										folderInfo_Write = folderInfo3;
+										folderInfo_Write = folderInfo_Write.AddSubFolder(remainingPath, "IPF.Appointment");
 									}
 									else
 									{
-										flag = (folderInfo.ContainerClass == "IPF.Contact");
-										if (flag)
+										if (folderInfo.ContainerClass == "IPF.Contact")
 										{
-											folderInfo3 = folderInfo_Write.AddSubFolder(text2, "IPF.Contact");
-											folderInfo_Write = folderInfo3;
+											folderInfo_Write = folderInfo_Write.AddSubFolder(remainingPath, "IPF.Contact");
 										}
 										else
 										{
-											folderInfo3 = folderInfo_Write.AddSubFolder(text2);
-											folderInfo_Write = folderInfo3;
+											folderInfo_Write = folderInfo_Write.AddSubFolder(remainingPath);
 										}
 									}
 								}
 								else
 								{
-									folderInfo_Write = folderInfo2;
+									folderInfo_Write = existingFolder;
 								}
 							}
 						}

@@ -114,973 +114,962 @@ namespace PSTConverterWizard
 
 		private string MessageToCsvRow(Aspose.Email.Mapi.MapiMessage message)
 		{
-			string text = string.Empty;
-			string value = "﻿";
-			string result;
+			string row = string.Empty;
 			try
 			{
-				char value2 = '"';
-				char value3 = ',';
+				char quote = '"';
+				char comma = ',';
 				try
 				{
 					DateTime deliveryTime = message.DeliveryTime;
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
+						row,
+						quote.ToString(),
 						deliveryTime.ToString(),
-						value2.ToString(),
-						value3.ToString()
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				catch
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				try
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						message.Subject.Replace(value2.ToString(), this.DoubleCommas),
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						message.Subject.Replace(quote.ToString(), this.DoubleCommas),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				catch
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				try
 				{
-					string text2 = message.Body;
-					text2 = text2.Replace(this.Comma, "");
-					bool flag = text2.Length > 32500;
-					if (flag)
+					string body = message.Body;
+					body = body.Replace(this.Comma, "");
+					if (body.Length > 32500)
 					{
-						text2 = text2.Remove(32500);
+						body = body.Remove(32500);
 					}
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						text2,
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						body,
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				catch
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				try
 				{
-					string text3 = message.SenderEmailAddress;
-					text3 = text3.Replace(this.Comma, "");
-					text3 = text3.Replace(value2.ToString(), this.DoubleCommas);
-					text = string.Concat(new string[]
+					string sender = message.SenderEmailAddress;
+					sender = sender.Replace(this.Comma, "");
+					sender = sender.Replace(quote.ToString(), this.DoubleCommas);
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						text3,
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						sender,
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				catch
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				try
 				{
-					string text3 = message.DisplayTo;
-					text3 = text3.Replace(this.Comma, "");
-					text3 = text3.Replace(value2.ToString(), this.DoubleCommas);
-					text = string.Concat(new string[]
+					string to = message.DisplayTo;
+					to = to.Replace(this.Comma, "");
+					to = to.Replace(quote.ToString(), this.DoubleCommas);
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						text3,
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						to,
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				catch
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				try
 				{
-					string text3 = message.DisplayCc;
-					text3 = text3.Replace(this.Comma, "");
-					text3 = text3.Replace(value2.ToString(), this.DoubleCommas);
-					text = string.Concat(new string[]
+					string cc = message.DisplayCc;
+					cc = cc.Replace(this.Comma, "");
+					cc = cc.Replace(quote.ToString(), this.DoubleCommas);
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						text3,
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						cc,
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				catch
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 			}
 			catch
 			{
 			}
-			result = text;
-			return result;
+			return row;
 		}
 
-		private string CalendarToCsvRow(Aspose.Email.Mapi.MapiCalendar message)
+		private string CalendarToCsvRow(Aspose.Email.Mapi.MapiCalendar calendar)
 		{
-			string text = string.Empty;
-			string value = "﻿";
-			string result;
+			string row = string.Empty;
 			try
 			{
-				char value2 = '"';
-				char value3 = ',';
+				char quote = '"';
+				char comma = ',';
 				try
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						message.Subject.Replace(value2.ToString(), this.DoubleCommas),
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						calendar.Subject.Replace(quote.ToString(), this.DoubleCommas),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				catch
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				try
 				{
-					DateTime dateTime = Convert.ToDateTime(message.StartDate);
-					text = string.Concat(new string[]
+					DateTime dateTime = Convert.ToDateTime(calendar.StartDate);
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
+						row,
+						quote.ToString(),
 						dateTime.ToString(),
-						value2.ToString(),
-						value3.ToString()
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				catch
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				try
 				{
-					DateTime dateTime = Convert.ToDateTime(message.EndDate);
-					text = string.Concat(new string[]
+					DateTime dateTime = Convert.ToDateTime(calendar.EndDate);
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
+						row,
+						quote.ToString(),
 						dateTime.ToString(),
-						value2.ToString(),
-						value3.ToString()
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				catch
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				try
 				{
-					bool isAllDay = message.IsAllDay;
-					text = string.Concat(new string[]
+					bool isAllDay = calendar.IsAllDay;
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
+						row,
+						quote.ToString(),
 						isAllDay.ToString(),
-						value2.ToString(),
-						value3.ToString()
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				catch
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				try
 				{
-					bool reminderSet = message.ReminderSet;
+					bool reminderSet = calendar.ReminderSet;
 					if (reminderSet)
 					{
-						text = string.Concat(new string[]
+						row = string.Concat(new string[]
 						{
-							text,
-							value2.ToString(),
+							row,
+							quote.ToString(),
 							"TRUE",
-							value2.ToString(),
-							value3.ToString()
+							quote.ToString(),
+							comma.ToString()
 						});
 					}
 					else
 					{
-						text = string.Concat(new string[]
+						row = string.Concat(new string[]
 						{
-							text,
-							value2.ToString(),
+							row,
+							quote.ToString(),
 							Bootstrap.StringResources.GetString(26338),
-							value2.ToString(),
-							value3.ToString()
+							quote.ToString(),
+							comma.ToString()
 						});
 					}
 				}
 				catch
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				try
 				{
-					string text2 = message.ReminderFileParameter;
-					text = string.Concat(new string[]
+					string reminderFile = calendar.ReminderFileParameter;
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						text2,
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						reminderFile,
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				catch
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
-				text += value3.ToString();
-				text += value3.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
 				try
 				{
-					string billing = message.Billing;
-					text = string.Concat(new string[]
+					string billing = calendar.Billing;
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
+						row,
+						quote.ToString(),
 						billing,
-						value2.ToString(),
-						value3.ToString()
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				catch
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				try
 				{
-					string[] categories = message.Categories;
-					text = string.Concat(new string[]
+					string[] categories = calendar.Categories;
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
+						row,
+						quote.ToString(),
 						categories[0],
-						value2.ToString(),
-						value3.ToString()
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				catch
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				try
 				{
-					string location = message.Location;
-					text = string.Concat(new string[]
+					string location = calendar.Location;
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
+						row,
+						quote.ToString(),
 						location,
-						value2.ToString(),
-						value3.ToString()
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				catch
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				try
 				{
-					string mileage = message.Mileage;
-					text = string.Concat(new string[]
+					string mileage = calendar.Mileage;
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
+						row,
+						quote.ToString(),
 						mileage,
-						value2.ToString(),
-						value3.ToString()
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				catch
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 			}
 			catch
 			{
 			}
-			result = text;
-			return result;
+			return row;
 		}
 
-		private string ContactToCsvRow(Aspose.Email.Mapi.MapiContact message)
+		private string ContactToCsvRow(Aspose.Email.Mapi.MapiContact contact)
 		{
-			string text = string.Empty;
-			string value = "﻿";
-			string result;
+			string row = string.Empty;
 			try
 			{
-				char value2 = '"';
-				char value3 = ',';
+				char quote = '"';
+				char comma = ',';
 				try
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						message.NameInfo.DisplayNamePrefix,
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						contact.NameInfo.DisplayNamePrefix,
+						quote.ToString(),
+						comma.ToString()
 					});
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						message.NameInfo.GivenName,
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						contact.NameInfo.GivenName,
+						quote.ToString(),
+						comma.ToString()
 					});
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						message.NameInfo.MiddleName,
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						contact.NameInfo.MiddleName,
+						quote.ToString(),
+						comma.ToString()
 					});
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						message.NameInfo.Surname,
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						contact.NameInfo.Surname,
+						quote.ToString(),
+						comma.ToString()
 					});
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						message.NameInfo.Generation,
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						contact.NameInfo.Generation,
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				catch
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						value2.ToString(),
-						value3.ToString()
-					});
-				}
-				try
-				{
-					text = string.Concat(new string[]
-					{
-						text,
-						value2.ToString(),
-						message.ProfessionalInfo.CompanyName,
-						value2.ToString(),
-						value3.ToString()
-					});
-					text = string.Concat(new string[]
-					{
-						text,
-						value2.ToString(),
-						message.ProfessionalInfo.DepartmentName,
-						value2.ToString(),
-						value3.ToString()
-					});
-					text = string.Concat(new string[]
-					{
-						text,
-						value2.ToString(),
-						message.ProfessionalInfo.Title,
-						value2.ToString(),
-						value3.ToString()
-					});
-				}
-				catch
-				{
-					text = string.Concat(new string[]
-					{
-						text,
-						value2.ToString(),
-						value2.ToString(),
-						value3.ToString()
-					});
-					text = string.Concat(new string[]
-					{
-						text,
-						value2.ToString(),
-						value2.ToString(),
-						value3.ToString()
-					});
-					text = string.Concat(new string[]
-					{
-						text,
-						value2.ToString(),
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				try
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						message.PhysicalAddresses.WorkAddress.Street,
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						contact.ProfessionalInfo.CompanyName,
+						quote.ToString(),
+						comma.ToString()
+					});
+					row = string.Concat(new string[]
+					{
+						row,
+						quote.ToString(),
+						contact.ProfessionalInfo.DepartmentName,
+						quote.ToString(),
+						comma.ToString()
+					});
+					row = string.Concat(new string[]
+					{
+						row,
+						quote.ToString(),
+						contact.ProfessionalInfo.Title,
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				catch
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
-				}
-				text += value3.ToString();
-				text += value3.ToString();
-				try
-				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						message.PhysicalAddresses.WorkAddress.City,
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						message.PhysicalAddresses.WorkAddress.StateOrProvince,
-						value2.ToString(),
-						value3.ToString()
-					});
-					text = string.Concat(new string[]
-					{
-						text,
-						value2.ToString(),
-						message.PhysicalAddresses.WorkAddress.PostalCode,
-						value2.ToString(),
-						value3.ToString()
-					});
-					text = string.Concat(new string[]
-					{
-						text,
-						value2.ToString(),
-						message.PhysicalAddresses.WorkAddress.Country,
-						value2.ToString(),
-						value3.ToString()
-					});
-				}
-				catch
-				{
-					text = string.Concat(new string[]
-					{
-						text,
-						value2.ToString(),
-						value2.ToString(),
-						value3.ToString()
-					});
-					text = string.Concat(new string[]
-					{
-						text,
-						value2.ToString(),
-						value2.ToString(),
-						value3.ToString()
-					});
-					text = string.Concat(new string[]
-					{
-						text,
-						value2.ToString(),
-						value2.ToString(),
-						value3.ToString()
-					});
-					text = string.Concat(new string[]
-					{
-						text,
-						value2.ToString(),
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				try
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						message.PhysicalAddresses.HomeAddress.Street,
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						contact.PhysicalAddresses.WorkAddress.Street,
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				catch
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
-				text += value3.ToString();
-				text += value3.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
 				try
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						message.PhysicalAddresses.HomeAddress.City,
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						contact.PhysicalAddresses.WorkAddress.City,
+						quote.ToString(),
+						comma.ToString()
 					});
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						message.PhysicalAddresses.HomeAddress.StateOrProvince,
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						contact.PhysicalAddresses.WorkAddress.StateOrProvince,
+						quote.ToString(),
+						comma.ToString()
 					});
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						message.PhysicalAddresses.HomeAddress.PostalCode,
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						contact.PhysicalAddresses.WorkAddress.PostalCode,
+						quote.ToString(),
+						comma.ToString()
 					});
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						message.PhysicalAddresses.HomeAddress.Country,
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						contact.PhysicalAddresses.WorkAddress.Country,
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				catch
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
-				text += value3.ToString();
-				text += value3.ToString();
-				text += value3.ToString();
-				text += value3.ToString();
-				text += value3.ToString();
-				text += value3.ToString();
-				text += value3.ToString();
-				text += value3.ToString();
 				try
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						message.ElectronicAddresses.BusinessFax.FaxNumber,
-						value2.ToString(),
-						value3.ToString()
-					});
-					text = string.Concat(new string[]
-					{
-						text,
-						value2.ToString(),
-						message.Telephones.BusinessTelephoneNumber,
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						contact.PhysicalAddresses.HomeAddress.Street,
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				catch
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						value2.ToString(),
-						value3.ToString()
-					});
-					text = string.Concat(new string[]
-					{
-						text,
-						value2.ToString(),
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
-				text += value3.ToString();
-				text += value3.ToString();
-				text += value3.ToString();
-				text += value3.ToString();
-				text += value3.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
 				try
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						message.Telephones.HomeTelephoneNumber,
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						contact.PhysicalAddresses.HomeAddress.City,
+						quote.ToString(),
+						comma.ToString()
+					});
+					row = string.Concat(new string[]
+					{
+						row,
+						quote.ToString(),
+						contact.PhysicalAddresses.HomeAddress.StateOrProvince,
+						quote.ToString(),
+						comma.ToString()
+					});
+					row = string.Concat(new string[]
+					{
+						row,
+						quote.ToString(),
+						contact.PhysicalAddresses.HomeAddress.PostalCode,
+						quote.ToString(),
+						comma.ToString()
+					});
+					row = string.Concat(new string[]
+					{
+						row,
+						quote.ToString(),
+						contact.PhysicalAddresses.HomeAddress.Country,
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				catch
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
+					});
+					row = string.Concat(new string[]
+					{
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
+					});
+					row = string.Concat(new string[]
+					{
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
+					});
+					row = string.Concat(new string[]
+					{
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
-				text += value3.ToString();
-				text += value3.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
 				try
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						message.Telephones.MobileTelephoneNumber,
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						contact.ElectronicAddresses.BusinessFax.FaxNumber,
+						quote.ToString(),
+						comma.ToString()
+					});
+					row = string.Concat(new string[]
+					{
+						row,
+						quote.ToString(),
+						contact.Telephones.BusinessTelephoneNumber,
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				catch
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
+					});
+					row = string.Concat(new string[]
+					{
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
-				text += value3.ToString();
-				text += value3.ToString();
-				text += value3.ToString();
-				text += value3.ToString();
-				text += value3.ToString();
-				text += value3.ToString();
-				text += value3.ToString();
-				text = string.Concat(new string[]
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				try
 				{
-					text,
-					value2.ToString(),
+					row = string.Concat(new string[]
+					{
+						row,
+						quote.ToString(),
+						contact.Telephones.HomeTelephoneNumber,
+						quote.ToString(),
+						comma.ToString()
+					});
+				}
+				catch
+				{
+					row = string.Concat(new string[]
+					{
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
+					});
+				}
+				row += comma.ToString();
+				row += comma.ToString();
+				try
+				{
+					row = string.Concat(new string[]
+					{
+						row,
+						quote.ToString(),
+						contact.Telephones.MobileTelephoneNumber,
+						quote.ToString(),
+						comma.ToString()
+					});
+				}
+				catch
+				{
+					row = string.Concat(new string[]
+					{
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
+					});
+				}
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row = string.Concat(new string[]
+				{
+					row,
+					quote.ToString(),
 					"",
-					value2.ToString(),
-					value3.ToString()
+					quote.ToString(),
+					comma.ToString()
 				});
-				text = string.Concat(new string[]
+				row = string.Concat(new string[]
 				{
-					text,
-					value2.ToString(),
+					row,
+					quote.ToString(),
 					"FALSE",
-					value2.ToString(),
-					value3.ToString()
+					quote.ToString(),
+					comma.ToString()
 				});
-				text += value3.ToString();
-				text += value3.ToString();
-				text = string.Concat(new string[]
+				row += comma.ToString();
+				row += comma.ToString();
+				row = string.Concat(new string[]
 				{
-					text,
-					value2.ToString(),
+					row,
+					quote.ToString(),
 					"FALSE",
-					value2.ToString(),
-					value3.ToString()
+					quote.ToString(),
+					comma.ToString()
 				});
-				text += value3.ToString();
-				text += value3.ToString();
-				text += value3.ToString();
-				text += value3.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
 				try
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						message.ElectronicAddresses.Email1.EmailAddress,
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						contact.ElectronicAddresses.Email1.EmailAddress,
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				catch
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
-				text = string.Concat(new string[]
+				row = string.Concat(new string[]
 				{
-					text,
-					value2.ToString(),
+					row,
+					quote.ToString(),
 					"Email",
-					value2.ToString(),
-					value3.ToString()
+					quote.ToString(),
+					comma.ToString()
 				});
-				text = string.Concat(new string[]
+				row = string.Concat(new string[]
 				{
-					text,
-					value2.ToString(),
+					row,
+					quote.ToString(),
 					"",
-					value2.ToString(),
-					value3.ToString()
+					quote.ToString(),
+					comma.ToString()
 				});
-				text += value3.ToString();
-				text += value3.ToString();
-				text += value3.ToString();
-				text += value3.ToString();
-				text += value3.ToString();
-				text += value3.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
 				try
 				{
-					text = string.Concat(new object[]
+					row = string.Concat(new object[]
 					{
-						text,
-						value2.ToString(),
-						message.PersonalInfo.Gender,
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						contact.PersonalInfo.Gender,
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				catch
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
-				text += value3.ToString();
-				text += value3.ToString();
-				text += value3.ToString();
-				text += value3.ToString();
-				text += value3.ToString();
-				text += value3.ToString();
-				text += value3.ToString();
-				text += value3.ToString();
-				text += value3.ToString();
-				text += value3.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
 				try
 				{
-					string text2 = message.PersonalInfo.Notes;
-					text2 = text2.Replace(this.Comma, "");
-					bool flag = text2.Length > 32500;
-					if (flag)
+					string notes = contact.PersonalInfo.Notes;
+					notes = notes.Replace(this.Comma, "");
+					if (notes.Length > 32500)
 					{
-						text2 = text2.Remove(32500);
+						notes = notes.Remove(32500);
 					}
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						text2,
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						notes,
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				catch
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						value2.ToString(),
-						value2.ToString(),
-						value3.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 			}
 			catch
 			{
 			}
-			result = text;
-			return result;
+			return row;
 		}
 	}
 }

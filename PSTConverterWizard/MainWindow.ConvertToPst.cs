@@ -29,7 +29,7 @@ namespace PSTConverterWizard
 			
 			else
 			{
-				System.IO.DirectoryInfo Create_Folder = System.IO.Directory.CreateDirectory(outputPathTextBox.Text.Trim());
+				System.IO.Directory.CreateDirectory(outputPathTextBox.Text.Trim());
 			}
 			string namefolder = string.Empty;
 			bool firstsave ;
@@ -185,10 +185,10 @@ namespace PSTConverterWizard
 					}
 					else
 					{
-						sourceSlashIndex = strSourceDirectory.ToString().LastIndexOf('\\');
+						sourceSlashIndex = strSourceDirectory.LastIndexOf('\\');
 						if ((sourceSlashIndex != (-(1))))
 						{
-							namefolder = strSourceDirectory.ToString().Substring((sourceSlashIndex + 1));
+							namefolder = strSourceDirectory.Substring((sourceSlashIndex + 1));
 							try
 							{
 								if ((namefolder.Length > 5))
@@ -300,7 +300,7 @@ namespace PSTConverterWizard
 					
 					SanitizeText(ref parentFolderPath);
 
-					sourceSlashIndex = strSourceDirectory.ToString().LastIndexOf('\\');
+					sourceSlashIndex = strSourceDirectory.LastIndexOf('\\');
 					if ((sourceSlashIndex != (-(1))))
 					{
 						while (sourceSlashIndex != (-(1)))

@@ -31,7 +31,7 @@ namespace PSTConverterWizard
 			{
 				System.IO.Directory.CreateDirectory(outputPathTextBox.Text.Trim());
 			}
-			string namefolder = string.Empty;
+			string sourceFolderName = string.Empty;
 			bool firstsave ;
 			bool oldfilesave = true;
 			bool notfullpath = false;
@@ -169,8 +169,8 @@ namespace PSTConverterWizard
 						}
 					}
 					
-					FolderInfo nfolder = null;
-					namefolder = string.Empty;
+					FolderInfo pstFolder = null;
+					sourceFolderName = string.Empty;
 					currentMboxFile = string.Empty;
 					int sourceSlashIndex = (-(1));
 					
@@ -178,7 +178,7 @@ namespace PSTConverterWizard
 					{
 						try
 						{
-							nfolder = PstStorage.RootFolder;
+							pstFolder = PstStorage.RootFolder;
 						}
 						catch
 						{}
@@ -188,51 +188,51 @@ namespace PSTConverterWizard
 						sourceSlashIndex = strSourceDirectory.LastIndexOf('\\');
 						if ((sourceSlashIndex != (-(1))))
 						{
-							namefolder = strSourceDirectory.Substring((sourceSlashIndex + 1));
+							sourceFolderName = strSourceDirectory.Substring((sourceSlashIndex + 1));
 							try
 							{
-								if ((namefolder.Length > 5))
+								if ((sourceFolderName.Length > 5))
 								{
-									string lastvalue = namefolder.Substring((namefolder.Length - 5), 5);
-									if ((lastvalue == StringResources.GetString(5275)))
-									namefolder = namefolder.Replace(StringResources.GetString(5275), "");
+									string ending = sourceFolderName.Substring((sourceFolderName.Length - 5), 5);
+									if ((ending == StringResources.GetString(5275)))
+									sourceFolderName = sourceFolderName.Replace(StringResources.GetString(5275), "");
 								}
 								
-								string emailreplaced = string.Empty;
+								string localizedName = string.Empty;
 								if (enableFormatCheckBox.Checked == true)
 								{
-									emailreplaced = ResolveFileExtension(ref namefolder);
+									localizedName = ResolveFileExtension(ref sourceFolderName);
 								}
-								string inputFolderName_old = namefolder;
-								if (emailreplaced.Length > 0)
-									namefolder = emailreplaced;
+								string inputFolderName_old = sourceFolderName;
+								if (localizedName.Length > 0)
+									sourceFolderName = localizedName;
 								
 								if ((inputFolderName_old.ToLower().EndsWith(StringResources.GetString(23399))))
 								{
 									try
 									{
-										nfolder = PstStorage.CreatePredefinedFolder(namefolder, StandardIpmFolder.Appointments);
+										pstFolder = PstStorage.CreatePredefinedFolder(sourceFolderName, StandardIpmFolder.Appointments);
 									}
 									catch
 									{
-										nfolder = PstStorage.GetPredefinedFolder(StandardIpmFolder.Appointments);
+										pstFolder = PstStorage.GetPredefinedFolder(StandardIpmFolder.Appointments);
 									}
 								}
 								
 								else if ((inputFolderName_old.ToLower().EndsWith(StringResources.GetString(23473))
 											  || inputFolderName_old.ToLower().EndsWith(StringResources.GetString(23452))))
 								{
-									nfolder = PstStorage.CreatePredefinedFolder(namefolder, StandardIpmFolder.DeletedItems);
+									pstFolder = PstStorage.CreatePredefinedFolder(sourceFolderName, StandardIpmFolder.DeletedItems);
 								}
 								
 								else if ((inputFolderName_old.ToLower().EndsWith(StringResources.GetString(21737))))
 								{
-									nfolder = PstStorage.CreatePredefinedFolder(namefolder, StandardIpmFolder.Outbox);
+									pstFolder = PstStorage.CreatePredefinedFolder(sourceFolderName, StandardIpmFolder.Outbox);
 								}
 								
 								else if ((inputFolderName_old.ToLower().EndsWith(StringResources.GetString(21726))))
 								{
-									nfolder = PstStorage.CreatePredefinedFolder(namefolder, StandardIpmFolder.SentItems);
+									pstFolder = PstStorage.CreatePredefinedFolder(sourceFolderName, StandardIpmFolder.SentItems);
 								}
 								
 								else if ((inputFolderName_old.ToLower().EndsWith(StringResources.GetString(21496))
@@ -242,21 +242,21 @@ namespace PSTConverterWizard
 											  | inputFolderName_old.ToLower().EndsWith(StringResources.GetString(21612))
 											  | (inputFolderName_old.ToLower().EndsWith(StringResources.GetString(21631)) && extraInboxNameMatch == 1)))
 								{
-									nfolder = PstStorage.CreatePredefinedFolder(namefolder, StandardIpmFolder.Inbox);
+									pstFolder = PstStorage.CreatePredefinedFolder(sourceFolderName, StandardIpmFolder.Inbox);
 								}
 								else
 								{
-									nfolder = PstStorage.CreatePredefinedFolder(namefolder, StandardIpmFolder.Unspecified);
+									pstFolder = PstStorage.CreatePredefinedFolder(sourceFolderName, StandardIpmFolder.Unspecified);
 								}
 							}
 							catch
 							{
-								nfolder = PstStorage.GetPredefinedFolder(StandardIpmFolder.Unspecified);
+								pstFolder = PstStorage.GetPredefinedFolder(StandardIpmFolder.Unspecified);
 							}
 						}
 						else
 						{
-							nfolder = PstStorage.CreatePredefinedFolder(StringResources.GetString(25931), StandardIpmFolder.Unspecified);
+							pstFolder = PstStorage.CreatePredefinedFolder(StringResources.GetString(25931), StandardIpmFolder.Unspecified);
 						}
 					}
 
@@ -274,22 +274,22 @@ namespace PSTConverterWizard
 							parentFolderPath = srcMboxFiles[filecnt].ToString().Substring(slashIndex + 1);
 						}
 						
-						string temp1 = srcMboxFiles[filecnt] + StringResources.GetString(4210) + StringResources.GetString(5286);
-						if (File.Exists(temp1))
+						string inboxFilePath = srcMboxFiles[filecnt] + StringResources.GetString(4210) + StringResources.GetString(5286);
+						if (File.Exists(inboxFilePath))
 							flagInboxFile = true;
-						string temp2 = srcMboxFiles[filecnt] + StringResources.GetString(4210) + StringResources.GetString(5311);
-						if (File.Exists(temp2))
+						string sentItemsFilePath = srcMboxFiles[filecnt] + StringResources.GetString(4210) + StringResources.GetString(5311);
+						if (File.Exists(sentItemsFilePath))
 							flagSentItemsFile = true;
-						string temp3 = srcMboxFiles[filecnt] + StringResources.GetString(4210) + StringResources.GetString(5336);
-						if (File.Exists(temp3))
+						string contactsFilePath = srcMboxFiles[filecnt] + StringResources.GetString(4210) + StringResources.GetString(5336);
+						if (File.Exists(contactsFilePath))
 							flagContactsFile = true;
-						temp3 = srcMboxFiles[filecnt] + StringResources.GetString(4210) + StringResources.GetString(5361);
-						if (File.Exists(temp3))
+						string trashFilePath = srcMboxFiles[filecnt] + StringResources.GetString(4210) + StringResources.GetString(5361);
+						if (File.Exists(trashFilePath))
 							flagTrashFile = true;
 						if (parentFolderPath.Length > 5)
 						{
-							string lastvalue = parentFolderPath.Substring(parentFolderPath.Length - 5, 5);
-							if (lastvalue == StringResources.GetString(5275))
+							string ending = parentFolderPath.Substring(parentFolderPath.Length - 5, 5);
+							if (ending == StringResources.GetString(5275))
 								parentFolderPath = parentFolderPath.Replace(StringResources.GetString(5275), "");
 						}
 					}
@@ -308,113 +308,113 @@ namespace PSTConverterWizard
 							int tempslashIndex = parentFolderPath.IndexOf('\\');
 							if (tempslashIndex != (-(1)))
 							{
-								string Model_folder = parentFolderPath.Substring(0, tempslashIndex);
-								if (Model_folder.Length > 5)
+								string folderName = parentFolderPath.Substring(0, tempslashIndex);
+								if (folderName.Length > 5)
 								{
-									string lastvalue = Model_folder.Substring((Model_folder.Length - 5), 5);
-									if ((lastvalue == StringResources.GetString(5275)))
-									Model_folder = Model_folder.Replace(StringResources.GetString(5275), "");
+									string ending = folderName.Substring((folderName.Length - 5), 5);
+									if ((ending == StringResources.GetString(5275)))
+									folderName = folderName.Replace(StringResources.GetString(5275), "");
 								}
 								
-								string emailreplaced = string.Empty;
+								string localizedName = string.Empty;
 								if (enableFormatCheckBox.Checked == true)
 								{
-									emailreplaced = ResolveFileExtension(ref Model_folder);
+									localizedName = ResolveFileExtension(ref folderName);
 								}
-								string Model_folder_orig = Model_folder;
-								if (emailreplaced.Length > 0)
-									Model_folder = emailreplaced;
+								string folderName_orig = folderName;
+								if (localizedName.Length > 0)
+									folderName = localizedName;
 								
 								
-								if (nfolder == null)
+								if (pstFolder == null)
 								{
 									
-									if (Model_folder_orig.ToLower().EndsWith(StringResources.GetString(21737)))
+									if (folderName_orig.ToLower().EndsWith(StringResources.GetString(21737)))
 									{
-										nfolder = PstStorage.CreatePredefinedFolder(Model_folder, StandardIpmFolder.Outbox);
+										pstFolder = PstStorage.CreatePredefinedFolder(folderName, StandardIpmFolder.Outbox);
 									}
-									else if (Model_folder_orig.ToLower().EndsWith(StringResources.GetString(21726)))
+									else if (folderName_orig.ToLower().EndsWith(StringResources.GetString(21726)))
 									{
-										nfolder = PstStorage.CreatePredefinedFolder(Model_folder, StandardIpmFolder.SentItems);
+										pstFolder = PstStorage.CreatePredefinedFolder(folderName, StandardIpmFolder.SentItems);
 									}
 									else
 									{
-										nfolder = PstStorage.CreatePredefinedFolder(Model_folder, StandardIpmFolder.Unspecified);
+										pstFolder = PstStorage.CreatePredefinedFolder(folderName, StandardIpmFolder.Unspecified);
 									}
 								}
 								else
 								{
-									FolderInfo pFolder = nfolder.GetSubFolder(Model_folder, true);
+									FolderInfo pFolder = pstFolder.GetSubFolder(folderName, true);
 									if (pFolder == null)
 									{
 										
-										if (Model_folder_orig.ToLower().EndsWith(StringResources.GetString(21737)))
+										if (folderName_orig.ToLower().EndsWith(StringResources.GetString(21737)))
 										{
 											
-											if (nfolder == PstStorage.RootFolder)
-												nfolder = PstStorage.CreatePredefinedFolder(Model_folder, StandardIpmFolder.Outbox);
+											if (pstFolder == PstStorage.RootFolder)
+												pstFolder = PstStorage.CreatePredefinedFolder(folderName, StandardIpmFolder.Outbox);
 											else
-												nfolder = nfolder.AddSubFolder(Model_folder, StringResources.GetString(25951));
+												pstFolder = pstFolder.AddSubFolder(folderName, StringResources.GetString(25951));
 										}
-										else if (Model_folder_orig.ToLower().EndsWith(StringResources.GetString(21726)))
+										else if (folderName_orig.ToLower().EndsWith(StringResources.GetString(21726)))
 										{
-											if (nfolder == PstStorage.RootFolder)
-												nfolder = PstStorage.CreatePredefinedFolder(Model_folder, StandardIpmFolder.SentItems);
+											if (pstFolder == PstStorage.RootFolder)
+												pstFolder = PstStorage.CreatePredefinedFolder(folderName, StandardIpmFolder.SentItems);
 											else
-												nfolder = nfolder.AddSubFolder(Model_folder, StringResources.GetString(25980));
+												pstFolder = pstFolder.AddSubFolder(folderName, StringResources.GetString(25980));
 										}
-										else if (Model_folder_orig.ToLower().EndsWith(StringResources.GetString(4805)))
+										else if (folderName_orig.ToLower().EndsWith(StringResources.GetString(4805)))
 										{
-											if (nfolder == PstStorage.RootFolder)
-												nfolder = PstStorage.CreatePredefinedFolder(Model_folder, StandardIpmFolder.Unspecified);
+											if (pstFolder == PstStorage.RootFolder)
+												pstFolder = PstStorage.CreatePredefinedFolder(folderName, StandardIpmFolder.Unspecified);
 											else
-												nfolder = nfolder.AddSubFolder(Model_folder, StringResources.GetString(25997));
+												pstFolder = pstFolder.AddSubFolder(folderName, StringResources.GetString(25997));
 										}
-										else if (Model_folder_orig.ToLower().EndsWith(StringResources.GetString(23399)))
+										else if (folderName_orig.ToLower().EndsWith(StringResources.GetString(23399)))
 										{
-											if (nfolder == PstStorage.RootFolder)
+											if (pstFolder == PstStorage.RootFolder)
 											{
 												try
 												{
-													nfolder = PstStorage.CreatePredefinedFolder(Model_folder, StandardIpmFolder.Appointments);
+													pstFolder = PstStorage.CreatePredefinedFolder(folderName, StandardIpmFolder.Appointments);
 												}
 												catch
 												{
-													nfolder = PstStorage.GetPredefinedFolder(StandardIpmFolder.Appointments);
+													pstFolder = PstStorage.GetPredefinedFolder(StandardIpmFolder.Appointments);
 												}
 											}
 											else
-												nfolder = nfolder.AddSubFolder(Model_folder, StringResources.GetString(25997));
+												pstFolder = pstFolder.AddSubFolder(folderName, StringResources.GetString(25997));
 										}
-										else if (Model_folder_orig.ToLower().EndsWith(StringResources.GetString(23439)))
+										else if (folderName_orig.ToLower().EndsWith(StringResources.GetString(23439)))
 										{
-											if (nfolder == PstStorage.RootFolder)
-												nfolder = PstStorage.CreatePredefinedFolder(Model_folder, StandardIpmFolder.Journal);
+											if (pstFolder == PstStorage.RootFolder)
+												pstFolder = PstStorage.CreatePredefinedFolder(folderName, StandardIpmFolder.Journal);
 											else
-												nfolder = nfolder.AddSubFolder(Model_folder, StringResources.GetString(25997));
+												pstFolder = pstFolder.AddSubFolder(folderName, StringResources.GetString(25997));
 										}
-										else if ((Model_folder_orig.ToLower().EndsWith(StringResources.GetString(23452)) || Model_folder_orig.ToLower().EndsWith(StringResources.GetString(23473))))
+										else if ((folderName_orig.ToLower().EndsWith(StringResources.GetString(23452)) || folderName_orig.ToLower().EndsWith(StringResources.GetString(23473))))
 										{
-											if (nfolder == PstStorage.RootFolder)
-												nfolder = PstStorage.CreatePredefinedFolder(Model_folder, StandardIpmFolder.DeletedItems);
+											if (pstFolder == PstStorage.RootFolder)
+												pstFolder = PstStorage.CreatePredefinedFolder(folderName, StandardIpmFolder.DeletedItems);
 											else
-												nfolder = nfolder.AddSubFolder(Model_folder, StringResources.GetString(25997));
+												pstFolder = pstFolder.AddSubFolder(folderName, StringResources.GetString(25997));
 										}
-										else if (Model_folder_orig.ToLower().EndsWith(StringResources.GetString(23426)))
+										else if (folderName_orig.ToLower().EndsWith(StringResources.GetString(23426)))
 										{
-											if (nfolder == PstStorage.RootFolder)
-												nfolder = PstStorage.CreatePredefinedFolder(Model_folder, StandardIpmFolder.Contacts);
+											if (pstFolder == PstStorage.RootFolder)
+												pstFolder = PstStorage.CreatePredefinedFolder(folderName, StandardIpmFolder.Contacts);
 											else
-												nfolder = nfolder.AddSubFolder(Model_folder, StringResources.GetString(25997));
+												pstFolder = pstFolder.AddSubFolder(folderName, StringResources.GetString(25997));
 										}
 										else
 										{
-											nfolder = nfolder.AddSubFolder(Model_folder);
+											pstFolder = pstFolder.AddSubFolder(folderName);
 										}
 									}
 									else
 									{
-										nfolder = pFolder;
+										pstFolder = pFolder;
 									}
 								}
 								
@@ -422,63 +422,63 @@ namespace PSTConverterWizard
 							}
 							else
 							{
-								string emailreplaced = string.Empty;
+								string localizedName = string.Empty;
 								if (enableFormatCheckBox.Checked == true)
 								{
-									emailreplaced = ResolveFileExtension(ref parentFolderPath);
+									localizedName = ResolveFileExtension(ref parentFolderPath);
 								}
 								string parentFolderPath_orig = parentFolderPath;
-								if (emailreplaced.Length > 0)
-									parentFolderPath = emailreplaced;
+								if (localizedName.Length > 0)
+									parentFolderPath = localizedName;
 								
 								
 								if ((parentFolderPath_orig.ToLower().EndsWith(StringResources.GetString(21496)) | parentFolderPath_orig.ToLower().EndsWith(StringResources.GetString(21513)) | parentFolderPath_orig.ToLower().EndsWith(StringResources.GetString(21532)) | parentFolderPath_orig.ToLower().EndsWith(StringResources.GetString(21571)) | parentFolderPath_orig.ToLower().EndsWith(StringResources.GetString(21612)) | parentFolderPath_orig.ToLower().EndsWith(StringResources.GetString(21631))) || (flagInboxFile))
 								{
-									FolderInfo pFolder = nfolder.GetSubFolder(parentFolderPath, true);
+									FolderInfo pFolder = pstFolder.GetSubFolder(parentFolderPath, true);
 									if (pFolder == null)
 									{
-										nfolder = nfolder.AddSubFolder(parentFolderPath, StringResources.GetString(26016));
+										pstFolder = pstFolder.AddSubFolder(parentFolderPath, StringResources.GetString(26016));
 									}
 									else
 									{
 										// reusing existing folder
-										nfolder = pFolder;
+										pstFolder = pFolder;
 									}
 								}
 								else if ((parentFolderPath_orig.ToLower().EndsWith(StringResources.GetString(21650)) | parentFolderPath_orig.ToLower().EndsWith(StringResources.GetString(21667)) | parentFolderPath_orig.ToLower().EndsWith(StringResources.GetString(21688)) | parentFolderPath_orig.ToLower().EndsWith(StringResources.GetString(21709))) || (flagSentItemsFile))
 								{
-									FolderInfo pFolder = nfolder.GetSubFolder(parentFolderPath, true);
+									FolderInfo pFolder = pstFolder.GetSubFolder(parentFolderPath, true);
 									if (pFolder == null)
 									{
-										nfolder = nfolder.AddSubFolder(parentFolderPath, StringResources.GetString(26039));
+										pstFolder = pstFolder.AddSubFolder(parentFolderPath, StringResources.GetString(26039));
 									}
 									else
 									{
-										nfolder = pFolder;
+										pstFolder = pFolder;
 									}
 								}
 								else if ((parentFolderPath_orig.ToLower().EndsWith(StringResources.GetString(21726))) || (flagContactsFile))
 								{
-									FolderInfo pFolder = nfolder.GetSubFolder(parentFolderPath, true);
+									FolderInfo pFolder = pstFolder.GetSubFolder(parentFolderPath, true);
 									if (pFolder == null)
 									{
-										nfolder = nfolder.AddSubFolder(parentFolderPath, StringResources.GetString(25980));
+										pstFolder = pstFolder.AddSubFolder(parentFolderPath, StringResources.GetString(25980));
 									}
 									else
 									{
-										nfolder = pFolder;
+										pstFolder = pFolder;
 									}
 								}
 								else if ((parentFolderPath_orig.ToLower().EndsWith(StringResources.GetString(21737))) || (flagTrashFile))
 								{
-									FolderInfo pFolder = nfolder.GetSubFolder(parentFolderPath, true);
+									FolderInfo pFolder = pstFolder.GetSubFolder(parentFolderPath, true);
 									if (pFolder == null)
 									{
-										nfolder = nfolder.AddSubFolder(parentFolderPath, StringResources.GetString(25951));
+										pstFolder = pstFolder.AddSubFolder(parentFolderPath, StringResources.GetString(25951));
 									}
 									else
 									{
-										nfolder = pFolder;
+										pstFolder = pFolder;
 									}
 								}
 								break;
@@ -486,7 +486,7 @@ namespace PSTConverterWizard
 						}
 					}
 					
-					ReadFolderStructure(filecnt, 0, null, null, nfolder, "", srcMboxFiles[filecnt].ToString(), "", null, null, null, null);
+					ReadFolderStructure(filecnt, 0, null, null, pstFolder, "", srcMboxFiles[filecnt].ToString(), "", null, null, null, null);
 				}
 				catch (Exception ex)
 				{

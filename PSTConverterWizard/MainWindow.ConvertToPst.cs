@@ -155,7 +155,7 @@ namespace PSTConverterWizard
 									PstStorage.Dispose();
 								
 								string outputstring = string.Empty;
-								outputstring = outputPathTextBox.Text.Substring(0, outputPathTextBox.Text.Length);
+								outputstring = outputPathTextBox.Text;
 								outputstring = (outputstring + (StringResources.GetString(4210) + (fname + StringResources.GetString(13673))));
 								this.DestinationPath = outputstring;
 								this.ProfileName = this.DestinationPath;
@@ -505,7 +505,6 @@ namespace PSTConverterWizard
 			string outputPath = outputPathTextBox.Text.Trim();
 			if ((this.folderModeCheckBox.Checked == true))
 			{
-				outputPath = outputPath.Substring(0, outputPath.Length);
 				outputPath = outputPath + StringResources.GetString(26070);
 			}
 			message += (StringResources.GetString(21856) + outputPath);
@@ -532,11 +531,11 @@ namespace PSTConverterWizard
 			{
 				if ((this.folderModeCheckBox.Checked == true))
 				{
-					folderToOpen = outputPathTextBox.Text.Substring(0);
+					folderToOpen = outputPathTextBox.Text;
 				}
 				else
 				{
-					folderToOpen = outputPathTextBox.Text.Substring(0);
+					folderToOpen = outputPathTextBox.Text;
 					folderToOpen = folderToOpen.Remove(lastSlashIndex + 1);
 				}
 			}

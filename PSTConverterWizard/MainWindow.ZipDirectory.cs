@@ -49,19 +49,17 @@ namespace PSTConverterWizard
                     0,
                     0
                 };
-                string[] entryList = entries;
-                for (int i = 0; i < entryList.Length; i++)
+                for (int i = 0; i < entries.Length; i++)
                 {
-                    string entryPath = entryList[i];
+                    string entryPath = entries[i];
                     try
                     {
                         FileInfo entryInfo = new FileInfo(entryPath);
                         string entryName = string.Empty;
-                        string fullPath = entryPath;
                         // Strips the folder path and the separator after it, so directoryToZipPath
                         // is expected without a trailing backslash. For example, folder C:\data
                         // and entry C:\data\a\b.txt give a\b.txt, which becomes a/b.txt below.
-                        entryName = fullPath.Remove(0, directoryToZipPath.Length + 1);
+                        entryName = entryPath.Remove(0, directoryToZipPath.Length + 1);
                         entryName = entryName.Replace("\\", "/");
                         // An entry counts as a folder when its attributes hold
                         // FileAttributes.Directory. Such names get a trailing slash, as in
@@ -100,8 +98,7 @@ namespace PSTConverterWizard
                         {
                             if ((entryInfo.Attributes & FileAttributes.Directory) != FileAttributes.Directory)
                             {
-                                string filePath = entryPath;
-                                byte[] fileBytes = File.ReadAllBytes(filePath);
+                                byte[] fileBytes = File.ReadAllBytes(entryPath);
                                 // The CRC is written low byte first, so 0x12345678 goes out as 78
                                 // 56 34 12.
                                 uint crc = Crc32.Compute(fileBytes);
@@ -140,10 +137,9 @@ namespace PSTConverterWizard
                             255
                         };
                         zipStream.Write(placeholderSizes, 0, 8);
-                        string nameText = entryName;
                         // The name length is the UTF-8 byte count, written as two bytes with the
                         // low byte first; a/b.txt gives 7, 0.
-                        short nameLength = (short)Encoding.UTF8.GetByteCount(nameText);
+                        short nameLength = (short)Encoding.UTF8.GetByteCount(entryName);
                         byte nameLengthLow = (byte)nameLength;
                         zipStream.WriteByte(nameLengthLow);
                         byte nameLengthHigh = (byte)(nameLength >> 8);
@@ -152,16 +148,14 @@ namespace PSTConverterWizard
                         // An extra field length of 20 is the 4-byte ZIP64 field header plus 16
                         // bytes for the two 8-byte sizes.
                         extraLengthField[0] = 20;
-                        byte[] extraLength = extraLengthField;
-                        zipStream.Write(extraLength, 0, 2);
-                        byte[] nameBytes = Encoding.UTF8.GetBytes(nameText);
+                        zipStream.Write(extraLengthField, 0, 2);
+                        byte[] nameBytes = Encoding.UTF8.GetBytes(entryName);
                         zipStream.Write(nameBytes, 0, nameBytes.Length);
                         byte[] zip64HeaderField = new byte[4];
                         // ZIP64 extra field header, with id 1 and data size 16.
                         zip64HeaderField[0] = 1;
                         zip64HeaderField[2] = 16;
-                        byte[] zip64Header = zip64HeaderField;
-                        zipStream.Write(zip64Header, 0, 4);
+                        zipStream.Write(zip64HeaderField, 0, 4);
                         byte[] sizeField = new byte[4];
                         // The 4 size bytes followed by 4 zero bytes form an 8-byte little-endian
                         // value, so 300 gives 44 1 0 0 0 0 0 0. It is written once as the
@@ -171,21 +165,18 @@ namespace PSTConverterWizard
                         sizeField[2] = (byte)(fileSize >> 16 & 255);
                         sizeField[1] = (byte)(fileSize >> 8 & 255);
                         sizeField[0] = (byte)(fileSize & 255);
-                        byte[] sizeBytes = sizeField;
-                        zipStream.Write(sizeBytes, 0, 4);
+                        zipStream.Write(sizeField, 0, 4);
                         byte[] zeroField = new byte[4];
-                        byte[] zeroBytes = zeroField;
-                        zipStream.Write(zeroBytes, 0, 4);
-                        zipStream.Write(sizeBytes, 0, 4);
-                        zipStream.Write(zeroBytes, 0, 4);
+                        zipStream.Write(zeroField, 0, 4);
+                        zipStream.Write(sizeField, 0, 4);
+                        zipStream.Write(zeroField, 0, 4);
                         // The file is read again and its bytes are copied unchanged right after
                         // the header. A local entry takes 30 fixed bytes plus the name, 20 extra
                         // bytes and the data, so a 100-byte file named a.txt moves the next offset
                         // on by 155.
                         if ((entryInfo.Attributes & FileAttributes.Directory) != FileAttributes.Directory)
                         {
-                            string filePath = entryPath;
-                            byte[] fileBytes = File.ReadAllBytes(filePath);
+                            byte[] fileBytes = File.ReadAllBytes(entryPath);
                             zipStream.Write(fileBytes, 0, fileBytes.Length);
                         }
                     }
@@ -215,16 +206,14 @@ namespace PSTConverterWizard
                 // Advances only after an entry is fully written, and selects that entry's local
                 // header offset from the first pass.
                 int entryIndex = 0;
-                entryList = entries;
-                for (int i = 0; i < entryList.Length; i++)
+                for (int i = 0; i < entries.Length; i++)
                 {
-                    string entryPath = entryList[i];
+                    string entryPath = entries[i];
                     try
                     {
                         FileInfo entryInfo = new FileInfo(entryPath);
                         string entryName = string.Empty;
-                        string fullPath = entryPath;
-                        entryName = fullPath.Remove(0, directoryToZipPath.Length + 1);
+                        entryName = entryPath.Remove(0, directoryToZipPath.Length + 1);
                         entryName = entryName.Replace("\\", "/");
                         if ((entryInfo.Attributes & FileAttributes.Directory) == FileAttributes.Directory)
                         {
@@ -252,8 +241,7 @@ namespace PSTConverterWizard
                         {
                             if ((entryInfo.Attributes & FileAttributes.Directory) != FileAttributes.Directory)
                             {
-                                string filePath = entryPath;
-                                byte[] fileBytes = File.ReadAllBytes(filePath);
+                                byte[] fileBytes = File.ReadAllBytes(entryPath);
                                 uint crc = Crc32.Compute(fileBytes);
                                 byte[] crcBytes = new byte[4];
                                 crcBytes[3] = (byte)(crc >> 24 & 255u);
@@ -285,8 +273,7 @@ namespace PSTConverterWizard
                             255
                         };
                         zipStream.Write(placeholderSizes, 0, 8);
-                        string nameText = entryName;
-                        short nameLength = (short)Encoding.UTF8.GetByteCount(nameText);
+                        short nameLength = (short)Encoding.UTF8.GetByteCount(entryName);
                         byte nameLengthLow = (byte)nameLength;
                         zipStream.WriteByte(nameLengthLow);
                         byte nameLengthHigh = (byte)(nameLength >> 8);
@@ -295,13 +282,11 @@ namespace PSTConverterWizard
                         // 28 is the 4-byte field header plus 24 bytes for the uncompressed size,
                         // the compressed size and the local header offset, 8 bytes each.
                         extraLengthField[0] = 28;
-                        byte[] extraLength = extraLengthField;
-                        zipStream.Write(extraLength, 0, 2);
+                        zipStream.Write(extraLengthField, 0, 2);
                         // Comment length, disk number, internal attributes and the low half of the
                         // external attributes, all zero.
                         byte[] commentDiskAttrField = new byte[8];
-                        byte[] commentDiskAttr = commentDiskAttrField;
-                        zipStream.Write(commentDiskAttr, 0, 8);
+                        zipStream.Write(commentDiskAttrField, 0, 8);
                         // The first two bytes finish the external attributes with one fixed value
                         // for every entry. The four 255 bytes mark the 32-bit local header offset
                         // as held in the ZIP64 field.
@@ -314,27 +299,24 @@ namespace PSTConverterWizard
                             255
                         };
                         zipStream.Write(attributesAndOffset, 0, 6);
-                        byte[] nameBytes = Encoding.UTF8.GetBytes(nameText);
+                        byte[] nameBytes = Encoding.UTF8.GetBytes(entryName);
                         zipStream.Write(nameBytes, 0, nameBytes.Length);
                         byte[] zip64HeaderField = new byte[4];
                         zip64HeaderField[0] = 1;
                         // The data size is 24 here, against 16 in the local header, because the
                         // offset is added.
                         zip64HeaderField[2] = 24;
-                        byte[] zip64Header = zip64HeaderField;
-                        zipStream.Write(zip64Header, 0, 4);
+                        zipStream.Write(zip64HeaderField, 0, 4);
                         byte[] sizeField = new byte[4];
                         sizeField[3] = (byte)(fileSize >> 24 & 255);
                         sizeField[2] = (byte)(fileSize >> 16 & 255);
                         sizeField[1] = (byte)(fileSize >> 8 & 255);
                         sizeField[0] = (byte)(fileSize & 255);
-                        byte[] sizeBytes = sizeField;
-                        zipStream.Write(sizeBytes, 0, 4);
+                        zipStream.Write(sizeField, 0, 4);
                         byte[] zeroField = new byte[4];
-                        byte[] zeroBytes = zeroField;
-                        zipStream.Write(zeroBytes, 0, 4);
-                        zipStream.Write(sizeBytes, 0, 4);
-                        zipStream.Write(zeroBytes, 0, 4);
+                        zipStream.Write(zeroField, 0, 4);
+                        zipStream.Write(sizeField, 0, 4);
+                        zipStream.Write(zeroField, 0, 4);
                         byte[] offsetBytes = new byte[8];
                         // The entry's local header offset is split into 8 bytes, low byte first;
                         // 155 gives 155 0 0 0 0 0 0 0.
@@ -383,9 +365,8 @@ namespace PSTConverterWizard
                 {
                 }
                 byte[] zeroPaddingField = new byte[8];
-                byte[] zeroPadding = zeroPaddingField;
                 // The disk number and the disk holding the central directory, both 0.
-                zipStream.Write(zeroPadding, 0, 8);
+                zipStream.Write(zeroPaddingField, 0, 8);
                 byte[] entryCountField = new byte[4];
                 // The entry count is the number of local headers started. It is written as 8 bytes
                 // (4 count bytes and 4 zero bytes) twice, once for entries on this disk and once
@@ -394,11 +375,10 @@ namespace PSTConverterWizard
                 entryCountField[2] = (byte)(localHeaderOffsets.Count >> 16 & 255);
                 entryCountField[1] = (byte)(localHeaderOffsets.Count >> 8 & 255);
                 entryCountField[0] = (byte)(localHeaderOffsets.Count & 255);
-                byte[] entryCount = entryCountField;
-                zipStream.Write(entryCount, 0, 4);
-                zipStream.Write(zeroPadding, 0, 4);
-                zipStream.Write(entryCount, 0, 4);
-                zipStream.Write(zeroPadding, 0, 4);
+                zipStream.Write(entryCountField, 0, 4);
+                zipStream.Write(zeroPaddingField, 0, 4);
+                zipStream.Write(entryCountField, 0, 4);
+                zipStream.Write(zeroPaddingField, 0, 4);
                 // The central directory size is end minus start; one entry named a.txt gives 46
                 // fixed bytes + 5 name bytes + 28 extra bytes = 79.
                 byte[] centralDirectorySize = new byte[8];
@@ -438,7 +418,7 @@ namespace PSTConverterWizard
                 catch
                 {
                 }
-                zipStream.Write(zeroPadding, 0, 4);
+                zipStream.Write(zeroPaddingField, 0, 4);
                 // offsetField is reused and now holds centralDirectoryEnd, which is where the
                 // ZIP64 end record was written.
                 offsetField[7] = (byte)(centralDirectoryEnd >> 56 & 255L);
@@ -452,7 +432,7 @@ namespace PSTConverterWizard
                 zipStream.Write(offsetField, 0, 8);
                 // The total disk count of 1, written as four bytes.
                 zipStream.WriteByte(1);
-                zipStream.Write(zeroPadding, 0, 3);
+                zipStream.Write(zeroPaddingField, 0, 3);
                 // Classic end-of-central-directory record. Readers find this first and, seeing the
                 // all-ones fields, go back through the locator to the ZIP64 end record.
                 byte[] endRecord = new byte[] {

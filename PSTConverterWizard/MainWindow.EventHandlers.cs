@@ -49,7 +49,7 @@ namespace PSTConverterWizard
 
         }
 
-        private void HandleFormShownOne(object sender, EventArgs e)
+        private void OnWizardTabClick(object sender, EventArgs e)
         {
             
         }
@@ -97,63 +97,63 @@ namespace PSTConverterWizard
             }
         }
 
-        private void HandleFormShownTwo(object sender, EventArgs e)
+        private void OnMainTabControlSelectedIndexChanged(object sender, EventArgs e)
         {
         }
 
-        private void HandleFormShownThree(object sender, EventArgs e)
+        private void OnToolStripSeparator12Click(object sender, EventArgs e)
         {
         }
 
-        private void HandleFormShownFour(object sender, EventArgs e)
+        private void OnToolStripMenuItem5Click(object sender, EventArgs e)
         {
         }
 
-        private void HandleFormShownFive(object sender, EventArgs e)
+        private void OnMainTabControlClick(object sender, EventArgs e)
         {
         }
 
-        private void HandleFormShownSix(object sender, EventArgs e)
+        private void OnPasswordTextBoxTextChanged(object sender, EventArgs e)
         {
         }
 
-        private void HandleFormShownSeven(object sender, EventArgs e)
+        private void OnRedSwatchLabelClick(object sender, EventArgs e)
         {
         }
 
-        private void HandlePaintOne(object sender, PaintEventArgs e)
+        private void OnRedSwatchPanelPaint(object sender, PaintEventArgs e)
         {
         }
 
-        private void HandleLoadOne(object sender, EventArgs e)
+        private void OnFolderNameMenuItemClick(object sender, EventArgs e)
         {
         }
 
-        private void HandleLoadTwo(object sender, EventArgs e)
+        private void OnInputLabelClick(object sender, EventArgs e)
         {
         }
 
-        private void HandlePaintTwo(object sender, PaintEventArgs e)
+        private void OnGraySwatchPanelPaint(object sender, PaintEventArgs e)
         {
         }
 
-        private void HandleLoadThree(object sender, EventArgs e)
+        private void OnSearchCheckBoxCheckedChanged(object sender, EventArgs e)
         {
         }
 
-        private void HandlePaintThree(object sender, PaintEventArgs e)
+        private void OnColorKeyPanelPaint(object sender, PaintEventArgs e)
         {
         }
 
-        private void HandlePaintFour(object sender, PaintEventArgs e)
+        private void OnHeaderPanelPaint(object sender, PaintEventArgs e)
         {
         }
 
-        private void HandlePaintFive(object sender, PaintEventArgs e)
+        private void OnColorKeyDividerPanelPaint(object sender, PaintEventArgs e)
         {
         }
 
-        private void HandleLoadFour(object sender, EventArgs e)
+        private void OnBlueSwatchLabelClick(object sender, EventArgs e)
         {
         }
 
@@ -161,35 +161,35 @@ namespace PSTConverterWizard
         {
         }
 
-        private void HandleClosingOne(object sender, CancelEventArgs e)
+        private void OnEmptyContextMenuOpening(object sender, CancelEventArgs e)
         {
         }
 
-        private void HandleLoadFive(object sender, EventArgs e)
+        private void OnGraySwatchLabelClick(object sender, EventArgs e)
         {
         }
 
-        private void HandleLoadSix(object sender, EventArgs e)
+        private void OnToolStripSeparator14Click(object sender, EventArgs e)
         {
         }
 
-        private void HandleLoadSeven(object sender, EventArgs e)
+        private void OnInfoTextBoxTextChanged(object sender, EventArgs e)
         {
         }
 
-        private void HandleLoadEight(object sender, EventArgs e)
+        private void OnUndoMenuItemClick(object sender, EventArgs e)
         {
         }
 
-        private void HandleLoadNine(object sender, EventArgs e)
+        private void OnToolStripMenuItem3Click(object sender, EventArgs e)
         {
         }
 
-        private void HandlePaintSeven(object sender, PaintEventArgs e)
+        private void OnBlueSwatchPanelPaint(object sender, PaintEventArgs e)
         {
         }
 
-        private void HandleLoadTen(object sender, EventArgs e)
+        private void OnCopyToClipboardMenuItemClick(object sender, EventArgs e)
         {
         }
 
@@ -197,23 +197,23 @@ namespace PSTConverterWizard
         {
         }
 
-        private void HandleLoadTwelve(object sender, EventArgs e)
+        private void OnToolStripSeparator10Click(object sender, EventArgs e)
         {
         }
 
-        private void HandleLoadThirteen(object sender, EventArgs e)
+        private void OnColorKeyTitleLabelClick(object sender, EventArgs e)
         {
         }
 
-        private void HandleLoadFourteen(object sender, EventArgs e)
+        private void OnWizardTabEmptyLabelClick(object sender, EventArgs e)
         {
         }
 
-        private void HandleLoadFifteen(object sender, EventArgs e)
+        private void OnAboutTabClick(object sender, EventArgs e)
         {
         }
 
-        private void HandleLoadSixteen(object sender, EventArgs e)
+        private void OnToolStripMenuItem1Click(object sender, EventArgs e)
         {
         }
 
@@ -253,7 +253,7 @@ namespace PSTConverterWizard
             }
         }
 
-        private void HandleLoadSeventeen(object sender, EventArgs e)
+        private void OnAboutFirstLineLabelClick(object sender, EventArgs e)
         {
         }
     }

@@ -287,7 +287,7 @@ namespace PSTConverterWizard
                             DialogResult result = MessageBox.Show(strMsg, messageCaption, buttons, MessageBoxIcon.Warning);
                             return;
                         }
-                        string strCurretUser = string.Empty;
+                        string strCurrentUser = string.Empty;
                         try
                         {
                             string strFilePath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
@@ -295,17 +295,17 @@ namespace PSTConverterWizard
                             using (StreamReader settingsFile = new StreamReader(strFilePath))
                             {
                                 string strfirstline = settingsFile.ReadLine();
-                                strCurretUser = settingsFile.ReadLine() ?? string.Empty;
-                                strCurretUser = strCurretUser.Replace(StringResources.GetString(14500), "");
+                                strCurrentUser = settingsFile.ReadLine() ?? string.Empty;
+                                strCurrentUser = strCurrentUser.Replace(StringResources.GetString(14500), "");
                             }
                         }
                         catch { }
                         lastAction = StringResources.GetString(4172);
                         DirectoryInfo d = new DirectoryInfo(strAppDataFolder);
                         string strLocalUserFile = string.Empty;
-                        if (Directory.Exists(strAppDataFolder + StringResources.GetString(4210) + strCurretUser) && strCurretUser.Length > 0)
+                        if (Directory.Exists(strAppDataFolder + StringResources.GetString(4210) + strCurrentUser) && strCurrentUser.Length > 0)
                         {
-                            strLocalUserFile = strAppDataFolder + StringResources.GetString(4210) + strCurretUser;
+                            strLocalUserFile = strAppDataFolder + StringResources.GetString(4210) + strCurrentUser;
                         }
                         else
                         {

@@ -302,10 +302,10 @@ namespace PSTConverterWizard
                         catch { }
                         lastAction = StringResources.GetString(4172);
                         DirectoryInfo d = new DirectoryInfo(strAppDataFolder);
-                        string strLocalUserFile = string.Empty;
+                        string strLocalUserFolder = string.Empty;
                         if (Directory.Exists(strAppDataFolder + StringResources.GetString(4210) + strCurrentUser) && strCurrentUser.Length > 0)
                         {
-                            strLocalUserFile = strAppDataFolder + StringResources.GetString(4210) + strCurrentUser;
+                            strLocalUserFolder = strAppDataFolder + StringResources.GetString(4210) + strCurrentUser;
                         }
                         else
                         {
@@ -313,16 +313,16 @@ namespace PSTConverterWizard
                             {
                                 if (dir.Name.EndsWith(StringResources.GetString(14535)))
                                 {
-                                    strLocalUserFile = dir.FullName;
+                                    strLocalUserFolder = dir.FullName;
                                     break;
                                 }
                             }
                         }
-                        if (strLocalUserFile.Length > 0)
+                        if (strLocalUserFolder.Length > 0)
                         {
                             bitSourceFolder = true;
-                            strLocalUserFile = strLocalUserFile + StringResources.GetString(14552);
-                            lastOutputPath = strLocalUserFile;
+                            strLocalUserFolder = strLocalUserFolder + StringResources.GetString(14552);
+                            lastOutputPath = strLocalUserFolder;
                             outputPathTextBox.Text = lastOutputPath;
                         }
                         else

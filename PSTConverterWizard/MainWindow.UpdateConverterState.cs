@@ -363,7 +363,7 @@ namespace PSTConverterWizard
                             sameLocationCheckBox.Visible = false;
                         if (sameLocationCheckBox.Checked)
                         {
-                            int lastSeparator = strSourceDirectory.ToString().LastIndexOf('\\');
+                            int lastSeparator = strSourceDirectory.LastIndexOf('\\');
                             if (lastSeparator != -1)
                                 outputPathTextBox.Text = strSourceDirectory.Substring(0, lastSeparator);
                             else

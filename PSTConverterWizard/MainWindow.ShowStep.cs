@@ -8,17 +8,17 @@ namespace PSTConverterWizard
 {
     public partial class MainWindow : Form
     {
-        private void ShowStep(int tabIndex)
+        private void ShowStep(int step)
         {
             try
             {
                 if (mainTabControl.InvokeRequired)
                 {
-                    mainTabControl.Invoke(new ScreenCallback(ShowStep), new object[] { tabIndex });
+                    mainTabControl.Invoke(new ScreenCallback(ShowStep), new object[] { step });
                 }
                 else
                 {
-                    switch (tabIndex)
+                    switch (step)
                     {
                         case 1:
                             mainTabControl.TabPages[0].Text = StringResources.GetString(1435);

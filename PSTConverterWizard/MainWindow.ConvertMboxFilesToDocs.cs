@@ -25,12 +25,12 @@ namespace PSTConverterWizard
 
                 try
                 {
-                    int WR = wordApplication.InitWord();
+                    int nWordResult = wordApplication.InitWord();
 
-                    if (WR == 4)
+                    if (nWordResult == 4)
                     {
-                        string sz = StringResources.GetString(45464);
-                        DialogResult result0 = TopMostMessageBox.Show(sz, messageCaption);
+                        string strWordError = StringResources.GetString(45464);
+                        DialogResult result0 = TopMostMessageBox.Show(strWordError, messageCaption);
                         return;
                     }
                 }
@@ -39,7 +39,7 @@ namespace PSTConverterWizard
                     throw;
                 }
 
-                int nLength = strSourceDirectory.Length;
+                int nSourceLength = strSourceDirectory.Length;
                 string strFolderName = string.Empty;
                 int nPos, k;
                 for (k = 0; k < srcMboxFiles.Count; k++)
@@ -49,40 +49,40 @@ namespace PSTConverterWizard
 
                     try
                     {
-                        string strUniqueName = string.Empty;
+                        string strBaseName = string.Empty;
                         nPos = srcMboxFiles[k].ToString().LastIndexOf('\\');
                         if (nPos != -1)
                         {
 
-                            strUniqueName = srcMboxFiles[k].ToString().Substring(nPos + 1);
-                            nPos = strUniqueName.ToString().LastIndexOf('.');
+                            strBaseName = srcMboxFiles[k].ToString().Substring(nPos + 1);
+                            nPos = strBaseName.LastIndexOf('.');
                             if (nPos != -1)
-                                strUniqueName = strUniqueName.ToString().Substring(0, nPos);
+                                strBaseName = strBaseName.Substring(0, nPos);
                         }
 
 
-                        string strShortFileName = string.Empty;
-                        string strTemp2 = string.Empty;
-                        nPos = strSourceDirectory.ToString().LastIndexOf('\\');
+                        string strTargetFolder = string.Empty;
+                        string strSourceLeaf = string.Empty;
+                        nPos = strSourceDirectory.LastIndexOf('\\');
                         if (nPos != -1)
                         {
-                            strTemp2 = strSourceDirectory.ToString().Substring(nPos + 1);
-                            strShortFileName = strTemp2;
+                            strSourceLeaf = strSourceDirectory.Substring(nPos + 1);
+                            strTargetFolder = strSourceLeaf;
 
                             try
                             {
-                                strShortFileName = outputPathTextBox.Text + '\\' + strShortFileName;
-                                if (strShortFileName.Length > 5)
+                                strTargetFolder = outputPathTextBox.Text + '\\' + strTargetFolder;
+                                if (strTargetFolder.Length > 5)
                                 {
-                                    string strLast5Chars = strShortFileName.Substring(strShortFileName.Length - 5, 5);
+                                    string strLast5Chars = strTargetFolder.Substring(strTargetFolder.Length - 5, 5);
                                     if (strLast5Chars == StringResources.GetString(5275))
                                     {
-                                        strShortFileName = strShortFileName.Replace(StringResources.GetString(5275), StringResources.GetString(17425));
+                                        strTargetFolder = strTargetFolder.Replace(StringResources.GetString(5275), StringResources.GetString(17425));
                                     }
                                 }
 
-                                if (!Directory.Exists(strShortFileName))
-                                    Directory.CreateDirectory(strShortFileName);
+                                if (!Directory.Exists(strTargetFolder))
+                                    Directory.CreateDirectory(strTargetFolder);
                             }
                             catch
                             {
@@ -90,7 +90,7 @@ namespace PSTConverterWizard
                         }
                         else
                         {
-                            strShortFileName = outputPathTextBox.Text;
+                            strTargetFolder = outputPathTextBox.Text;
                         }
 
 
@@ -124,7 +124,7 @@ namespace PSTConverterWizard
                         try
                         {
 
-                            strShortMboxFileName = (srcMboxFiles[k].ToString()).Substring(nLength + 1);
+                            strShortMboxFileName = (srcMboxFiles[k].ToString()).Substring(nSourceLength + 1);
 
                             if (strShortMboxFileName.Length > 5)
                             {
@@ -142,7 +142,7 @@ namespace PSTConverterWizard
 
 
 
-                        nPos = strSourceDirectory.ToString().LastIndexOf('\\');
+                        nPos = strSourceDirectory.LastIndexOf('\\');
                         if (nPos != -1)
                         {
 
@@ -152,14 +152,14 @@ namespace PSTConverterWizard
                                 if (nPos != -1)
                                 {
                                     strFolderName = strShortMboxFileName.Substring(0, nPos);
-                                    if (Directory.Exists(strShortFileName + '\\' + strFolderName))
+                                    if (Directory.Exists(strTargetFolder + '\\' + strFolderName))
                                     {
-                                        strShortFileName = strShortFileName + '\\' + strFolderName;
+                                        strTargetFolder = strTargetFolder + '\\' + strFolderName;
                                     }
                                     else
                                     {
-                                        strShortFileName = strShortFileName + '\\' + strFolderName;
-                                        DirectoryInfo di = Directory.CreateDirectory(strShortFileName);
+                                        strTargetFolder = strTargetFolder + '\\' + strFolderName;
+                                        DirectoryInfo di = Directory.CreateDirectory(strTargetFolder);
                                     }
 
                                     strShortMboxFileName = strShortMboxFileName.Remove(0, nPos + 1);
@@ -170,13 +170,13 @@ namespace PSTConverterWizard
                                     {
                                         strFolderName = strShortMboxFileName;
 
-                                        if (!Directory.Exists(strShortFileName + '\\' + strFolderName))
+                                        if (!Directory.Exists(strTargetFolder + '\\' + strFolderName))
                                         {
-                                            strShortFileName = strShortFileName + '\\' + strFolderName;
-                                            DirectoryInfo di = Directory.CreateDirectory(strShortFileName);
+                                            strTargetFolder = strTargetFolder + '\\' + strFolderName;
+                                            DirectoryInfo di = Directory.CreateDirectory(strTargetFolder);
                                         }
                                         else
-                                            strShortFileName = strShortFileName + '\\' + strFolderName;
+                                            strTargetFolder = strTargetFolder + '\\' + strFolderName;
                                     }
 
                                     break;
@@ -185,7 +185,7 @@ namespace PSTConverterWizard
 
                         }
 
-                        ReadFolderStructure(k, 8, null, null, null, strShortFileName, srcMboxFiles[k].ToString(), string.Empty, null, null, null, null);
+                        ReadFolderStructure(k, 8, null, null, null, strTargetFolder, srcMboxFiles[k].ToString(), string.Empty, null, null, null, null);
 
                         continue;
 
@@ -217,8 +217,8 @@ namespace PSTConverterWizard
 
                 try
                 {
-                    string strShortFile = StringResources.GetString(21923) + outputPathTextBox.Text.Trim();
-                    AppendLogLine(strShortFile);
+                    string strLogLine = StringResources.GetString(21923) + outputPathTextBox.Text.Trim();
+                    AppendLogLine(strLogLine);
 
                     if (abortRequested == true)
                     {
@@ -321,17 +321,17 @@ namespace PSTConverterWizard
                         if (nIndex != -1)
                         {
                             strBaseName = srcMboxFiles[nFile].ToString().Substring(nIndex + 1);
-                            nIndex = strBaseName.ToString().LastIndexOf('.');
+                            nIndex = strBaseName.LastIndexOf('.');
                             if (nIndex != -1)
-                                strBaseName = strBaseName.ToString().Substring(0, nIndex);
+                                strBaseName = strBaseName.Substring(0, nIndex);
                         }
 
                         string strTargetFolder = string.Empty;
                         string strSourceLeaf = string.Empty;
-                        nIndex = strSourceDirectory.ToString().LastIndexOf('\\');
+                        nIndex = strSourceDirectory.LastIndexOf('\\');
                         if (nIndex != -1)
                         {
-                            strSourceLeaf = strSourceDirectory.ToString().Substring(nIndex + 1);
+                            strSourceLeaf = strSourceDirectory.Substring(nIndex + 1);
                             strTargetFolder = strSourceLeaf;
 
                             try
@@ -402,7 +402,7 @@ namespace PSTConverterWizard
                             strRelativeName = string.Empty;
                         }
 
-                        nIndex = strSourceDirectory.ToString().LastIndexOf('\\');
+                        nIndex = strSourceDirectory.LastIndexOf('\\');
                         if (nIndex != -1)
                         {
                             while (nIndex != -1)

@@ -24,29 +24,29 @@ namespace PSTConverterWizard
                         if (abortRequested)
                             break;
 
-                        string str = string.Empty;
+                        string baseName = string.Empty;
                         int intIndex = srcMboxFiles[i].ToString().LastIndexOf('\\');
                         if (intIndex != -1)
                         {
-                            str = srcMboxFiles[i].ToString().Substring(intIndex + 1);
-                            intIndex = str.ToString().LastIndexOf('.');
+                            baseName = srcMboxFiles[i].ToString().Substring(intIndex + 1);
+                            intIndex = baseName.LastIndexOf('.');
                             if (intIndex != -1)
-                                str = str.ToString().Substring(0, intIndex);
+                                baseName = baseName.Substring(0, intIndex);
                         }
 
-                        string mdbFolderPath = string.Empty;
-                        string txtFolderPath = string.Empty;
-                        intIndex = strSourceDirectory.ToString().LastIndexOf('\\');
+                        string targetFolderPath = string.Empty;
+                        string sourceFolderName = string.Empty;
+                        intIndex = strSourceDirectory.LastIndexOf('\\');
                         if (intIndex != -1)
                         {
-                            txtFolderPath = strSourceDirectory.ToString().Substring(intIndex + 1);
-                            mdbFolderPath = txtFolderPath;
+                            sourceFolderName = strSourceDirectory.Substring(intIndex + 1);
+                            targetFolderPath = sourceFolderName;
                             try
                             {
-                                mdbFolderPath = outputPathTextBox.Text + @"\" + mdbFolderPath;
-                                if (!Directory.Exists(mdbFolderPath))
+                                targetFolderPath = outputPathTextBox.Text + @"\" + targetFolderPath;
+                                if (!Directory.Exists(targetFolderPath))
                                 {
-                                    DirectoryInfo mdbInfo = Directory.CreateDirectory(mdbFolderPath);
+                                    DirectoryInfo dirInfo = Directory.CreateDirectory(targetFolderPath);
                                 }
                             }
                             catch
@@ -55,7 +55,7 @@ namespace PSTConverterWizard
                         }
                         else
                         {
-                            mdbFolderPath = outputPathTextBox.Text;
+                            targetFolderPath = outputPathTextBox.Text;
                         }
 
                         string subFolderPath = string.Empty;
@@ -64,16 +64,16 @@ namespace PSTConverterWizard
 
                         try
                         {
-                            string str1 = srcMboxFiles[i] + StringResources.GetString(4210) + StringResources.GetString(5286);
-                            if (File.Exists(str1))
+                            string filePath = srcMboxFiles[i] + StringResources.GetString(4210) + StringResources.GetString(5286);
+                            if (File.Exists(filePath))
                                 blContact = true;
 
-                            str1 = srcMboxFiles[i] + StringResources.GetString(4210) + StringResources.GetString(5311);
-                            if (File.Exists(str1))
+                            filePath = srcMboxFiles[i] + StringResources.GetString(4210) + StringResources.GetString(5311);
+                            if (File.Exists(filePath))
                                 blICS = true;
 
-                            str1 = srcMboxFiles[i] + StringResources.GetString(4210) + StringResources.GetString(5336);
-                            if (File.Exists(str1))
+                            filePath = srcMboxFiles[i] + StringResources.GetString(4210) + StringResources.GetString(5336);
+                            if (File.Exists(filePath))
                                 blMon = true;
                         }
                         catch
@@ -86,8 +86,8 @@ namespace PSTConverterWizard
 
                             if (subFolderPath.Length > 5)
                             {
-                                string strResult = subFolderPath.Substring(subFolderPath.Length - 5, 5);
-                                if (strResult == StringResources.GetString(5275))
+                                string lastFiveChars = subFolderPath.Substring(subFolderPath.Length - 5, 5);
+                                if (lastFiveChars == StringResources.GetString(5275))
                                     subFolderPath = subFolderPath.Replace(StringResources.GetString(5275), "");
                             }
                         }
@@ -96,7 +96,7 @@ namespace PSTConverterWizard
                             subFolderPath = string.Empty;
                         }
 
-                        intIndex = strSourceDirectory.ToString().LastIndexOf('\\');
+                        intIndex = strSourceDirectory.LastIndexOf('\\');
 
                         if (intIndex != -1)
                         {
@@ -107,13 +107,13 @@ namespace PSTConverterWizard
                                 {
                                     string subStrFolderPath = subFolderPath.Substring(0, intIndex);
 
-                                    if (!Directory.Exists(mdbFolderPath + @"\" + subStrFolderPath))
+                                    if (!Directory.Exists(targetFolderPath + @"\" + subStrFolderPath))
                                     {
-                                        mdbFolderPath = mdbFolderPath + @"\" + subStrFolderPath;
-                                        DirectoryInfo mdbInfo = Directory.CreateDirectory(mdbFolderPath);
+                                        targetFolderPath = targetFolderPath + @"\" + subStrFolderPath;
+                                        DirectoryInfo dirInfo = Directory.CreateDirectory(targetFolderPath);
                                     }
                                     else
-                                        mdbFolderPath = mdbFolderPath + @"\" + subStrFolderPath;
+                                        targetFolderPath = targetFolderPath + @"\" + subStrFolderPath;
 
                                     subFolderPath = subFolderPath.Remove(0, intIndex + 1);
                                 }
@@ -122,13 +122,13 @@ namespace PSTConverterWizard
                                     if (subFolderPath.ToLower().EndsWith(StringResources.GetString(21496)) || subFolderPath.ToLower().EndsWith(StringResources.GetString(21513)) || subFolderPath.ToLower().EndsWith(StringResources.GetString(21532)) || subFolderPath.ToLower().EndsWith(StringResources.GetString(21571)) || subFolderPath.ToLower().EndsWith(StringResources.GetString(21612)) || subFolderPath.ToLower().EndsWith(StringResources.GetString(21631)) || subFolderPath.ToLower().EndsWith(StringResources.GetString(21650)) || subFolderPath.ToLower().EndsWith(StringResources.GetString(21667)) || subFolderPath.ToLower().EndsWith(StringResources.GetString(21688)) || subFolderPath.ToLower().EndsWith(StringResources.GetString(21709)) || subFolderPath.ToLower().EndsWith(StringResources.GetString(21726)) || subFolderPath.ToLower().EndsWith(StringResources.GetString(21737)) || blContact == true || blICS == true || blMon == true)
                                     {
                                         string subStrFolderPath = subFolderPath;
-                                        if (!Directory.Exists(mdbFolderPath + @"\" + subStrFolderPath))
+                                        if (!Directory.Exists(targetFolderPath + @"\" + subStrFolderPath))
                                         {
-                                            mdbFolderPath = mdbFolderPath + @"\" + subStrFolderPath;
-                                            DirectoryInfo mdbInfo = Directory.CreateDirectory(mdbFolderPath);
+                                            targetFolderPath = targetFolderPath + @"\" + subStrFolderPath;
+                                            DirectoryInfo dirInfo = Directory.CreateDirectory(targetFolderPath);
                                         }
                                         else
-                                            mdbFolderPath = mdbFolderPath + @"\" + subStrFolderPath;
+                                            targetFolderPath = targetFolderPath + @"\" + subStrFolderPath;
                                     }
 
                                     break;
@@ -136,7 +136,7 @@ namespace PSTConverterWizard
                             }
                         }
 
-                        ReadFolderStructure(i, 4, null, null, null, mdbFolderPath, srcMboxFiles[i].ToString(), string.Empty, null, null, null, null);
+                        ReadFolderStructure(i, 4, null, null, null, targetFolderPath, srcMboxFiles[i].ToString(), string.Empty, null, null, null, null);
                     }
                     catch (Exception ex)
                     {
@@ -172,7 +172,7 @@ namespace PSTConverterWizard
                 {
                 }
 
-                string stroutputPath = outputPathTextBox.Text;
+                string strOutputPath = outputPathTextBox.Text;
                 ResetUi();
                 TopMostMessageBox.Show(strMessage, messageCaption);
 
@@ -190,9 +190,9 @@ namespace PSTConverterWizard
                 if (File.Exists(chmHelpFilepath) == true)
                     Process.Start(StringResources.GetString(22612), chmHelpFilepath);
 
-                if (Directory.Exists(stroutputPath) == true)
+                if (Directory.Exists(strOutputPath) == true)
                 {
-                    Process.Start(StringResources.GetString(22612), stroutputPath);
+                    Process.Start(StringResources.GetString(22612), strOutputPath);
                 }
 
                 try
@@ -218,7 +218,7 @@ namespace PSTConverterWizard
 
                 List<string> lstTarFilePath = new List<string>();
 
-                bool flag = false;
+                bool pathValueMoved = false;
 
                 int pathValue = strSourceDirectory.Length;
                 string mailPath = string.Empty;
@@ -232,29 +232,29 @@ namespace PSTConverterWizard
                         if (abortRequested)
                             break;
 
-                        string str = string.Empty;
+                        string baseName = string.Empty;
                         int intIndex = srcMboxFiles[i].ToString().LastIndexOf('\\');
                         if (intIndex != -1)
                         {
-                            str = srcMboxFiles[i].ToString().Substring(intIndex + 1);
-                            intIndex = str.ToString().LastIndexOf('.');
+                            baseName = srcMboxFiles[i].ToString().Substring(intIndex + 1);
+                            intIndex = baseName.LastIndexOf('.');
                             if (intIndex != -1)
-                                str = str.ToString().Substring(0, intIndex);
+                                baseName = baseName.Substring(0, intIndex);
                         }
 
-                        string mdbFolderPath = string.Empty;
-                        string txtFolderPath = string.Empty;
-                        intIndex = strSourceDirectory.ToString().LastIndexOf('\\');
+                        string targetFolderPath = string.Empty;
+                        string sourceFolderName = string.Empty;
+                        intIndex = strSourceDirectory.LastIndexOf('\\');
                         if (intIndex != -1)
                         {
-                            txtFolderPath = strSourceDirectory.ToString().Substring(intIndex + 1);
-                            mdbFolderPath = txtFolderPath;
+                            sourceFolderName = strSourceDirectory.Substring(intIndex + 1);
+                            targetFolderPath = sourceFolderName;
                             try
                             {
-                                mdbFolderPath = outputPathTextBox.Text + @"\" + mdbFolderPath;
-                                if (!Directory.Exists(mdbFolderPath))
+                                targetFolderPath = outputPathTextBox.Text + @"\" + targetFolderPath;
+                                if (!Directory.Exists(targetFolderPath))
                                 {
-                                    DirectoryInfo mdbInfo = Directory.CreateDirectory(mdbFolderPath);
+                                    DirectoryInfo dirInfo = Directory.CreateDirectory(targetFolderPath);
                                 }
                             }
                             catch
@@ -263,7 +263,7 @@ namespace PSTConverterWizard
                         }
                         else
                         {
-                            mdbFolderPath = outputPathTextBox.Text;
+                            targetFolderPath = outputPathTextBox.Text;
                         }
 
                         string subFolderPath = string.Empty;
@@ -272,16 +272,16 @@ namespace PSTConverterWizard
 
                         try
                         {
-                            string str1 = srcMboxFiles[i] + StringResources.GetString(4210) + StringResources.GetString(5286);
-                            if (File.Exists(str1))
+                            string filePath = srcMboxFiles[i] + StringResources.GetString(4210) + StringResources.GetString(5286);
+                            if (File.Exists(filePath))
                                 blContact = true;
 
-                            str1 = srcMboxFiles[i] + StringResources.GetString(4210) + StringResources.GetString(5311);
-                            if (File.Exists(str1))
+                            filePath = srcMboxFiles[i] + StringResources.GetString(4210) + StringResources.GetString(5311);
+                            if (File.Exists(filePath))
                                 blICS = true;
 
-                            str1 = srcMboxFiles[i] + StringResources.GetString(4210) + StringResources.GetString(5336);
-                            if (File.Exists(str1))
+                            filePath = srcMboxFiles[i] + StringResources.GetString(4210) + StringResources.GetString(5336);
+                            if (File.Exists(filePath))
                                 blMon = true;
                         }
                         catch
@@ -294,8 +294,8 @@ namespace PSTConverterWizard
 
                             if (subFolderPath.Length > 5)
                             {
-                                string strResult = subFolderPath.Substring(subFolderPath.Length - 5, 5);
-                                if (strResult == StringResources.GetString(5275))
+                                string lastFiveChars = subFolderPath.Substring(subFolderPath.Length - 5, 5);
+                                if (lastFiveChars == StringResources.GetString(5275))
                                     subFolderPath = subFolderPath.Replace(StringResources.GetString(5275), "");
                             }
                         }
@@ -304,7 +304,7 @@ namespace PSTConverterWizard
                             subFolderPath = string.Empty;
                         }
 
-                        intIndex = strSourceDirectory.ToString().LastIndexOf('\\');
+                        intIndex = strSourceDirectory.LastIndexOf('\\');
 
                         try
                         {
@@ -334,13 +334,13 @@ namespace PSTConverterWizard
                                     string subStrFolderPath = subFolderPath.Substring(0, intIndex);
                                     subStrFolderPath = subStrFolderPath.Replace(StringResources.GetString(5275), "");
 
-                                    if (!Directory.Exists(mdbFolderPath + @"\" + subStrFolderPath))
+                                    if (!Directory.Exists(targetFolderPath + @"\" + subStrFolderPath))
                                     {
-                                        mdbFolderPath = mdbFolderPath + @"\" + subStrFolderPath;
-                                        DirectoryInfo mdbInfo = Directory.CreateDirectory(mdbFolderPath);
+                                        targetFolderPath = targetFolderPath + @"\" + subStrFolderPath;
+                                        DirectoryInfo dirInfo = Directory.CreateDirectory(targetFolderPath);
                                     }
                                     else
-                                        mdbFolderPath = mdbFolderPath + @"\" + subStrFolderPath;
+                                        targetFolderPath = targetFolderPath + @"\" + subStrFolderPath;
 
                                     subFolderPath = subFolderPath.Remove(0, intIndex + 1);
                                 }
@@ -350,22 +350,22 @@ namespace PSTConverterWizard
                                     {
                                         string subStrFolderPath = subFolderPath;
                                         subStrFolderPath = subStrFolderPath.Replace(StringResources.GetString(5275), "");
-                                        if (!Directory.Exists(mdbFolderPath + @"\" + subStrFolderPath))
+                                        if (!Directory.Exists(targetFolderPath + @"\" + subStrFolderPath))
                                         {
-                                            mdbFolderPath = mdbFolderPath + @"\" + subStrFolderPath;
-                                            DirectoryInfo mdbInfo = Directory.CreateDirectory(mdbFolderPath);
+                                            targetFolderPath = targetFolderPath + @"\" + subStrFolderPath;
+                                            DirectoryInfo dirInfo = Directory.CreateDirectory(targetFolderPath);
                                         }
                                         else
-                                            mdbFolderPath = mdbFolderPath + @"\" + subStrFolderPath;
+                                            targetFolderPath = targetFolderPath + @"\" + subStrFolderPath;
                                     }
 
                                     if (subFolderPath.ToLower().EndsWith(StringResources.GetString(21650)) || subFolderPath.ToLower().EndsWith(StringResources.GetString(21667)) || subFolderPath.ToLower().EndsWith(StringResources.GetString(21688)) || subFolderPath.ToLower().EndsWith(StringResources.GetString(21709)))
                                     {
-                                        mdbFolderPath = outputPathTextBox.Text + StringResources.GetString(45158);
-                                        mdbFolderPath = mdbFolderPath + StringResources.GetString(4210) + originalSubPath;
-                                        if (!Directory.Exists(mdbFolderPath))
+                                        targetFolderPath = outputPathTextBox.Text + StringResources.GetString(45158);
+                                        targetFolderPath = targetFolderPath + StringResources.GetString(4210) + originalSubPath;
+                                        if (!Directory.Exists(targetFolderPath))
                                         {
-                                            DirectoryInfo mdbInfo = Directory.CreateDirectory(mdbFolderPath);
+                                            DirectoryInfo dirInfo = Directory.CreateDirectory(targetFolderPath);
                                         }
                                     }
 
@@ -376,7 +376,7 @@ namespace PSTConverterWizard
 
                         try
                         {
-                            flag = false;
+                            pathValueMoved = false;
 
                             if (folderModeCheckBox.Checked == true && flagSuffix == true)
                             {
@@ -391,12 +391,12 @@ namespace PSTConverterWizard
 
                                     if (restPath != -1)
                                     {
-                                        flag = true;
+                                        pathValueMoved = true;
                                         pathValue = restPath;
                                     }
                                     else
                                     {
-                                        flag = true;
+                                        pathValueMoved = true;
                                         pathValue = srcMboxFiles[i].ToString().Length;
                                     }
                                     if (index1 != -1)
@@ -424,7 +424,7 @@ namespace PSTConverterWizard
 
                                                 if (restPath != -1)
                                                 {
-                                                    flag = true;
+                                                    pathValueMoved = true;
                                                     pathValue = restPath;
                                                 }
                                             }
@@ -466,7 +466,7 @@ namespace PSTConverterWizard
                                             int lastIndex2 = srcMboxFiles[i].ToString().IndexOf(StringResources.GetString(4210), lastIndex1);
                                             if (lastIndex2 != -1)
                                             {
-                                                flag = true;
+                                                pathValueMoved = true;
                                                 mailPath = srcMboxFiles[i].ToString().Substring(lastIndex1, lastIndex2 - lastIndex1);
                                                 pathValue = lastIndex1 + lastIndex2 - lastIndex1;
                                             }
@@ -483,15 +483,15 @@ namespace PSTConverterWizard
                                     suffixValue = mailPath;
                                     lstSuffix.Add(mailPath);
 
-                                    string mdbPath = mdbFolderPath;
-                                    int index2 = mdbFolderPath.IndexOf(StringResources.GetString(45583), 0, StringComparison.OrdinalIgnoreCase);
+                                    string tarSourceFolder = targetFolderPath;
+                                    int index2 = targetFolderPath.IndexOf(StringResources.GetString(45583), 0, StringComparison.OrdinalIgnoreCase);
                                     if (index2 != -1)
                                     {
-                                        int index3 = mdbFolderPath.IndexOf(mailPath, index2, StringComparison.OrdinalIgnoreCase);
+                                        int index3 = targetFolderPath.IndexOf(mailPath, index2, StringComparison.OrdinalIgnoreCase);
                                         if (index3 != -1)
                                         {
-                                            mdbPath = mdbPath.Substring(0, index3 + mailPath.Length);
-                                            lstTarFilePath.Add(mdbPath);
+                                            tarSourceFolder = tarSourceFolder.Substring(0, index3 + mailPath.Length);
+                                            lstTarFilePath.Add(tarSourceFolder);
                                         }
                                     }
                                 }
@@ -505,17 +505,17 @@ namespace PSTConverterWizard
                         {
                             if (folderModeCheckBox.Checked == true && lstTarFilePath.Count != lstSuffix.Count)
                             {
-                                string mdbPath = mdbFolderPath;
-                                int index2 = mdbFolderPath.IndexOf(StringResources.GetString(45583), 0, StringComparison.OrdinalIgnoreCase);
+                                string tarSourceFolder = targetFolderPath;
+                                int index2 = targetFolderPath.IndexOf(StringResources.GetString(45583), 0, StringComparison.OrdinalIgnoreCase);
                                 if (index2 != -1)
                                 {
-                                    int index3 = mdbFolderPath.IndexOf(mailPath, index2, StringComparison.OrdinalIgnoreCase);
+                                    int index3 = targetFolderPath.IndexOf(mailPath, index2, StringComparison.OrdinalIgnoreCase);
                                     if (index3 != -1)
                                     {
-                                        mdbPath = mdbPath.Substring(0, index3 + mailPath.Length);
+                                        tarSourceFolder = tarSourceFolder.Substring(0, index3 + mailPath.Length);
 
-                                        if (lstTarFilePath.Contains(mdbPath) == false)
-                                            lstTarFilePath.Add(mdbPath);
+                                        if (lstTarFilePath.Contains(tarSourceFolder) == false)
+                                            lstTarFilePath.Add(tarSourceFolder);
                                     }
                                 }
                             }
@@ -525,7 +525,7 @@ namespace PSTConverterWizard
                         }
 
                         pathValue = strSourceDirectory.Length;
-                        ReadFolderStructure(i, 9, null, null, null, mdbFolderPath, srcMboxFiles[i].ToString(), string.Empty, null, null, null, null);
+                        ReadFolderStructure(i, 9, null, null, null, targetFolderPath, srcMboxFiles[i].ToString(), string.Empty, null, null, null, null);
                     }
                     catch (Exception ex)
                     {
@@ -551,11 +551,11 @@ namespace PSTConverterWizard
                                     {
                                         ShowBusyState(-1);
                                         string sourceFolder = lstTarFilePath[i];
-                                        string mdbPathValue = outputPathTextBox.Text + StringResources.GetString(5781) + lstSuffix[i] + StringResources.GetString(4213);
+                                        string tarFilePath = outputPathTextBox.Text + StringResources.GetString(5781) + lstSuffix[i] + StringResources.GetString(4213);
                                         blSuccess = tar.AddDirRoot(sourceFolder);
                                         if (blSuccess == true)
                                         {
-                                            blSuccess = tar.WriteTarGz(mdbPathValue);
+                                            blSuccess = tar.WriteTarGz(tarFilePath);
                                             if (blSuccess == true)
                                             {
                                                 ShowBusyState(-2);
@@ -601,14 +601,14 @@ namespace PSTConverterWizard
                     strMessage = StringResources.GetString(21748);
                 else
                     strMessage = StringResources.GetString(21787);
-                string stroutputPath = outputPathTextBox.Text.Trim();
-                stroutputPath = stroutputPath.Replace(StringResources.GetString(4222), "");
+                string strOutputPath = outputPathTextBox.Text.Trim();
+                strOutputPath = strOutputPath.Replace(StringResources.GetString(4222), "");
 
-                strMessage += StringResources.GetString(21856) + stroutputPath;
+                strMessage += StringResources.GetString(21856) + strOutputPath;
 
                 try
                 {
-                    string logLine = StringResources.GetString(21923) + stroutputPath;
+                    string logLine = StringResources.GetString(21923) + strOutputPath;
                     AppendLogLine(logLine);
                     if (abortRequested == true)
                         AppendLogLine(StringResources.GetString(21962));
@@ -636,14 +636,14 @@ namespace PSTConverterWizard
                 if (File.Exists(chmHelpFilepath) == true)
                     Process.Start(StringResources.GetString(22612), chmHelpFilepath);
 
-                if (Directory.Exists(stroutputPath) == true)
+                if (Directory.Exists(strOutputPath) == true)
                 {
-                    Process.Start(StringResources.GetString(22612), stroutputPath);
+                    Process.Start(StringResources.GetString(22612), strOutputPath);
                 }
 
                 try
                 {
-                    Process myProcess = Process.Start(StripExtension(stroutputPath));
+                    Process myProcess = Process.Start(StripExtension(strOutputPath));
                 }
                 catch
                 {

@@ -27,16 +27,16 @@ namespace PSTConverterWizard
                         {
                             string destMboxPath = string.Empty;
                             string themboxFilename = string.Empty, subFolderPath = string.Empty;
-                            int lastIndex = strSourceDirectory.ToString().LastIndexOf(@"\");
+                            int lastIndex = strSourceDirectory.LastIndexOf(@"\");
                             if (lastIndex != -1)
                             {
-                                subFolderPath = strSourceDirectory.ToString().Substring(lastIndex + 1);
+                                subFolderPath = strSourceDirectory.Substring(lastIndex + 1);
                                 destMboxPath = subFolderPath;
 
 
                                 try
                                 {
-                                    destMboxPath = txtPathText() + @"\" + destMboxPath;
+                                    destMboxPath = OutputPathText() + @"\" + destMboxPath;
                                     if (!System.IO.Directory.Exists(destMboxPath))
                                     {
                                         DirectoryInfo subDir = System.IO.Directory.CreateDirectory(destMboxPath);
@@ -49,7 +49,7 @@ namespace PSTConverterWizard
                             }
                             else
                             {
-                                destMboxPath = txtPathText();
+                                destMboxPath = OutputPathText();
                             }
                             string strpath = string.Empty;
                             bool isoexist = false;
@@ -186,10 +186,10 @@ namespace PSTConverterWizard
                     TopMostMessageBox.Show(strMessages, messageCaption);
                 }
 
-                string strLogPath4 = strInstallationPath + @"\NSFConverter.log";
-                if (File.Exists(strLogPath4))
+                string strLogPath = strInstallationPath + @"\NSFConverter.log";
+                if (File.Exists(strLogPath))
                 {
-                    Process p4 = Process.Start("explorer.exe", strLogPath4);
+                    Process p4 = Process.Start("explorer.exe", strLogPath);
                 }
 
                 if (System.IO.Directory.Exists(dest_path))
@@ -212,7 +212,7 @@ namespace PSTConverterWizard
             }
         }
 
-        private string txtPathText()
+        private string OutputPathText()
         {
             return outputPathTextBox.Text;
         }
@@ -234,10 +234,10 @@ namespace PSTConverterWizard
                         {
                             string destMboxPath = string.Empty;
                             string themboxFilename = string.Empty, subFolderPath = string.Empty;
-                            int lastIndex = strSourceDirectory.ToString().LastIndexOf(@"\");
+                            int lastIndex = strSourceDirectory.LastIndexOf(@"\");
                             if (lastIndex != -1)
                             {
-                                subFolderPath = strSourceDirectory.ToString().Substring(lastIndex + 1);
+                                subFolderPath = strSourceDirectory.Substring(lastIndex + 1);
                                 destMboxPath = subFolderPath;
 
                                 try
@@ -423,10 +423,10 @@ namespace PSTConverterWizard
                     DialogResult dlg3 = TopMostMessageBox.Show(strMessages, messageCaption);
                 }
 
-                string strLogPath4 = strInstallationPath + @"\NSFConverter.log";
-                if (File.Exists(strLogPath4))
+                string strLogPath = strInstallationPath + @"\NSFConverter.log";
+                if (File.Exists(strLogPath))
                 {
-                    Process p4 = Process.Start("explorer.exe", strLogPath4);
+                    Process p4 = Process.Start("explorer.exe", strLogPath);
                 }
 
                 if (System.IO.Directory.Exists(dest_path))
@@ -535,7 +535,7 @@ namespace PSTConverterWizard
                 {
 
 
-                    int lastIndex = strSourceDirectory.ToString().LastIndexOf(@"\");
+                    int lastIndex = strSourceDirectory.LastIndexOf(@"\");
                     if (lastIndex != -1)
                     {
                         outputPathTextBox.Text = strSourceDirectory.Substring(0, lastIndex);
@@ -551,9 +551,9 @@ namespace PSTConverterWizard
                 else
                 {
                     DateTime dt = DateTime.Now;
-                    string dt1 = dt.ToString("yyyy-MM-dd hh.mm tt");
+                    string timestamp = dt.ToString("yyyy-MM-dd hh.mm tt");
                     string strTargetFolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop);
-                    strTargetFolder = strTargetFolder + @"\SysTools_NSF_Mails_" + dt1;
+                    strTargetFolder = strTargetFolder + @"\SysTools_NSF_Mails_" + timestamp;
                     outputPathTextBox.Text = strTargetFolder;
                     lastAction = "NSF";
 
@@ -585,12 +585,12 @@ namespace PSTConverterWizard
 
         }
 
-        public void Add1(TreeNode treeNodes, string strSource, int iImage, int yImage)
+        public void Add1(TreeNode parentNode, string strSource, int imageIndex, int selectedImageIndex)
         {
             statusLabel2.Text = strSource + "     (Select Required Folder)";
             if (folderTree.Nodes.Count == 0)
             {
-                lastAddedNode = folderTree.Nodes.Add(strSource, strSource, iImage, yImage);
+                lastAddedNode = folderTree.Nodes.Add(strSource, strSource, imageIndex, selectedImageIndex);
 
                 folderTree.SelectedNode = folderTree.Nodes[0];
                 folderTree.Focus();
@@ -599,18 +599,18 @@ namespace PSTConverterWizard
             {
                 if (multipleUsersFound == true)
                 {
-                    if (treeNodes.Level == 1)
+                    if (parentNode.Level == 1)
                     {
-                        lastAddedNode = treeNodes.Nodes.Add(strSource, strSource, 22, 22);
+                        lastAddedNode = parentNode.Nodes.Add(strSource, strSource, 22, 22);
                     }
                     else
                     {
-                        lastAddedNode = treeNodes.Nodes.Add(strSource, strSource, iImage, yImage);
+                        lastAddedNode = parentNode.Nodes.Add(strSource, strSource, imageIndex, selectedImageIndex);
                     }
                 }
                 else
                 {
-                    lastAddedNode = treeNodes.Nodes.Add(strSource, strSource, iImage, yImage);
+                    lastAddedNode = parentNode.Nodes.Add(strSource, strSource, imageIndex, selectedImageIndex);
                 }
             }
         }

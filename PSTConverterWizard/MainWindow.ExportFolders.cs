@@ -27,8 +27,8 @@ namespace PSTConverterWizard
         {
             try
             {
-                string strMsgFilePath = string.Empty;
-                int count = strSourceDirectory.Length;
+                string strMessage = string.Empty;
+                int sourceLength = strSourceDirectory.Length;
                 for (int mboxi = 0; (mboxi < srcMboxFiles.Count); mboxi++)
                 {
                     if (abortRequested)
@@ -41,10 +41,10 @@ namespace PSTConverterWizard
 
                         // Source Directory Name
                         #region Source Directory Name
-                        int intcount = strSourceDirectory.ToString().LastIndexOf('\\');
-                        if (intcount != -1)
+                        int slashIndex = strSourceDirectory.LastIndexOf('\\');
+                        if (slashIndex != -1)
                         {
-                            strSrcDirectoryName = strSourceDirectory.ToString().Substring(intcount + 1);
+                            strSrcDirectoryName = strSourceDirectory.Substring(slashIndex + 1);
                             strDestDir = strSrcDirectoryName;
                             // Destination Directory Creation
                             #region Destination Directory Creation
@@ -53,8 +53,8 @@ namespace PSTConverterWizard
                                 strDestDir = outputPathTextBox.Text + '\\' + strDestDir;
                                 if (strDestDir.Length > 5)
                                 {
-                                    string strLastDirAppended = strDestDir.Substring(strDestDir.Length - 5, 5);
-                                    if (strLastDirAppended == ".dbx")
+                                    string strLast5Chars = strDestDir.Substring(strDestDir.Length - 5, 5);
+                                    if (strLast5Chars == ".dbx")
                                         strDestDir = strDestDir.Replace(".dbx", "");
                                 }
                                 if (!(Directory.Exists(strDestDir)))
@@ -74,30 +74,30 @@ namespace PSTConverterWizard
                         #endregion
 
                         string strMailboxPath = string.Empty;
-                        bool blonemail = false, blonefolder = false, blonesubfolder = false;
+                        bool blHasSubfolderPathFile = false, blHasFolderPathFile = false, blHasRulesFile = false;
 
                         try
                         {
                             string subfolderpath = srcMboxFiles[mboxi] + "\\" + "subfolderpath";
                             if (File.Exists(subfolderpath))
-                                blonemail = true;
+                                blHasSubfolderPathFile = true;
                             string folderpath = srcMboxFiles[mboxi] + "\\" + "folderpath";
                             if (File.Exists(folderpath))
-                                blonefolder = true;
+                                blHasFolderPathFile = true;
                             string strrulefiletxt = srcMboxFiles[mboxi] + "\\" + "rules.txt";
                             if (File.Exists(strrulefiletxt))
-                                blonesubfolder = true;
+                                blHasRulesFile = true;
                         }
                         catch
                         { }
 
                         try
                         {
-                            strMailboxPath = srcMboxFiles[mboxi].ToString().Substring(count + 1);
+                            strMailboxPath = srcMboxFiles[mboxi].ToString().Substring(sourceLength + 1);
                             if (strMailboxPath.Length > 5)
                             {
-                                string strLastDirAppended = strMailboxPath.Substring(strMailboxPath.Length - 5, 5);
-                                if (strLastDirAppended == ".dbx")
+                                string strLast5Chars = strMailboxPath.Substring(strMailboxPath.Length - 5, 5);
+                                if (strLast5Chars == ".dbx")
                                     strMailboxPath = strMailboxPath.Replace(".dbx", "");
                             }
                         }
@@ -106,15 +106,15 @@ namespace PSTConverterWizard
                             strMailboxPath = string.Empty;
                         }
 
-                        intcount = strSourceDirectory.ToString().LastIndexOf('\\');
-                        if (intcount != -1)
+                        slashIndex = strSourceDirectory.LastIndexOf('\\');
+                        if (slashIndex != -1)
                         {
-                            while (intcount != -1)
+                            while (slashIndex != -1)
                             {
-                                intcount = strMailboxPath.IndexOf('\\');
-                                if (intcount != -1)
+                                slashIndex = strMailboxPath.IndexOf('\\');
+                                if (slashIndex != -1)
                                 {
-                                    string strMailFolderComponent = strMailboxPath.Substring(0, intcount);
+                                    string strMailFolderComponent = strMailboxPath.Substring(0, slashIndex);
 
                                     if (!(Directory.Exists(strDestDir + '\\' + strMailFolderComponent)))
                                     {
@@ -124,11 +124,11 @@ namespace PSTConverterWizard
                                     else
                                         strDestDir = strDestDir + '\\' + strMailFolderComponent;
 
-                                    strMailboxPath = strMailboxPath.Remove(0, intcount + 1);
+                                    strMailboxPath = strMailboxPath.Remove(0, slashIndex + 1);
                                 }
                                 else
                                 {
-                                    if (!((!strMailboxPath.ToLower().EndsWith(".dat")) && (!strMailboxPath.ToLower().EndsWith(".db")) && (!strMailboxPath.ToLower().EndsWith(".iml")) && (!strMailboxPath.ToLower().EndsWith(".msf")) && (!strMailboxPath.ToLower().EndsWith(".wdseml")) && (!strMailboxPath.ToLower().EndsWith(".fdb")) && (!strMailboxPath.ToLower().EndsWith(".im0")) && (!strMailboxPath.ToLower().EndsWith(".ctf")) && (!strMailboxPath.ToLower().EndsWith(".rnd")) && (!strMailboxPath.ToLower().EndsWith(".noabook")) && (!strMailboxPath.ToLower().EndsWith(".gtcidx")) && ((!strMailboxPath.ToLower().EndsWith(".dbx")) && (!blonemail) && (!blonefolder) && (!blonesubfolder))))
+                                    if (!((!strMailboxPath.ToLower().EndsWith(".dat")) && (!strMailboxPath.ToLower().EndsWith(".db")) && (!strMailboxPath.ToLower().EndsWith(".iml")) && (!strMailboxPath.ToLower().EndsWith(".msf")) && (!strMailboxPath.ToLower().EndsWith(".wdseml")) && (!strMailboxPath.ToLower().EndsWith(".fdb")) && (!strMailboxPath.ToLower().EndsWith(".im0")) && (!strMailboxPath.ToLower().EndsWith(".ctf")) && (!strMailboxPath.ToLower().EndsWith(".rnd")) && (!strMailboxPath.ToLower().EndsWith(".noabook")) && (!strMailboxPath.ToLower().EndsWith(".gtcidx")) && ((!strMailboxPath.ToLower().EndsWith(".dbx")) && (!blHasSubfolderPathFile) && (!blHasFolderPathFile) && (!blHasRulesFile))))
                                     {
                                         string strMailFolderComponent = strMailboxPath;
                                         if (!(Directory.Exists(strDestDir + '\\' + strMailFolderComponent)))
@@ -156,27 +156,25 @@ namespace PSTConverterWizard
 
                 #region Information
                 if (!abortRequested && errorCount == 0)
-                    strMsgFilePath = "All Files converted." + "\n" + "\n";
+                    strMessage = "All Files converted." + "\n" + "\n";
                 else
-                    strMsgFilePath = "Some of the Files are converted.";
+                    strMessage = "Some of the Files are converted.";
 
-                strMsgFilePath += "\n" + "\n" + "Output Directory Location : " + outputPathTextBox.Text.Trim();
+                strMessage += "\n" + "\n" + "Output Directory Location : " + outputPathTextBox.Text.Trim();
                 #endregion
 
                 #region Create LOG File
                 try
                 {
-                    string strLogFilePath = "\\LogReports.txt" + outputPathTextBox.Text.Trim();
-                    AppendLogLine(strLogFilePath);
+                    string strLogLine = "\\LogReports.txt" + outputPathTextBox.Text.Trim();
+                    AppendLogLine(strLogLine);
                     if (abortRequested)
                     {
-                        string[] strArr = { "Summary Part 1: " + "\n" };
-                        AppendLogLine(strArr[0]);
+                        AppendLogLine("Summary Part 1: " + "\n");
                     }
                     else
                     {
-                        string[] strArr = { "Summary Part 2: " + "\n" };
-                        AppendLogLine(strArr[0]);
+                        AppendLogLine("Summary Part 2: " + "\n");
                     }
                 }
                 catch
@@ -185,22 +183,22 @@ namespace PSTConverterWizard
                 #endregion
                 string strOutputDirectory = outputPathTextBox.Text;
                 ResetUi();
-                DialogResult drresult = TopMostMessageBox.Show(strMsgFilePath, messageCaption);
+                DialogResult drresult = TopMostMessageBox.Show(strMessage, messageCaption);
 
                 if (showTrialNotice)
                 {
                     if (blFullTrialSaving)
-                        strMsgFilePath = "All Files converted." + "\n" + "\n";
+                        strMessage = "All Files converted." + "\n" + "\n";
                     else
-                        strMsgFilePath = "Some of the Files are converted.";
+                        strMessage = "Some of the Files are converted.";
 
-                    DialogResult drresult1 = TopMostMessageBox.Show(strMsgFilePath, messageCaption);
+                    DialogResult drresult1 = TopMostMessageBox.Show(strMessage, messageCaption);
                 }
 
-                string strLogFilePath1 = strInstallationPath + "\\" + "LogReports.txt";
-                if (File.Exists(strLogFilePath1))
+                string strLogFilePath = strInstallationPath + "\\" + "LogReports.txt";
+                if (File.Exists(strLogFilePath))
                 {
-                    Process proc = Process.Start("explorer.exe", strLogFilePath1);
+                    Process proc = Process.Start("explorer.exe", strLogFilePath);
                 }
 
                 if (Directory.Exists(strOutputDirectory))
@@ -218,9 +216,9 @@ namespace PSTConverterWizard
                 }
                 #endregion
             }
-            catch (Exception exctracterr)
+            catch (Exception ex)
             {
-                DialogResult dr = MessageBox.Show(exctracterr.Message);
+                DialogResult dr = MessageBox.Show(ex.Message);
             }
         }
 
@@ -229,8 +227,8 @@ namespace PSTConverterWizard
         {
             try
             {
-                string strMsgFilePath = string.Empty;
-                int count = strSourceDirectory.Length;
+                string strMessage = string.Empty;
+                int sourceLength = strSourceDirectory.Length;
                 #region Lan MBOX Folder Structure
                 for (int mboxi = 0; (mboxi < srcMboxFiles.Count); mboxi++)
                 {
@@ -243,10 +241,10 @@ namespace PSTConverterWizard
                         string strSrcDirectoryName = string.Empty;
                         // Source Directory Name
                         #region Source Directory Name
-                        int intcount = strSourceDirectory.ToString().LastIndexOf('\\');
-                        if (intcount != -1)
+                        int slashIndex = strSourceDirectory.LastIndexOf('\\');
+                        if (slashIndex != -1)
                         {
-                            strSrcDirectoryName = strSourceDirectory.ToString().Substring(intcount + 1);
+                            strSrcDirectoryName = strSourceDirectory.Substring(slashIndex + 1);
                             strDestDir = strSrcDirectoryName;
 
                             // Destination Directory Creation
@@ -256,8 +254,8 @@ namespace PSTConverterWizard
                                 strDestDir = outputPathTextBox.Text + '\\' + strDestDir;
                                 if (strDestDir.Length > 5)
                                 {
-                                    string strLastDirAppended = strDestDir.Substring(strDestDir.Length - 5, 5);
-                                    if (strLastDirAppended == ".dbx")
+                                    string strLast5Chars = strDestDir.Substring(strDestDir.Length - 5, 5);
+                                    if (strLast5Chars == ".dbx")
                                         strDestDir = strDestDir.Replace(".dbx", "");
                                 }
 
@@ -278,29 +276,29 @@ namespace PSTConverterWizard
                         #endregion
 
                         string strMailboxPath = string.Empty;
-                        bool blonemail = false, blonefolder = false, blonesubfolder = false;
+                        bool blHasSubfolderPathFile = false, blHasFolderPathFile = false, blHasRulesFile = false;
                         try
                         {
                             string subfolderpath = srcMboxFiles[mboxi] + "\\" + "subfolderpath";
                             if (File.Exists(subfolderpath))
-                                blonemail = true;
+                                blHasSubfolderPathFile = true;
                             string folderpath = srcMboxFiles[mboxi] + "\\" + "folderpath";
                             if (File.Exists(folderpath))
-                                blonefolder = true;
+                                blHasFolderPathFile = true;
                             string strrulefiletxt = srcMboxFiles[mboxi] + "\\" + "rules.txt";
                             if (File.Exists(strrulefiletxt))
-                                blonesubfolder = true;
+                                blHasRulesFile = true;
                         }
                         catch
                         { }
 
                         try
                         {
-                            strMailboxPath = srcMboxFiles[mboxi].ToString().Substring(count + 1);
+                            strMailboxPath = srcMboxFiles[mboxi].ToString().Substring(sourceLength + 1);
                             if (strMailboxPath.Length > 5)
                             {
-                                string strLastDirAppended = strMailboxPath.Substring(strMailboxPath.Length - 5, 5);
-                                if (strLastDirAppended == ".dbx")
+                                string strLast5Chars = strMailboxPath.Substring(strMailboxPath.Length - 5, 5);
+                                if (strLast5Chars == ".dbx")
                                     strMailboxPath = strMailboxPath.Replace(".dbx", "");
                             }
                         }
@@ -308,15 +306,15 @@ namespace PSTConverterWizard
                         {
                             strMailboxPath = string.Empty;
                         }
-                        intcount = strSourceDirectory.ToString().LastIndexOf('\\');
-                        if (intcount != -1)
+                        slashIndex = strSourceDirectory.LastIndexOf('\\');
+                        if (slashIndex != -1)
                         {
-                            while (intcount != -1)
+                            while (slashIndex != -1)
                             {
-                                intcount = strMailboxPath.IndexOf('\\');
-                                if (intcount != -1)
+                                slashIndex = strMailboxPath.IndexOf('\\');
+                                if (slashIndex != -1)
                                 {
-                                    string strMailFolderComponent = strMailboxPath.Substring(0, intcount);
+                                    string strMailFolderComponent = strMailboxPath.Substring(0, slashIndex);
                                     if (!(Directory.Exists(strDestDir + '\\' + strMailFolderComponent)))
                                     {
                                         strDestDir = strDestDir + '\\' + strMailFolderComponent;
@@ -325,11 +323,11 @@ namespace PSTConverterWizard
                                     else
                                         strDestDir = strDestDir + '\\' + strMailFolderComponent;
 
-                                    strMailboxPath = strMailboxPath.Remove(0, intcount + 1);
+                                    strMailboxPath = strMailboxPath.Remove(0, slashIndex + 1);
                                 }
                                 else
                                 {
-                                    if (!((!strMailboxPath.ToLower().EndsWith(".dat")) && (!strMailboxPath.ToLower().EndsWith(".db")) && (!strMailboxPath.ToLower().EndsWith(".iml")) && (!strMailboxPath.ToLower().EndsWith(".msf")) && (!strMailboxPath.ToLower().EndsWith(".wdseml")) && (!strMailboxPath.ToLower().EndsWith(".fdb")) && (!strMailboxPath.ToLower().EndsWith(".im0")) && (!strMailboxPath.ToLower().EndsWith(".ctf")) && (!strMailboxPath.ToLower().EndsWith(".rnd")) && (!strMailboxPath.ToLower().EndsWith(".noabook")) && (!strMailboxPath.ToLower().EndsWith(".gtcidx")) && ((!strMailboxPath.ToLower().EndsWith(".dbx")) && (!blonemail) && (!blonefolder) && (!blonesubfolder))))
+                                    if (!((!strMailboxPath.ToLower().EndsWith(".dat")) && (!strMailboxPath.ToLower().EndsWith(".db")) && (!strMailboxPath.ToLower().EndsWith(".iml")) && (!strMailboxPath.ToLower().EndsWith(".msf")) && (!strMailboxPath.ToLower().EndsWith(".wdseml")) && (!strMailboxPath.ToLower().EndsWith(".fdb")) && (!strMailboxPath.ToLower().EndsWith(".im0")) && (!strMailboxPath.ToLower().EndsWith(".ctf")) && (!strMailboxPath.ToLower().EndsWith(".rnd")) && (!strMailboxPath.ToLower().EndsWith(".noabook")) && (!strMailboxPath.ToLower().EndsWith(".gtcidx")) && ((!strMailboxPath.ToLower().EndsWith(".dbx")) && (!blHasSubfolderPathFile) && (!blHasFolderPathFile) && (!blHasRulesFile))))
                                     {
                                         string strMailFolderComponent = strMailboxPath;
                                         if (!(Directory.Exists(strDestDir + '\\' + strMailFolderComponent)))
@@ -357,27 +355,25 @@ namespace PSTConverterWizard
                 #endregion
                 #region Information
                 if (!abortRequested && errorCount == 0)
-                    strMsgFilePath = "All Files converted." + "\n" + "\n";
+                    strMessage = "All Files converted." + "\n" + "\n";
                 else
-                    strMsgFilePath = "Some of the Files are converted.";
+                    strMessage = "Some of the Files are converted.";
 
-                strMsgFilePath += "\n" + "\n" + "Output Directory Location : " + outputPathTextBox.Text.Trim();
+                strMessage += "\n" + "\n" + "Output Directory Location : " + outputPathTextBox.Text.Trim();
                 #endregion
 
                 #region Create LOG File
                 try
                 {
-                    string strLogFilePath = "\\LogReports.txt" + outputPathTextBox.Text.Trim();
-                    AppendLogLine(strLogFilePath);
+                    string strLogLine = "\\LogReports.txt" + outputPathTextBox.Text.Trim();
+                    AppendLogLine(strLogLine);
                     if (abortRequested)
                     {
-                        string[] strArr = { "Summary Part 1: " + "\n" };
-                        AppendLogLine(strArr[0]);
+                        AppendLogLine("Summary Part 1: " + "\n");
                     }
                     else
                     {
-                        string[] strArr = { "Summary Part 2: " + "\n" };
-                        AppendLogLine(strArr[0]);
+                        AppendLogLine("Summary Part 2: " + "\n");
                     }
                 }
                 catch
@@ -387,22 +383,22 @@ namespace PSTConverterWizard
                 string strOutputDirectory = outputPathTextBox.Text;
                 ResetUi();
 
-                DialogResult drresult = TopMostMessageBox.Show(strMsgFilePath, messageCaption);
+                DialogResult drresult = TopMostMessageBox.Show(strMessage, messageCaption);
 
                 if (showTrialNotice)
                 {
                     if (blFullTrialSaving)
-                        strMsgFilePath = "All Files converted." + "\n" + "\n";
+                        strMessage = "All Files converted." + "\n" + "\n";
                     else
-                        strMsgFilePath = "Some of the Files are converted.";
+                        strMessage = "Some of the Files are converted.";
 
-                    DialogResult drresult1 = TopMostMessageBox.Show(strMsgFilePath, messageCaption);
+                    DialogResult drresult1 = TopMostMessageBox.Show(strMessage, messageCaption);
                 }
 
-                string strLogFilePath1 = strInstallationPath + "\\" + "LogReports.txt";
-                if (File.Exists(strLogFilePath1))
+                string strLogFilePath = strInstallationPath + "\\" + "LogReports.txt";
+                if (File.Exists(strLogFilePath))
                 {
-                    Process proc = Process.Start("explorer.exe", strLogFilePath1);
+                    Process proc = Process.Start("explorer.exe", strLogFilePath);
                 }
 
                 if (Directory.Exists(strOutputDirectory))
@@ -420,9 +416,9 @@ namespace PSTConverterWizard
                 }
                 #endregion
             }
-            catch (Exception exctracterr)
+            catch (Exception ex)
             {
-                DialogResult dr = MessageBox.Show(exctracterr.Message);
+                DialogResult dr = MessageBox.Show(ex.Message);
             }
         }
         #endregion
@@ -432,8 +428,8 @@ namespace PSTConverterWizard
         {
             try
             {
-                string strMsgFilePath = string.Empty;
-                int count = strSourceDirectory.Length;
+                string strMessage = string.Empty;
+                int sourceLength = strSourceDirectory.Length;
                 #region Lan MDaemon Folder Structure
                 for (int mboxi = 0; (mboxi < srcMboxFiles.Count); mboxi++)
                 {
@@ -446,10 +442,10 @@ namespace PSTConverterWizard
                         string strSrcDirectoryName = string.Empty;
                         // Source Directory Name
                         #region Source Directory Name
-                        int intcount = strSourceDirectory.ToString().LastIndexOf('\\');
-                        if (intcount != -1)
+                        int slashIndex = strSourceDirectory.LastIndexOf('\\');
+                        if (slashIndex != -1)
                         {
-                            strSrcDirectoryName = strSourceDirectory.ToString().Substring(intcount + 1);
+                            strSrcDirectoryName = strSourceDirectory.Substring(slashIndex + 1);
                             strDestDir = strSrcDirectoryName;
 
                             // Destination Directory Creation
@@ -459,8 +455,8 @@ namespace PSTConverterWizard
                                 strDestDir = outputPathTextBox.Text + '\\' + strDestDir;
                                 if (strDestDir.Length > 5)
                                 {
-                                    string strLastDirAppended = strDestDir.Substring(strDestDir.Length - 5, 5);
-                                    if (strLastDirAppended == ".dbx")
+                                    string strLast5Chars = strDestDir.Substring(strDestDir.Length - 5, 5);
+                                    if (strLast5Chars == ".dbx")
                                         strDestDir = strDestDir.Replace(".dbx", "");
                                 }
 
@@ -481,28 +477,28 @@ namespace PSTConverterWizard
                         #endregion
 
                         string strMailboxPath = string.Empty;
-                        bool blonemail = false, blonefolder = false, blonesubfolder = false;
+                        bool blHasSubfolderPathFile = false, blHasFolderPathFile = false, blHasRulesFile = false;
                         try
                         {
                             string subfolderpath = srcMboxFiles[mboxi] + "\\" + "subfolderpath";
                             if (File.Exists(subfolderpath))
-                                blonemail = true;
+                                blHasSubfolderPathFile = true;
                             string folderpath = srcMboxFiles[mboxi] + "\\" + "folderpath";
                             if (File.Exists(folderpath))
-                                blonefolder = true;
+                                blHasFolderPathFile = true;
                             string strrulefiletxt = srcMboxFiles[mboxi] + "\\" + "rules.txt";
                             if (File.Exists(strrulefiletxt))
-                                blonesubfolder = true;
+                                blHasRulesFile = true;
                         }
                         catch
                         { }
                         try
                         {
-                            strMailboxPath = srcMboxFiles[mboxi].ToString().Substring(count + 1);
+                            strMailboxPath = srcMboxFiles[mboxi].ToString().Substring(sourceLength + 1);
                             if (strMailboxPath.Length > 5)
                             {
-                                string strLastDirAppended = strMailboxPath.Substring(strMailboxPath.Length - 5, 5);
-                                if (strLastDirAppended == ".dbx")
+                                string strLast5Chars = strMailboxPath.Substring(strMailboxPath.Length - 5, 5);
+                                if (strLast5Chars == ".dbx")
                                     strMailboxPath = strMailboxPath.Replace(".dbx", "");
                             }
                         }
@@ -510,15 +506,15 @@ namespace PSTConverterWizard
                         {
                             strMailboxPath = string.Empty;
                         }
-                        intcount = strSourceDirectory.ToString().LastIndexOf('\\');
-                        if (intcount != -1)
+                        slashIndex = strSourceDirectory.LastIndexOf('\\');
+                        if (slashIndex != -1)
                         {
-                            while (intcount != -1)
+                            while (slashIndex != -1)
                             {
-                                intcount = strMailboxPath.IndexOf('\\');
-                                if (intcount != -1)
+                                slashIndex = strMailboxPath.IndexOf('\\');
+                                if (slashIndex != -1)
                                 {
-                                    string strMailFolderComponent = strMailboxPath.Substring(0, intcount);
+                                    string strMailFolderComponent = strMailboxPath.Substring(0, slashIndex);
 
                                     if (!(Directory.Exists(strDestDir + '\\' + strMailFolderComponent)))
                                     {
@@ -528,11 +524,11 @@ namespace PSTConverterWizard
                                     else
                                         strDestDir = strDestDir + '\\' + strMailFolderComponent;
 
-                                    strMailboxPath = strMailboxPath.Remove(0, intcount + 1);
+                                    strMailboxPath = strMailboxPath.Remove(0, slashIndex + 1);
                                 }
                                 else
                                 {
-                                    if (!((!strMailboxPath.ToLower().EndsWith(".dat")) && (!strMailboxPath.ToLower().EndsWith(".db")) && (!strMailboxPath.ToLower().EndsWith(".iml")) && (!strMailboxPath.ToLower().EndsWith(".msf")) && (!strMailboxPath.ToLower().EndsWith(".wdseml")) && (!strMailboxPath.ToLower().EndsWith(".fdb")) && (!strMailboxPath.ToLower().EndsWith(".im0")) && (!strMailboxPath.ToLower().EndsWith(".ctf")) && (!strMailboxPath.ToLower().EndsWith(".rnd")) && (!strMailboxPath.ToLower().EndsWith(".noabook")) && (!strMailboxPath.ToLower().EndsWith(".gtcidx")) && ((!strMailboxPath.ToLower().EndsWith(".dbx")) && (!blonemail) && (!blonefolder) && (!blonesubfolder))))
+                                    if (!((!strMailboxPath.ToLower().EndsWith(".dat")) && (!strMailboxPath.ToLower().EndsWith(".db")) && (!strMailboxPath.ToLower().EndsWith(".iml")) && (!strMailboxPath.ToLower().EndsWith(".msf")) && (!strMailboxPath.ToLower().EndsWith(".wdseml")) && (!strMailboxPath.ToLower().EndsWith(".fdb")) && (!strMailboxPath.ToLower().EndsWith(".im0")) && (!strMailboxPath.ToLower().EndsWith(".ctf")) && (!strMailboxPath.ToLower().EndsWith(".rnd")) && (!strMailboxPath.ToLower().EndsWith(".noabook")) && (!strMailboxPath.ToLower().EndsWith(".gtcidx")) && ((!strMailboxPath.ToLower().EndsWith(".dbx")) && (!blHasSubfolderPathFile) && (!blHasFolderPathFile) && (!blHasRulesFile))))
                                     {
                                         string strMailFolderComponent = strMailboxPath;
                                         if (!(Directory.Exists(strDestDir + '\\' + strMailFolderComponent)))
@@ -561,26 +557,24 @@ namespace PSTConverterWizard
                 #endregion
                 #region Information
                 if (!abortRequested && errorCount == 0)
-                    strMsgFilePath = "All Files converted." + "\n" + "\n";
+                    strMessage = "All Files converted." + "\n" + "\n";
                 else
-                    strMsgFilePath = "Some of the Files are converted.";
+                    strMessage = "Some of the Files are converted.";
 
-                strMsgFilePath += "\n" + "\n" + "Output Directory Location : " + outputPathTextBox.Text.Trim();
+                strMessage += "\n" + "\n" + "Output Directory Location : " + outputPathTextBox.Text.Trim();
                 #endregion
                 #region Create LOG File
                 try
                 {
-                    string strLogFilePath = "\\LogReports.txt" + outputPathTextBox.Text.Trim();
-                    AppendLogLine(strLogFilePath);
+                    string strLogLine = "\\LogReports.txt" + outputPathTextBox.Text.Trim();
+                    AppendLogLine(strLogLine);
                     if (abortRequested)
                     {
-                        string[] strArr = { "Summary Part 1: " + "\n" };
-                        AppendLogLine(strArr[0]);
+                        AppendLogLine("Summary Part 1: " + "\n");
                     }
                     else
                     {
-                        string[] strArr = { "Summary Part 2: " + "\n" };
-                        AppendLogLine(strArr[0]);
+                        AppendLogLine("Summary Part 2: " + "\n");
                     }
                 }
                 catch
@@ -589,22 +583,22 @@ namespace PSTConverterWizard
                 #endregion
                 string strOutputDirectory = outputPathTextBox.Text;
                 ResetUi();
-                DialogResult drresult = TopMostMessageBox.Show(strMsgFilePath, messageCaption);
+                DialogResult drresult = TopMostMessageBox.Show(strMessage, messageCaption);
 
                 if (showTrialNotice)
                 {
                     if (blFullTrialSaving)
-                        strMsgFilePath = "All Files converted." + "\n" + "\n";
+                        strMessage = "All Files converted." + "\n" + "\n";
                     else
-                        strMsgFilePath = "Some of the Files are converted.";
+                        strMessage = "Some of the Files are converted.";
 
-                    DialogResult drresult1 = TopMostMessageBox.Show(strMsgFilePath, messageCaption);
+                    DialogResult drresult1 = TopMostMessageBox.Show(strMessage, messageCaption);
                 }
 
-                string strLogFilePath1 = strInstallationPath + "\\" + "LogReports.txt";
-                if (File.Exists(strLogFilePath1))
+                string strLogFilePath = strInstallationPath + "\\" + "LogReports.txt";
+                if (File.Exists(strLogFilePath))
                 {
-                    Process.Start("explorer.exe", strLogFilePath1);
+                    Process.Start("explorer.exe", strLogFilePath);
                 }
 
                 if (Directory.Exists(strOutputDirectory))
@@ -622,9 +616,9 @@ namespace PSTConverterWizard
                 }
                 #endregion
             }
-            catch (Exception exctracterr)
+            catch (Exception ex)
             {
-                DialogResult dr = MessageBox.Show(exctracterr.Message);
+                DialogResult dr = MessageBox.Show(ex.Message);
             }
         }
         #endregion

@@ -216,7 +216,7 @@ namespace PSTConverterWizard
             {
                 List<string> lstSuffix = new List<string>();
 
-                List<string> lstTarFilePath = new List<string>();
+                List<string> lstTarSourceFolders = new List<string>();
 
                 bool pathValueMoved = false;
 
@@ -387,12 +387,12 @@ namespace PSTConverterWizard
                                 {
                                     index1 = srcMboxFiles[i].ToString().IndexOf(StringResources.GetString(4210), strSourceDirectory.Length, StringComparison.CurrentCultureIgnoreCase);
 
-                                    int restPath = srcMboxFiles[i].ToString().IndexOf(StringResources.GetString(4210), index1 + 1, StringComparison.CurrentCultureIgnoreCase);
+                                    int nextIndex = srcMboxFiles[i].ToString().IndexOf(StringResources.GetString(4210), index1 + 1, StringComparison.CurrentCultureIgnoreCase);
 
-                                    if (restPath != -1)
+                                    if (nextIndex != -1)
                                     {
                                         pathValueMoved = true;
-                                        pathValue = restPath;
+                                        pathValue = nextIndex;
                                     }
                                     else
                                     {
@@ -420,12 +420,12 @@ namespace PSTConverterWizard
 
                                             if (index1 != -1)
                                             {
-                                                int restPath = srcMboxFiles[i].ToString().IndexOf(StringResources.GetString(4210), index1 + 1, StringComparison.CurrentCultureIgnoreCase);
+                                                int nextIndex = srcMboxFiles[i].ToString().IndexOf(StringResources.GetString(4210), index1 + 1, StringComparison.CurrentCultureIgnoreCase);
 
-                                                if (restPath != -1)
+                                                if (nextIndex != -1)
                                                 {
                                                     pathValueMoved = true;
-                                                    pathValue = restPath;
+                                                    pathValue = nextIndex;
                                                 }
                                             }
                                         }
@@ -491,7 +491,7 @@ namespace PSTConverterWizard
                                         if (index3 != -1)
                                         {
                                             tarSourceFolder = tarSourceFolder.Substring(0, index3 + mailPath.Length);
-                                            lstTarFilePath.Add(tarSourceFolder);
+                                            lstTarSourceFolders.Add(tarSourceFolder);
                                         }
                                     }
                                 }
@@ -503,7 +503,7 @@ namespace PSTConverterWizard
 
                         try
                         {
-                            if (folderModeCheckBox.Checked == true && lstTarFilePath.Count != lstSuffix.Count)
+                            if (folderModeCheckBox.Checked == true && lstTarSourceFolders.Count != lstSuffix.Count)
                             {
                                 string tarSourceFolder = targetFolderPath;
                                 int index2 = targetFolderPath.IndexOf(StringResources.GetString(45583), 0, StringComparison.OrdinalIgnoreCase);
@@ -514,8 +514,8 @@ namespace PSTConverterWizard
                                     {
                                         tarSourceFolder = tarSourceFolder.Substring(0, index3 + mailPath.Length);
 
-                                        if (lstTarFilePath.Contains(tarSourceFolder) == false)
-                                            lstTarFilePath.Add(tarSourceFolder);
+                                        if (lstTarSourceFolders.Contains(tarSourceFolder) == false)
+                                            lstTarSourceFolders.Add(tarSourceFolder);
                                     }
                                 }
                             }
@@ -541,16 +541,16 @@ namespace PSTConverterWizard
                     if (blSuccess == true)
                     {
                         tar.WriteFormat = StringResources.GetString(45598);
-                        if (lstTarFilePath.Count > 0)
+                        if (lstTarSourceFolders.Count > 0)
                         {
                             try
                             {
-                                for (int i = 0; i < lstTarFilePath.Count; i++)
+                                for (int i = 0; i < lstTarSourceFolders.Count; i++)
                                 {
                                     try
                                     {
                                         ShowBusyState(-1);
-                                        string sourceFolder = lstTarFilePath[i];
+                                        string sourceFolder = lstTarSourceFolders[i];
                                         string tarFilePath = outputPathTextBox.Text + StringResources.GetString(5781) + lstSuffix[i] + StringResources.GetString(4213);
                                         blSuccess = tar.AddDirRoot(sourceFolder);
                                         if (blSuccess == true)

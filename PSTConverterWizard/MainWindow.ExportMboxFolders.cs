@@ -26,12 +26,12 @@ namespace PSTConverterWizard
                         if (abortRequested == false)
                         {
                             string destMboxPath = string.Empty;
-                            string themboxFilename = string.Empty, subFolderPath = string.Empty;
+                            string themboxFilename = string.Empty, sourceFolderName = string.Empty;
                             int lastIndex = strSourceDirectory.LastIndexOf(@"\");
                             if (lastIndex != -1)
                             {
-                                subFolderPath = strSourceDirectory.Substring(lastIndex + 1);
-                                destMboxPath = subFolderPath;
+                                sourceFolderName = strSourceDirectory.Substring(lastIndex + 1);
+                                destMboxPath = sourceFolderName;
 
 
                                 try
@@ -233,12 +233,12 @@ namespace PSTConverterWizard
                         if (abortRequested == false)
                         {
                             string destMboxPath = string.Empty;
-                            string themboxFilename = string.Empty, subFolderPath = string.Empty;
+                            string themboxFilename = string.Empty, sourceFolderName = string.Empty;
                             int lastIndex = strSourceDirectory.LastIndexOf(@"\");
                             if (lastIndex != -1)
                             {
-                                subFolderPath = strSourceDirectory.Substring(lastIndex + 1);
-                                destMboxPath = subFolderPath;
+                                sourceFolderName = strSourceDirectory.Substring(lastIndex + 1);
+                                destMboxPath = sourceFolderName;
 
                                 try
                                 {
@@ -247,7 +247,7 @@ namespace PSTConverterWizard
                                     {
                                         DirectoryInfo subDir = System.IO.Directory.CreateDirectory(destMboxPath);
 
-                                        currentMboxPath = outputPathTextBox.Text + '\\' + subFolderPath;
+                                        currentMboxPath = outputPathTextBox.Text + '\\' + sourceFolderName;
                                         FileStream stream = File.Create(currentMboxPath);
                                     }
                                 }

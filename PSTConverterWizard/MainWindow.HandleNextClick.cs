@@ -12,8 +12,7 @@ namespace PSTConverterWizard
 	{
 		private void HandleNextClick(object sender, EventArgs e)
 		{
-			bool flag = currentStep + 1 == 3 && inputTextBox.Text.Length == 0;
-			if (flag)
+			if (currentStep + 1 == 3 && inputTextBox.Text.Length == 0)
 			{
 				mainTabControl.SelectedTab.Text = StringResources.GetString(1450);
 				string text = StringResources.GetString(1683);
@@ -22,13 +21,11 @@ namespace PSTConverterWizard
 			}
 			else
 			{
-				flag = currentStep + 1 == 4;
-				if (flag)
+				if (currentStep + 1 == 4)
 				{
 					fileStatuses.Clear();
 					List<string> treeViewSelectedItems = GetCheckedPaths(folderTree.Nodes);
-					flag = treeViewSelectedItems.Count == 0;
-					if (flag)
+					if (treeViewSelectedItems.Count == 0)
 					{
 						string text2 = StringResources.GetString(1764);
 						MessageBoxButtons buttons2 = MessageBoxButtons.OK;
@@ -45,8 +42,7 @@ namespace PSTConverterWizard
 						for (int i = 0; i < treeViewSelectedItems.Count; i++)
 						{
 							srcMboxFiles.Add(treeViewSelectedItems[i].ToString());
-							flag = multipleUsersFound;
-							if (flag)
+							if (multipleUsersFound)
 							{
 								try
 								{
@@ -55,20 +51,18 @@ namespace PSTConverterWizard
 									text2 = text2.Substring(strSourceDirectory.Length + 1);
 
 									int num = text2.IndexOf('\\');
-									flag = num != -1;
-									if (flag)
+									if (num != -1)
 									{
 										text2 = text2.Substring(0, num);
 									}
-									bool flag2 = false;
+									bool alreadyListed = false;
 									for (int j = 0; j < accountNames.Count; j++)
 									{
 										try
 										{
-											flag = string.Equals(text2, accountNames[j], StringComparison.OrdinalIgnoreCase);
-											if (flag)
+											if (string.Equals(text2, accountNames[j], StringComparison.OrdinalIgnoreCase))
 											{
-												flag2 = true;
+												alreadyListed = true;
 												break;
 											}
 										}
@@ -76,8 +70,7 @@ namespace PSTConverterWizard
 										{
 										}
 									}
-									flag = !flag2;
-									if (flag)
+									if (!alreadyListed)
 									{
 										accountNames.Add(text2);
 									}
@@ -91,24 +84,20 @@ namespace PSTConverterWizard
 				}
 				else
 				{
-					flag = currentStep + 1 >= 5;
-					if (flag)
+					if (currentStep + 1 >= 5)
 					{
 						try
 						{
-							flag = actionButton.Text == StringResources.GetString(1932);
-							if (flag)
+							if (actionButton.Text == StringResources.GetString(1932))
 							{
-								flag = workerThread != null;
-								if (flag)
+								if (workerThread != null)
 								{
 									workerThread.Suspend();
 								}
 								string text3 = StringResources.GetString(1941);
 								MessageBoxButtons buttons3 = MessageBoxButtons.YesNo;
 								DialogResult dialogResult = MessageBox.Show(text3, messageCaption, buttons3, MessageBoxIcon.Question);
-								flag = dialogResult == DialogResult.Yes;
-								if (flag)
+								if (dialogResult == DialogResult.Yes)
 								{
 									abortRequested = true;
 								}
@@ -116,8 +105,7 @@ namespace PSTConverterWizard
 								{
 									abortRequested = false;
 								}
-								flag = workerThread != null;
-								if (flag)
+								if (workerThread != null)
 								{
 									workerThread.Resume();
 								}
@@ -126,22 +114,18 @@ namespace PSTConverterWizard
 							{
 								Directory_SourceDirectory = strSourceDirectory;
 								progressBar.Maximum = srcMboxFiles.Count;
-								flag = srcMboxFiles.Count == 0;
-								if (flag)
+								if (srcMboxFiles.Count == 0)
 								{
 									string text4 = StringResources.GetString(2004);
 									MessageBoxButtons buttons4 = MessageBoxButtons.OK;
 									MessageBox.Show(text4, messageCaption, buttons4, MessageBoxIcon.Exclamation);
 									return;
 								}
-								flag = cbRECOVERYMAILDELETED.Checked;
-								if (flag)
+								if (cbRECOVERYMAILDELETED.Checked)
 								{
-									flag = cbProcessACCDBRecover.Checked;
-									if (flag)
+									if (cbProcessACCDBRecover.Checked)
 									{
-										flag = textBoxACCDBFilePath.Text.Length == 0;
-										if (flag)
+										if (textBoxACCDBFilePath.Text.Length == 0)
 										{
 											string text5 = StringResources.GetString(2041);
 											MessageBoxButtons buttons5 = MessageBoxButtons.OK;
@@ -149,11 +133,9 @@ namespace PSTConverterWizard
 											return;
 										}
 									}
-									flag = cbAccessDBHasUsernameValue.Checked;
-									if (flag)
+									if (cbAccessDBHasUsernameValue.Checked)
 									{
-										flag = textBoxAccessDBContents.Text.Length == 0;
-										if (flag)
+										if (textBoxAccessDBContents.Text.Length == 0)
 										{
 											string text6 = StringResources.GetString(2116);
 											MessageBoxButtons buttons6 = MessageBoxButtons.OK;
@@ -161,11 +143,9 @@ namespace PSTConverterWizard
 											return;
 										}
 									}
-									flag = cbAccessDBCountOnly.Checked;
-									if (flag)
+									if (cbAccessDBCountOnly.Checked)
 									{
-										flag = textBox1.Text.Length == 0;
-										if (flag)
+										if (textBox1.Text.Length == 0)
 										{
 											string text7 = StringResources.GetString(2185);
 											MessageBoxButtons buttons7 = MessageBoxButtons.OK;
@@ -173,11 +153,9 @@ namespace PSTConverterWizard
 											return;
 										}
 									}
-									flag = cbFaster.Checked;
-									if (flag)
+									if (cbFaster.Checked)
 									{
-										flag = searchTextBox.Text.Length == 0;
-										if (flag)
+										if (searchTextBox.Text.Length == 0)
 										{
 											string text8 = StringResources.GetString(2250);
 											MessageBoxButtons buttons8 = MessageBoxButtons.OK;
@@ -189,8 +167,7 @@ namespace PSTConverterWizard
 								try
 								{
 									string text9 = strInstallationPath + StringResources.GetString(1406);
-									flag = File.Exists(text9);
-									if (flag)
+									if (File.Exists(text9))
 									{
 										AppendLogLine("");
 										AppendLogLine("");
@@ -201,211 +178,181 @@ namespace PSTConverterWizard
 									AppendLogLine(StringResources.GetString(2415));
 									AppendLogLine(text11);
 									AppendLogLine(StringResources.GetString(2415));
-									bool flag2 = currentMode == StringResources.GetString(2573);
-									if (flag2)
+									if (currentMode == StringResources.GetString(2573))
 									{
 										AppendLogLine(StringResources.GetString(2596));
 									}
 									else
 									{
-										bool flag3 = currentMode == StringResources.GetString(2647);
-										if (flag3)
+										if (currentMode == StringResources.GetString(2647))
 										{
 											AppendLogLine(StringResources.GetString(2654));
 										}
 										else
 										{
-											flag3 = currentMode == StringResources.GetString(2689);
-											if (flag3)
+											if (currentMode == StringResources.GetString(2689))
 											{
 												AppendLogLine(StringResources.GetString(2696));
 											}
 											else
 											{
-												flag3 = currentMode == StringResources.GetString(2731);
-												if (flag3)
+												if (currentMode == StringResources.GetString(2731))
 												{
 													AppendLogLine(StringResources.GetString(2740));
 												}
 												else
 												{
-													flag3 = currentMode == StringResources.GetString(2777);
-													if (flag3)
+													if (currentMode == StringResources.GetString(2777))
 													{
 														AppendLogLine(StringResources.GetString(2784));
 													}
 													else
 													{
-														flag3 = currentMode == StringResources.GetString(2819);
-														if (flag3)
+														if (currentMode == StringResources.GetString(2819))
 														{
 															AppendLogLine(StringResources.GetString(2828));
 														}
 														else
 														{
-															flag3 = currentMode == StringResources.GetString(2865);
-															if (flag3)
+															if (currentMode == StringResources.GetString(2865))
 															{
 																AppendLogLine(StringResources.GetString(2874));
 															}
 															else
 															{
-																flag3 = currentMode == StringResources.GetString(2911);
-																if (flag3)
+																if (currentMode == StringResources.GetString(2911))
 																{
 																	AppendLogLine(StringResources.GetString(2918));
 																}
 																else
 																{
-																	flag3 = currentMode == StringResources.GetString(2953);
-																	if (flag3)
+																	if (currentMode == StringResources.GetString(2953))
 																	{
 																		AppendLogLine(StringResources.GetString(2960));
 																	}
 																	else
 																	{
-																		flag3 = currentMode == StringResources.GetString(2995);
-																		if (flag3)
+																		if (currentMode == StringResources.GetString(2995))
 																		{
 																			AppendLogLine(StringResources.GetString(3002));
 																		}
 																		else
 																		{
-																			flag3 = currentMode == StringResources.GetString(3037);
-																			if (flag3)
+																			if (currentMode == StringResources.GetString(3037))
 																			{
 																				AppendLogLine(StringResources.GetString(3044));
 																			}
 																			else
 																			{
-																				flag3 = currentMode == StringResources.GetString(3079);
-																				if (flag3)
+																				if (currentMode == StringResources.GetString(3079))
 																				{
 																					AppendLogLine(StringResources.GetString(3114));
 																				}
 																				else
 																				{
-																					flag3 = currentMode == StringResources.GetString(3177);
-																					if (flag3)
+																					if (currentMode == StringResources.GetString(3177))
 																					{
 																						AppendLogLine(StringResources.GetString(3184));
 																					}
 																					else
 																					{
-																						flag3 = currentMode == StringResources.GetString(3219);
-																						if (flag3)
+																						if (currentMode == StringResources.GetString(3219))
 																						{
 																							AppendLogLine(StringResources.GetString(3230));
 																						}
 																						else
 																						{
-																							flag3 = currentMode == StringResources.GetString(3269);
-																							if (flag3)
+																							if (currentMode == StringResources.GetString(3269))
 																							{
 																								AppendLogLine(StringResources.GetString(3276));
 																							}
 																							else
 																							{
-																								flag3 = currentMode == StringResources.GetString(3311);
-																								if (flag3)
+																								if (currentMode == StringResources.GetString(3311))
 																								{
 																									AppendLogLine(StringResources.GetString(3318));
 																								}
 																								else
 																								{
-																									flag3 = currentMode == StringResources.GetString(3353);
-																									if (flag3)
+																									if (currentMode == StringResources.GetString(3353))
 																									{
 																										AppendLogLine(StringResources.GetString(3376));
 																									}
 																									else
 																									{
-																										flag3 = currentMode == StringResources.GetString(3427);
-																										if (flag3)
+																										if (currentMode == StringResources.GetString(3427))
 																										{
 																											AppendLogLine(StringResources.GetString(3440));
 																										}
 																										else
 																										{
-																											flag3 = currentMode == StringResources.GetString(3481);
-																											if (flag3)
+																											if (currentMode == StringResources.GetString(3481))
 																											{
 																												AppendLogLine(StringResources.GetString(3496));
 																											}
 																											else
 																											{
-																												flag3 = currentMode == StringResources.GetString(3539);
-																												if (flag3)
+																												if (currentMode == StringResources.GetString(3539))
 																												{
 																													AppendLogLine(StringResources.GetString(3562));
 																												}
 																												else
 																												{
-																													flag3 = currentMode == StringResources.GetString(3613);
-																													if (flag3)
+																													if (currentMode == StringResources.GetString(3613))
 																													{
 																														AppendLogLine(StringResources.GetString(3620));
 																													}
 																													else
 																													{
-																														flag3 = currentMode == StringResources.GetString(1569);
-																														if (flag3)
+																														if (currentMode == StringResources.GetString(1569))
 																														{
 																															AppendLogLine(StringResources.GetString(3655));
 																														}
 																														else
 																														{
-																															flag3 = currentMode == StringResources.GetString(3704);
-																															if (flag3)
+																															if (currentMode == StringResources.GetString(3704))
 																															{
 																																AppendLogLine(StringResources.GetString(3727));
 																															}
 																															else
 																															{
-																																flag3 = currentMode == StringResources.GetString(1590);
-																																if (flag3)
+																																if (currentMode == StringResources.GetString(1590))
 																																{
 																																	AppendLogLine(StringResources.GetString(3778));
 																																}
 																																else
 																																{
-																																	flag3 = currentMode == StringResources.GetString(1621);
-																																	if (flag3)
+																																	if (currentMode == StringResources.GetString(1621))
 																																	{
 																																		AppendLogLine(StringResources.GetString(3837));
 																																	}
 																																	else
 																																	{
-																																		flag3 = currentMode == StringResources.GetString(3910);
-																																		if (flag3)
+																																		if (currentMode == StringResources.GetString(3910))
 																																		{
 																																			AppendLogLine(StringResources.GetString(3921));
 																																		}
 																																		else
 																																		{
-																																			flag3 = currentMode == StringResources.GetString(3960);
-																																			if (flag3)
+																																			if (currentMode == StringResources.GetString(3960))
 																																			{
 																																				AppendLogLine(StringResources.GetString(3975));
 																																			}
 																																			else
 																																			{
-																																				flag3 = currentMode == StringResources.GetString(4018);
-																																				if (flag3)
+																																				if (currentMode == StringResources.GetString(4018))
 																																				{
 																																					AppendLogLine(StringResources.GetString(4029));
 																																				}
 																																				else
 																																				{
-																																					flag3 = currentMode == StringResources.GetString(4068);
-																																					if (flag3)
+																																					if (currentMode == StringResources.GetString(4068))
 																																					{
 																																						AppendLogLine(StringResources.GetString(4077));
 																																					}
 																																					else
 																																					{
-																																						flag3 = currentMode == StringResources.GetString(4114);
-																																						if (flag3)
+																																						if (currentMode == StringResources.GetString(4114))
 																																						{
 																																							AppendLogLine(StringResources.GetString(4129));
 																																						}
@@ -443,17 +390,16 @@ namespace PSTConverterWizard
 								{
 								}
 								ShowBusyState(-1);
-								bool flag4;
+								bool needsSignIn;
 								if (!(currentMode == StringResources.GetString(1569)) && !(currentMode == StringResources.GetString(3704)) && !(currentMode == StringResources.GetString(1590)) && !(currentMode == StringResources.GetString(1621)) && !(currentMode == StringResources.GetString(3910)) && !(currentMode == StringResources.GetString(3960)) && !(currentMode == StringResources.GetString(4018)) && !(currentMode == StringResources.GetString(4068)))
 								{
-									flag4 = currentMode == StringResources.GetString(4114);
+									needsSignIn = currentMode == StringResources.GetString(4114);
 								}
 								else
 								{
-									flag4 = true;
+									needsSignIn = true;
 								}
-								flag = flag4;
-								if (flag)
+								if (needsSignIn)
 								{
 									DateTime now = DateTime.Now;
 									string myDocumentsFile = now.ToString(StringResources.GetString(2341));
@@ -474,68 +420,57 @@ namespace PSTConverterWizard
 								}
 								else
 								{
-									flag = outputPathTextBox.Text.Trim() != string.Empty;
-									if (flag)
+									if (outputPathTextBox.Text.Trim() != string.Empty)
 									{
-										flag = lastAction == StringResources.GetString(4172);
-										if (flag)
+										if (lastAction == StringResources.GetString(4172))
 										{
-											flag = !Directory.Exists(outputPathTextBox.Text) && currentMode != StringResources.GetString(3539);
-											if (flag)
+											if (!Directory.Exists(outputPathTextBox.Text) && currentMode != StringResources.GetString(3539))
 											{
 												DirectoryInfo directoryInfo = Directory.CreateDirectory(outputPathTextBox.Text);
 											}
-											bool flag5 = currentMode == StringResources.GetString(2689) || currentMode == StringResources.GetString(2731);
-											if (flag5)
+											if (currentMode == StringResources.GetString(2689) || currentMode == StringResources.GetString(2731))
 											{
 												workerThread = new Thread(new ThreadStart(ExportFoldersMode2));
 											}
 											else
 											{
-												flag5 = currentMode == StringResources.GetString(2647);
-												if (flag5)
+												if (currentMode == StringResources.GetString(2647))
 												{
 													workerThread = new Thread(new ThreadStart(ExportFoldersMode1));
 												}
 												else
 												{
-													flag5 = currentMode == StringResources.GetString(2777);
-													if (flag5)
+													if (currentMode == StringResources.GetString(2777))
 													{
 														workerThread = new Thread(new ThreadStart(ConvertMboxFilesToDocsVariant));
 													}
 													else
 													{
-														flag5 = currentMode == StringResources.GetString(2819);
-														if (flag5)
+														if (currentMode == StringResources.GetString(2819))
 														{
 															workerThread = new Thread(new ThreadStart(ExportMailboxes));
 														}
 														else
 														{
-															flag5 = currentMode == StringResources.GetString(2865) || currentMode == StringResources.GetString(2911);
-															if (flag5)
+															if (currentMode == StringResources.GetString(2865) || currentMode == StringResources.GetString(2911))
 															{
 																workerThread = new Thread(new ThreadStart(ExportMboxFolders));
 															}
 															else
 															{
-																flag5 = currentMode == StringResources.GetString(2953);
-																if (flag5)
+																if (currentMode == StringResources.GetString(2953))
 																{
 																	workerThread = new Thread(new ThreadStart(ExtractMboxFolders));
 																}
 																else
 																{
-																	flag5 = currentMode == StringResources.GetString(2995);
-																	if (flag5)
+																	if (currentMode == StringResources.GetString(2995))
 																	{
 																		workerThread = new Thread(new ThreadStart(ExtractMboxFoldersViaWord));
 																	}
 																	else
 																	{
-																		flag5 = currentMode == StringResources.GetString(3037);
-																		if (flag5)
+																		if (currentMode == StringResources.GetString(3037))
 																		{
 																			workerThread = new Thread(new ThreadStart(ConvertMboxFilesToDocs));
 																		}
@@ -546,43 +481,37 @@ namespace PSTConverterWizard
 													}
 												}
 											}
-											flag5 = currentMode == StringResources.GetString(3079);
-											if (flag5)
+											if (currentMode == StringResources.GetString(3079))
 											{
 												workerThread = new Thread(new ThreadStart(ExportFoldersMode2));
 											}
 											else
 											{
-												flag5 = currentMode == StringResources.GetString(3177);
-												if (flag5)
+												if (currentMode == StringResources.GetString(3177))
 												{
 													workerThread = new Thread(new ThreadStart(ExportMboxFoldersMode17));
 												}
 												else
 												{
-													flag5 = currentMode == StringResources.GetString(3219);
-													if (flag5)
+													if (currentMode == StringResources.GetString(3219))
 													{
 														workerThread = new Thread(new ThreadStart(ExportMboxFoldersMode18));
 													}
 													else
 													{
-														flag5 = currentMode == StringResources.GetString(3269);
-														if (flag5)
+														if (currentMode == StringResources.GetString(3269))
 														{
 															workerThread = new Thread(new ThreadStart(ConvertMailboxes));
 														}
 														else
 														{
-															flag5 = currentMode == StringResources.GetString(3311);
-															if (flag5)
+															if (currentMode == StringResources.GetString(3311))
 															{
 																workerThread = new Thread(new ThreadStart(ExportFoldersMode5));
 															}
 															else
 															{
-																flag5 = currentMode == StringResources.GetString(3427);
-																if (flag5)
+																if (currentMode == StringResources.GetString(3427))
 																{
 																	DateTime now2 = DateTime.Now;
 																	string text12 = now2.ToString(StringResources.GetString(4189));
@@ -594,21 +523,18 @@ namespace PSTConverterWizard
 																}
 																else
 																{
-																	flag5 = currentMode == StringResources.GetString(3481);
-																	if (flag5)
+																	if (currentMode == StringResources.GetString(3481))
 																	{
 																		workerThread = new Thread(new ThreadStart(ExportMboxFolders2));
 																	}
 																	else
 																	{
-																		flag5 = currentMode == StringResources.GetString(3539);
-																		if (flag5)
+																		if (currentMode == StringResources.GetString(3539))
 																		{
 																			serviceComboBox.Enabled = false;
 																			serviceComboBox.Visible = false;
 																			serviceLabel.Visible = false;
-																			flag = !Directory.Exists(lastOutputPath);
-																			if (flag)
+																			if (!Directory.Exists(lastOutputPath))
 																			{
 																				try
 																				{
@@ -629,8 +555,7 @@ namespace PSTConverterWizard
 																		}
 																		else
 																		{
-																			flag5 = currentMode == StringResources.GetString(3613);
-																			if (flag5)
+																			if (currentMode == StringResources.GetString(3613))
 																			{
 																				workerThread = new Thread(new ThreadStart(ConvertMailboxesAndCleanUp));
 																			}
@@ -642,13 +567,11 @@ namespace PSTConverterWizard
 													}
 												}
 											}
-											bool flag6 = workerThread != null;
-											if (flag6)
+											if (workerThread != null)
 											{
 												actionButton.Text = StringResources.GetString(1932);
 												browseButton2.Enabled = false;
-												flag = serviceComboBox.Visible;
-												if (flag)
+												if (serviceComboBox.Visible)
 												{
 													serviceComboBox.Enabled = false;
 													mailboxCombo.Enabled = false;
@@ -658,28 +581,23 @@ namespace PSTConverterWizard
 										}
 										else
 										{
-											flag = lastAction == StringResources.GetString(4265);
-											if (flag)
+											if (lastAction == StringResources.GetString(4265))
 											{
-												bool flag5 = currentMode == StringResources.GetString(2573);
-												if (flag5)
+												if (currentMode == StringResources.GetString(2573))
 												{
 													workerThread = new Thread(new ThreadStart(ConvertToPst));
 												}
 												else
 												{
-													flag5 = currentMode == StringResources.GetString(3353);
-													if (flag5)
+													if (currentMode == StringResources.GetString(3353))
 													{
 														workerThread = new Thread(new ThreadStart(ConvertToNotesDatabase));
 													}
 												}
-												bool flag6 = workerThread != null;
-												if (flag6)
+												if (workerThread != null)
 												{
 													actionButton.Text = StringResources.GetString(1932);
-													flag = serviceComboBox.Visible;
-													if (flag)
+													if (serviceComboBox.Visible)
 													{
 														serviceComboBox.Enabled = false;
 														mailboxCombo.Enabled = false;
@@ -709,17 +627,14 @@ namespace PSTConverterWizard
 				}
 				currentStep++;
 				ShowStep(currentStep);
-				flag = currentStep == 3;
-				if (flag)
+				if (currentStep == 3)
 				{
 					flagNewSearch = false;
-					flag = rootNode != null;
-					if (flag)
+					if (rootNode != null)
 					{
 						rootNode.Nodes.Clear();
 					}
-					flag = folderTree != null;
-					if (flag)
+					if (folderTree != null)
 					{
 						folderTree.Nodes.Clear();
 					}

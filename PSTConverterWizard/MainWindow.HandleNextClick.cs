@@ -15,9 +15,9 @@ namespace PSTConverterWizard
 			if (currentStep + 1 == 3 && inputTextBox.Text.Length == 0)
 			{
 				mainTabControl.SelectedTab.Text = StringResources.GetString(1450);
-				string text = StringResources.GetString(1683);
+				string message = StringResources.GetString(1683);
 				MessageBoxButtons buttons = MessageBoxButtons.OK;
-				MessageBox.Show(text, messageCaption, buttons, MessageBoxIcon.Exclamation);
+				MessageBox.Show(message, messageCaption, buttons, MessageBoxIcon.Exclamation);
 			}
 			else
 			{
@@ -27,9 +27,9 @@ namespace PSTConverterWizard
 					List<string> treeViewSelectedItems = GetCheckedPaths(folderTree.Nodes);
 					if (treeViewSelectedItems.Count == 0)
 					{
-						string text2 = StringResources.GetString(1764);
-						MessageBoxButtons buttons2 = MessageBoxButtons.OK;
-						MessageBox.Show(text2, messageCaption, buttons2, MessageBoxIcon.Exclamation);
+						string message = StringResources.GetString(1764);
+						MessageBoxButtons buttons = MessageBoxButtons.OK;
+						MessageBox.Show(message, messageCaption, buttons, MessageBoxIcon.Exclamation);
 						return;
 					}
 					else
@@ -41,26 +41,26 @@ namespace PSTConverterWizard
 						TotalCount = folderTree.GetNodeCount(true);
 						for (int i = 0; i < treeViewSelectedItems.Count; i++)
 						{
-							srcMboxFiles.Add(treeViewSelectedItems[i].ToString());
+							srcMboxFiles.Add(treeViewSelectedItems[i]);
 							if (multipleUsersFound)
 							{
 								try
 								{
-									string text2 = treeViewSelectedItems[i].ToString();
+									string accountName = treeViewSelectedItems[i];
 
-									text2 = text2.Substring(strSourceDirectory.Length + 1);
+									accountName = accountName.Substring(strSourceDirectory.Length + 1);
 
-									int num = text2.IndexOf('\\');
-									if (num != -1)
+									int separatorIndex = accountName.IndexOf('\\');
+									if (separatorIndex != -1)
 									{
-										text2 = text2.Substring(0, num);
+										accountName = accountName.Substring(0, separatorIndex);
 									}
 									bool alreadyListed = false;
 									for (int j = 0; j < accountNames.Count; j++)
 									{
 										try
 										{
-											if (string.Equals(text2, accountNames[j], StringComparison.OrdinalIgnoreCase))
+											if (string.Equals(accountName, accountNames[j], StringComparison.OrdinalIgnoreCase))
 											{
 												alreadyListed = true;
 												break;
@@ -72,7 +72,7 @@ namespace PSTConverterWizard
 									}
 									if (!alreadyListed)
 									{
-										accountNames.Add(text2);
+										accountNames.Add(accountName);
 									}
 								}
 								catch
@@ -94,9 +94,9 @@ namespace PSTConverterWizard
 								{
 									workerThread.Suspend();
 								}
-								string text3 = StringResources.GetString(1941);
-								MessageBoxButtons buttons3 = MessageBoxButtons.YesNo;
-								DialogResult dialogResult = MessageBox.Show(text3, messageCaption, buttons3, MessageBoxIcon.Question);
+								string message = StringResources.GetString(1941);
+								MessageBoxButtons buttons = MessageBoxButtons.YesNo;
+								DialogResult dialogResult = MessageBox.Show(message, messageCaption, buttons, MessageBoxIcon.Question);
 								if (dialogResult == DialogResult.Yes)
 								{
 									abortRequested = true;
@@ -116,9 +116,9 @@ namespace PSTConverterWizard
 								progressBar.Maximum = srcMboxFiles.Count;
 								if (srcMboxFiles.Count == 0)
 								{
-									string text4 = StringResources.GetString(2004);
-									MessageBoxButtons buttons4 = MessageBoxButtons.OK;
-									MessageBox.Show(text4, messageCaption, buttons4, MessageBoxIcon.Exclamation);
+									string message = StringResources.GetString(2004);
+									MessageBoxButtons buttons = MessageBoxButtons.OK;
+									MessageBox.Show(message, messageCaption, buttons, MessageBoxIcon.Exclamation);
 									return;
 								}
 								if (cbRECOVERYMAILDELETED.Checked)
@@ -127,9 +127,9 @@ namespace PSTConverterWizard
 									{
 										if (textBoxACCDBFilePath.Text.Length == 0)
 										{
-											string text5 = StringResources.GetString(2041);
-											MessageBoxButtons buttons5 = MessageBoxButtons.OK;
-											MessageBox.Show(text5, messageCaption, buttons5, MessageBoxIcon.Exclamation);
+											string message = StringResources.GetString(2041);
+											MessageBoxButtons buttons = MessageBoxButtons.OK;
+											MessageBox.Show(message, messageCaption, buttons, MessageBoxIcon.Exclamation);
 											return;
 										}
 									}
@@ -137,9 +137,9 @@ namespace PSTConverterWizard
 									{
 										if (textBoxAccessDBContents.Text.Length == 0)
 										{
-											string text6 = StringResources.GetString(2116);
-											MessageBoxButtons buttons6 = MessageBoxButtons.OK;
-											MessageBox.Show(text6, messageCaption, buttons6, MessageBoxIcon.Exclamation);
+											string message = StringResources.GetString(2116);
+											MessageBoxButtons buttons = MessageBoxButtons.OK;
+											MessageBox.Show(message, messageCaption, buttons, MessageBoxIcon.Exclamation);
 											return;
 										}
 									}
@@ -147,9 +147,9 @@ namespace PSTConverterWizard
 									{
 										if (textBox1.Text.Length == 0)
 										{
-											string text7 = StringResources.GetString(2185);
-											MessageBoxButtons buttons7 = MessageBoxButtons.OK;
-											MessageBox.Show(text7, messageCaption, buttons7, MessageBoxIcon.Exclamation);
+											string message = StringResources.GetString(2185);
+											MessageBoxButtons buttons = MessageBoxButtons.OK;
+											MessageBox.Show(message, messageCaption, buttons, MessageBoxIcon.Exclamation);
 											return;
 										}
 									}
@@ -157,26 +157,26 @@ namespace PSTConverterWizard
 									{
 										if (searchTextBox.Text.Length == 0)
 										{
-											string text8 = StringResources.GetString(2250);
-											MessageBoxButtons buttons8 = MessageBoxButtons.OK;
-											MessageBox.Show(text8, messageCaption, buttons8, MessageBoxIcon.Exclamation);
+											string message = StringResources.GetString(2250);
+											MessageBoxButtons buttons = MessageBoxButtons.OK;
+											MessageBox.Show(message, messageCaption, buttons, MessageBoxIcon.Exclamation);
 											return;
 										}
 									}
 								}
 								try
 								{
-									string text9 = strInstallationPath + StringResources.GetString(1406);
-									if (File.Exists(text9))
+									string logFilePath = strInstallationPath + StringResources.GetString(1406);
+									if (File.Exists(logFilePath))
 									{
 										AppendLogLine("");
 										AppendLogLine("");
 									}
 									DateTime now = DateTime.Now;
-									string text10 = now.ToString(StringResources.GetString(2341));
-									string text11 = StringResources.GetString(2374) + text10;
+									string timeStamp = now.ToString(StringResources.GetString(2341));
+									string headerLine = StringResources.GetString(2374) + timeStamp;
 									AppendLogLine(StringResources.GetString(2415));
-									AppendLogLine(text11);
+									AppendLogLine(headerLine);
 									AppendLogLine(StringResources.GetString(2415));
 									if (currentMode == StringResources.GetString(2573))
 									{
@@ -402,8 +402,8 @@ namespace PSTConverterWizard
 								if (needsSignIn)
 								{
 									DateTime now = DateTime.Now;
-									string myDocumentsFile = now.ToString(StringResources.GetString(2341));
-									outputPathTextBox.Text = myDocumentsFile;
+									string timeStamp = now.ToString(StringResources.GetString(2341));
+									outputPathTextBox.Text = timeStamp;
 									actionButton.Text = StringResources.GetString(1932);
 									userNameBox.Enabled = false;
 									passwordTextBox.Enabled = false;
@@ -426,7 +426,7 @@ namespace PSTConverterWizard
 										{
 											if (!Directory.Exists(outputPathTextBox.Text) && currentMode != StringResources.GetString(3539))
 											{
-												DirectoryInfo directoryInfo = Directory.CreateDirectory(outputPathTextBox.Text);
+												Directory.CreateDirectory(outputPathTextBox.Text);
 											}
 											if (currentMode == StringResources.GetString(2689) || currentMode == StringResources.GetString(2731))
 											{
@@ -514,11 +514,11 @@ namespace PSTConverterWizard
 																if (currentMode == StringResources.GetString(3427))
 																{
 																	DateTime now2 = DateTime.Now;
-																	string text12 = now2.ToString(StringResources.GetString(4189));
+																	string timeStamp = now2.ToString(StringResources.GetString(4189));
 																	tarOutputPath = outputPathTextBox.Text;
-																	tarOutputPath = tarOutputPath + StringResources.GetString(4210) + text12 + StringResources.GetString(4213);
+																	tarOutputPath = tarOutputPath + StringResources.GetString(4210) + timeStamp + StringResources.GetString(4213);
 																	outputPathTextBox.Text += StringResources.GetString(4222);
-																	DirectoryInfo directoryInfo = Directory.CreateDirectory(outputPathTextBox.Text);
+																	Directory.CreateDirectory(outputPathTextBox.Text);
 																	workerThread = new Thread(new ThreadStart(ExportMailboxesToTarGz));
 																}
 																else
@@ -545,11 +545,11 @@ namespace PSTConverterWizard
 																				}
 																			}
 																			DateTime now3 = DateTime.Now;
-																			string text15 = now3.ToString(StringResources.GetString(2341));
-																			currentMboxPath = lastOutputPath + StringResources.GetString(4210) + StringResources.GetString(4237) + text15;
+																			string timeStamp = now3.ToString(StringResources.GetString(2341));
+																			currentMboxPath = lastOutputPath + StringResources.GetString(4210) + StringResources.GetString(4237) + timeStamp;
 																			File.Create(currentMboxPath).Close();
-																			currentMboxPath = lastOutputPath + StringResources.GetString(4210) + StringResources.GetString(4237) + text15 + StringResources.GetString(4256);
-																			DirectoryInfo directoryInfo2 = Directory.CreateDirectory(currentMboxPath);
+																			currentMboxPath = lastOutputPath + StringResources.GetString(4210) + StringResources.GetString(4237) + timeStamp + StringResources.GetString(4256);
+																			Directory.CreateDirectory(currentMboxPath);
 																			outputPathTextBox.Text = currentMboxPath;
 																			workerThread = new Thread(new ThreadStart(ExportMboxFoldersToMbox));
 																		}
@@ -609,9 +609,9 @@ namespace PSTConverterWizard
 									}
 									else
 									{
-										string text14 = StringResources.GetString(4278);
-										MessageBoxButtons buttons9 = MessageBoxButtons.OK;
-										DialogResult dialogResult2 = MessageBox.Show(text14, messageCaption, buttons9, MessageBoxIcon.Exclamation);
+										string message = StringResources.GetString(4278);
+										MessageBoxButtons buttons = MessageBoxButtons.OK;
+										MessageBox.Show(message, messageCaption, buttons, MessageBoxIcon.Exclamation);
 										ResetUi();
 										return;
 									}

@@ -21,26 +21,26 @@ namespace PSTConverterWizard
                 {
 
 
-                    string ErroMsg = string.Empty;
+                    string errorMessage = string.Empty;
 
                     if (currentMode == StringResources.GetString(3910))
                     {
-                        ErroMsg = StringResources.GetString(19056);
+                        errorMessage = StringResources.GetString(19056);
                     }
                     else if (currentMode == StringResources.GetString(3960))
                     {
-                        ErroMsg = StringResources.GetString(19151);
+                        errorMessage = StringResources.GetString(19151);
                     }
                     else if (currentMode == StringResources.GetString(4018))
                     {
-                        ErroMsg = StringResources.GetString(19250);
+                        errorMessage = StringResources.GetString(19250);
                     }
                     else if ((currentMode == StringResources.GetString(4068)) || (currentMode == StringResources.GetString(4114)))
                     {
-                        ErroMsg = StringResources.GetString(19345);
+                        errorMessage = StringResources.GetString(19345);
                     }
 
-                    DialogResult result = MessageBox.Show(ErroMsg, messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    MessageBox.Show(errorMessage, messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 
                     ResetUi();
                     return;
@@ -87,77 +87,75 @@ namespace PSTConverterWizard
                     {
                         if (outputNameTextBox.Text.Trim() == string.Empty || emailTextBox.Text.Trim() == string.Empty)
                         {
-                            string ErroMsg = string.Empty;
+                            string errorMessage = string.Empty;
                             if (outputNameTextBox.Text.Trim() == string.Empty)
-                                ErroMsg = StringResources.GetString(19692);
+                                errorMessage = StringResources.GetString(19692);
                             else
-                                ErroMsg = StringResources.GetString(19749);
-                            DialogResult result = MessageBox.Show(ErroMsg, messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                                errorMessage = StringResources.GetString(19749);
+                            MessageBox.Show(errorMessage, messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                             ResetUi();
                             return;
                         }
 
                         AccountName = "";
                         imapServer = outputNameTextBox.Text;
-                        bool portParsed = int.TryParse(emailTextBox.Text, out imapPort);
+                        int.TryParse(emailTextBox.Text, out imapPort);
                     }
                     imapUserName = userNameBox.Text;
 
                     imapPassword = passwordTextBox.Text;
 
-                    string IMAPUserName1 = imapUserName;
+                    string loginName = imapUserName;
                     ImapLicence.Ssl = true;
                     ImapLicence.Port = imapPort;
-                    bool m_success;
-                    m_success = ImapLicence.Connect(imapServer);
-                    bool success = true;
-                    if (m_success == true)
+                    bool connected;
+                    connected = ImapLicence.Connect(imapServer);
+                    bool loggedIn = true;
+                    if (connected)
                     {
 
-                        success = ImapLicence.Login(IMAPUserName1, imapPassword);
-                        if (success == true)
+                        loggedIn = ImapLicence.Login(loginName, imapPassword);
+                        if (loggedIn)
                         {
-                            bool success2 = ImapLicence.Disconnect();
+                            ImapLicence.Disconnect();
                         }
                     }
-                    if (m_success == false || success == false)
+                    if (!connected || !loggedIn)
 
                     {
-                        DialogResult result;
                         if ((currentMode == StringResources.GetString(3910)) || (currentMode == StringResources.GetString(3960)))
-                            result = MessageBox.Show(StringResources.GetString(19814), messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                            MessageBox.Show(StringResources.GetString(19814), messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         else if (currentMode == StringResources.GetString(4018))
                         {
-                            result = MessageBox.Show(StringResources.GetString(20254), messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                            MessageBox.Show(StringResources.GetString(20254), messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                             System.Diagnostics.Process.Start(StringResources.GetString(20760));
                         }
                         else if ((currentMode == StringResources.GetString(4068)) || (currentMode == StringResources.GetString(4114)))
                         {
-                            result = MessageBox.Show(StringResources.GetString(20881), messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                            MessageBox.Show(StringResources.GetString(20881), messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         }
                         ResetUi();
                         return;
                     }
                     else
                     {
-                        imapUserName = IMAPUserName1;
+                        imapUserName = loginName;
                     }
 
                 }
                 catch (Exception)
                 {
 
-                    DialogResult result;
                     if ((currentMode == StringResources.GetString(3910)) || (currentMode == StringResources.GetString(3960)))
-                        result = MessageBox.Show(StringResources.GetString(19814), messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        MessageBox.Show(StringResources.GetString(19814), messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     else if (currentMode == StringResources.GetString(4018))
                     {
-                        result = MessageBox.Show(StringResources.GetString(20254), messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                        MessageBox.Show(StringResources.GetString(20254), messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                         System.Diagnostics.Process.Start(StringResources.GetString(20760));
                     }
                     else if ((currentMode == StringResources.GetString(4068)) || (currentMode == StringResources.GetString(4114)))
                     {
-                        result = MessageBox.Show(StringResources.GetString(20881), messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                        MessageBox.Show(StringResources.GetString(20881), messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     }
 
                     ResetUi();
@@ -169,38 +167,38 @@ namespace PSTConverterWizard
             catch (Exception)
             {
                 string ErrorStr = StringResources.GetString(18671);
-                DialogResult rslt = MessageBox.Show(ErrorStr, messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                MessageBox.Show(ErrorStr, messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 ResetUi();
             }
 
         }
         public void GmailOption()
         {
-            ImapClient SourceServer1 = null;
+            ImapClient imapClient = null;
             try
             {
                 if (userNameBox.Text.Trim() == String.Empty || passwordTextBox.Text.Trim() == String.Empty)
                 {
-                    string ErroMsg = string.Empty;
+                    string errorMessage = string.Empty;
 
                     if (currentMode == StringResources.GetString(3910))
                     {
-                        ErroMsg = StringResources.GetString(19056);
+                        errorMessage = StringResources.GetString(19056);
                     }
                     else if (currentMode == StringResources.GetString(3960))
                     {
-                        ErroMsg = StringResources.GetString(19151);
+                        errorMessage = StringResources.GetString(19151);
                     }
                     else if (currentMode == StringResources.GetString(4018))
                     {
-                        ErroMsg = StringResources.GetString(19250);
+                        errorMessage = StringResources.GetString(19250);
                     }
                     else if ((currentMode == StringResources.GetString(4068)) || (currentMode == StringResources.GetString(4114)))
                     {
-                        ErroMsg = StringResources.GetString(19345);
+                        errorMessage = StringResources.GetString(19345);
                     }
 
-                    DialogResult result = MessageBox.Show(ErroMsg, messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                    MessageBox.Show(errorMessage, messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     ResetUi();
                     return;
                 }
@@ -226,18 +224,18 @@ namespace PSTConverterWizard
                     {
                         if (outputNameTextBox.Text.Trim() == string.Empty || emailTextBox.Text.Trim() == string.Empty)
                         {
-                            string ErroMsg = string.Empty;
+                            string errorMessage = string.Empty;
                             if (outputNameTextBox.Text.Trim() == string.Empty)
-                                ErroMsg = StringResources.GetString(19692);
+                                errorMessage = StringResources.GetString(19692);
                             else
-                                ErroMsg = StringResources.GetString(19749);
-                            DialogResult result = MessageBox.Show(ErroMsg, messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                                errorMessage = StringResources.GetString(19749);
+                            MessageBox.Show(errorMessage, messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                             ResetUi();
                             return;
                         }
                         AccountName = "";
                         imapServer = outputNameTextBox.Text;
-                        bool portParsed = int.TryParse(emailTextBox.Text, out imapPort);
+                        int.TryParse(emailTextBox.Text, out imapPort);
                     }
 
                     // To support MailBox LIST INDIVIDUAL_USER_PASSWORD or USER_PASSWORD to validate with @ or validate with User name 
@@ -245,25 +243,25 @@ namespace PSTConverterWizard
                     imapPassword = passwordTextBox.Text;
 
 
-                    string IMAPUserName1 = imapUserName;
+                    string loginName = imapUserName;
                     if (imapUserName.ToLower().Trim().Contains(AccountName))
-                        SourceServer1 = new ImapClient(imapServer, imapPort, IMAPUserName1, imapPassword);
+                        imapClient = new ImapClient(imapServer, imapPort, loginName, imapPassword);
                     else
                     {
-                        SourceServer1 = new ImapClient(imapServer, imapPort, IMAPUserName1 + AccountName, imapPassword);
-                        IMAPUserName1 = IMAPUserName1 + AccountName;
+                        imapClient = new ImapClient(imapServer, imapPort, loginName + AccountName, imapPassword);
+                        loginName = loginName + AccountName;
                     }
-                    SourceServer1.Timeout = 40000;
-                    ImapFolderInfo info = SourceServer1.GetFolderInfo(StringResources.GetString(4805));
+                    imapClient.Timeout = 40000;
+                    imapClient.GetFolderInfo(StringResources.GetString(4805));
 
-                    if (!SourceServer1.ExistFolder(Foldername))
+                    if (!imapClient.ExistFolder(Foldername))
                     {
-                        SourceServer1.CreateFolder(Foldername);
+                        imapClient.CreateFolder(Foldername);
                     }
 
 
-                    SourceServer1.Dispose();
-                    imapUserName = IMAPUserName1;
+                    imapClient.Dispose();
+                    imapUserName = loginName;
 
                 }
                 catch
@@ -273,35 +271,34 @@ namespace PSTConverterWizard
                     // To support MailBox either LIST INDIVIDUAL_USER_PASSWORD / USER_PASSWORD type to Validete with @ or with User Name
                     try
                     {
-                        if (SourceServer1 != null)
-                            SourceServer1.Dispose();
-                        SourceServer1 = new ImapClient(imapServer, imapPort, imapUserName, imapPassword);  // try only with Username 
-                        SourceServer1.Timeout = 30000;
-                        ImapFolderInfo info = SourceServer1.GetFolderInfo(StringResources.GetString(4805));
+                        if (imapClient != null)
+                            imapClient.Dispose();
+                        imapClient = new ImapClient(imapServer, imapPort, imapUserName, imapPassword);  // try only with Username 
+                        imapClient.Timeout = 30000;
+                        imapClient.GetFolderInfo(StringResources.GetString(4805));
 
-                        if (!SourceServer1.ExistFolder(Foldername))
+                        if (!imapClient.ExistFolder(Foldername))
                         {
-                            SourceServer1.CreateFolder(Foldername);
+                            imapClient.CreateFolder(Foldername);
                         }
 
 
-                        SourceServer1.Dispose();
+                        imapClient.Dispose();
 
                     }
                     catch
                     {
-                        DialogResult result1;
 
                         if ((currentMode == StringResources.GetString(3910)) || (currentMode == StringResources.GetString(3960)))
-                            result1 = MessageBox.Show(StringResources.GetString(19814), messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                            MessageBox.Show(StringResources.GetString(19814), messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         else if (currentMode == StringResources.GetString(4018))
                         {
-                            result1 = MessageBox.Show(StringResources.GetString(20254), messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                            MessageBox.Show(StringResources.GetString(20254), messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                             System.Diagnostics.Process.Start(StringResources.GetString(20760));
                         }
                         else if ((currentMode == StringResources.GetString(4068)) || (currentMode == StringResources.GetString(4114)))
                         {
-                            result1 = MessageBox.Show(StringResources.GetString(20881), messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                            MessageBox.Show(StringResources.GetString(20881), messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                         }
                         ResetUi();
                         return;
@@ -313,7 +310,7 @@ namespace PSTConverterWizard
             catch (Exception)
             {
                 string errorstr = StringResources.GetString(18671);
-                DialogResult rslt = MessageBox.Show(errorstr, messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                MessageBox.Show(errorstr, messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 ResetUi();
             }
         }// GmailOption()

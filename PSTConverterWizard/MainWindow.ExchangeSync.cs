@@ -144,7 +144,7 @@ namespace PSTConverterWizard
                 {
                     message = Bootstrap.StringResources.GetString(18410);
                     buttons = MessageBoxButtons.OK;
-                    DialogResult result1 = System.Windows.Forms.MessageBox.Show(message, messageCaption, buttons, MessageBoxIcon.Warning);
+                    System.Windows.Forms.MessageBox.Show(message, messageCaption, buttons, MessageBoxIcon.Warning);
                     ResetUi();
                     return;
                 }
@@ -155,15 +155,15 @@ namespace PSTConverterWizard
                         HandleSearchProgress(0);
                     else
                         ShowBusyState(-1);
-                    NetworkCredential cres = new NetworkCredential(userNameBox.Text, passwordTextBox.Text, "");
-                    Client = EWSClient.GetEWSClient(Bootstrap.StringResources.GetString(18485), (ICredentials)cres);
+                    NetworkCredential credentials = new NetworkCredential(userNameBox.Text, passwordTextBox.Text, "");
+                    Client = EWSClient.GetEWSClient(Bootstrap.StringResources.GetString(18485), (ICredentials)credentials);
                     Client.UseSlashAsFolderSeparator = true;
                     primaryMailboxInfo = Client.GetMailboxInfo(userNameBox.Text);
                     if (Client == null)
                     {
                         message = Bootstrap.StringResources.GetString(18580);
                         buttons = MessageBoxButtons.OK;
-                        DialogResult result2 = System.Windows.Forms.MessageBox.Show(message, messageCaption, buttons, MessageBoxIcon.Warning);
+                        System.Windows.Forms.MessageBox.Show(message, messageCaption, buttons, MessageBoxIcon.Warning);
                         ResetUi();
                         return;
                     }
@@ -188,7 +188,7 @@ namespace PSTConverterWizard
                 {
                     message = Bootstrap.StringResources.GetString(18580);
                     buttons = MessageBoxButtons.OK;
-                    DialogResult result3 = System.Windows.Forms.MessageBox.Show(message, messageCaption, buttons, MessageBoxIcon.Warning);
+                    System.Windows.Forms.MessageBox.Show(message, messageCaption, buttons, MessageBoxIcon.Warning);
                     ResetUi(); 
                     return;
                 }
@@ -199,7 +199,7 @@ namespace PSTConverterWizard
             {
                 message = Bootstrap.StringResources.GetString(18671);
                 buttons = MessageBoxButtons.OK;
-                DialogResult result4 = System.Windows.Forms.MessageBox.Show(message, messageCaption, buttons, MessageBoxIcon.Warning);
+                System.Windows.Forms.MessageBox.Show(message, messageCaption, buttons, MessageBoxIcon.Warning);
                 ResetUi();
             }
         }
@@ -259,29 +259,29 @@ namespace PSTConverterWizard
                     else
                         ShowBusyState(-1);
                     string exchangeUrl = Bootstrap.StringResources.GetString(18882) + outputNameTextBox.Text + Bootstrap.StringResources.GetString(18899);
-                    int ilocacion;
-                    ilocacion = userNameBox.Text.IndexOf(Bootstrap.StringResources.GetString(4210));
-                    if(ilocacion == -1)
-                        ilocacion = userNameBox.Text.IndexOf(Bootstrap.StringResources.GetString(18936));
-                    string omain = string.Empty; 
-                    string xuser = string.Empty;
-                    if (ilocacion != -1)
+                    int separatorIndex;
+                    separatorIndex = userNameBox.Text.IndexOf(Bootstrap.StringResources.GetString(4210));
+                    if(separatorIndex == -1)
+                        separatorIndex = userNameBox.Text.IndexOf(Bootstrap.StringResources.GetString(18936));
+                    string domain = string.Empty; 
+                    string userName = string.Empty;
+                    if (separatorIndex != -1)
                     {
-                        omain = userNameBox.Text.Substring(0, ilocacion);
-                        xuser = userNameBox.Text.Substring(ilocacion + 1);
+                        domain = userNameBox.Text.Substring(0, separatorIndex);
+                        userName = userNameBox.Text.Substring(separatorIndex + 1);
                     }
                     else
                     {
-                        xuser = userNameBox.Text;
+                        userName = userNameBox.Text;
                     }
                     try
                     {
-                        omain = omain.Trim();
-                        xuser = xuser.Trim();
+                        domain = domain.Trim();
+                        userName = userName.Trim();
                     }
                     catch
                     { }
-                    Client = EWSClient.GetEWSClient(exchangeUrl, xuser,passwordTextBox.Text, omain);
+                    Client = EWSClient.GetEWSClient(exchangeUrl, userName,passwordTextBox.Text, domain);
                     Client.UseSlashAsFolderSeparator = true;
                     primaryMailboxInfo = Client.GetMailboxInfo();
                     if (Client == null)

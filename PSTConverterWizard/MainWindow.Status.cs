@@ -112,7 +112,7 @@ namespace PSTConverterWizard
                                 {
                                 }
 
-                                DialogResult dgResult = frmSearchMails.ShowDialog();
+                                frmSearchMails.ShowDialog();
 
                                 // The dialog's user-name and account lists are paired by index. A
                                 // missing entry throws inside the loop and that pair is skipped,
@@ -128,8 +128,8 @@ namespace PSTConverterWizard
                                         {
                                             #region "get all accounts outlook"
 
-                                            string strEmail = (string)strSelectedAccounts[i];
-                                            string strTempUsername = (string)strUserNameOutlook[i];
+                                            string strEmail = strSelectedAccounts[i];
+                                            string strTempUsername = strUserNameOutlook[i];
 
                                             #endregion
 
@@ -281,11 +281,11 @@ namespace PSTConverterWizard
                                             // check matched this label.
                                             string strcurrentPrimaryKey = strPrimaryKey;
 
-                                            int nIndex = strcurrentPrimaryKey.IndexOf((char)('@'));
+                                            int nIndex = strcurrentPrimaryKey.IndexOf('@');
 
                                             if (nIndex == -1)
                                             {
-                                                nIndex = strcurrentPrimaryKey.IndexOf((char)('.'));
+                                                nIndex = strcurrentPrimaryKey.IndexOf('.');
                                             }
                                             if (nIndex != -1)
                                             {

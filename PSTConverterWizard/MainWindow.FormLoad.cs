@@ -60,7 +60,7 @@ namespace PSTConverterWizard
         }
 
         /// <summary>
-        /// Protected overled dispose method.
+        /// Protected overridden dispose method.
         /// </summary>
         /// <param name="disposing"></param>
         protected override void Dispose(bool disposing)
@@ -95,12 +95,12 @@ namespace PSTConverterWizard
                 {
                     if (!Directory.Exists(outputFolderPath))
                     {
-                        DirectoryInfo createdFolder = Directory.CreateDirectory(outputFolderPath);
+                        Directory.CreateDirectory(outputFolderPath);
                     }
                     else
                     {
                         Directory.Delete(outputFolderPath, true);
-                        DirectoryInfo createdFolder = Directory.CreateDirectory(outputFolderPath);
+                        Directory.CreateDirectory(outputFolderPath);
                     }
                 }
                 catch
@@ -129,8 +129,8 @@ namespace PSTConverterWizard
             sourceNode = newNode;
             sourceNode.Text = inputTextBox.Text;
             sourceNode.Nodes.Add(StringResources.GetString(4798)); // FOR ADD + SIGN;
-            int nodeIndex = rootNode.Nodes.Add(sourceNode);
-            object invokeResult = this.Invoke(new System.Windows.Forms.MethodInvoker(AddRootTreeNode));
+            rootNode.Nodes.Add(sourceNode);
+            this.Invoke(new System.Windows.Forms.MethodInvoker(AddRootTreeNode));
         }
         #endregion
 
@@ -194,7 +194,7 @@ namespace PSTConverterWizard
                                 AccountEntry entry = new AccountEntry();
                                 entry.Username = username;
                                 entry.AccountAddress = Convert.ToString(flagValue);
-                                LinkedListNode<AccountEntry> addedNode = fileRecords.AddLast(entry);
+                                fileRecords.AddLast(entry);
                             }
                         }
                         #endregion

@@ -513,8 +513,8 @@ namespace PSTConverterWizard
 															{
 																if (currentMode == StringResources.GetString(3427))
 																{
-																	DateTime now2 = DateTime.Now;
-																	string timeStamp = now2.ToString(StringResources.GetString(4189));
+																	DateTime now = DateTime.Now;
+																	string timeStamp = now.ToString(StringResources.GetString(4189));
 																	tarOutputPath = outputPathTextBox.Text;
 																	tarOutputPath = tarOutputPath + StringResources.GetString(4210) + timeStamp + StringResources.GetString(4213);
 																	outputPathTextBox.Text += StringResources.GetString(4222);
@@ -544,8 +544,8 @@ namespace PSTConverterWizard
 																				{
 																				}
 																			}
-																			DateTime now3 = DateTime.Now;
-																			string timeStamp = now3.ToString(StringResources.GetString(2341));
+																			DateTime now = DateTime.Now;
+																			string timeStamp = now.ToString(StringResources.GetString(2341));
 																			currentMboxPath = lastOutputPath + StringResources.GetString(4210) + StringResources.GetString(4237) + timeStamp;
 																			File.Create(currentMboxPath).Close();
 																			currentMboxPath = lastOutputPath + StringResources.GetString(4210) + StringResources.GetString(4237) + timeStamp + StringResources.GetString(4256);

@@ -12,27 +12,24 @@ namespace PSTConverterWizard
 	{
 		private void HandleNextClick(object sender, EventArgs e)
 		{
-			bool flag = currentStep + 1 == 3 && inputTextBox.Text.Length == 0;
-			if (flag)
+			if (currentStep + 1 == 3 && inputTextBox.Text.Length == 0)
 			{
 				mainTabControl.SelectedTab.Text = StringResources.GetString(1450);
-				string text = StringResources.GetString(1683);
+				string message = StringResources.GetString(1683);
 				MessageBoxButtons buttons = MessageBoxButtons.OK;
-				MessageBox.Show(text, messageCaption, buttons, MessageBoxIcon.Exclamation);
+				MessageBox.Show(message, messageCaption, buttons, MessageBoxIcon.Exclamation);
 			}
 			else
 			{
-				flag = currentStep + 1 == 4;
-				if (flag)
+				if (currentStep + 1 == 4)
 				{
 					fileStatuses.Clear();
 					List<string> treeViewSelectedItems = GetCheckedPaths(folderTree.Nodes);
-					flag = treeViewSelectedItems.Count == 0;
-					if (flag)
+					if (treeViewSelectedItems.Count == 0)
 					{
-						string text2 = StringResources.GetString(1764);
-						MessageBoxButtons buttons2 = MessageBoxButtons.OK;
-						MessageBox.Show(text2, messageCaption, buttons2, MessageBoxIcon.Exclamation);
+						string message = StringResources.GetString(1764);
+						MessageBoxButtons buttons = MessageBoxButtons.OK;
+						MessageBox.Show(message, messageCaption, buttons, MessageBoxIcon.Exclamation);
 						return;
 					}
 					else
@@ -44,31 +41,28 @@ namespace PSTConverterWizard
 						TotalCount = folderTree.GetNodeCount(true);
 						for (int i = 0; i < treeViewSelectedItems.Count; i++)
 						{
-							srcMboxFiles.Add(treeViewSelectedItems[i].ToString());
-							flag = multipleUsersFound;
-							if (flag)
+							srcMboxFiles.Add(treeViewSelectedItems[i]);
+							if (multipleUsersFound)
 							{
 								try
 								{
-									string text2 = treeViewSelectedItems[i].ToString();
+									string accountName = treeViewSelectedItems[i];
 
-									text2 = text2.Substring(strSourceDirectory.Length + 1);
+									accountName = accountName.Substring(strSourceDirectory.Length + 1);
 
-									int num = text2.IndexOf('\\');
-									flag = num != -1;
-									if (flag)
+									int separatorIndex = accountName.IndexOf('\\');
+									if (separatorIndex != -1)
 									{
-										text2 = text2.Substring(0, num);
+										accountName = accountName.Substring(0, separatorIndex);
 									}
-									bool flag2 = false;
+									bool alreadyListed = false;
 									for (int j = 0; j < accountNames.Count; j++)
 									{
 										try
 										{
-											flag = string.Equals(text2, accountNames[j], StringComparison.OrdinalIgnoreCase);
-											if (flag)
+											if (string.Equals(accountName, accountNames[j], StringComparison.OrdinalIgnoreCase))
 											{
-												flag2 = true;
+												alreadyListed = true;
 												break;
 											}
 										}
@@ -76,10 +70,9 @@ namespace PSTConverterWizard
 										{
 										}
 									}
-									flag = !flag2;
-									if (flag)
+									if (!alreadyListed)
 									{
-										accountNames.Add(text2);
+										accountNames.Add(accountName);
 									}
 								}
 								catch
@@ -91,24 +84,20 @@ namespace PSTConverterWizard
 				}
 				else
 				{
-					flag = currentStep + 1 >= 5;
-					if (flag)
+					if (currentStep + 1 >= 5)
 					{
 						try
 						{
-							flag = actionButton.Text == StringResources.GetString(1932);
-							if (flag)
+							if (actionButton.Text == StringResources.GetString(1932))
 							{
-								flag = workerThread != null;
-								if (flag)
+								if (workerThread != null)
 								{
 									workerThread.Suspend();
 								}
-								string text3 = StringResources.GetString(1941);
-								MessageBoxButtons buttons3 = MessageBoxButtons.YesNo;
-								DialogResult dialogResult = MessageBox.Show(text3, messageCaption, buttons3, MessageBoxIcon.Question);
-								flag = dialogResult == DialogResult.Yes;
-								if (flag)
+								string message = StringResources.GetString(1941);
+								MessageBoxButtons buttons = MessageBoxButtons.YesNo;
+								DialogResult dialogResult = MessageBox.Show(message, messageCaption, buttons, MessageBoxIcon.Question);
+								if (dialogResult == DialogResult.Yes)
 								{
 									abortRequested = true;
 								}
@@ -116,8 +105,7 @@ namespace PSTConverterWizard
 								{
 									abortRequested = false;
 								}
-								flag = workerThread != null;
-								if (flag)
+								if (workerThread != null)
 								{
 									workerThread.Resume();
 								}
@@ -126,286 +114,245 @@ namespace PSTConverterWizard
 							{
 								Directory_SourceDirectory = strSourceDirectory;
 								progressBar.Maximum = srcMboxFiles.Count;
-								flag = srcMboxFiles.Count == 0;
-								if (flag)
+								if (srcMboxFiles.Count == 0)
 								{
-									string text4 = StringResources.GetString(2004);
-									MessageBoxButtons buttons4 = MessageBoxButtons.OK;
-									MessageBox.Show(text4, messageCaption, buttons4, MessageBoxIcon.Exclamation);
+									string message = StringResources.GetString(2004);
+									MessageBoxButtons buttons = MessageBoxButtons.OK;
+									MessageBox.Show(message, messageCaption, buttons, MessageBoxIcon.Exclamation);
 									return;
 								}
-								flag = cbRECOVERYMAILDELETED.Checked;
-								if (flag)
+								if (cbRECOVERYMAILDELETED.Checked)
 								{
-									flag = cbProcessACCDBRecover.Checked;
-									if (flag)
+									if (cbProcessACCDBRecover.Checked)
 									{
-										flag = textBoxACCDBFilePath.Text.Length == 0;
-										if (flag)
+										if (textBoxACCDBFilePath.Text.Length == 0)
 										{
-											string text5 = StringResources.GetString(2041);
-											MessageBoxButtons buttons5 = MessageBoxButtons.OK;
-											MessageBox.Show(text5, messageCaption, buttons5, MessageBoxIcon.Exclamation);
+											string message = StringResources.GetString(2041);
+											MessageBoxButtons buttons = MessageBoxButtons.OK;
+											MessageBox.Show(message, messageCaption, buttons, MessageBoxIcon.Exclamation);
 											return;
 										}
 									}
-									flag = cbAccessDBHasUsernameValue.Checked;
-									if (flag)
+									if (cbAccessDBHasUsernameValue.Checked)
 									{
-										flag = textBoxAccessDBContents.Text.Length == 0;
-										if (flag)
+										if (textBoxAccessDBContents.Text.Length == 0)
 										{
-											string text6 = StringResources.GetString(2116);
-											MessageBoxButtons buttons6 = MessageBoxButtons.OK;
-											MessageBox.Show(text6, messageCaption, buttons6, MessageBoxIcon.Exclamation);
+											string message = StringResources.GetString(2116);
+											MessageBoxButtons buttons = MessageBoxButtons.OK;
+											MessageBox.Show(message, messageCaption, buttons, MessageBoxIcon.Exclamation);
 											return;
 										}
 									}
-									flag = cbAccessDBCountOnly.Checked;
-									if (flag)
+									if (cbAccessDBCountOnly.Checked)
 									{
-										flag = textBox1.Text.Length == 0;
-										if (flag)
+										if (textBox1.Text.Length == 0)
 										{
-											string text7 = StringResources.GetString(2185);
-											MessageBoxButtons buttons7 = MessageBoxButtons.OK;
-											MessageBox.Show(text7, messageCaption, buttons7, MessageBoxIcon.Exclamation);
+											string message = StringResources.GetString(2185);
+											MessageBoxButtons buttons = MessageBoxButtons.OK;
+											MessageBox.Show(message, messageCaption, buttons, MessageBoxIcon.Exclamation);
 											return;
 										}
 									}
-									flag = cbFaster.Checked;
-									if (flag)
+									if (cbFaster.Checked)
 									{
-										flag = searchTextBox.Text.Length == 0;
-										if (flag)
+										if (searchTextBox.Text.Length == 0)
 										{
-											string text8 = StringResources.GetString(2250);
-											MessageBoxButtons buttons8 = MessageBoxButtons.OK;
-											MessageBox.Show(text8, messageCaption, buttons8, MessageBoxIcon.Exclamation);
+											string message = StringResources.GetString(2250);
+											MessageBoxButtons buttons = MessageBoxButtons.OK;
+											MessageBox.Show(message, messageCaption, buttons, MessageBoxIcon.Exclamation);
 											return;
 										}
 									}
 								}
 								try
 								{
-									string text9 = strInstallationPath + StringResources.GetString(1406);
-									flag = File.Exists(text9);
-									if (flag)
+									string logFilePath = strInstallationPath + StringResources.GetString(1406);
+									if (File.Exists(logFilePath))
 									{
 										AppendLogLine("");
 										AppendLogLine("");
 									}
 									DateTime now = DateTime.Now;
-									string text10 = now.ToString(StringResources.GetString(2341));
-									string text11 = StringResources.GetString(2374) + text10;
+									string timeStamp = now.ToString(StringResources.GetString(2341));
+									string headerLine = StringResources.GetString(2374) + timeStamp;
 									AppendLogLine(StringResources.GetString(2415));
-									AppendLogLine(text11);
+									AppendLogLine(headerLine);
 									AppendLogLine(StringResources.GetString(2415));
-									bool flag2 = currentMode == StringResources.GetString(2573);
-									if (flag2)
+									if (currentMode == StringResources.GetString(2573))
 									{
 										AppendLogLine(StringResources.GetString(2596));
 									}
 									else
 									{
-										bool flag3 = currentMode == StringResources.GetString(2647);
-										if (flag3)
+										if (currentMode == StringResources.GetString(2647))
 										{
 											AppendLogLine(StringResources.GetString(2654));
 										}
 										else
 										{
-											flag3 = currentMode == StringResources.GetString(2689);
-											if (flag3)
+											if (currentMode == StringResources.GetString(2689))
 											{
 												AppendLogLine(StringResources.GetString(2696));
 											}
 											else
 											{
-												flag3 = currentMode == StringResources.GetString(2731);
-												if (flag3)
+												if (currentMode == StringResources.GetString(2731))
 												{
 													AppendLogLine(StringResources.GetString(2740));
 												}
 												else
 												{
-													flag3 = currentMode == StringResources.GetString(2777);
-													if (flag3)
+													if (currentMode == StringResources.GetString(2777))
 													{
 														AppendLogLine(StringResources.GetString(2784));
 													}
 													else
 													{
-														flag3 = currentMode == StringResources.GetString(2819);
-														if (flag3)
+														if (currentMode == StringResources.GetString(2819))
 														{
 															AppendLogLine(StringResources.GetString(2828));
 														}
 														else
 														{
-															flag3 = currentMode == StringResources.GetString(2865);
-															if (flag3)
+															if (currentMode == StringResources.GetString(2865))
 															{
 																AppendLogLine(StringResources.GetString(2874));
 															}
 															else
 															{
-																flag3 = currentMode == StringResources.GetString(2911);
-																if (flag3)
+																if (currentMode == StringResources.GetString(2911))
 																{
 																	AppendLogLine(StringResources.GetString(2918));
 																}
 																else
 																{
-																	flag3 = currentMode == StringResources.GetString(2953);
-																	if (flag3)
+																	if (currentMode == StringResources.GetString(2953))
 																	{
 																		AppendLogLine(StringResources.GetString(2960));
 																	}
 																	else
 																	{
-																		flag3 = currentMode == StringResources.GetString(2995);
-																		if (flag3)
+																		if (currentMode == StringResources.GetString(2995))
 																		{
 																			AppendLogLine(StringResources.GetString(3002));
 																		}
 																		else
 																		{
-																			flag3 = currentMode == StringResources.GetString(3037);
-																			if (flag3)
+																			if (currentMode == StringResources.GetString(3037))
 																			{
 																				AppendLogLine(StringResources.GetString(3044));
 																			}
 																			else
 																			{
-																				flag3 = currentMode == StringResources.GetString(3079);
-																				if (flag3)
+																				if (currentMode == StringResources.GetString(3079))
 																				{
 																					AppendLogLine(StringResources.GetString(3114));
 																				}
 																				else
 																				{
-																					flag3 = currentMode == StringResources.GetString(3177);
-																					if (flag3)
+																					if (currentMode == StringResources.GetString(3177))
 																					{
 																						AppendLogLine(StringResources.GetString(3184));
 																					}
 																					else
 																					{
-																						flag3 = currentMode == StringResources.GetString(3219);
-																						if (flag3)
+																						if (currentMode == StringResources.GetString(3219))
 																						{
 																							AppendLogLine(StringResources.GetString(3230));
 																						}
 																						else
 																						{
-																							flag3 = currentMode == StringResources.GetString(3269);
-																							if (flag3)
+																							if (currentMode == StringResources.GetString(3269))
 																							{
 																								AppendLogLine(StringResources.GetString(3276));
 																							}
 																							else
 																							{
-																								flag3 = currentMode == StringResources.GetString(3311);
-																								if (flag3)
+																								if (currentMode == StringResources.GetString(3311))
 																								{
 																									AppendLogLine(StringResources.GetString(3318));
 																								}
 																								else
 																								{
-																									flag3 = currentMode == StringResources.GetString(3353);
-																									if (flag3)
+																									if (currentMode == StringResources.GetString(3353))
 																									{
 																										AppendLogLine(StringResources.GetString(3376));
 																									}
 																									else
 																									{
-																										flag3 = currentMode == StringResources.GetString(3427);
-																										if (flag3)
+																										if (currentMode == StringResources.GetString(3427))
 																										{
 																											AppendLogLine(StringResources.GetString(3440));
 																										}
 																										else
 																										{
-																											flag3 = currentMode == StringResources.GetString(3481);
-																											if (flag3)
+																											if (currentMode == StringResources.GetString(3481))
 																											{
 																												AppendLogLine(StringResources.GetString(3496));
 																											}
 																											else
 																											{
-																												flag3 = currentMode == StringResources.GetString(3539);
-																												if (flag3)
+																												if (currentMode == StringResources.GetString(3539))
 																												{
 																													AppendLogLine(StringResources.GetString(3562));
 																												}
 																												else
 																												{
-																													flag3 = currentMode == StringResources.GetString(3613);
-																													if (flag3)
+																													if (currentMode == StringResources.GetString(3613))
 																													{
 																														AppendLogLine(StringResources.GetString(3620));
 																													}
 																													else
 																													{
-																														flag3 = currentMode == StringResources.GetString(1569);
-																														if (flag3)
+																														if (currentMode == StringResources.GetString(1569))
 																														{
 																															AppendLogLine(StringResources.GetString(3655));
 																														}
 																														else
 																														{
-																															flag3 = currentMode == StringResources.GetString(3704);
-																															if (flag3)
+																															if (currentMode == StringResources.GetString(3704))
 																															{
 																																AppendLogLine(StringResources.GetString(3727));
 																															}
 																															else
 																															{
-																																flag3 = currentMode == StringResources.GetString(1590);
-																																if (flag3)
+																																if (currentMode == StringResources.GetString(1590))
 																																{
 																																	AppendLogLine(StringResources.GetString(3778));
 																																}
 																																else
 																																{
-																																	flag3 = currentMode == StringResources.GetString(1621);
-																																	if (flag3)
+																																	if (currentMode == StringResources.GetString(1621))
 																																	{
 																																		AppendLogLine(StringResources.GetString(3837));
 																																	}
 																																	else
 																																	{
-																																		flag3 = currentMode == StringResources.GetString(3910);
-																																		if (flag3)
+																																		if (currentMode == StringResources.GetString(3910))
 																																		{
 																																			AppendLogLine(StringResources.GetString(3921));
 																																		}
 																																		else
 																																		{
-																																			flag3 = currentMode == StringResources.GetString(3960);
-																																			if (flag3)
+																																			if (currentMode == StringResources.GetString(3960))
 																																			{
 																																				AppendLogLine(StringResources.GetString(3975));
 																																			}
 																																			else
 																																			{
-																																				flag3 = currentMode == StringResources.GetString(4018);
-																																				if (flag3)
+																																				if (currentMode == StringResources.GetString(4018))
 																																				{
 																																					AppendLogLine(StringResources.GetString(4029));
 																																				}
 																																				else
 																																				{
-																																					flag3 = currentMode == StringResources.GetString(4068);
-																																					if (flag3)
+																																					if (currentMode == StringResources.GetString(4068))
 																																					{
 																																						AppendLogLine(StringResources.GetString(4077));
 																																					}
 																																					else
 																																					{
-																																						flag3 = currentMode == StringResources.GetString(4114);
-																																						if (flag3)
+																																						if (currentMode == StringResources.GetString(4114))
 																																						{
 																																							AppendLogLine(StringResources.GetString(4129));
 																																						}
@@ -443,21 +390,20 @@ namespace PSTConverterWizard
 								{
 								}
 								ShowBusyState(-1);
-								bool flag4;
+								bool needsSignIn;
 								if (!(currentMode == StringResources.GetString(1569)) && !(currentMode == StringResources.GetString(3704)) && !(currentMode == StringResources.GetString(1590)) && !(currentMode == StringResources.GetString(1621)) && !(currentMode == StringResources.GetString(3910)) && !(currentMode == StringResources.GetString(3960)) && !(currentMode == StringResources.GetString(4018)) && !(currentMode == StringResources.GetString(4068)))
 								{
-									flag4 = currentMode == StringResources.GetString(4114);
+									needsSignIn = currentMode == StringResources.GetString(4114);
 								}
 								else
 								{
-									flag4 = true;
+									needsSignIn = true;
 								}
-								flag = flag4;
-								if (flag)
+								if (needsSignIn)
 								{
 									DateTime now = DateTime.Now;
-									string myDocumentsFile = now.ToString(StringResources.GetString(2341));
-									outputPathTextBox.Text = myDocumentsFile;
+									string timeStamp = now.ToString(StringResources.GetString(2341));
+									outputPathTextBox.Text = timeStamp;
 									actionButton.Text = StringResources.GetString(1932);
 									userNameBox.Enabled = false;
 									passwordTextBox.Enabled = false;
@@ -474,68 +420,57 @@ namespace PSTConverterWizard
 								}
 								else
 								{
-									flag = outputPathTextBox.Text.Trim() != string.Empty;
-									if (flag)
+									if (outputPathTextBox.Text.Trim() != string.Empty)
 									{
-										flag = lastAction == StringResources.GetString(4172);
-										if (flag)
+										if (lastAction == StringResources.GetString(4172))
 										{
-											flag = !Directory.Exists(outputPathTextBox.Text) && currentMode != StringResources.GetString(3539);
-											if (flag)
+											if (!Directory.Exists(outputPathTextBox.Text) && currentMode != StringResources.GetString(3539))
 											{
-												DirectoryInfo directoryInfo = Directory.CreateDirectory(outputPathTextBox.Text);
+												Directory.CreateDirectory(outputPathTextBox.Text);
 											}
-											bool flag5 = currentMode == StringResources.GetString(2689) || currentMode == StringResources.GetString(2731);
-											if (flag5)
+											if (currentMode == StringResources.GetString(2689) || currentMode == StringResources.GetString(2731))
 											{
 												workerThread = new Thread(new ThreadStart(ExportFoldersMode2));
 											}
 											else
 											{
-												flag5 = currentMode == StringResources.GetString(2647);
-												if (flag5)
+												if (currentMode == StringResources.GetString(2647))
 												{
 													workerThread = new Thread(new ThreadStart(ExportFoldersMode1));
 												}
 												else
 												{
-													flag5 = currentMode == StringResources.GetString(2777);
-													if (flag5)
+													if (currentMode == StringResources.GetString(2777))
 													{
 														workerThread = new Thread(new ThreadStart(ConvertMboxFilesToDocsVariant));
 													}
 													else
 													{
-														flag5 = currentMode == StringResources.GetString(2819);
-														if (flag5)
+														if (currentMode == StringResources.GetString(2819))
 														{
 															workerThread = new Thread(new ThreadStart(ExportMailboxes));
 														}
 														else
 														{
-															flag5 = currentMode == StringResources.GetString(2865) || currentMode == StringResources.GetString(2911);
-															if (flag5)
+															if (currentMode == StringResources.GetString(2865) || currentMode == StringResources.GetString(2911))
 															{
 																workerThread = new Thread(new ThreadStart(ExportMboxFolders));
 															}
 															else
 															{
-																flag5 = currentMode == StringResources.GetString(2953);
-																if (flag5)
+																if (currentMode == StringResources.GetString(2953))
 																{
 																	workerThread = new Thread(new ThreadStart(ExtractMboxFolders));
 																}
 																else
 																{
-																	flag5 = currentMode == StringResources.GetString(2995);
-																	if (flag5)
+																	if (currentMode == StringResources.GetString(2995))
 																	{
 																		workerThread = new Thread(new ThreadStart(ExtractMboxFoldersViaWord));
 																	}
 																	else
 																	{
-																		flag5 = currentMode == StringResources.GetString(3037);
-																		if (flag5)
+																		if (currentMode == StringResources.GetString(3037))
 																		{
 																			workerThread = new Thread(new ThreadStart(ConvertMboxFilesToDocs));
 																		}
@@ -546,69 +481,60 @@ namespace PSTConverterWizard
 													}
 												}
 											}
-											flag5 = currentMode == StringResources.GetString(3079);
-											if (flag5)
+											if (currentMode == StringResources.GetString(3079))
 											{
 												workerThread = new Thread(new ThreadStart(ExportFoldersMode2));
 											}
 											else
 											{
-												flag5 = currentMode == StringResources.GetString(3177);
-												if (flag5)
+												if (currentMode == StringResources.GetString(3177))
 												{
 													workerThread = new Thread(new ThreadStart(ExportMboxFoldersMode17));
 												}
 												else
 												{
-													flag5 = currentMode == StringResources.GetString(3219);
-													if (flag5)
+													if (currentMode == StringResources.GetString(3219))
 													{
 														workerThread = new Thread(new ThreadStart(ExportMboxFoldersMode18));
 													}
 													else
 													{
-														flag5 = currentMode == StringResources.GetString(3269);
-														if (flag5)
+														if (currentMode == StringResources.GetString(3269))
 														{
 															workerThread = new Thread(new ThreadStart(ConvertMailboxes));
 														}
 														else
 														{
-															flag5 = currentMode == StringResources.GetString(3311);
-															if (flag5)
+															if (currentMode == StringResources.GetString(3311))
 															{
 																workerThread = new Thread(new ThreadStart(ExportFoldersMode5));
 															}
 															else
 															{
-																flag5 = currentMode == StringResources.GetString(3427);
-																if (flag5)
+																if (currentMode == StringResources.GetString(3427))
 																{
-																	DateTime now2 = DateTime.Now;
-																	string text12 = now2.ToString(StringResources.GetString(4189));
+																	DateTime now = DateTime.Now;
+																	string timeStamp = now.ToString(StringResources.GetString(4189));
 																	tarOutputPath = outputPathTextBox.Text;
-																	tarOutputPath = tarOutputPath + StringResources.GetString(4210) + text12 + StringResources.GetString(4213);
+																	tarOutputPath = tarOutputPath + StringResources.GetString(4210) + timeStamp + StringResources.GetString(4213);
 																	outputPathTextBox.Text += StringResources.GetString(4222);
-																	DirectoryInfo directoryInfo = Directory.CreateDirectory(outputPathTextBox.Text);
+																	Directory.CreateDirectory(outputPathTextBox.Text);
 																	workerThread = new Thread(new ThreadStart(ExportMailboxesToTarGz));
 																}
 																else
 																{
-																	flag5 = currentMode == StringResources.GetString(3481);
-																	if (flag5)
+																	if (currentMode == StringResources.GetString(3481))
 																	{
 																		workerThread = new Thread(new ThreadStart(ExportMboxFolders2));
 																	}
 																	else
 																	{
-																		flag5 = currentMode == StringResources.GetString(3539);
-																		if (flag5)
+																		if (currentMode == StringResources.GetString(3539))
 																		{
 																			serviceComboBox.Enabled = false;
 																			serviceComboBox.Visible = false;
 																			serviceLabel.Visible = false;
-																			flag = !Directory.Exists(lastOutputPath);
-																			if (flag)
+																			if (!Directory.Exists(lastOutputPath))
 																			{
 																				try
 																				{
@@ -618,19 +544,18 @@ namespace PSTConverterWizard
 																				{
 																				}
 																			}
-																			DateTime now3 = DateTime.Now;
-																			string text15 = now3.ToString(StringResources.GetString(2341));
-																			currentMboxPath = lastOutputPath + StringResources.GetString(4210) + StringResources.GetString(4237) + text15;
+																			DateTime now = DateTime.Now;
+																			string timeStamp = now.ToString(StringResources.GetString(2341));
+																			currentMboxPath = lastOutputPath + StringResources.GetString(4210) + StringResources.GetString(4237) + timeStamp;
 																			File.Create(currentMboxPath).Close();
-																			currentMboxPath = lastOutputPath + StringResources.GetString(4210) + StringResources.GetString(4237) + text15 + StringResources.GetString(4256);
-																			DirectoryInfo directoryInfo2 = Directory.CreateDirectory(currentMboxPath);
+																			currentMboxPath = lastOutputPath + StringResources.GetString(4210) + StringResources.GetString(4237) + timeStamp + StringResources.GetString(4256);
+																			Directory.CreateDirectory(currentMboxPath);
 																			outputPathTextBox.Text = currentMboxPath;
 																			workerThread = new Thread(new ThreadStart(ExportMboxFoldersToMbox));
 																		}
 																		else
 																		{
-																			flag5 = currentMode == StringResources.GetString(3613);
-																			if (flag5)
+																			if (currentMode == StringResources.GetString(3613))
 																			{
 																				workerThread = new Thread(new ThreadStart(ConvertMailboxesAndCleanUp));
 																			}
@@ -642,13 +567,11 @@ namespace PSTConverterWizard
 													}
 												}
 											}
-											bool flag6 = workerThread != null;
-											if (flag6)
+											if (workerThread != null)
 											{
 												actionButton.Text = StringResources.GetString(1932);
 												browseButton2.Enabled = false;
-												flag = serviceComboBox.Visible;
-												if (flag)
+												if (serviceComboBox.Visible)
 												{
 													serviceComboBox.Enabled = false;
 													mailboxCombo.Enabled = false;
@@ -658,28 +581,23 @@ namespace PSTConverterWizard
 										}
 										else
 										{
-											flag = lastAction == StringResources.GetString(4265);
-											if (flag)
+											if (lastAction == StringResources.GetString(4265))
 											{
-												bool flag5 = currentMode == StringResources.GetString(2573);
-												if (flag5)
+												if (currentMode == StringResources.GetString(2573))
 												{
 													workerThread = new Thread(new ThreadStart(ConvertToPst));
 												}
 												else
 												{
-													flag5 = currentMode == StringResources.GetString(3353);
-													if (flag5)
+													if (currentMode == StringResources.GetString(3353))
 													{
 														workerThread = new Thread(new ThreadStart(ConvertToNotesDatabase));
 													}
 												}
-												bool flag6 = workerThread != null;
-												if (flag6)
+												if (workerThread != null)
 												{
 													actionButton.Text = StringResources.GetString(1932);
-													flag = serviceComboBox.Visible;
-													if (flag)
+													if (serviceComboBox.Visible)
 													{
 														serviceComboBox.Enabled = false;
 														mailboxCombo.Enabled = false;
@@ -691,9 +609,9 @@ namespace PSTConverterWizard
 									}
 									else
 									{
-										string text14 = StringResources.GetString(4278);
-										MessageBoxButtons buttons9 = MessageBoxButtons.OK;
-										DialogResult dialogResult2 = MessageBox.Show(text14, messageCaption, buttons9, MessageBoxIcon.Exclamation);
+										string message = StringResources.GetString(4278);
+										MessageBoxButtons buttons = MessageBoxButtons.OK;
+										MessageBox.Show(message, messageCaption, buttons, MessageBoxIcon.Exclamation);
 										ResetUi();
 										return;
 									}
@@ -709,17 +627,14 @@ namespace PSTConverterWizard
 				}
 				currentStep++;
 				ShowStep(currentStep);
-				flag = currentStep == 3;
-				if (flag)
+				if (currentStep == 3)
 				{
 					flagNewSearch = false;
-					flag = rootNode != null;
-					if (flag)
+					if (rootNode != null)
 					{
 						rootNode.Nodes.Clear();
 					}
-					flag = folderTree != null;
-					if (flag)
+					if (folderTree != null)
 					{
 						folderTree.Nodes.Clear();
 					}

@@ -300,7 +300,7 @@ namespace PSTConverterWizard
                 Chilkat.Imap imap = null;
                 ImapClient client = null;
 
-                bool loginSccuess = true;
+                bool loginSuccess = true;
                 if (imapCheckBox.Checked == true)
                 {
                     try
@@ -325,11 +325,11 @@ namespace PSTConverterWizard
 
                     if (blImapConnect == true)
                     {
-                        loginSccuess = imap.Login(imapUserName, imapPassword);
+                        loginSuccess = imap.Login(imapUserName, imapPassword);
                     }
                     else
                     {
-                        loginSccuess = false;
+                        loginSuccess = false;
                     }
                 }
                 else
@@ -455,7 +455,7 @@ namespace PSTConverterWizard
 
                         if (imapCheckBox.Checked == true)
                         {
-                            if (loginSccuess == true)
+                            if (loginSuccess == true)
                             {
                                 if (abortRequested == true)
                                     break;
@@ -525,7 +525,7 @@ namespace PSTConverterWizard
 
                 string strCounter;
 
-                if (abortRequested == true || errorCount > 0 || loginSccuess == false)
+                if (abortRequested == true || errorCount > 0 || loginSuccess == false)
                     strCounter = StringResources.GetString(21748);
                 else
                     strCounter = StringResources.GetString(21787);

@@ -78,7 +78,7 @@ namespace PSTConverterWizard
 
                 blNsfURL = true;
 
-                int DBeditPath = strSourceDirectory.Length;
+                int sourceLength = strSourceDirectory.Length;
 
                 string DominoFolderPath = string.Empty;
 
@@ -143,7 +143,7 @@ namespace PSTConverterWizard
 
                         try
                         {
-                            strIFileName = srcMboxFiles[folderCount].ToString().Substring(DBeditPath + 1);
+                            strIFileName = srcMboxFiles[folderCount].ToString().Substring(sourceLength + 1);
 
                             if (strIFileName.Length > 5)
                             {
@@ -229,8 +229,8 @@ namespace PSTConverterWizard
                 else
                     strCounter = StringResources.GetString(21787);
 
-                string displayLogFilePath = outputPathTextBox.Text.Trim();
-                strCounter += string.Concat(StringResources.GetString(21856), displayLogFilePath);
+                string outputPath = outputPathTextBox.Text.Trim();
+                strCounter += string.Concat(StringResources.GetString(21856), outputPath);
 
                 try
                 {
@@ -247,12 +247,12 @@ namespace PSTConverterWizard
                 }
 
 
-                string logFilePath = string.Empty;
+                string outputFolder = string.Empty;
                 int lastSlashIndex = outputPathTextBox.Text.LastIndexOf('\\');
                 if (lastSlashIndex != -1)
                 {
-                    logFilePath = outputPathTextBox.Text.Substring(0);
-                    logFilePath = logFilePath.Remove(lastSlashIndex + 1);
+                    outputFolder = outputPathTextBox.Text.Substring(0);
+                    outputFolder = outputFolder.Remove(lastSlashIndex + 1);
                 }
 
                 ResetUi();
@@ -270,16 +270,16 @@ namespace PSTConverterWizard
                     DialogResult sendResult = TopMostMessageBox.Show(strCounter, messageCaption);
                 }
 
-                string logViewerPath = strInstallationPath + StringResources.GetString(1406);
-                if (File.Exists(logViewerPath) == true)
+                string logFile = strInstallationPath + StringResources.GetString(1406);
+                if (File.Exists(logFile) == true)
                 {
-                    Process pRobocopy = Process.Start(StringResources.GetString(22612), logViewerPath);
+                    Process pRobocopy = Process.Start(StringResources.GetString(22612), logFile);
                 }
 
 
-                if (Directory.Exists(logFilePath) == true)
+                if (Directory.Exists(outputFolder) == true)
                 {
-                    Process pRobocopy = Process.Start(StringResources.GetString(22612), logFilePath);
+                    Process pRobocopy = Process.Start(StringResources.GetString(22612), outputFolder);
                 }
             }
             catch (System.Exception exMessage)
@@ -294,7 +294,7 @@ namespace PSTConverterWizard
         {
             try
             {
-                int DBeditPath = strSourceDirectory.Length;
+                int sourceLength = strSourceDirectory.Length;
 
                 // Connect to IMAP and login.
                 Chilkat.Imap imap = null;
@@ -347,35 +347,35 @@ namespace PSTConverterWizard
                 {
                     try
                     {
-                        string DominoFoldername = string.Empty;
+                        string folderName = string.Empty;
                         string allFolder = string.Empty;
 
                         int lastFolderIndex2 = strSourceDirectory.ToString().LastIndexOf('\\');
                         if (lastFolderIndex2 != -1)
                         {
                             allFolder = strSourceDirectory.ToString().Substring(lastFolderIndex2 + 1);
-                            DominoFoldername = allFolder;
+                            folderName = allFolder;
 
                             try
                             {
-                                DominoFoldername = outputPathTextBox.Text + '\\' + DominoFoldername;
+                                folderName = outputPathTextBox.Text + '\\' + folderName;
 
-                                if (DominoFoldername.Length > 5)
+                                if (folderName.Length > 5)
                                 {
-                                    string ext = DominoFoldername.Substring(DominoFoldername.Length - 5, 5);
+                                    string ext = folderName.Substring(folderName.Length - 5, 5);
 
                                     if (ext == StringResources.GetString(5275))
-                                        DominoFoldername = DominoFoldername.Replace(StringResources.GetString(5275), "");
+                                        folderName = folderName.Replace(StringResources.GetString(5275), "");
                                 }
                             }
                             catch { }
                         }
                         else
                         {
-                            DominoFoldername = outputPathTextBox.Text;
+                            folderName = outputPathTextBox.Text;
                         }
 
-                        string DominoFolderPath = string.Empty;
+                        string folderPart = string.Empty;
 
                         string strIFileName = string.Empty;
                         bool blIsNSFFile = false;
@@ -384,7 +384,7 @@ namespace PSTConverterWizard
 
                         try
                         {
-                            strIFileName = srcMboxFiles[folderCount].ToString().Substring(DBeditPath + 1);
+                            strIFileName = srcMboxFiles[folderCount].ToString().Substring(sourceLength + 1);
 
                             string iFileName = string.Concat(srcMboxFiles[folderCount], StringResources.GetString(4210), StringResources.GetString(5286));
                             if (File.Exists(iFileName) == true)
@@ -421,8 +421,8 @@ namespace PSTConverterWizard
                                 lastFolderIndex = strIFileName.IndexOf('\\');
                                 if (lastFolderIndex != -1)
                                 {
-                                    DominoFolderPath = strIFileName.Substring(0, lastFolderIndex);
-                                    DominoFoldername = DominoFoldername + '\\' + DominoFolderPath;
+                                    folderPart = strIFileName.Substring(0, lastFolderIndex);
+                                    folderName = folderName + '\\' + folderPart;
                                     strIFileName = strIFileName.Remove(0, (lastFolderIndex + 1));
                                 }
                                 else
@@ -443,8 +443,8 @@ namespace PSTConverterWizard
                                         || blIsPSTFile == true
                                         || blIsOSTFile == true)
                                     {
-                                        DominoFolderPath = strIFileName;
-                                        DominoFoldername = DominoFoldername + '\\' + DominoFolderPath;
+                                        folderPart = strIFileName;
+                                        folderName = folderName + '\\' + folderPart;
                                         IsMailAccount = true;
                                     }
                                     break;
@@ -462,9 +462,9 @@ namespace PSTConverterWizard
 
                                 chilkatImap = imap;
 
-                                DominoFoldername = DominoFoldername.Replace(StringResources.GetString(5275), "");
+                                folderName = folderName.Replace(StringResources.GetString(5275), "");
 
-                                ReadFolderStructure(folderCount, 21, null, null, null, DominoFoldername,
+                                ReadFolderStructure(folderCount, 21, null, null, null, folderName,
                                      srcMboxFiles[folderCount].ToString(), "", null, null, imap, null);
                             }
                         }
@@ -487,15 +487,15 @@ namespace PSTConverterWizard
                             asposeImapClient = client;
                             currentMboxFile = srcMboxFiles[folderCount].ToString();
 
-                            DominoFoldername = DominoFoldername.Replace(StringResources.GetString(5275), "");
+                            folderName = folderName.Replace(StringResources.GetString(5275), "");
 
-                            ReadFolderStructure(folderCount, 21, null, null, null, DominoFoldername,
+                            ReadFolderStructure(folderCount, 21, null, null, null, folderName,
                                     srcMboxFiles[folderCount].ToString(), "", exchangeFolderInfo, client, null, null);
                         }
                     }
-                    catch (Exception msgEE)
+                    catch (Exception ex)
                     {
-                        DialogResult messageResult = MessageBox.Show(msgEE.Message);
+                        DialogResult messageResult = MessageBox.Show(ex.Message);
                         ResetUi();
                         return;
                     }
@@ -597,10 +597,10 @@ namespace PSTConverterWizard
                     DialogResult sendResult = TopMostMessageBox.Show(strCounter, messageCaption);
                 }
 
-                string logViewerPath = strInstallationPath + StringResources.GetString(1406);
-                if (File.Exists(logViewerPath) == true)
+                string logFile = strInstallationPath + StringResources.GetString(1406);
+                if (File.Exists(logFile) == true)
                 {
-                    Process pRobocopy = Process.Start(StringResources.GetString(22612), logViewerPath);
+                    Process pRobocopy = Process.Start(StringResources.GetString(22612), logFile);
                 }
             }
             catch (System.Exception exMessage)

@@ -21,8 +21,6 @@ namespace PSTConverterWizard
         {
             try
             {
-                string strDominoServer = string.Empty;
-                string strDominoProtocol = string.Empty;
                 string dominoVer = string.Empty;
                 string constDominoVersion = string.Empty;
                 string errorMessage = string.Empty;
@@ -46,7 +44,7 @@ namespace PSTConverterWizard
                 catch
                 {
                     errorMessage = StringResources.GetString(21190);
-                    DialogResult dr = TopMostMessageBox.Show(errorMessage, messageCaption, MessageBoxButtons.OK);
+                    TopMostMessageBox.Show(errorMessage, messageCaption, MessageBoxButtons.OK);
                     ResetUi();
                     return;
                 }
@@ -68,13 +66,10 @@ namespace PSTConverterWizard
                 catch
                 {
                     errorMessage = StringResources.GetString(21371);
-                    DialogResult dr = TopMostMessageBox.Show(errorMessage, messageCaption, MessageBoxButtons.OK);
+                    TopMostMessageBox.Show(errorMessage, messageCaption, MessageBoxButtons.OK);
                     ResetUi();
                     return;
                 }
-
-                string userEmailAddress = string.Empty;
-                bool toRepeat = false;
 
                 blNsfURL = true;
 
@@ -94,10 +89,10 @@ namespace PSTConverterWizard
                         string DominoFoldername = string.Empty;
                         string allFolder = string.Empty;
 
-                        int lastFolderIndex2 = strSourceDirectory.ToString().LastIndexOf('\\');
+                        int lastFolderIndex2 = strSourceDirectory.LastIndexOf('\\');
                         if (lastFolderIndex2 != -1)
                         {
-                            allFolder = strSourceDirectory.ToString().Substring(lastFolderIndex2 + 1);
+                            allFolder = strSourceDirectory.Substring(lastFolderIndex2 + 1);
                             DominoFoldername = allFolder;
 
                             try
@@ -158,7 +153,7 @@ namespace PSTConverterWizard
                             strIFileName = string.Empty;
                         }
 
-                        lastFolderIndex2 = strSourceDirectory.ToString().LastIndexOf('\\');
+                        lastFolderIndex2 = strSourceDirectory.LastIndexOf('\\');
                         if (lastFolderIndex2 != -1)
                         {
                             while (true)
@@ -258,7 +253,7 @@ namespace PSTConverterWizard
                 ResetUi();
 
 
-                DialogResult confirmationResult = TopMostMessageBox.Show(strCounter, messageCaption);
+                TopMostMessageBox.Show(strCounter, messageCaption);
 
                 if (showTrialNotice == true)
                 {
@@ -273,13 +268,13 @@ namespace PSTConverterWizard
                 string logFile = strInstallationPath + StringResources.GetString(1406);
                 if (File.Exists(logFile) == true)
                 {
-                    Process pRobocopy = Process.Start(StringResources.GetString(22612), logFile);
+                    Process.Start(StringResources.GetString(22612), logFile);
                 }
 
 
                 if (Directory.Exists(outputFolder) == true)
                 {
-                    Process pRobocopy = Process.Start(StringResources.GetString(22612), outputFolder);
+                    Process.Start(StringResources.GetString(22612), outputFolder);
                 }
             }
             catch (System.Exception exMessage)
@@ -338,9 +333,6 @@ namespace PSTConverterWizard
                     client.Timeout = 400000;
                 }
 
-                string userEmailAddress = string.Empty;
-                bool toRepeat = false;
-
                 int folderCount = 0;
 
                 while (folderCount < srcMboxFiles.Count)
@@ -350,10 +342,10 @@ namespace PSTConverterWizard
                         string folderName = string.Empty;
                         string allFolder = string.Empty;
 
-                        int lastFolderIndex2 = strSourceDirectory.ToString().LastIndexOf('\\');
+                        int lastFolderIndex2 = strSourceDirectory.LastIndexOf('\\');
                         if (lastFolderIndex2 != -1)
                         {
-                            allFolder = strSourceDirectory.ToString().Substring(lastFolderIndex2 + 1);
+                            allFolder = strSourceDirectory.Substring(lastFolderIndex2 + 1);
                             folderName = allFolder;
 
                             try
@@ -411,9 +403,7 @@ namespace PSTConverterWizard
                             strIFileName = string.Empty;
                         }
 
-                        bool IsMailAccount = false;
-
-                        int lastFolderIndex = strSourceDirectory.ToString().LastIndexOf('\\');
+                        int lastFolderIndex = strSourceDirectory.LastIndexOf('\\');
                         if (lastFolderIndex != -1)
                         {
                             while (true)
@@ -445,7 +435,6 @@ namespace PSTConverterWizard
                                     {
                                         folderPart = strIFileName;
                                         folderName = folderName + '\\' + folderPart;
-                                        IsMailAccount = true;
                                     }
                                     break;
                                 }
@@ -475,9 +464,9 @@ namespace PSTConverterWizard
 
                             try
                             {
-                                if (client.ExistFolder(outputPathTextBox.Text.ToString()) == false)
+                                if (client.ExistFolder(outputPathTextBox.Text) == false)
                                 {
-                                    client.CreateFolder(outputPathTextBox.Text.ToString());
+                                    client.CreateFolder(outputPathTextBox.Text);
                                 }
                             }
                             catch
@@ -495,7 +484,7 @@ namespace PSTConverterWizard
                     }
                     catch (Exception ex)
                     {
-                        DialogResult messageResult = MessageBox.Show(ex.Message);
+                        MessageBox.Show(ex.Message);
                         ResetUi();
                         return;
                     }
@@ -505,10 +494,9 @@ namespace PSTConverterWizard
 
                 if (imapCheckBox.Checked == true)
                 {
-                    bool blIsDisconnected;
                     try
                     {
-                        blIsDisconnected = imap.Disconnect();
+                        imap.Disconnect();
                     }
                     catch
                     {
@@ -585,7 +573,7 @@ namespace PSTConverterWizard
 
                 ResetUi();
 
-                DialogResult confirmationResult = TopMostMessageBox.Show(strCounter, messageCaption);
+                TopMostMessageBox.Show(strCounter, messageCaption);
 
                 if (showTrialNotice == true)
                 {
@@ -600,7 +588,7 @@ namespace PSTConverterWizard
                 string logFile = strInstallationPath + StringResources.GetString(1406);
                 if (File.Exists(logFile) == true)
                 {
-                    Process pRobocopy = Process.Start(StringResources.GetString(22612), logFile);
+                    Process.Start(StringResources.GetString(22612), logFile);
                 }
             }
             catch (System.Exception exMessage)

@@ -87,13 +87,13 @@ namespace PSTConverterWizard
                             break;
 
                         string DominoFoldername = string.Empty;
-                        string allFolder = string.Empty;
+                        string sourceFolderName = string.Empty;
 
                         int lastFolderIndex2 = strSourceDirectory.LastIndexOf('\\');
                         if (lastFolderIndex2 != -1)
                         {
-                            allFolder = strSourceDirectory.Substring(lastFolderIndex2 + 1);
-                            DominoFoldername = allFolder;
+                            sourceFolderName = strSourceDirectory.Substring(lastFolderIndex2 + 1);
+                            DominoFoldername = sourceFolderName;
 
                             try
                             {
@@ -340,13 +340,13 @@ namespace PSTConverterWizard
                     try
                     {
                         string folderName = string.Empty;
-                        string allFolder = string.Empty;
+                        string sourceFolderName = string.Empty;
 
                         int lastFolderIndex2 = strSourceDirectory.LastIndexOf('\\');
                         if (lastFolderIndex2 != -1)
                         {
-                            allFolder = strSourceDirectory.Substring(lastFolderIndex2 + 1);
-                            folderName = allFolder;
+                            sourceFolderName = strSourceDirectory.Substring(lastFolderIndex2 + 1);
+                            folderName = sourceFolderName;
 
                             try
                             {

@@ -35,11 +35,11 @@ namespace PSTConverterWizard
                 root_folder = root_folder + nameSeparator + mboxSubFolderName;
                 targetRootFolderName = root_folder;
 
-                int lenhh = strSourceDirectory.Length;
+                int sourceLength = strSourceDirectory.Length;
 
                 if (allMailboxesCheckBox.Checked == false)
                 {
-                    IEWSClient iEWSClient1 = Client;
+                    IEWSClient client = Client;
 
                     string root = string.Empty;
 
@@ -54,7 +54,7 @@ namespace PSTConverterWizard
 
                     if (nestedFoldersCheckBox.Checked == true)
                     {
-                        exchangeFolderInfo = iEWSClient1.GetFolderInfo(root);
+                        exchangeFolderInfo = client.GetFolderInfo(root);
                     }
                     else
                     {
@@ -144,7 +144,7 @@ namespace PSTConverterWizard
                                     continue;
                                 }
 
-                                IEWSClient iEWSClient1 = Client;
+                                IEWSClient client = Client;
 
                                 string root = string.Empty;
 
@@ -159,15 +159,15 @@ namespace PSTConverterWizard
 
                                 if (nestedFoldersCheckBox.Checked == true)
                                 {
-                                    exchangeFolderInfo = iEWSClient1.GetFolderInfo(root);
+                                    exchangeFolderInfo = client.GetFolderInfo(root);
                                 }
                                 else
                                 {
-                                    iEWSClient1.FolderExists(root, root_folder, out exchangeFolderInfo);
+                                    client.FolderExists(root, root_folder, out exchangeFolderInfo);
 
                                     if (exchangeFolderInfo == null)
                                     {
-                                        exchangeFolderInfo = iEWSClient1.CreateFolder(root, root_folder);
+                                        exchangeFolderInfo = client.CreateFolder(root, root_folder);
                                     }
                                 }
                             }
@@ -183,8 +183,8 @@ namespace PSTConverterWizard
                         }
 
                         string foldername = string.Empty;
-                        string contactstr = string.Empty;
-                        string strendofmessage = string.Empty;
+                        string part = string.Empty;
+                        string remaining = string.Empty;
 
                         bool blcontact = false;
                         bool blcalendar = false;
@@ -192,37 +192,37 @@ namespace PSTConverterWizard
 
                         try
                         {
-                            strendofmessage = srcMboxFiles[imboxfile].ToString().Substring(lenhh + 1);
+                            remaining = srcMboxFiles[imboxfile].ToString().Substring(sourceLength + 1);
 
-                            if (strendofmessage.Length > 5)
+                            if (remaining.Length > 5)
                             {
-                                strendofmessage = strendofmessage.Replace(StringResources.GetString(5275), "");
+                                remaining = remaining.Replace(StringResources.GetString(5275), "");
                             }
                         }
                         catch
                         {
-                            strendofmessage = string.Empty;
+                            remaining = string.Empty;
                         }
 
                         try
                         {
-                            string mboxMessage = srcMboxFiles[imboxfile] + separator + StringResources.GetString(5286);
-                            if (File.Exists(mboxMessage) == true) blcontact = true;
+                            string markerPath = srcMboxFiles[imboxfile] + separator + StringResources.GetString(5286);
+                            if (File.Exists(markerPath) == true) blcontact = true;
 
-                            mboxMessage = srcMboxFiles[imboxfile] + separator + StringResources.GetString(5311);
-                            if (File.Exists(mboxMessage) == true) blcalendar = true;
+                            markerPath = srcMboxFiles[imboxfile] + separator + StringResources.GetString(5311);
+                            if (File.Exists(markerPath) == true) blcalendar = true;
 
-                            mboxMessage = srcMboxFiles[imboxfile] + separator + StringResources.GetString(5336);
-                            if (File.Exists(mboxMessage) == true) blunsupported = true;
+                            markerPath = srcMboxFiles[imboxfile] + separator + StringResources.GetString(5336);
+                            if (File.Exists(markerPath) == true) blunsupported = true;
                         }
                         catch
                         {
 
                         }
 
-                        SanitizeText(ref strendofmessage);
+                        SanitizeText(ref remaining);
 
-                        uint pos_global = 0;
+                        uint level = 0;
 
                         pos = strSourceDirectory.ToString().LastIndexOf('\\');
 
@@ -230,71 +230,71 @@ namespace PSTConverterWizard
                         {
                             while (pos != -1)
                             {
-                                pos = strendofmessage.IndexOf('\\');
+                                pos = remaining.IndexOf('\\');
 
                                 if (pos != -1)
                                 {
-                                    contactstr = strendofmessage.Substring(0, pos);
+                                    part = remaining.Substring(0, pos);
 
-                                    if (contactstr.Length > 5)
+                                    if (part.Length > 5)
                                     {
-                                        string compare = contactstr.Substring(contactstr.Length - 5, 5);
+                                        string compare = part.Substring(part.Length - 5, 5);
 
                                         if (compare == StringResources.GetString(5275))
                                         {
-                                            contactstr = contactstr.Replace(StringResources.GetString(5275), "");
+                                            part = part.Replace(StringResources.GetString(5275), "");
                                         }
                                     }
 
-                                    string foldersmb1 = string.Empty;
+                                    string displayName = string.Empty;
 
                                     if (enableFormatCheckBox.Checked == true)
                                     {
-                                        foldersmb1 = ResolveFileExtension(ref contactstr);
+                                        displayName = ResolveFileExtension(ref part);
                                     }
 
-                                    if (foldersmb1.Length > 0)
+                                    if (displayName.Length > 0)
                                     {
-                                        contactstr = foldersmb1;
+                                        part = displayName;
                                     }
 
-                                    if (pos_global == 0 && nestedFoldersCheckBox.Checked == true)
+                                    if (level == 0 && nestedFoldersCheckBox.Checked == true)
                                     {
-                                        contactstr = string.Empty;
+                                        part = string.Empty;
                                     }
 
                                     if (foldername.Length == 0)
                                     {
-                                        foldername += contactstr;
+                                        foldername += part;
                                     }
                                     else
                                     {
-                                        foldername += @"\" + contactstr;
+                                        foldername += @"\" + part;
                                     }
 
-                                    strendofmessage = strendofmessage.Remove(0, pos + 1);
+                                    remaining = remaining.Remove(0, pos + 1);
                                 }
                                 else
                                 {
-                                    if (EndsWithAny(strendofmessage, 21496, 21513, 21532, 21571, 21612, 21631, 21650, 21667, 21688, 21709, 21726, 21737) ||
+                                    if (EndsWithAny(remaining, 21496, 21513, 21532, 21571, 21612, 21631, 21650, 21667, 21688, 21709, 21726, 21737) ||
                                         blcontact || blcalendar || blunsupported)
                                     {
-                                        contactstr = strendofmessage;
+                                        part = remaining;
 
                                         if (foldername.Length == 0)
                                         {
-                                            foldername += contactstr;
+                                            foldername += part;
                                         }
                                         else
                                         {
-                                            foldername += @"\" + contactstr;
+                                            foldername += @"\" + part;
                                         }
 
-                                        if (EndsWithAny(strendofmessage, 21496, 21513, 21532, 21571, 21612, 21631))
+                                        if (EndsWithAny(remaining, 21496, 21513, 21532, 21571, 21612, 21631))
                                         {
                                             blcontact = true;
                                         }
-                                        else if (EndsWithAny(strendofmessage, 21650, 21667, 21688, 21709))
+                                        else if (EndsWithAny(remaining, 21650, 21667, 21688, 21709))
                                         {
                                             blcalendar = true;
                                         }
@@ -303,7 +303,7 @@ namespace PSTConverterWizard
                                     break;
                                 }
 
-                                pos_global++;
+                                level++;
                             }
                         }
 

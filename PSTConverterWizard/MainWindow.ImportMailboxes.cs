@@ -24,12 +24,12 @@ namespace PSTConverterWizard
                 string nameSeparator = StringResources.GetString(18936);
                 string rootPath = StringResources.GetString(23282);
 
-                string root_folder = outputPathTextBox.Text.ToString();
+                string root_folder = outputPathTextBox.Text;
                 string mboxSubFolderName = string.Empty;
-                int pos = strSourceDirectory.ToString().LastIndexOf('\\');
+                int pos = strSourceDirectory.LastIndexOf('\\');
                 if (pos != -1)
                 {
-                    mboxSubFolderName = strSourceDirectory.ToString().Substring(pos + 1);
+                    mboxSubFolderName = strSourceDirectory.Substring(pos + 1);
                 }
 
                 root_folder = root_folder + nameSeparator + mboxSubFolderName;
@@ -224,7 +224,7 @@ namespace PSTConverterWizard
 
                         uint level = 0;
 
-                        pos = strSourceDirectory.ToString().LastIndexOf('\\');
+                        pos = strSourceDirectory.LastIndexOf('\\');
 
                         if (pos != -1)
                         {

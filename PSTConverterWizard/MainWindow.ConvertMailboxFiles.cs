@@ -23,15 +23,15 @@ namespace PSTConverterWizard
                 string newFolderName;
                 string fullFolderName;
                 string[] textArray1 = new string[] { this.outputPathTextBox.Text.ToString() };
-                string strReportStatus = string.Concat(textArray1);
-                string NewRootFolderName = string.Empty;
+                string rootFolderName = string.Concat(textArray1);
+                string sourceFolderName = string.Empty;
                 int index = this.strSourceDirectory.ToString().LastIndexOf('\\');
                 if (index != -1)
                 {
-                    NewRootFolderName = this.strSourceDirectory.ToString().Substring(index + 1);
+                    sourceFolderName = this.strSourceDirectory.ToString().Substring(index + 1);
                 }
-                strReportStatus = strReportStatus + StringResources.GetString(18936) + NewRootFolderName;
-                this.targetRootFolderName = strReportStatus;
+                rootFolderName = rootFolderName + StringResources.GetString(18936) + sourceFolderName;
+                this.targetRootFolderName = rootFolderName;
                 int sourceLength = this.strSourceDirectory.Length;
                 if (!this.allMailboxesCheckBox.Checked)
                 {
@@ -51,7 +51,7 @@ namespace PSTConverterWizard
                     }
                     else
                     {
-                        this.FindOrCreateFolder(rootUri, strReportStatus, ref this.exchangeFolderInfo);
+                        this.FindOrCreateFolder(rootUri, rootFolderName, ref this.exchangeFolderInfo);
                     }
                 }
                 string lastAccountName = string.Empty;
@@ -144,10 +144,10 @@ namespace PSTConverterWizard
                                     }
                                     else
                                     {
-                                        client.FolderExists(rootUri, strReportStatus, out this.exchangeFolderInfo);
+                                        client.FolderExists(rootUri, rootFolderName, out this.exchangeFolderInfo);
                                         if (this.exchangeFolderInfo == null)
                                         {
-                                            this.exchangeFolderInfo = client.CreateFolder(rootUri, strReportStatus);
+                                            this.exchangeFolderInfo = client.CreateFolder(rootUri, rootFolderName);
                                         }
                                     }
                                 }
@@ -219,14 +219,14 @@ namespace PSTConverterWizard
                                                 part = part.Replace(StringResources.GetString(5275), "");
                                             }
                                         }
-                                        string distinguishName = string.Empty;
+                                        string displayName = string.Empty;
                                         if (this.enableFormatCheckBox.Checked)
                                         {
-                                            distinguishName = this.ResolveFileExtension(ref part);
+                                            displayName = this.ResolveFileExtension(ref part);
                                         }
-                                        if (distinguishName.Length > 0)
+                                        if (displayName.Length > 0)
                                         {
-                                            part = distinguishName;
+                                            part = displayName;
                                         }
                                         if ((level == 0) && this.nestedFoldersCheckBox.Checked)
                                         {
@@ -773,10 +773,10 @@ namespace PSTConverterWizard
                     }
                     MainWindow.TopMostMessageBox.Show(message, this.messageCaption);
                 }
-                string strProcessingFilePath = this.strInstallationPath + StringResources.GetString(1406);
-                if (File.Exists(strProcessingFilePath))
+                string logFile = this.strInstallationPath + StringResources.GetString(1406);
+                if (File.Exists(logFile))
                 {
-                    Process.Start(StringResources.GetString(22612), strProcessingFilePath);
+                    Process.Start(StringResources.GetString(22612), logFile);
                 }
             }
             catch (Exception ex)

@@ -22,13 +22,12 @@ namespace PSTConverterWizard
                 string targetPath;
                 string newFolderName;
                 string fullFolderName;
-                string[] textArray1 = new string[] { this.outputPathTextBox.Text.ToString() };
-                string rootFolderName = string.Concat(textArray1);
+                string rootFolderName = this.outputPathTextBox.Text;
                 string sourceFolderName = string.Empty;
-                int index = this.strSourceDirectory.ToString().LastIndexOf('\\');
+                int index = this.strSourceDirectory.LastIndexOf('\\');
                 if (index != -1)
                 {
-                    sourceFolderName = this.strSourceDirectory.ToString().Substring(index + 1);
+                    sourceFolderName = this.strSourceDirectory.Substring(index + 1);
                 }
                 rootFolderName = rootFolderName + StringResources.GetString(18936) + sourceFolderName;
                 this.targetRootFolderName = rootFolderName;
@@ -101,25 +100,23 @@ namespace PSTConverterWizard
                                         {
                                             throw;
                                         }
-                                        ExchangeMailboxInfo info = this.Client.GetMailboxInfo(accountName);
-                                        this.primaryMailboxInfo = info;
-                                        string emailAddress = accountName;
-                                        if (emailAddress != lastAccountName)
+                                        this.primaryMailboxInfo = this.Client.GetMailboxInfo(accountName);
+                                        if (accountName != lastAccountName)
                                         {
-                                            if (emailAddress.Length > 0)
+                                            if (accountName.Length > 0)
                                             {
                                                 try
                                                 {
                                                     statusText = StringResources.GetString(23323) + StringResources.GetString(15177) + mailboxFolder;
                                                     this.AppendLogLine(statusText);
-                                                    statusText = StringResources.GetString(24071) + StringResources.GetString(15177) + emailAddress;
+                                                    statusText = StringResources.GetString(24071) + StringResources.GetString(15177) + accountName;
                                                     this.AppendLogLine(statusText);
                                                 }
                                                 catch
                                                 {
                                                 }
                                             }
-                                            lastAccountName = emailAddress;
+                                            lastAccountName = accountName;
                                         }
                                     }
                                     catch (Exception ex)
@@ -202,7 +199,7 @@ namespace PSTConverterWizard
                             }
                             this.SanitizeText(ref remaining);
                             int level = 0;
-                            index = this.strSourceDirectory.ToString().LastIndexOf('\\');
+                            index = this.strSourceDirectory.LastIndexOf('\\');
                             if (index != -1)
                             {
                                 while (index != -1)
@@ -320,14 +317,13 @@ namespace PSTConverterWizard
                                     }
                                     try
                                     {
-                                        string lowerPath = folderPath;
-                                        if (lowerPath.ToLower().EndsWith(StringResources.GetString(21737)))
+                                        if (folderPath.ToLower().EndsWith(StringResources.GetString(21737)))
                                         {
                                             mailFolder = this.Client.GetFolderInfo(this.primaryMailboxInfo.NotesUri);
                                         }
                                         else if (hasJournal)
                                         {
-                                            remaining = lowerPath;
+                                            remaining = folderPath;
                                             while (true)
                                             {
                                                 index = remaining.IndexOf('\\');
@@ -365,33 +361,33 @@ namespace PSTConverterWizard
                                                 }
                                             }
                                         }
-                                        else if (lowerPath.ToLower().EndsWith(StringResources.GetString(4805)))
+                                        else if (folderPath.ToLower().EndsWith(StringResources.GetString(4805)))
                                         {
                                             mailFolder = this.Client.GetFolderInfo(this.primaryMailboxInfo.InboxUri);
                                         }
-                                        else if (lowerPath.ToLower().EndsWith(StringResources.GetString(23399)))
+                                        else if (folderPath.ToLower().EndsWith(StringResources.GetString(23399)))
                                         {
                                             mailFolder = this.Client.GetFolderInfo(this.primaryMailboxInfo.DeletedItemsUri);
                                         }
-                                        else if (lowerPath.ToLower().EndsWith(StringResources.GetString(23439)))
+                                        else if (folderPath.ToLower().EndsWith(StringResources.GetString(23439)))
                                         {
                                             mailFolder = this.Client.GetFolderInfo(this.primaryMailboxInfo.DraftsUri);
                                         }
-                                        else if (lowerPath.ToLower().EndsWith(StringResources.GetString(23452)) || lowerPath.ToLower().EndsWith(StringResources.GetString(23473)))
+                                        else if (folderPath.ToLower().EndsWith(StringResources.GetString(23452)) || folderPath.ToLower().EndsWith(StringResources.GetString(23473)))
                                         {
                                             mailFolder = this.Client.GetFolderInfo(this.primaryMailboxInfo.SentItemsUri);
                                         }
-                                        else if (lowerPath.ToLower().EndsWith(StringResources.GetString(23426)))
+                                        else if (folderPath.ToLower().EndsWith(StringResources.GetString(23426)))
                                         {
                                             mailFolder = this.Client.GetFolderInfo(this.primaryMailboxInfo.OutboxUri);
                                         }
-                                        else if (lowerPath.ToLower().EndsWith(StringResources.GetString(23482)))
+                                        else if (folderPath.ToLower().EndsWith(StringResources.GetString(23482)))
                                         {
                                             mailFolder = this.Client.GetFolderInfo(this.primaryMailboxInfo.JournalUri);
                                         }
                                         else if (hasCalendar)
                                         {
-                                            remaining = lowerPath;
+                                            remaining = folderPath;
                                             while (true)
                                             {
                                                 index = remaining.IndexOf('\\');
@@ -431,7 +427,7 @@ namespace PSTConverterWizard
                                         }
                                         else if (hasContacts)
                                         {
-                                            remaining = lowerPath;
+                                            remaining = folderPath;
                                             while (true)
                                             {
                                                 index = remaining.IndexOf('\\');
@@ -747,13 +743,11 @@ namespace PSTConverterWizard
                     this.AppendLogLine(statusText);
                     if (this.abortRequested)
                     {
-                        textArray1 = new string[] { StringResources.GetString(21962) };
-                        this.AppendLogLine(string.Concat(textArray1));
+                        this.AppendLogLine(StringResources.GetString(21962));
                     }
                     else
                     {
-                        textArray1 = new string[] { StringResources.GetString(22017) };
-                        this.AppendLogLine(string.Concat(textArray1));
+                        this.AppendLogLine(StringResources.GetString(22017));
                     }
                 }
                 catch
@@ -781,7 +775,7 @@ namespace PSTConverterWizard
             }
             catch (Exception ex)
             {
-                DialogResult result = MessageBox.Show(ex.Message);
+                MessageBox.Show(ex.Message);
                 this.ResetUi();
             }
         }

@@ -16,23 +16,21 @@ namespace PSTConverterWizard
                     string stamp = now.ToString(Bootstrap.StringResources.GetString(2341));
                     string path = this.folderDialog.SelectedPath.Replace('/', '\\');
                     path += Bootstrap.StringResources.GetString(14802) + stamp;
-                    bool matched = this.currentMode == Bootstrap.StringResources.GetString(3539);
-                    if (matched)
+                    if (this.currentMode == Bootstrap.StringResources.GetString(3539))
                     {
                         this.currentMboxPath = path;
                         File.Create(this.currentMboxPath).Close();
                         this.currentMboxPath = path + Bootstrap.StringResources.GetString(4256);
-                        DirectoryInfo directoryInfo = Directory.CreateDirectory(this.currentMboxPath);
+                        Directory.CreateDirectory(this.currentMboxPath);
                         this.outputPathTextBox.Text = this.currentMboxPath;
                     }
                     else
                     {
-                        DirectoryInfo directoryInfo2 = Directory.CreateDirectory(path);
+                        Directory.CreateDirectory(path);
                         this.outputPathTextBox.Text = path;
                         this.lastAction = Bootstrap.StringResources.GetString(4172);
                     }
-                    matched = (this.currentMode == Bootstrap.StringResources.GetString(3539));
-                    if (matched)
+                    if (this.currentMode == Bootstrap.StringResources.GetString(3539))
                     {
                         this.lastOutputPath = this.outputPathTextBox.Text;
                     }
@@ -40,18 +38,15 @@ namespace PSTConverterWizard
             }
             else
             {
-                bool matched = (this.currentMode == Bootstrap.StringResources.GetString(2573));
-                if (matched)
+                if (this.currentMode == Bootstrap.StringResources.GetString(2573))
                 {
                     DateTime now = DateTime.Now;
                     string stamp = now.ToString(Bootstrap.StringResources.GetString(2341));
                     string defaultName = Bootstrap.StringResources.GetString(13654) + stamp;
                     this.saveDialog.FileName = defaultName;
-                    matched = this.folderModeCheckBox.Checked;
-                    if (matched)
+                    if (this.folderModeCheckBox.Checked)
                     {
-                        matched = (this.folderDialog.ShowDialog() == DialogResult.OK);
-                        if (matched)
+                        if (this.folderDialog.ShowDialog() == DialogResult.OK)
                         {
                             string path = this.folderDialog.SelectedPath.Replace('/', '\\');
                             path += Bootstrap.StringResources.GetString(14802) + stamp;
@@ -62,8 +57,7 @@ namespace PSTConverterWizard
                     }
                     else
                     {
-                        matched = (this.saveDialog.ShowDialog() == DialogResult.OK);
-                        if (matched)
+                        if (this.saveDialog.ShowDialog() == DialogResult.OK)
                         {
                             this.outputPathTextBox.Text = this.saveDialog.FileName.Replace('/', '\\');
                             this.lastAction = Bootstrap.StringResources.GetString(4265);
@@ -73,16 +67,14 @@ namespace PSTConverterWizard
                 }
                 else
                 {
-                    matched = (this.currentMode == Bootstrap.StringResources.GetString(3353));
-                    if (matched)
+                    if (this.currentMode == Bootstrap.StringResources.GetString(3353))
                     {
                         DateTime now = DateTime.Now;
                         string stamp = now.ToString(Bootstrap.StringResources.GetString(2341));
                         string defaultName = Bootstrap.StringResources.GetString(13654) + stamp;
                         this.saveDialog.FileName = defaultName;
                         this.saveDialog.Filter = Bootstrap.StringResources.GetString(14226);
-                        matched = (this.saveDialog.ShowDialog() == DialogResult.OK);
-                        if (matched)
+                        if (this.saveDialog.ShowDialog() == DialogResult.OK)
                         {
                             this.outputPathTextBox.Text = this.saveDialog.FileName.Replace('/', '\\');
                             this.lastAction = Bootstrap.StringResources.GetString(4265);
@@ -170,10 +162,9 @@ namespace PSTConverterWizard
             string second = string.Empty;
             try
             {
-                bool hasValue = message.Subject.ToString().Length > 0;
-                if (hasValue)
+                if (message.Subject.Length > 0)
                 {
-                    subject = message.Subject.ToString();
+                    subject = message.Subject;
                     subject = subject.Trim();
                     subject = subject.Replace(':', '_');
                     subject = subject.Replace('*', '_');
@@ -193,8 +184,7 @@ namespace PSTConverterWizard
             }
             try
             {
-                bool hasValue = message.From.ToString().Length > 0;
-                if (hasValue)
+                if (message.From.ToString().Length > 0)
                 {
                     sender = message.From.ToString();
                     sender = sender.Trim();
@@ -226,92 +216,78 @@ namespace PSTConverterWizard
             catch
             {
             }
-            bool matches = this.namingMode == 0;
-            string result;
-            if (matches)
+            if (this.namingMode == 0)
             {
                 string baseName = string.Empty;
                 int position = sourcePath.LastIndexOf('\\');
-                matches = (position != -1);
-                if (matches)
+                if (position != -1)
                 {
                     baseName = sourcePath.Substring(position + 1);
-                    position = baseName.ToString().LastIndexOf('.');
-                    matches = (position != -1);
-                    if (matches)
+                    position = baseName.LastIndexOf('.');
+                    if (position != -1)
                     {
-                        baseName = baseName.ToString().Substring(0, position);
+                        baseName = baseName.Substring(0, position);
                     }
                 }
                 fileName = baseName;
             }
             else
             {
-                matches = (this.namingMode == 1);
-                if (matches)
+                if (this.namingMode == 1)
                 {
                     fileName = subject + Bootstrap.StringResources.GetString(5781) + day + Bootstrap.StringResources.GetString(11106) + month + Bootstrap.StringResources.GetString(11106) + year;
                 }
                 else
                 {
-                    matches = (this.namingMode == 2);
-                    if (matches)
+                    if (this.namingMode == 2)
                     {
                         fileName = sender + Bootstrap.StringResources.GetString(5781) + subject + Bootstrap.StringResources.GetString(5781) + year + Bootstrap.StringResources.GetString(11106) + month + Bootstrap.StringResources.GetString(11106) + day;
                     }
                     else
                     {
-                        matches = (this.namingMode == 3);
-                        if (matches)
+                        if (this.namingMode == 3)
                         {
                             fileName = sender + Bootstrap.StringResources.GetString(5781) + subject + Bootstrap.StringResources.GetString(5781) + day + Bootstrap.StringResources.GetString(11106) + month + Bootstrap.StringResources.GetString(11106) + year;
                         }
                         else
                         {
-                            matches = (this.namingMode == 4);
-                            if (matches)
+                            if (this.namingMode == 4)
                             {
                                 fileName = day + Bootstrap.StringResources.GetString(11106) + month + Bootstrap.StringResources.GetString(11106) + year + Bootstrap.StringResources.GetString(5781) + sender + Bootstrap.StringResources.GetString(5781) + subject;
                             }
                             else
                             {
-                                matches = (this.namingMode == 5);
-                                if (matches)
+                                if (this.namingMode == 5)
                                 {
                                     fileName = year + Bootstrap.StringResources.GetString(11106) + month + Bootstrap.StringResources.GetString(11106) + day + Bootstrap.StringResources.GetString(21167) + hour + Bootstrap.StringResources.GetString(5781) + minute + Bootstrap.StringResources.GetString(5781) + second + Bootstrap.StringResources.GetString(5781) + sender + Bootstrap.StringResources.GetString(5781) + subject;
                                 }
                                 else
                                 {
-                                    matches = (this.namingMode == 6);
-                                    if (matches)
+                                    if (this.namingMode == 6)
                                     {
                                         fileName = year + Bootstrap.StringResources.GetString(11106) + month + Bootstrap.StringResources.GetString(11106) + day + Bootstrap.StringResources.GetString(11106) + hour + minute;
                                     }
                                     else
                                     {
-                                        matches = (this.namingMode == 7);
-                                        if (matches)
+                                        if (this.namingMode == 7)
                                         {
                                             fileName = sender + Bootstrap.StringResources.GetString(5781) + year + Bootstrap.StringResources.GetString(11106) + month + Bootstrap.StringResources.GetString(11106) + day + Bootstrap.StringResources.GetString(11106) + hour + minute;
                                         }
                                         else
                                         {
-                                            matches = (this.namingMode == 8);
-                                            if (matches)
+                                            if (this.namingMode == 8)
                                             {
                                                 fileName = month + Bootstrap.StringResources.GetString(11106) + day + Bootstrap.StringResources.GetString(11106) + year + Bootstrap.StringResources.GetString(5781) + subject + Bootstrap.StringResources.GetString(5781) + sender;
                                             }
                                             else
                                             {
-                                                matches = (this.namingMode == 9);
-                                                if (matches)
+                                                if (this.namingMode == 9)
                                                 {
                                                     fileName = year + Bootstrap.StringResources.GetString(11106) + month + Bootstrap.StringResources.GetString(11106) + day + Bootstrap.StringResources.GetString(5781) + sender + Bootstrap.StringResources.GetString(5781) + subject;
                                                 }
                                                 else
                                                 {
-                                                    matches = (this.namingMode == 10);
-                                                    if (matches)
+                                                    if (this.namingMode == 10)
                                                     {
                                                         fileName = messageIndex.ToString();
                                                     }
@@ -325,8 +301,7 @@ namespace PSTConverterWizard
                     }
                 }
             }
-            result = fileName;
-            return result;
+            return fileName;
         }
     }
 }

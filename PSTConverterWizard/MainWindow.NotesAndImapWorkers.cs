@@ -21,8 +21,6 @@ namespace PSTConverterWizard
         {
             try
             {
-                string strDominoServer = string.Empty;
-                string strDominoProtocol = string.Empty;
                 string dominoVer = string.Empty;
                 string constDominoVersion = string.Empty;
                 string errorMessage = string.Empty;
@@ -46,7 +44,7 @@ namespace PSTConverterWizard
                 catch
                 {
                     errorMessage = StringResources.GetString(21190);
-                    DialogResult dr = TopMostMessageBox.Show(errorMessage, messageCaption, MessageBoxButtons.OK);
+                    TopMostMessageBox.Show(errorMessage, messageCaption, MessageBoxButtons.OK);
                     ResetUi();
                     return;
                 }
@@ -68,17 +66,14 @@ namespace PSTConverterWizard
                 catch
                 {
                     errorMessage = StringResources.GetString(21371);
-                    DialogResult dr = TopMostMessageBox.Show(errorMessage, messageCaption, MessageBoxButtons.OK);
+                    TopMostMessageBox.Show(errorMessage, messageCaption, MessageBoxButtons.OK);
                     ResetUi();
                     return;
                 }
 
-                string userEmailAddress = string.Empty;
-                bool toRepeat = false;
-
                 blNsfURL = true;
 
-                int DBeditPath = strSourceDirectory.Length;
+                int sourceLength = strSourceDirectory.Length;
 
                 string DominoFolderPath = string.Empty;
 
@@ -92,13 +87,13 @@ namespace PSTConverterWizard
                             break;
 
                         string DominoFoldername = string.Empty;
-                        string allFolder = string.Empty;
+                        string sourceFolderName = string.Empty;
 
-                        int lastFolderIndex2 = strSourceDirectory.ToString().LastIndexOf('\\');
+                        int lastFolderIndex2 = strSourceDirectory.LastIndexOf('\\');
                         if (lastFolderIndex2 != -1)
                         {
-                            allFolder = strSourceDirectory.ToString().Substring(lastFolderIndex2 + 1);
-                            DominoFoldername = allFolder;
+                            sourceFolderName = strSourceDirectory.Substring(lastFolderIndex2 + 1);
+                            DominoFoldername = sourceFolderName;
 
                             try
                             {
@@ -143,7 +138,7 @@ namespace PSTConverterWizard
 
                         try
                         {
-                            strIFileName = srcMboxFiles[folderCount].ToString().Substring(DBeditPath + 1);
+                            strIFileName = srcMboxFiles[folderCount].ToString().Substring(sourceLength + 1);
 
                             if (strIFileName.Length > 5)
                             {
@@ -158,7 +153,7 @@ namespace PSTConverterWizard
                             strIFileName = string.Empty;
                         }
 
-                        lastFolderIndex2 = strSourceDirectory.ToString().LastIndexOf('\\');
+                        lastFolderIndex2 = strSourceDirectory.LastIndexOf('\\');
                         if (lastFolderIndex2 != -1)
                         {
                             while (true)
@@ -229,8 +224,8 @@ namespace PSTConverterWizard
                 else
                     strCounter = StringResources.GetString(21787);
 
-                string displayLogFilePath = outputPathTextBox.Text.Trim();
-                strCounter += string.Concat(StringResources.GetString(21856), displayLogFilePath);
+                string outputPath = outputPathTextBox.Text.Trim();
+                strCounter += string.Concat(StringResources.GetString(21856), outputPath);
 
                 try
                 {
@@ -247,18 +242,18 @@ namespace PSTConverterWizard
                 }
 
 
-                string logFilePath = string.Empty;
+                string outputFolder = string.Empty;
                 int lastSlashIndex = outputPathTextBox.Text.LastIndexOf('\\');
                 if (lastSlashIndex != -1)
                 {
-                    logFilePath = outputPathTextBox.Text.Substring(0);
-                    logFilePath = logFilePath.Remove(lastSlashIndex + 1);
+                    outputFolder = outputPathTextBox.Text.Substring(0);
+                    outputFolder = outputFolder.Remove(lastSlashIndex + 1);
                 }
 
                 ResetUi();
 
 
-                DialogResult confirmationResult = TopMostMessageBox.Show(strCounter, messageCaption);
+                TopMostMessageBox.Show(strCounter, messageCaption);
 
                 if (showTrialNotice == true)
                 {
@@ -270,16 +265,16 @@ namespace PSTConverterWizard
                     DialogResult sendResult = TopMostMessageBox.Show(strCounter, messageCaption);
                 }
 
-                string logViewerPath = strInstallationPath + StringResources.GetString(1406);
-                if (File.Exists(logViewerPath) == true)
+                string logFile = strInstallationPath + StringResources.GetString(1406);
+                if (File.Exists(logFile) == true)
                 {
-                    Process pRobocopy = Process.Start(StringResources.GetString(22612), logViewerPath);
+                    Process.Start(StringResources.GetString(22612), logFile);
                 }
 
 
-                if (Directory.Exists(logFilePath) == true)
+                if (Directory.Exists(outputFolder) == true)
                 {
-                    Process pRobocopy = Process.Start(StringResources.GetString(22612), logFilePath);
+                    Process.Start(StringResources.GetString(22612), outputFolder);
                 }
             }
             catch (System.Exception exMessage)
@@ -294,13 +289,13 @@ namespace PSTConverterWizard
         {
             try
             {
-                int DBeditPath = strSourceDirectory.Length;
+                int sourceLength = strSourceDirectory.Length;
 
                 // Connect to IMAP and login.
                 Chilkat.Imap imap = null;
                 ImapClient client = null;
 
-                bool loginSccuess = true;
+                bool loginSuccess = true;
                 if (imapCheckBox.Checked == true)
                 {
                     try
@@ -325,11 +320,11 @@ namespace PSTConverterWizard
 
                     if (blImapConnect == true)
                     {
-                        loginSccuess = imap.Login(imapUserName, imapPassword);
+                        loginSuccess = imap.Login(imapUserName, imapPassword);
                     }
                     else
                     {
-                        loginSccuess = false;
+                        loginSuccess = false;
                     }
                 }
                 else
@@ -338,44 +333,41 @@ namespace PSTConverterWizard
                     client.Timeout = 400000;
                 }
 
-                string userEmailAddress = string.Empty;
-                bool toRepeat = false;
-
                 int folderCount = 0;
 
                 while (folderCount < srcMboxFiles.Count)
                 {
                     try
                     {
-                        string DominoFoldername = string.Empty;
-                        string allFolder = string.Empty;
+                        string folderName = string.Empty;
+                        string sourceFolderName = string.Empty;
 
-                        int lastFolderIndex2 = strSourceDirectory.ToString().LastIndexOf('\\');
+                        int lastFolderIndex2 = strSourceDirectory.LastIndexOf('\\');
                         if (lastFolderIndex2 != -1)
                         {
-                            allFolder = strSourceDirectory.ToString().Substring(lastFolderIndex2 + 1);
-                            DominoFoldername = allFolder;
+                            sourceFolderName = strSourceDirectory.Substring(lastFolderIndex2 + 1);
+                            folderName = sourceFolderName;
 
                             try
                             {
-                                DominoFoldername = outputPathTextBox.Text + '\\' + DominoFoldername;
+                                folderName = outputPathTextBox.Text + '\\' + folderName;
 
-                                if (DominoFoldername.Length > 5)
+                                if (folderName.Length > 5)
                                 {
-                                    string ext = DominoFoldername.Substring(DominoFoldername.Length - 5, 5);
+                                    string ext = folderName.Substring(folderName.Length - 5, 5);
 
                                     if (ext == StringResources.GetString(5275))
-                                        DominoFoldername = DominoFoldername.Replace(StringResources.GetString(5275), "");
+                                        folderName = folderName.Replace(StringResources.GetString(5275), "");
                                 }
                             }
                             catch { }
                         }
                         else
                         {
-                            DominoFoldername = outputPathTextBox.Text;
+                            folderName = outputPathTextBox.Text;
                         }
 
-                        string DominoFolderPath = string.Empty;
+                        string folderPart = string.Empty;
 
                         string strIFileName = string.Empty;
                         bool blIsNSFFile = false;
@@ -384,7 +376,7 @@ namespace PSTConverterWizard
 
                         try
                         {
-                            strIFileName = srcMboxFiles[folderCount].ToString().Substring(DBeditPath + 1);
+                            strIFileName = srcMboxFiles[folderCount].ToString().Substring(sourceLength + 1);
 
                             string iFileName = string.Concat(srcMboxFiles[folderCount], StringResources.GetString(4210), StringResources.GetString(5286));
                             if (File.Exists(iFileName) == true)
@@ -411,9 +403,7 @@ namespace PSTConverterWizard
                             strIFileName = string.Empty;
                         }
 
-                        bool IsMailAccount = false;
-
-                        int lastFolderIndex = strSourceDirectory.ToString().LastIndexOf('\\');
+                        int lastFolderIndex = strSourceDirectory.LastIndexOf('\\');
                         if (lastFolderIndex != -1)
                         {
                             while (true)
@@ -421,8 +411,8 @@ namespace PSTConverterWizard
                                 lastFolderIndex = strIFileName.IndexOf('\\');
                                 if (lastFolderIndex != -1)
                                 {
-                                    DominoFolderPath = strIFileName.Substring(0, lastFolderIndex);
-                                    DominoFoldername = DominoFoldername + '\\' + DominoFolderPath;
+                                    folderPart = strIFileName.Substring(0, lastFolderIndex);
+                                    folderName = folderName + '\\' + folderPart;
                                     strIFileName = strIFileName.Remove(0, (lastFolderIndex + 1));
                                 }
                                 else
@@ -443,9 +433,8 @@ namespace PSTConverterWizard
                                         || blIsPSTFile == true
                                         || blIsOSTFile == true)
                                     {
-                                        DominoFolderPath = strIFileName;
-                                        DominoFoldername = DominoFoldername + '\\' + DominoFolderPath;
-                                        IsMailAccount = true;
+                                        folderPart = strIFileName;
+                                        folderName = folderName + '\\' + folderPart;
                                     }
                                     break;
                                 }
@@ -455,16 +444,16 @@ namespace PSTConverterWizard
 
                         if (imapCheckBox.Checked == true)
                         {
-                            if (loginSccuess == true)
+                            if (loginSuccess == true)
                             {
                                 if (abortRequested == true)
                                     break;
 
                                 chilkatImap = imap;
 
-                                DominoFoldername = DominoFoldername.Replace(StringResources.GetString(5275), "");
+                                folderName = folderName.Replace(StringResources.GetString(5275), "");
 
-                                ReadFolderStructure(folderCount, 21, null, null, null, DominoFoldername,
+                                ReadFolderStructure(folderCount, 21, null, null, null, folderName,
                                      srcMboxFiles[folderCount].ToString(), "", null, null, imap, null);
                             }
                         }
@@ -475,9 +464,9 @@ namespace PSTConverterWizard
 
                             try
                             {
-                                if (client.ExistFolder(outputPathTextBox.Text.ToString()) == false)
+                                if (client.ExistFolder(outputPathTextBox.Text) == false)
                                 {
-                                    client.CreateFolder(outputPathTextBox.Text.ToString());
+                                    client.CreateFolder(outputPathTextBox.Text);
                                 }
                             }
                             catch
@@ -487,15 +476,15 @@ namespace PSTConverterWizard
                             asposeImapClient = client;
                             currentMboxFile = srcMboxFiles[folderCount].ToString();
 
-                            DominoFoldername = DominoFoldername.Replace(StringResources.GetString(5275), "");
+                            folderName = folderName.Replace(StringResources.GetString(5275), "");
 
-                            ReadFolderStructure(folderCount, 21, null, null, null, DominoFoldername,
+                            ReadFolderStructure(folderCount, 21, null, null, null, folderName,
                                     srcMboxFiles[folderCount].ToString(), "", exchangeFolderInfo, client, null, null);
                         }
                     }
-                    catch (Exception msgEE)
+                    catch (Exception ex)
                     {
-                        DialogResult messageResult = MessageBox.Show(msgEE.Message);
+                        MessageBox.Show(ex.Message);
                         ResetUi();
                         return;
                     }
@@ -505,10 +494,9 @@ namespace PSTConverterWizard
 
                 if (imapCheckBox.Checked == true)
                 {
-                    bool blIsDisconnected;
                     try
                     {
-                        blIsDisconnected = imap.Disconnect();
+                        imap.Disconnect();
                     }
                     catch
                     {
@@ -525,7 +513,7 @@ namespace PSTConverterWizard
 
                 string strCounter;
 
-                if (abortRequested == true || errorCount > 0 || loginSccuess == false)
+                if (abortRequested == true || errorCount > 0 || loginSuccess == false)
                     strCounter = StringResources.GetString(21748);
                 else
                     strCounter = StringResources.GetString(21787);
@@ -585,7 +573,7 @@ namespace PSTConverterWizard
 
                 ResetUi();
 
-                DialogResult confirmationResult = TopMostMessageBox.Show(strCounter, messageCaption);
+                TopMostMessageBox.Show(strCounter, messageCaption);
 
                 if (showTrialNotice == true)
                 {
@@ -597,10 +585,10 @@ namespace PSTConverterWizard
                     DialogResult sendResult = TopMostMessageBox.Show(strCounter, messageCaption);
                 }
 
-                string logViewerPath = strInstallationPath + StringResources.GetString(1406);
-                if (File.Exists(logViewerPath) == true)
+                string logFile = strInstallationPath + StringResources.GetString(1406);
+                if (File.Exists(logFile) == true)
                 {
-                    Process pRobocopy = Process.Start(StringResources.GetString(22612), logViewerPath);
+                    Process.Start(StringResources.GetString(22612), logFile);
                 }
             }
             catch (System.Exception exMessage)

@@ -25,26 +25,26 @@ namespace PSTConverterWizard
         private bool MatchesCalendarDateFilter(MapiCalendar calendar)
         {
             DateTime startDate = calendar.StartDate;
-            DateTime dateTime = calendar.EndDate;
-            // num1 counts the date checks that were run and num2 counts those that passed. Both
-            // checks depend on cbResumeProcess, so num1 ends as either 0 or 2.
-            int num1 = 0;
-            int num2 = 0;
+            DateTime endDate = calendar.EndDate;
+            // enabledCount counts the date checks that were run and matchedCount counts those that
+            // passed. Both checks depend on cbResumeProcess, so enabledCount ends as either 0 or 2.
+            int enabledCount = 0;
+            int matchedCount = 0;
             try
             {
                 if (this.cbResumeProcess.Checked)
                 {
-                    ++num1;
-                    DateTime dateTime1 = this.dateTimePicker2.Value;
-                    DateTime dateTime2 = this.dateTimePicker1.Value;
-                    DateTime d = new DateTime(dateTime1.Year, dateTime1.Month, dateTime1.Day);
-                    DateTime d2 = new DateTime(startDate.Year, startDate.Month, startDate.Day);
+                    ++enabledCount;
+                    DateTime fromValue = this.dateTimePicker2.Value;
+                    DateTime toValue = this.dateTimePicker1.Value;
+                    DateTime fromDay = new DateTime(fromValue.Year, fromValue.Month, fromValue.Day);
+                    DateTime itemDay = new DateTime(startDate.Year, startDate.Month, startDate.Day);
                     // A day passes if it is on or after dateTimePicker2's day and on or before
                     // dateTimePicker1's day. With pickers of 10 and 12 March, 12 March passes and
                     // 13 March fails.
-                    if ((DateTime.Compare(d2, d) >= 0) && (DateTime.Compare(d2, new DateTime(dateTime2.Year, dateTime2.Month, dateTime2.Day)) <= 0))
+                    if ((DateTime.Compare(itemDay, fromDay) >= 0) && (DateTime.Compare(itemDay, new DateTime(toValue.Year, toValue.Month, toValue.Day)) <= 0))
                     {
-                        ++num2;
+                        ++matchedCount;
                     }
                 }
             }
@@ -55,28 +55,28 @@ namespace PSTConverterWizard
             {
                 if (this.cbResumeProcess.Checked)
                 {
-                    ++num1;
-                    DateTime dateTime1 = this.dateTimePicker2.Value;
-                    DateTime dateTime2 = this.dateTimePicker1.Value;
-                    DateTime d = new DateTime(dateTime1.Year, dateTime1.Month, dateTime1.Day);
-                    DateTime d2 = new DateTime(dateTime.Year, dateTime.Month, dateTime.Day);
-                    if ((DateTime.Compare(d2, d) >= 0) && (DateTime.Compare(d2, new DateTime(dateTime2.Year, dateTime2.Month, dateTime2.Day)) <= 0))
+                    ++enabledCount;
+                    DateTime fromValue = this.dateTimePicker2.Value;
+                    DateTime toValue = this.dateTimePicker1.Value;
+                    DateTime fromDay = new DateTime(fromValue.Year, fromValue.Month, fromValue.Day);
+                    DateTime itemDay = new DateTime(endDate.Year, endDate.Month, endDate.Day);
+                    if ((DateTime.Compare(itemDay, fromDay) >= 0) && (DateTime.Compare(itemDay, new DateTime(toValue.Year, toValue.Month, toValue.Day)) <= 0))
                     {
-                        ++num2;
+                        ++matchedCount;
                     }
                 }
             }
             catch { }
             // With no check enabled, every item passes.
-            if (num1 == 0)
+            if (enabledCount == 0)
             {
                 return true;
             }
-            if (num2 > 0)
+            if (matchedCount > 0)
             {
-                // Requiring num1 == num2 makes this an AND of the checks. If the start date passes
-                // and the end date fails, the counts are 2 and 1 and the item is rejected.
-                if (num1 == num2)
+                // Requiring enabledCount == matchedCount makes this an AND of the checks. If the start
+                // date passes and the end date fails, the counts are 2 and 1 and the item is rejected.
+                if (enabledCount == matchedCount)
                 {
                     return true;
                 }
@@ -92,16 +92,16 @@ namespace PSTConverterWizard
         private bool MatchesMessageFilter(MapiMessage message, string sender, DateTime dt)
         {
             string subject = message.Subject;
-            string displayTo = string.Empty;
+            string senderText = string.Empty;
             try
             {
-                displayTo = sender;
+                senderText = sender;
             }
             catch { }
-            string displayRcv = string.Empty;
+            string recipientText = string.Empty;
             try
             {
-                displayRcv = message.DisplayTo;
+                recipientText = message.DisplayTo;
             }
             catch { }
             DateTime deliveryTime = dt;
@@ -111,14 +111,14 @@ namespace PSTConverterWizard
                 deliveryTime = dt;
             else
                 deliveryTime = message.DeliveryTime.Date;
-            int num1 = 0;
-            int num2 = 0;
+            int enabledCount = 0;
+            int matchedCount = 0;
             try
             {
                 // cbAccessDBCountOnly controls the subject text match in this method.
                 if (this.cbAccessDBCountOnly.Checked)
                 {
-                    ++num1;
+                    ++enabledCount;
                     // Eleven characters (":*?><|\"\\/", tab and newline) become '_' in the subject
                     // before the search. A search term that contains one of them therefore never
                     // matches. For example, subject "Re: Plan" becomes "Re_ Plan", so the term
@@ -137,17 +137,17 @@ namespace PSTConverterWizard
                         subject = subject.Replace('\t', '_');
                         subject = subject.Replace('\n', '_');
                     }
-                    string oldValue = this.textBox1.Text.ToString();
+                    string searchText = this.textBox1.Text.ToString();
                     // An empty subject or an empty search box leaves the filter counted but
                     // unmatched, so the message fails.
-                    if ((subject.Length > 0) && (oldValue.Length > 0))
+                    if ((subject.Length > 0) && (searchText.Length > 0))
                     {
                         // This is a case-insensitive substring test. The match can fall anywhere
                         // in the subject.
-                        int num3 = subject.ToLower().IndexOf(oldValue.ToLower(), 0);
+                        int num3 = subject.ToLower().IndexOf(searchText.ToLower(), 0);
                         if (num3 != -1)
                         {
-                            ++num2;
+                            ++matchedCount;
                         }
                     }
                 }
@@ -159,28 +159,28 @@ namespace PSTConverterWizard
                 // same character replacement and substring rules as the subject filter.
                 if (this.cbProcessACCDBRecover.Checked)
                 {
-                    ++num1;
-                    if (displayTo.Length > 0)
+                    ++enabledCount;
+                    if (senderText.Length > 0)
                     {
-                        displayTo = displayTo.Replace(':', '_');
-                        displayTo = displayTo.Replace('*', '_');
-                        displayTo = displayTo.Replace('?', '_');
-                        displayTo = displayTo.Replace('>', '_');
-                        displayTo = displayTo.Replace('<', '_');
-                        displayTo = displayTo.Replace('|', '_');
-                        displayTo = displayTo.Replace('"', '_');
-                        displayTo = displayTo.Replace('\\', '_');
-                        displayTo = displayTo.Replace('/', '_');
-                        displayTo = displayTo.Replace('\t', '_');
-                        displayTo = displayTo.Replace('\n', '_');
+                        senderText = senderText.Replace(':', '_');
+                        senderText = senderText.Replace('*', '_');
+                        senderText = senderText.Replace('?', '_');
+                        senderText = senderText.Replace('>', '_');
+                        senderText = senderText.Replace('<', '_');
+                        senderText = senderText.Replace('|', '_');
+                        senderText = senderText.Replace('"', '_');
+                        senderText = senderText.Replace('\\', '_');
+                        senderText = senderText.Replace('/', '_');
+                        senderText = senderText.Replace('\t', '_');
+                        senderText = senderText.Replace('\n', '_');
                     }
-                    string oldValue = this.textBoxACCDBFilePath.Text.ToString();
-                    if ((displayTo.Length > 0) && (oldValue.Length > 0))
+                    string searchText = this.textBoxACCDBFilePath.Text.ToString();
+                    if ((senderText.Length > 0) && (searchText.Length > 0))
                     {
-                        int num3 = displayTo.ToLower().IndexOf(oldValue.ToLower(), 0);
+                        int num3 = senderText.ToLower().IndexOf(searchText.ToLower(), 0);
                         if (num3 != -1)
                         {
-                            ++num2;
+                            ++matchedCount;
                         }
                     }
                 }
@@ -193,28 +193,28 @@ namespace PSTConverterWizard
                 // fails.
                 if (this.cbAccessDBHasUsernameValue.Checked)
                 {
-                    ++num1;
-                    if (displayRcv.Length > 0)
+                    ++enabledCount;
+                    if (recipientText.Length > 0)
                     {
-                        displayRcv = displayRcv.Replace(':', '_');
-                        displayRcv = displayRcv.Replace('*', '_');
-                        displayRcv = displayRcv.Replace('?', '_');
-                        displayRcv = displayRcv.Replace('>', '_');
-                        displayRcv = displayRcv.Replace('<', '_');
-                        displayRcv = displayRcv.Replace('|', '_');
-                        displayRcv = displayRcv.Replace('"', '_');
-                        displayRcv = displayRcv.Replace('\\', '_');
-                        displayRcv = displayRcv.Replace('/', '_');
-                        displayRcv = displayRcv.Replace('\t', '_');
-                        displayRcv = displayRcv.Replace('\n', '_');
+                        recipientText = recipientText.Replace(':', '_');
+                        recipientText = recipientText.Replace('*', '_');
+                        recipientText = recipientText.Replace('?', '_');
+                        recipientText = recipientText.Replace('>', '_');
+                        recipientText = recipientText.Replace('<', '_');
+                        recipientText = recipientText.Replace('|', '_');
+                        recipientText = recipientText.Replace('"', '_');
+                        recipientText = recipientText.Replace('\\', '_');
+                        recipientText = recipientText.Replace('/', '_');
+                        recipientText = recipientText.Replace('\t', '_');
+                        recipientText = recipientText.Replace('\n', '_');
                     }
-                    string oldValue = this.textBoxAccessDBContents.Text.ToString();
-                    if ((displayRcv.Length > 0) && (oldValue.Length > 0))
+                    string searchText = this.textBoxAccessDBContents.Text.ToString();
+                    if ((recipientText.Length > 0) && (searchText.Length > 0))
                     {
-                        int num3 = displayRcv.ToLower().IndexOf(oldValue.ToLower(), 0);
+                        int num3 = recipientText.ToLower().IndexOf(searchText.ToLower(), 0);
                         if (num3 != -1)
                         {
-                            ++num2;
+                            ++matchedCount;
                         }
                     }
                 }
@@ -226,27 +226,27 @@ namespace PSTConverterWizard
             {
                 if (this.cbResumeProcess.Checked)
                 {
-                    ++num1;
-                    DateTime dateTime1 = this.dateTimePicker2.Value;
-                    DateTime dateTime2 = this.dateTimePicker1.Value;
-                    DateTime d = new DateTime(dateTime1.Year, dateTime1.Month, dateTime1.Day);
-                    DateTime d2 = new DateTime(deliveryTime.Year, deliveryTime.Month, deliveryTime.Day);
-                    if ((DateTime.Compare(d2, d) >= 0) && (DateTime.Compare(d2, new DateTime(dateTime2.Year, dateTime2.Month, dateTime2.Day)) <= 0))
+                    ++enabledCount;
+                    DateTime fromValue = this.dateTimePicker2.Value;
+                    DateTime toValue = this.dateTimePicker1.Value;
+                    DateTime fromDay = new DateTime(fromValue.Year, fromValue.Month, fromValue.Day);
+                    DateTime itemDay = new DateTime(deliveryTime.Year, deliveryTime.Month, deliveryTime.Day);
+                    if ((DateTime.Compare(itemDay, fromDay) >= 0) && (DateTime.Compare(itemDay, new DateTime(toValue.Year, toValue.Month, toValue.Day)) <= 0))
                     {
-                        ++num2;
+                        ++matchedCount;
                     }
                 }
             }
             catch { }
-            if (num1 == 0)
+            if (enabledCount == 0)
             {
                 return true;
             }
-            // For example, if three filters are enabled and two match, num1 is 3 and num2 is 2, so
-            // the message is rejected.
-            if (num2 > 0)
+            // For example, if three filters are enabled and two match, enabledCount is 3 and
+            // matchedCount is 2, so the message is rejected.
+            if (matchedCount > 0)
             {
-                if (num1 == num2)
+                if (enabledCount == matchedCount)
                 {
                     return true;
                 }

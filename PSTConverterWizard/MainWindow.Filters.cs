@@ -137,15 +137,14 @@ namespace PSTConverterWizard
                         subject = subject.Replace('\t', '_');
                         subject = subject.Replace('\n', '_');
                     }
-                    string searchText = this.textBox1.Text.ToString();
+                    string searchText = this.textBox1.Text;
                     // An empty subject or an empty search box leaves the filter counted but
                     // unmatched, so the message fails.
                     if ((subject.Length > 0) && (searchText.Length > 0))
                     {
                         // This is a case-insensitive substring test. The match can fall anywhere
                         // in the subject.
-                        int num3 = subject.ToLower().IndexOf(searchText.ToLower(), 0);
-                        if (num3 != -1)
+                        if (subject.ToLower().IndexOf(searchText.ToLower(), 0) != -1)
                         {
                             ++matchedCount;
                         }
@@ -174,11 +173,10 @@ namespace PSTConverterWizard
                         senderText = senderText.Replace('\t', '_');
                         senderText = senderText.Replace('\n', '_');
                     }
-                    string searchText = this.textBoxACCDBFilePath.Text.ToString();
+                    string searchText = this.textBoxACCDBFilePath.Text;
                     if ((senderText.Length > 0) && (searchText.Length > 0))
                     {
-                        int num3 = senderText.ToLower().IndexOf(searchText.ToLower(), 0);
-                        if (num3 != -1)
+                        if (senderText.ToLower().IndexOf(searchText.ToLower(), 0) != -1)
                         {
                             ++matchedCount;
                         }
@@ -208,11 +206,10 @@ namespace PSTConverterWizard
                         recipientText = recipientText.Replace('\t', '_');
                         recipientText = recipientText.Replace('\n', '_');
                     }
-                    string searchText = this.textBoxAccessDBContents.Text.ToString();
+                    string searchText = this.textBoxAccessDBContents.Text;
                     if ((recipientText.Length > 0) && (searchText.Length > 0))
                     {
-                        int num3 = recipientText.ToLower().IndexOf(searchText.ToLower(), 0);
-                        if (num3 != -1)
+                        if (recipientText.ToLower().IndexOf(searchText.ToLower(), 0) != -1)
                         {
                             ++matchedCount;
                         }

@@ -92,12 +92,7 @@ namespace PSTConverterWizard
         private bool MatchesMessageFilter(MapiMessage message, string sender, DateTime dt)
         {
             string subject = message.Subject;
-            string senderText = string.Empty;
-            try
-            {
-                senderText = sender;
-            }
-            catch { }
+            string senderText = sender;
             string recipientText = string.Empty;
             try
             {

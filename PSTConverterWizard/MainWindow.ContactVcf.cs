@@ -334,8 +334,8 @@ namespace PSTConverterWizard
 
                                 if ((blValidDate && !blValidCategoryStr) || bDistList)
                                 {
-                                    string strDistListEmail = string.Empty;
-                                    string strDistListDisplayName = string.Empty;
+                                    string strFieldStart = string.Empty;
+                                    string strFieldEnd = string.Empty;
                                     string[][] csFieldMarker = new string[46][];
 
                                     csFieldMarker[0] = new string[2] { StringResources.GetString(28938), StringResources.GetString(28953) };
@@ -387,13 +387,13 @@ namespace PSTConverterWizard
 
                                     for (int iCount = 0, iTotalCount = 46; iCount < iTotalCount; iCount++)
                                     {
-                                        strDistListEmail = csFieldMarker[iCount][0];
-                                        strDistListDisplayName = csFieldMarker[iCount][1];
+                                        strFieldStart = csFieldMarker[iCount][0];
+                                        strFieldEnd = csFieldMarker[iCount][1];
 
-                                        if (strLineRead.IndexOf(strDistListEmail, 0, StringComparison.CurrentCultureIgnoreCase) == 0)
+                                        if (strLineRead.IndexOf(strFieldStart, 0, StringComparison.CurrentCultureIgnoreCase) == 0)
                                         {
-                                            strLineRead = strLineRead.Replace(strDistListEmail, "");
-                                            strLineRead = strLineRead.Replace(strDistListDisplayName, "");
+                                            strLineRead = strLineRead.Replace(strFieldStart, "");
+                                            strLineRead = strLineRead.Replace(strFieldEnd, "");
                                             if (iCount == 37)
                                             {
                                                 string strYear = "";

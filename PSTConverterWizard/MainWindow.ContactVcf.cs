@@ -21,7 +21,7 @@ namespace PSTConverterWizard
 
             bool bContact;
             bool bDistList;
-            bool blValidDate;
+            bool blNameFound;
             bool blValidCategoryStr;
             string strNamePrefix;
             string strFullName;
@@ -80,7 +80,7 @@ namespace PSTConverterWizard
                 {
                     bContact = false;
                     bDistList = false;
-                    blValidDate = false;
+                    blNameFound = false;
                     blValidCategoryStr = false;
 
                     strNamePrefix = string.Empty;
@@ -159,7 +159,7 @@ namespace PSTConverterWizard
                                     return null;
                                 }
 
-                                if (!blValidDate && (strLineRead.IndexOf("FN:", 0, StringComparison.CurrentCultureIgnoreCase) != -1 ||
+                                if (!blNameFound && (strLineRead.IndexOf("FN:", 0, StringComparison.CurrentCultureIgnoreCase) != -1 ||
                                     strLineRead.IndexOf("N:", 0, StringComparison.CurrentCultureIgnoreCase) != -1))
                                 {
                                     if (bDistList && (_strEmailDisplaRetrieve.Length == 0))
@@ -168,7 +168,7 @@ namespace PSTConverterWizard
                                             _strEmailDisplaRetrieve = strFullName;
                                     }
 
-                                    blValidDate = true;
+                                    blNameFound = true;
                                     blValidCategoryStr = false;
 
                                     strNamePrefix = string.Empty;
@@ -332,7 +332,7 @@ namespace PSTConverterWizard
                                     }
                                 }
 
-                                if ((blValidDate && !blValidCategoryStr) || bDistList)
+                                if ((blNameFound && !blValidCategoryStr) || bDistList)
                                 {
                                     string strFieldStart = string.Empty;
                                     string strFieldEnd = string.Empty;

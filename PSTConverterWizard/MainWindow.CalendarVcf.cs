@@ -356,19 +356,19 @@ namespace PSTConverterWizard
                                     {
                                         if (strRecurring.Length > 0)
                                         {
-                                            string strFprtion = dtStartDate.ToString();
-                                            int itempindex = strFprtion.IndexOf(' ', 0);
+                                            string strDatePortion = dtStartDate.ToString();
+                                            int itempindex = strDatePortion.IndexOf(' ', 0);
                                             if (itempindex != -1)
-                                                strFprtion = strFprtion.Substring(0, itempindex);
+                                                strDatePortion = strDatePortion.Substring(0, itempindex);
 
                                             string strTimePortion = dtDueDate.ToString();
                                             itempindex = strTimePortion.IndexOf(' ', 0);
                                             if (itempindex != -1)
                                                 strTimePortion = strTimePortion.Substring(itempindex, strTimePortion.Length - itempindex);
 
-                                            strFprtion = strFprtion + strTimePortion;
+                                            strDatePortion = strDatePortion + strTimePortion;
 
-                                            dtDueDate = System.Convert.ToDateTime(strFprtion);
+                                            dtDueDate = System.Convert.ToDateTime(strDatePortion);
 
                                             string strDtstart = string.Empty;
                                             string strDtend = string.Empty;
@@ -773,7 +773,7 @@ namespace PSTConverterWizard
                             #region Event fields
                             if (blVEvent == true && blVEventEnd == false && blStructProp == false)
                             {
-                                string[][] strFiledsList = {
+                                string[][] strFieldsList = {
                                                         new string[]{ StringResources.GetString(26497), StringResources.GetString(26518) },
                                                         new string[]{ StringResources.GetString(27864), StringResources.GetString(27879) },
                                                         new string[]{ StringResources.GetString(27896), StringResources.GetString(27907) },
@@ -788,11 +788,11 @@ namespace PSTConverterWizard
                                                         new string[]{ StringResources.GetString(28168), StringResources.GetString(26560) },
                                                     };
 
-                                for (int j = 0; j < strFiledsList.Length; j++)
+                                for (int j = 0; j < strFieldsList.Length; j++)
                                 {
                                     try
                                     {
-                                        string strName = strFiledsList[j][1];
+                                        string strName = strFieldsList[j][1];
 
                                         if (strTemp.IndexOf(strName, 0) != -1)
                                         {
@@ -804,12 +804,12 @@ namespace PSTConverterWizard
                                     }
                                 }
 
-                                for (int j = 0; j < strFiledsList.Length; j++)
+                                for (int j = 0; j < strFieldsList.Length; j++)
                                 {
                                     try
                                     {
-                                        string strName = strFiledsList[j][0];
-                                        string strRepName = strFiledsList[j][1];
+                                        string strName = strFieldsList[j][0];
+                                        string strRepName = strFieldsList[j][1];
 
                                         if (strTemp.IndexOf(strName, 0) == 0 || blRootFields == true)
                                         {
@@ -993,17 +993,17 @@ namespace PSTConverterWizard
                             #region Recurrence fields
                             else if (blStructProp == true)
                             {
-                                string[][] strFiledsList = {
+                                string[][] strFieldsList = {
                                                         new string[]{ StringResources.GetString(27864), StringResources.GetString(27879) },
                                                         new string[]{ StringResources.GetString(27896), StringResources.GetString(27907) }
                                                     };
 
-                                for (int j = 0; j < strFiledsList.Length; j++)
+                                for (int j = 0; j < strFieldsList.Length; j++)
                                 {
                                     try
                                     {
-                                        string strName = strFiledsList[j][0];
-                                        string strRepName = strFiledsList[j][1];
+                                        string strName = strFieldsList[j][0];
+                                        string strRepName = strFieldsList[j][1];
 
                                         if (strTemp.IndexOf(strName, 0) == 0)
                                         {

@@ -873,9 +873,9 @@ namespace PSTConverterWizard
                                                     string strYear = string.Empty;
                                                     string strDay = string.Empty;
                                                     string strMonth = string.Empty;
-                                                    string strHour1 = string.Empty;
-                                                    string strMinutes2 = string.Empty;
-                                                    string strSeconds3 = string.Empty;
+                                                    string strHour = string.Empty;
+                                                    string strMinutes = string.Empty;
+                                                    string strSeconds = string.Empty;
                                                     string strDateTemp = strTemp;
                                                     int iIndex = strDateTemp.IndexOf('-', 0);
 
@@ -902,20 +902,20 @@ namespace PSTConverterWizard
                                                     iIndex = strDateTemp.IndexOf(':', 0);
                                                     if (iIndex != -1)
                                                     {
-                                                        strHour1 = strDateTemp.Substring(0, iIndex);
+                                                        strHour = strDateTemp.Substring(0, iIndex);
                                                         strDateTemp = strDateTemp.Remove(0, iIndex + 1);
                                                     }
                                                     iIndex = strDateTemp.IndexOf(':', 0);
                                                     if (iIndex != -1)
                                                     {
-                                                        strMinutes2 = strDateTemp.Substring(0, iIndex);
+                                                        strMinutes = strDateTemp.Substring(0, iIndex);
                                                         strDateTemp = strDateTemp.Remove(0, iIndex + 1);
-                                                        strSeconds3 = strDateTemp;
-                                                        if (strSeconds3.Length > 2)
-                                                            strSeconds3 = strSeconds3.Substring(0, 2);
+                                                        strSeconds = strDateTemp;
+                                                        if (strSeconds.Length > 2)
+                                                            strSeconds = strSeconds.Substring(0, 2);
                                                     }
                                                     else
-                                                        strMinutes2 = strDateTemp;
+                                                        strMinutes = strDateTemp;
 
                                                     if (strYear.Length <= 0)
                                                         strYear = StringResources.GetString(26660);
@@ -926,21 +926,21 @@ namespace PSTConverterWizard
                                                     if (strDay.Length <= 0)
                                                         strDay = StringResources.GetString(26660);
 
-                                                    if (strHour1.Length <= 0)
-                                                        strHour1 = StringResources.GetString(26660);
+                                                    if (strHour.Length <= 0)
+                                                        strHour = StringResources.GetString(26660);
 
-                                                    if (strMinutes2.Length <= 0)
-                                                        strMinutes2 = StringResources.GetString(26660);
+                                                    if (strMinutes.Length <= 0)
+                                                        strMinutes = StringResources.GetString(26660);
 
-                                                    if (strSeconds3.Length <= 0)
-                                                        strSeconds3 = StringResources.GetString(26660);
+                                                    if (strSeconds.Length <= 0)
+                                                        strSeconds = StringResources.GetString(26660);
 
                                                     int iYear = System.Convert.ToInt32(strYear);
                                                     int iMonth = System.Convert.ToInt32(strMonth);
                                                     int iDay = System.Convert.ToInt32(strDay);
-                                                    int iHour = System.Convert.ToInt32(strHour1);
-                                                    int iMinutes = System.Convert.ToInt32(strMinutes2);
-                                                    int iSeconds = System.Convert.ToInt32(strSeconds3);
+                                                    int iHour = System.Convert.ToInt32(strHour);
+                                                    int iMinutes = System.Convert.ToInt32(strMinutes);
+                                                    int iSeconds = System.Convert.ToInt32(strSeconds);
                                                     DateTime dt = new DateTime(iYear, iMonth, iDay, iHour, iMinutes, iSeconds);
 
                                                     string strTime = dt.ToString(StringResources.GetString(26665));
@@ -1023,9 +1023,9 @@ namespace PSTConverterWizard
                                                     string strYear = string.Empty;
                                                     string strDay = string.Empty;
                                                     string strMonth = string.Empty;
-                                                    string strHour1 = string.Empty;
-                                                    string strMinutes2 = string.Empty;
-                                                    string strSeconds3 = string.Empty;
+                                                    string strHour = string.Empty;
+                                                    string strMinutes = string.Empty;
+                                                    string strSeconds = string.Empty;
                                                     string strDateTemp = strTemp;
                                                     int iIndex = strDateTemp.IndexOf('-', 0);
 
@@ -1050,15 +1050,15 @@ namespace PSTConverterWizard
                                                     iIndex = strDateTemp.IndexOf(':', 0);
                                                     if (iIndex != -1)
                                                     {
-                                                        strHour1 = strDateTemp.Substring(0, iIndex);
+                                                        strHour = strDateTemp.Substring(0, iIndex);
                                                         strDateTemp = strDateTemp.Remove(0, iIndex + 1);
                                                     }
                                                     iIndex = strDateTemp.IndexOf(':', 0);
                                                     if (iIndex != -1)
                                                     {
-                                                        strMinutes2 = strDateTemp.Substring(0, iIndex);
+                                                        strMinutes = strDateTemp.Substring(0, iIndex);
                                                         strDateTemp = strDateTemp.Remove(0, iIndex + 1);
-                                                        strSeconds3 = strDateTemp;
+                                                        strSeconds = strDateTemp;
                                                     }
 
                                                     string strDateText = strTemp;

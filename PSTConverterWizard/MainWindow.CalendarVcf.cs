@@ -370,22 +370,22 @@ namespace PSTConverterWizard
 
                                             dtDueDate = System.Convert.ToDateTime(strDatePortion);
 
-                                            string strDtstart = string.Empty;
-                                            string strDtend = string.Empty;
+                                            string strStartDatePart = string.Empty;
+                                            string strEndTimePart = string.Empty;
 
                                             itempindex = strDtStart.IndexOf('T', 0);
                                             if (itempindex != -1)
                                             {
-                                                strDtstart = strDtStart.Substring(0, itempindex);
+                                                strStartDatePart = strDtStart.Substring(0, itempindex);
                                             }
-                                            strDtend = strDtEnd;
-                                            itempindex = strDtend.IndexOf('T', 0);
+                                            strEndTimePart = strDtEnd;
+                                            itempindex = strEndTimePart.IndexOf('T', 0);
                                             if (itempindex != -1)
                                             {
-                                                strDtend = strDtend.Remove(0, itempindex);
+                                                strEndTimePart = strEndTimePart.Remove(0, itempindex);
                                             }
 
-                                            strDtEnd = strDtstart + strDtend;
+                                            strDtEnd = strStartDatePart + strEndTimePart;
                                         }
 
                                         strEntry += StringResources.GetString(27281);

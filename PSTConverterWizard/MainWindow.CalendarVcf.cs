@@ -647,10 +647,10 @@ namespace PSTConverterWizard
                                         {
                                             string strFileName = strVfile;
 
-                                            Aspose.Email.Calendar.AppointmentLoadOptions addOption = new Aspose.Email.Calendar.AppointmentLoadOptions();
-                                            addOption.IgnoreSmtpAddressCheck = true;
+                                            Aspose.Email.Calendar.AppointmentLoadOptions loadOptions = new Aspose.Email.Calendar.AppointmentLoadOptions();
+                                            loadOptions.IgnoreSmtpAddressCheck = true;
 
-                                            Aspose.Email.Calendar.Appointment appt = Aspose.Email.Calendar.Appointment.Load(strFileName, addOption);
+                                            Aspose.Email.Calendar.Appointment appt = Aspose.Email.Calendar.Appointment.Load(strFileName, loadOptions);
 
                                             try
                                             {

@@ -645,12 +645,10 @@ namespace PSTConverterWizard
 
                                         if (File.Exists(strVfile) == true)
                                         {
-                                            string strFileName = strVfile;
-
                                             Aspose.Email.Calendar.AppointmentLoadOptions loadOptions = new Aspose.Email.Calendar.AppointmentLoadOptions();
                                             loadOptions.IgnoreSmtpAddressCheck = true;
 
-                                            Aspose.Email.Calendar.Appointment appt = Aspose.Email.Calendar.Appointment.Load(strFileName, loadOptions);
+                                            Aspose.Email.Calendar.Appointment appt = Aspose.Email.Calendar.Appointment.Load(strVfile, loadOptions);
 
                                             try
                                             {

@@ -17,7 +17,7 @@ namespace PSTConverterWizard
         {
             string sLines;
             bool blFound;
-            bool blVcfNotes;
+            bool blItemEnd;
             DateTime dCreateDate, dLastMod;
             string sDec, sCompany, sUrl, sHost, sNote;
             bool blNote;
@@ -29,7 +29,7 @@ namespace PSTConverterWizard
                 if (fpRead != null)
                 {
                     blFound = false;
-                    blVcfNotes = false;
+                    blItemEnd = false;
                     dCreateDate = DateTime.Today;
                     dLastMod = DateTime.Today;
                     sCompany = string.Empty;
@@ -57,7 +57,7 @@ namespace PSTConverterWizard
                                 if (string.Equals(sDec, StringResources.GetString(26370), StringComparison.CurrentCultureIgnoreCase))
                                 {
                                     blFound = true;
-                                    blVcfNotes = false;
+                                    blItemEnd = false;
                                     blNote = false;
                                     sNote = String.Empty;
                                     sCompany = String.Empty;
@@ -82,7 +82,7 @@ namespace PSTConverterWizard
                             {
                                 if (string.Equals(sLines, StringResources.GetString(26406), StringComparison.CurrentCultureIgnoreCase))
                                 {
-                                    blVcfNotes = true;
+                                    blItemEnd = true;
                                     if (sCompany.Length == 0)
                                     {
                                         int iIdx = sNote.IndexOf(StringResources.GetString(26421));
@@ -118,7 +118,7 @@ namespace PSTConverterWizard
                                 else
                                     sNote += sLines;
                             }
-                            if (blFound && !blVcfNotes)
+                            if (blFound && !blItemEnd)
                             {
                                 String[][] sData = new string[][]
                                 {
@@ -265,7 +265,7 @@ namespace PSTConverterWizard
         {
             string sLines;
             bool blFound;
-            bool blVcfNotes;
+            bool blItemEnd;
             DateTime dStartingDate, dDueDate;
             string sDec, sSummary, sOrganizer, sCreationDate, sHost;
             MapiTask oItem;
@@ -277,7 +277,7 @@ namespace PSTConverterWizard
                 if (fpRead != null)
                 {
                     blFound = false;
-                    blVcfNotes = false;
+                    blItemEnd = false;
                     dStartingDate = DateTime.Today;
                     dDueDate = DateTime.Today;
                     sCreationDate = string.Empty;
@@ -304,7 +304,7 @@ namespace PSTConverterWizard
                                 if (string.Equals(sDec, StringResources.GetString(26734), StringComparison.CurrentCultureIgnoreCase) || sLines.IndexOf(StringResources.GetString(26734), 0, StringComparison.CurrentCultureIgnoreCase) != -1)
                                 {
                                     blFound = true;
-                                    blVcfNotes = false;
+                                    blItemEnd = false;
                                     sSummary = String.Empty;
                                     sDec = sLines;
                                     int iIdx = sDec.IndexOf(StringResources.GetString(26387), 0);
@@ -327,7 +327,7 @@ namespace PSTConverterWizard
                             {
                                 if (string.Equals(sLines, StringResources.GetString(26751), StringComparison.CurrentCultureIgnoreCase))
                                 {
-                                    blVcfNotes = true;
+                                    blItemEnd = true;
                                     oItem = new MapiTask(sSummary, string.Empty, dStartingDate, dDueDate);
                                     oItem.Users.Owner = sOrganizer;
                                     iTotalItemsFound++;
@@ -337,7 +337,7 @@ namespace PSTConverterWizard
                             }
                             catch { }
 
-                            if (blFound && !blVcfNotes)
+                            if (blFound && !blItemEnd)
                             {
                                 String[][] sData = new string[][]
                                 {

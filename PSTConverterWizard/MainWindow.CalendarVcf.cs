@@ -356,36 +356,36 @@ namespace PSTConverterWizard
                                     {
                                         if (strRecurring.Length > 0)
                                         {
-                                            string strFprtion = dtStartDate.ToString();
-                                            int itempindex = strFprtion.IndexOf(' ', 0);
+                                            string strDatePortion = dtStartDate.ToString();
+                                            int itempindex = strDatePortion.IndexOf(' ', 0);
                                             if (itempindex != -1)
-                                                strFprtion = strFprtion.Substring(0, itempindex);
+                                                strDatePortion = strDatePortion.Substring(0, itempindex);
 
                                             string strTimePortion = dtDueDate.ToString();
                                             itempindex = strTimePortion.IndexOf(' ', 0);
                                             if (itempindex != -1)
                                                 strTimePortion = strTimePortion.Substring(itempindex, strTimePortion.Length - itempindex);
 
-                                            strFprtion = strFprtion + strTimePortion;
+                                            strDatePortion = strDatePortion + strTimePortion;
 
-                                            dtDueDate = System.Convert.ToDateTime(strFprtion);
+                                            dtDueDate = System.Convert.ToDateTime(strDatePortion);
 
-                                            string strDtstart = string.Empty;
-                                            string strDtend = string.Empty;
+                                            string strStartDatePart = string.Empty;
+                                            string strEndTimePart = string.Empty;
 
                                             itempindex = strDtStart.IndexOf('T', 0);
                                             if (itempindex != -1)
                                             {
-                                                strDtstart = strDtStart.Substring(0, itempindex);
+                                                strStartDatePart = strDtStart.Substring(0, itempindex);
                                             }
-                                            strDtend = strDtEnd;
-                                            itempindex = strDtend.IndexOf('T', 0);
+                                            strEndTimePart = strDtEnd;
+                                            itempindex = strEndTimePart.IndexOf('T', 0);
                                             if (itempindex != -1)
                                             {
-                                                strDtend = strDtend.Remove(0, itempindex);
+                                                strEndTimePart = strEndTimePart.Remove(0, itempindex);
                                             }
 
-                                            strDtEnd = strDtstart + strDtend;
+                                            strDtEnd = strStartDatePart + strEndTimePart;
                                         }
 
                                         strEntry += StringResources.GetString(27281);
@@ -645,12 +645,10 @@ namespace PSTConverterWizard
 
                                         if (File.Exists(strVfile) == true)
                                         {
-                                            string strFileName = strVfile;
+                                            Aspose.Email.Calendar.AppointmentLoadOptions loadOptions = new Aspose.Email.Calendar.AppointmentLoadOptions();
+                                            loadOptions.IgnoreSmtpAddressCheck = true;
 
-                                            Aspose.Email.Calendar.AppointmentLoadOptions addOption = new Aspose.Email.Calendar.AppointmentLoadOptions();
-                                            addOption.IgnoreSmtpAddressCheck = true;
-
-                                            Aspose.Email.Calendar.Appointment appt = Aspose.Email.Calendar.Appointment.Load(strFileName, addOption);
+                                            Aspose.Email.Calendar.Appointment appt = Aspose.Email.Calendar.Appointment.Load(strVfile, loadOptions);
 
                                             try
                                             {
@@ -773,7 +771,7 @@ namespace PSTConverterWizard
                             #region Event fields
                             if (blVEvent == true && blVEventEnd == false && blStructProp == false)
                             {
-                                string[][] strFiledsList = {
+                                string[][] strFieldsList = {
                                                         new string[]{ StringResources.GetString(26497), StringResources.GetString(26518) },
                                                         new string[]{ StringResources.GetString(27864), StringResources.GetString(27879) },
                                                         new string[]{ StringResources.GetString(27896), StringResources.GetString(27907) },
@@ -788,11 +786,11 @@ namespace PSTConverterWizard
                                                         new string[]{ StringResources.GetString(28168), StringResources.GetString(26560) },
                                                     };
 
-                                for (int j = 0; j < strFiledsList.Length; j++)
+                                for (int j = 0; j < strFieldsList.Length; j++)
                                 {
                                     try
                                     {
-                                        string strName = strFiledsList[j][1];
+                                        string strName = strFieldsList[j][1];
 
                                         if (strTemp.IndexOf(strName, 0) != -1)
                                         {
@@ -804,12 +802,12 @@ namespace PSTConverterWizard
                                     }
                                 }
 
-                                for (int j = 0; j < strFiledsList.Length; j++)
+                                for (int j = 0; j < strFieldsList.Length; j++)
                                 {
                                     try
                                     {
-                                        string strName = strFiledsList[j][0];
-                                        string strRepName = strFiledsList[j][1];
+                                        string strName = strFieldsList[j][0];
+                                        string strRepName = strFieldsList[j][1];
 
                                         if (strTemp.IndexOf(strName, 0) == 0 || blRootFields == true)
                                         {
@@ -873,9 +871,9 @@ namespace PSTConverterWizard
                                                     string strYear = string.Empty;
                                                     string strDay = string.Empty;
                                                     string strMonth = string.Empty;
-                                                    string strHour1 = string.Empty;
-                                                    string strMinutes2 = string.Empty;
-                                                    string strSeconds3 = string.Empty;
+                                                    string strHour = string.Empty;
+                                                    string strMinutes = string.Empty;
+                                                    string strSeconds = string.Empty;
                                                     string strDateTemp = strTemp;
                                                     int iIndex = strDateTemp.IndexOf('-', 0);
 
@@ -902,20 +900,20 @@ namespace PSTConverterWizard
                                                     iIndex = strDateTemp.IndexOf(':', 0);
                                                     if (iIndex != -1)
                                                     {
-                                                        strHour1 = strDateTemp.Substring(0, iIndex);
+                                                        strHour = strDateTemp.Substring(0, iIndex);
                                                         strDateTemp = strDateTemp.Remove(0, iIndex + 1);
                                                     }
                                                     iIndex = strDateTemp.IndexOf(':', 0);
                                                     if (iIndex != -1)
                                                     {
-                                                        strMinutes2 = strDateTemp.Substring(0, iIndex);
+                                                        strMinutes = strDateTemp.Substring(0, iIndex);
                                                         strDateTemp = strDateTemp.Remove(0, iIndex + 1);
-                                                        strSeconds3 = strDateTemp;
-                                                        if (strSeconds3.Length > 2)
-                                                            strSeconds3 = strSeconds3.Substring(0, 2);
+                                                        strSeconds = strDateTemp;
+                                                        if (strSeconds.Length > 2)
+                                                            strSeconds = strSeconds.Substring(0, 2);
                                                     }
                                                     else
-                                                        strMinutes2 = strDateTemp;
+                                                        strMinutes = strDateTemp;
 
                                                     if (strYear.Length <= 0)
                                                         strYear = StringResources.GetString(26660);
@@ -926,21 +924,21 @@ namespace PSTConverterWizard
                                                     if (strDay.Length <= 0)
                                                         strDay = StringResources.GetString(26660);
 
-                                                    if (strHour1.Length <= 0)
-                                                        strHour1 = StringResources.GetString(26660);
+                                                    if (strHour.Length <= 0)
+                                                        strHour = StringResources.GetString(26660);
 
-                                                    if (strMinutes2.Length <= 0)
-                                                        strMinutes2 = StringResources.GetString(26660);
+                                                    if (strMinutes.Length <= 0)
+                                                        strMinutes = StringResources.GetString(26660);
 
-                                                    if (strSeconds3.Length <= 0)
-                                                        strSeconds3 = StringResources.GetString(26660);
+                                                    if (strSeconds.Length <= 0)
+                                                        strSeconds = StringResources.GetString(26660);
 
                                                     int iYear = System.Convert.ToInt32(strYear);
                                                     int iMonth = System.Convert.ToInt32(strMonth);
                                                     int iDay = System.Convert.ToInt32(strDay);
-                                                    int iHour = System.Convert.ToInt32(strHour1);
-                                                    int iMinutes = System.Convert.ToInt32(strMinutes2);
-                                                    int iSeconds = System.Convert.ToInt32(strSeconds3);
+                                                    int iHour = System.Convert.ToInt32(strHour);
+                                                    int iMinutes = System.Convert.ToInt32(strMinutes);
+                                                    int iSeconds = System.Convert.ToInt32(strSeconds);
                                                     DateTime dt = new DateTime(iYear, iMonth, iDay, iHour, iMinutes, iSeconds);
 
                                                     string strTime = dt.ToString(StringResources.GetString(26665));
@@ -993,17 +991,17 @@ namespace PSTConverterWizard
                             #region Recurrence fields
                             else if (blStructProp == true)
                             {
-                                string[][] strFiledsList = {
+                                string[][] strFieldsList = {
                                                         new string[]{ StringResources.GetString(27864), StringResources.GetString(27879) },
                                                         new string[]{ StringResources.GetString(27896), StringResources.GetString(27907) }
                                                     };
 
-                                for (int j = 0; j < strFiledsList.Length; j++)
+                                for (int j = 0; j < strFieldsList.Length; j++)
                                 {
                                     try
                                     {
-                                        string strName = strFiledsList[j][0];
-                                        string strRepName = strFiledsList[j][1];
+                                        string strName = strFieldsList[j][0];
+                                        string strRepName = strFieldsList[j][1];
 
                                         if (strTemp.IndexOf(strName, 0) == 0)
                                         {
@@ -1023,9 +1021,9 @@ namespace PSTConverterWizard
                                                     string strYear = string.Empty;
                                                     string strDay = string.Empty;
                                                     string strMonth = string.Empty;
-                                                    string strHour1 = string.Empty;
-                                                    string strMinutes2 = string.Empty;
-                                                    string strSeconds3 = string.Empty;
+                                                    string strHour = string.Empty;
+                                                    string strMinutes = string.Empty;
+                                                    string strSeconds = string.Empty;
                                                     string strDateTemp = strTemp;
                                                     int iIndex = strDateTemp.IndexOf('-', 0);
 
@@ -1050,15 +1048,15 @@ namespace PSTConverterWizard
                                                     iIndex = strDateTemp.IndexOf(':', 0);
                                                     if (iIndex != -1)
                                                     {
-                                                        strHour1 = strDateTemp.Substring(0, iIndex);
+                                                        strHour = strDateTemp.Substring(0, iIndex);
                                                         strDateTemp = strDateTemp.Remove(0, iIndex + 1);
                                                     }
                                                     iIndex = strDateTemp.IndexOf(':', 0);
                                                     if (iIndex != -1)
                                                     {
-                                                        strMinutes2 = strDateTemp.Substring(0, iIndex);
+                                                        strMinutes = strDateTemp.Substring(0, iIndex);
                                                         strDateTemp = strDateTemp.Remove(0, iIndex + 1);
-                                                        strSeconds3 = strDateTemp;
+                                                        strSeconds = strDateTemp;
                                                     }
 
                                                     string strDateText = strTemp;

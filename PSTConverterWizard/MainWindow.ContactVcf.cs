@@ -21,7 +21,7 @@ namespace PSTConverterWizard
 
             bool bContact;
             bool bDistList;
-            bool blValidDate;
+            bool blNameFound;
             bool blValidCategoryStr;
             string strNamePrefix;
             string strFullName;
@@ -80,7 +80,7 @@ namespace PSTConverterWizard
                 {
                     bContact = false;
                     bDistList = false;
-                    blValidDate = false;
+                    blNameFound = false;
                     blValidCategoryStr = false;
 
                     strNamePrefix = string.Empty;
@@ -159,7 +159,7 @@ namespace PSTConverterWizard
                                     return null;
                                 }
 
-                                if (!blValidDate && (strLineRead.IndexOf("FN:", 0, StringComparison.CurrentCultureIgnoreCase) != -1 ||
+                                if (!blNameFound && (strLineRead.IndexOf("FN:", 0, StringComparison.CurrentCultureIgnoreCase) != -1 ||
                                     strLineRead.IndexOf("N:", 0, StringComparison.CurrentCultureIgnoreCase) != -1))
                                 {
                                     if (bDistList && (_strEmailDisplaRetrieve.Length == 0))
@@ -168,7 +168,7 @@ namespace PSTConverterWizard
                                             _strEmailDisplaRetrieve = strFullName;
                                     }
 
-                                    blValidDate = true;
+                                    blNameFound = true;
                                     blValidCategoryStr = false;
 
                                     strNamePrefix = string.Empty;
@@ -332,10 +332,10 @@ namespace PSTConverterWizard
                                     }
                                 }
 
-                                if ((blValidDate && !blValidCategoryStr) || bDistList)
+                                if ((blNameFound && !blValidCategoryStr) || bDistList)
                                 {
-                                    string strDistListEmail = string.Empty;
-                                    string strDistListDisplayName = string.Empty;
+                                    string strFieldStart = string.Empty;
+                                    string strFieldEnd = string.Empty;
                                     string[][] csFieldMarker = new string[46][];
 
                                     csFieldMarker[0] = new string[2] { StringResources.GetString(28938), StringResources.GetString(28953) };
@@ -387,13 +387,13 @@ namespace PSTConverterWizard
 
                                     for (int iCount = 0, iTotalCount = 46; iCount < iTotalCount; iCount++)
                                     {
-                                        strDistListEmail = csFieldMarker[iCount][0];
-                                        strDistListDisplayName = csFieldMarker[iCount][1];
+                                        strFieldStart = csFieldMarker[iCount][0];
+                                        strFieldEnd = csFieldMarker[iCount][1];
 
-                                        if (strLineRead.IndexOf(strDistListEmail, 0, StringComparison.CurrentCultureIgnoreCase) == 0)
+                                        if (strLineRead.IndexOf(strFieldStart, 0, StringComparison.CurrentCultureIgnoreCase) == 0)
                                         {
-                                            strLineRead = strLineRead.Replace(strDistListEmail, "");
-                                            strLineRead = strLineRead.Replace(strDistListDisplayName, "");
+                                            strLineRead = strLineRead.Replace(strFieldStart, "");
+                                            strLineRead = strLineRead.Replace(strFieldEnd, "");
                                             if (iCount == 37)
                                             {
                                                 string strYear = "";

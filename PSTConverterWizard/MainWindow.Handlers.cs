@@ -1,7 +1,7 @@
 /*
- * Members of the wizard form that the other parts use but that were declared nowhere: the
- * delegates used to marshal calls onto the UI thread, a few fields, and the designer event
- * handlers whose bodies follow from the controls they are wired to.
+ * Members of the wizard form shared by its other parts: the delegates used to marshal calls onto
+ * the UI thread, a few fields, the workers' stage callback, and the designer event handlers of the
+ * option check boxes, combo boxes, links and the account grid.
  */
 using System;
 using System.Collections.Generic;

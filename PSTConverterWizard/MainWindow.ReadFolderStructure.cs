@@ -6,7 +6,7 @@
  * under the target the worker prepared. Mail passes the filters when the filter box is ticked, is named by
  * BuildFileName where the mode shows the naming list, written, counted in totalCount and logged per item.
  *
- * The mode names are hidden strings, so each output is inferred from the worker and the writers the code has:
+ * Each mode is named by a string id; the output each worker code and mode id give:
  *
  * code | mode id              | output
  * 0    | 2573                 | PST (the stand-in container): AddMessage/AddMapiMessageItem, split by CheckPstSize

@@ -32,7 +32,7 @@ namespace PSTConverterWizard
         }
     }
 
-    /// <summary>Status texts passed to Debugg.</summary>
+    /// <summary>Status texts passed to SetInfoText.</summary>
     public static class Messages
     {
         public static readonly string HLS_CreateVCardFile = StringResources.GetString(28272);

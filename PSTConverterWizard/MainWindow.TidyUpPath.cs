@@ -9,11 +9,9 @@ namespace PSTConverterWizard
 		{
 			try
 			{
-				bool flag = path.IndexOf(StringResources.GetString(39726), 0, StringComparison.OrdinalIgnoreCase) < 0 && path.IndexOf(StringResources.GetString(39747), 0, StringComparison.OrdinalIgnoreCase) < 0;
-				if (!flag)
+				if (path.IndexOf(StringResources.GetString(39726), 0, StringComparison.OrdinalIgnoreCase) >= 0 || path.IndexOf(StringResources.GetString(39747), 0, StringComparison.OrdinalIgnoreCase) >= 0)
 				{
-					flag = path.IndexOf(StringResources.GetString(39758), 0) < 0;
-					if (!flag)
+					if (path.IndexOf(StringResources.GetString(39758), 0) >= 0)
 					{
 						path = path.Replace(StringResources.GetString(39761), "");
 						path = path.Replace(StringResources.GetString(39774), StringResources.GetString(39787));
@@ -119,8 +117,7 @@ namespace PSTConverterWizard
 				}
 				else
 				{
-					flag = path.IndexOf(StringResources.GetString(35232), 0) <= 0;
-					if (!flag)
+					if (path.IndexOf(StringResources.GetString(35232), 0) > 0)
 					{
 						path = path.Replace(StringResources.GetString(41332), StringResources.GetString(41329));
 						path = path.Replace(StringResources.GetString(41343), StringResources.GetString(40552));

@@ -19,7 +19,7 @@ namespace PSTConverterWizard
         {
             try
             {
-                string str = string.Empty;
+                string subDirectory = string.Empty;
 
                 string[] dirs = Directory.GetDirectories(directory, "*", SearchOption.TopDirectoryOnly);
 
@@ -28,13 +28,13 @@ namespace PSTConverterWizard
                     if (blnDownloadMail == true)
                         break;
 
-                    str = dirs[i].Replace('/', '\\');
-                    string str1 = string.Empty;
+                    subDirectory = dirs[i].Replace('/', '\\');
+                    string folderName = string.Empty;
 
-                    int intLastIndex = str.ToString().LastIndexOf('\\');
+                    int intLastIndex = subDirectory.LastIndexOf('\\');
                     if (intLastIndex != -1)
                     {
-                        str1 = str.ToString().Substring(intLastIndex + 1);
+                        folderName = subDirectory.Substring(intLastIndex + 1);
                     }
 
 
@@ -45,7 +45,7 @@ namespace PSTConverterWizard
                     string[] files = new string[0];
                     try
                     {
-                        files = Directory.GetFiles(str, "*", SearchOption.AllDirectories);
+                        files = Directory.GetFiles(subDirectory, "*", SearchOption.AllDirectories);
                     }
                     catch
                     {
@@ -67,55 +67,55 @@ namespace PSTConverterWizard
                         if (blnHasSubFiles == true)
                         {
 
-                            string strFolderName = directory + @"\" + str1 + @"\Folders.lst";
-                            string strVersionFileForMerging = directory + @"\" + str1 + @"\Version.hlf";
-                            string strHashCodeFileStrVersionFileForHashing = directory + @"\" + str1 + @"\HashCode.lib";
-                            string strSubFoldersFile = directory + @"\" + str1 + @"\IMAPSubFolders.lst";
+                            string strFoldersListFile = directory + @"\" + folderName + @"\Folders.lst";
+                            string strVersionFileForMerging = directory + @"\" + folderName + @"\Version.hlf";
+                            string strHashCodeFile = directory + @"\" + folderName + @"\HashCode.lib";
+                            string strSubFoldersFile = directory + @"\" + folderName + @"\IMAPSubFolders.lst";
 
                             int iIndex = 6;
 
-                            if (str1.ToLower().Trim().Contains("9878976780000000coff99070900") == true ||
-                                 str1.ToLower().Trim().Contains("smartvendorshirefire") == true ||
-                                str1.ToLower().Trim().Contains("spam") == true ||
-                                str1.ToLower().Trim().Contains("suspect_email") == true ||
-                                str1.ToLower().Trim().Contains("deletedhamaddress") == true ||
-                                 str1.ToLower().Trim().Contains("%mdaemon%") == true ||
-                                File.Exists(strFolderName) == true
+                            if (folderName.ToLower().Trim().Contains("9878976780000000coff99070900") == true ||
+                                 folderName.ToLower().Trim().Contains("smartvendorshirefire") == true ||
+                                folderName.ToLower().Trim().Contains("spam") == true ||
+                                folderName.ToLower().Trim().Contains("suspect_email") == true ||
+                                folderName.ToLower().Trim().Contains("deletedhamaddress") == true ||
+                                 folderName.ToLower().Trim().Contains("%mdaemon%") == true ||
+                                File.Exists(strFoldersListFile) == true
                                 )
                             {
                                 iIndex = 3;
                             }
-                            else if (str1.ToLower().Trim().Contains("%mdaemon%>0000000e1d04080030c7") == true ||
-                                    str1.ToLower().Trim().Contains("%mdaemon%.ost") == true ||
-                                    str1.ToLower().EndsWith("1e01080030c700000000080071d1") == true ||
-                                    str1.ToLower().EndsWith("1e01080030c700000000080071d1.ost") == true ||
+                            else if (folderName.ToLower().Trim().Contains("%mdaemon%>0000000e1d04080030c7") == true ||
+                                    folderName.ToLower().Trim().Contains("%mdaemon%.ost") == true ||
+                                    folderName.ToLower().EndsWith("1e01080030c700000000080071d1") == true ||
+                                    folderName.ToLower().EndsWith("1e01080030c700000000080071d1.ost") == true ||
                                     File.Exists(strVersionFileForMerging) == true
                                     )
                             {
                                 iIndex = 2;
                             }
-                            else if (str1.ToLower().Trim().Contains(StringResources.GetString(45899)) == true)
+                            else if (folderName.ToLower().Trim().Contains(StringResources.GetString(45899)) == true)
                             {
                                 iIndex = 4;
                             }
-                            else if (str1.ToLower().Trim().Contains(StringResources.GetString(45936)) == true)
+                            else if (folderName.ToLower().Trim().Contains(StringResources.GetString(45936)) == true)
                             {
                                 iIndex = 5;
                             }
-                            else if (str1.ToLower().Trim().Contains(StringResources.GetString(4816)) == true)
+                            else if (folderName.ToLower().Trim().Contains(StringResources.GetString(4816)) == true)
                             {
                                 iIndex = 8;
                             }
-                            else if (str1.ToLower().Trim().Contains("@smartvendor") == true ||
-                                    str1.ToLower().Trim().Contains("@secureded") == true ||
-                                    str1.ToLower().Trim().Contains(@"@satum") == true ||
-                                    str1.ToLower().Trim().Contains(@"@mdaemon%") == true ||
-                                    str1.ToLower().Trim().Contains(StringResources.GetString(5025)) == true ||
-                                    str1.ToLower().Trim().Contains(StringResources.GetString(5068)) == true ||
-                                    str1.ToLower().Trim().Contains(StringResources.GetString(5160)) == true ||
-                                    str1.ToLower().Trim().Contains(StringResources.GetString(5207)) == true ||
-                                    str1.ToLower().Trim().Contains(StringResources.GetString(5232)) == true ||
-                                    str1.ToLower().Trim().Contains(StringResources.GetString(5115)) == true
+                            else if (folderName.ToLower().Trim().Contains("@smartvendor") == true ||
+                                    folderName.ToLower().Trim().Contains("@secureded") == true ||
+                                    folderName.ToLower().Trim().Contains(@"@satum") == true ||
+                                    folderName.ToLower().Trim().Contains(@"@mdaemon%") == true ||
+                                    folderName.ToLower().Trim().Contains(StringResources.GetString(5025)) == true ||
+                                    folderName.ToLower().Trim().Contains(StringResources.GetString(5068)) == true ||
+                                    folderName.ToLower().Trim().Contains(StringResources.GetString(5160)) == true ||
+                                    folderName.ToLower().Trim().Contains(StringResources.GetString(5207)) == true ||
+                                    folderName.ToLower().Trim().Contains(StringResources.GetString(5232)) == true ||
+                                    folderName.ToLower().Trim().Contains(StringResources.GetString(5115)) == true
                                     )
                             {
                                 string strQuarantineFolder = directory + @"\Quarantine";
@@ -130,29 +130,29 @@ namespace PSTConverterWizard
                                 }
                                 iIndex = 17;
                             }
-                            else if (str1.ToLower().Trim().Contains("hamaddress") == true ||
+                            else if (folderName.ToLower().Trim().Contains("hamaddress") == true ||
                                     File.Exists(strSubFoldersFile) == true)
                             {
                                 iIndex = 13;
                             }
-                            else if (str1.ToLower().Trim().Contains("smartvendorembgmigr") == true ||
-                                    File.Exists(strHashCodeFileStrVersionFileForHashing) == true)
+                            else if (folderName.ToLower().Trim().Contains("smartvendorembgmigr") == true ||
+                                    File.Exists(strHashCodeFile) == true)
                             {
                                 iIndex = 18;
                             }
 
-                            if (str1.Length > 5)
+                            if (folderName.Length > 5)
                             {
-                                string strVal1 = str1.Substring(str1.Length - 5, 5);
-                                if (strVal1 == ".@old")
-                                    str1 = str1.Replace(".@old", "");
+                                string strSuffix = folderName.Substring(folderName.Length - 5, 5);
+                                if (strSuffix == ".@old")
+                                    folderName = folderName.Replace(".@old", "");
                             }
 
 
-                            folderTree.Invoke(new Add(Add1), treenode, str1, iIndex, iIndex);
+                            folderTree.Invoke(new Add(Add1), treenode, folderName, iIndex, iIndex);
 
                             TreeNode secondTreeNode = lastAddedNode;
-                            ScanFolderTree(str, secondTreeNode);
+                            ScanFolderTree(subDirectory, secondTreeNode);
 
                         }
 
@@ -191,7 +191,7 @@ namespace PSTConverterWizard
                 }
                 else
                 {
-                    string str = string.Empty;
+                    string filePath = string.Empty;
                     string[] strFilesNames = openFileDialog1.FileNames;
 
                     if (strFilesNames.Length > 0)
@@ -200,11 +200,11 @@ namespace PSTConverterWizard
                         string strFileFull = string.Empty;
 
 
-                        int intLastIndex = strFilesNames[0].ToString().LastIndexOf('\\');
+                        int intLastIndex = strFilesNames[0].LastIndexOf('\\');
                         if (intLastIndex != -1)
                         {
-                            strFileFull = strFilesNames[0].ToString().Substring(0, intLastIndex + 1);
-                            strSourceDirectory = strFilesNames[0].ToString().Substring(0, intLastIndex);
+                            strFileFull = strFilesNames[0].Substring(0, intLastIndex + 1);
+                            strSourceDirectory = strFilesNames[0].Substring(0, intLastIndex);
                             folderTree.Invoke(new Add(Add1), null, Environment.MachineName, 21, 21);
 
                             treeparent = lastAddedNode;
@@ -216,25 +216,25 @@ namespace PSTConverterWizard
 
                             for (int i = 0; i < strFilesNames.Length; i++)
                             {
-                                str = strFilesNames[i];
-                                string str1 = string.Empty;
+                                filePath = strFilesNames[i];
+                                string fileName = string.Empty;
 
-                                int intLastIndex1 = str.ToString().LastIndexOf('\\');
+                                int intLastIndex1 = filePath.LastIndexOf('\\');
                                 if (intLastIndex1 != -1)
                                 {
-                                    str1 = str.ToString().Substring(intLastIndex1 + 1);
+                                    fileName = filePath.Substring(intLastIndex1 + 1);
                                 }
 
-                                if (str1.Length > 5)
+                                if (fileName.Length > 5)
                                 {
-                                    string strVal1 = str1.Substring(str1.Length - 5, 5);
-                                    if (strVal1 == ".@old")
-                                        str1 = str1.Replace(".@old", "");
+                                    string strSuffix = fileName.Substring(fileName.Length - 5, 5);
+                                    if (strSuffix == ".@old")
+                                        fileName = fileName.Replace(".@old", "");
 
                                 }
 
 
-                                folderTree.Invoke(new Add(Add1), treeparent, str1, 19, 20);
+                                folderTree.Invoke(new Add(Add1), treeparent, fileName, 19, 20);
 
                             }
                         }
@@ -422,7 +422,7 @@ namespace PSTConverterWizard
                     int intCount = strFilesNames.Length;
                     if (intCount > 0)
                     {
-                        int intLastIndex = strFilesNames[0].ToString().LastIndexOf('\\');
+                        int intLastIndex = strFilesNames[0].LastIndexOf('\\');
                         if (intLastIndex != -1)
                         {
                             string str = strFilesNames[0].Substring(0, intLastIndex);

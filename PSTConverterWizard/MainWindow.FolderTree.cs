@@ -151,8 +151,7 @@ namespace PSTConverterWizard
 
                             folderTree.Invoke(new Add(Add1), treenode, folderName, iIndex, iIndex);
 
-                            TreeNode secondTreeNode = lastAddedNode;
-                            ScanFolderTree(subDirectory, secondTreeNode);
+                            ScanFolderTree(subDirectory, lastAddedNode);
 
                         }
 
@@ -316,8 +315,7 @@ namespace PSTConverterWizard
                     FolderInfoClass info = new FolderInfoClass();
                     info.FolderName = value;
                     info.Parent = folderInfo.RetrieveFullPath();
-                    FolderInfoClass f = info;
-                    selectedFolders.Add(f);
+                    selectedFolders.Add(info);
 
 
                 }
@@ -425,9 +423,7 @@ namespace PSTConverterWizard
                         int intLastIndex = strFilesNames[0].LastIndexOf('\\');
                         if (intLastIndex != -1)
                         {
-                            string str = strFilesNames[0].Substring(0, intLastIndex);
-
-                            inputTextBox.Text = str;
+                            inputTextBox.Text = strFilesNames[0].Substring(0, intLastIndex);
                         }
                     }
 
@@ -476,7 +472,7 @@ namespace PSTConverterWizard
 
         private void OpenHelpLink(object sender, EventArgs e)
         {
-            System.Diagnostics.Process process = System.Diagnostics.Process.Start("http://help.converter.example:2020/pages/viewpage.action?pageId=917535");
+            System.Diagnostics.Process.Start("http://help.converter.example:2020/pages/viewpage.action?pageId=917535");
         }
 
 
@@ -517,7 +513,7 @@ namespace PSTConverterWizard
 
         private void OpenOutputFolder(object sender, EventArgs e)
         {
-            Process process = Process.Start(new ProcessStartInfo("http://help.converter.example:2020/pages/viewpage.action?pageId=917535"));
+            Process.Start(new ProcessStartInfo("http://help.converter.example:2020/pages/viewpage.action?pageId=917535"));
         }
 
         private void ToggleAdvancedOptions(object sender, EventArgs e)

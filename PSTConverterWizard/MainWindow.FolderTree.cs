@@ -490,9 +490,9 @@ namespace PSTConverterWizard
                     string strPath = @"MigratedResults_" + strToday;
                     saveDialog.FileName = strPath;
 
-                    string strD = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
-                    strD += @"\MigratedResults_" + strToday;
-                    outputPathTextBox.Text = strD;
+                    string strOutputPath = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
+                    strOutputPath += @"\MigratedResults_" + strToday;
+                    outputPathTextBox.Text = strOutputPath;
                     lastAction = StringResources.GetString(4265);
 
                 }

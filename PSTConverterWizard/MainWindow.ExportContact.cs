@@ -9,55 +9,55 @@ namespace PSTConverterWizard
 {
 	public partial class MainWindow : Form
 	{
-		private void ExportContact(MapiContact main, string fpath, ref int no)
+		private void ExportContact(MapiContact contact, string filePath, ref int written)
 		{
 			try
 			{
 				string templatePath = strInstallationPath + StringResources.GetString(4210) + StringResources.GetString(31346);
-				byte[] array = File.ReadAllBytes(templatePath);
-				string text = Encoding.UTF8.GetString(array);
-				string text2;
-				string text3;
+				byte[] templateBytes = File.ReadAllBytes(templatePath);
+				string page = Encoding.UTF8.GetString(templateBytes);
+				string startMarker;
+				string endMarker;
 				try
 				{
-					text2 = string.Empty;
-					text3 = string.Empty;
-					if (main.BodyType == BodyContentType.Html)
+					startMarker = string.Empty;
+					endMarker = string.Empty;
+					if (contact.BodyType == BodyContentType.Html)
 					{
-						string htmlText = main.BodyHtml;
+						string htmlText = contact.BodyHtml;
 						if (htmlText.Length > 0)
 						{
 							htmlText = htmlText.Replace(StringResources.GetString(31373), StringResources.GetString(31376));
-							text2 = StringResources.GetString(31387);
-							text3 = StringResources.GetString(31428);
-							int startIndex = text.IndexOf(text2, 0);
-							int num = text.IndexOf(text3, startIndex);
-							num += text3.Length;
-							text = text.Remove(startIndex, num - startIndex);
+							startMarker = StringResources.GetString(31387);
+							endMarker = StringResources.GetString(31428);
+							int startIndex = page.IndexOf(startMarker, 0);
+							int num = page.IndexOf(endMarker, startIndex);
+							num += endMarker.Length;
+							page = page.Remove(startIndex, num - startIndex);
 							string value = string.Empty;
 							htmlText = htmlText.Replace(StringResources.GetString(31473), StringResources.GetString(31476));
 							htmlText = htmlText.Replace(StringResources.GetString(31320), StringResources.GetString(31485));
-							value = text2 + StringResources.GetString(31494) + htmlText + text3;
-							text = text.Insert(startIndex, value);
+							value = startMarker + StringResources.GetString(31494) + htmlText + endMarker;
+							page = page.Insert(startIndex, value);
 						}
 					}
 					try
 					{
-						string textStream = main.Body;
-						if (textStream.Length > 0)
+						string bodyText = contact.Body;
+						if (bodyText.Length > 0)
 						{
-							textStream = textStream.Replace(StringResources.GetString(31373), StringResources.GetString(31376));
-							text2 = StringResources.GetString(31539);
-							text3 = StringResources.GetString(31590);
-							int startIndex2 = text.IndexOf(text2, 0);
-							int num2 = text.IndexOf(text3, startIndex2);
-							num2 += text3.Length;
-							text = text.Remove(startIndex2, num2 - startIndex2);
+							bodyText = bodyText.Replace(StringResources.GetString(31373), StringResources.GetString(31376));
+							startMarker = StringResources.GetString(31539);
+							endMarker = StringResources.GetString(31590);
+							int startIndex2 = page.IndexOf(startMarker, 0);
+							int num2 = page.IndexOf(endMarker, startIndex2);
+							num2 += endMarker.Length;
+							page = page.Remove(startIndex2, num2 - startIndex2);
 							string value2 = string.Empty;
-							textStream = textStream.Replace(StringResources.GetString(31473), StringResources.GetString(31476));
-							textStream = textStream.Replace(StringResources.GetString(31320), StringResources.GetString(31485));
-							value2 = text2 + StringResources.GetString(31494) + textStream + text3;
-							text = text.Insert(startIndex2, value2);
+							bodyText = bodyText.Replace(StringResources.GetString(31473), StringResources.GetString(31476));
+							bodyText = bodyText.Replace(StringResources.GetString(31320), StringResources.GetString(31485));
+							value2 = startMarker + StringResources.GetString(31494) + bodyText + endMarker;
+							page = page.Insert(startIndex2, value2);
 						}
 					}
 					catch
@@ -69,19 +69,19 @@ namespace PSTConverterWizard
 				}
 				try
 				{
-					string city = main.PhysicalAddresses.WorkAddress.City;
+					string city = contact.PhysicalAddresses.WorkAddress.City;
 					if (city.Length > 0)
 					{
 						city = city.Replace(StringResources.GetString(31373), StringResources.GetString(31376));
-						text2 = StringResources.GetString(31645);
-						text3 = StringResources.GetString(31700);
-						int startIndex3 = text.IndexOf(text2, 0);
-						int num3 = text.IndexOf(text3, startIndex3);
-						num3 += text3.Length;
-						text = text.Remove(startIndex3, num3 - startIndex3);
+						startMarker = StringResources.GetString(31645);
+						endMarker = StringResources.GetString(31700);
+						int startIndex3 = page.IndexOf(startMarker, 0);
+						int num3 = page.IndexOf(endMarker, startIndex3);
+						num3 += endMarker.Length;
+						page = page.Remove(startIndex3, num3 - startIndex3);
 						string value3 = string.Empty;
-						value3 = text2 + StringResources.GetString(31494) + city + text3;
-						text = text.Insert(startIndex3, value3);
+						value3 = startMarker + StringResources.GetString(31494) + city + endMarker;
+						page = page.Insert(startIndex3, value3);
 					}
 				}
 				catch
@@ -89,19 +89,19 @@ namespace PSTConverterWizard
 				}
 				try
 				{
-					string fieldValue = main.ProfessionalInfo.CompanyName;
+					string fieldValue = contact.ProfessionalInfo.CompanyName;
 					if (fieldValue.Length > 0)
 					{
 						fieldValue = fieldValue.Replace(StringResources.GetString(31373), StringResources.GetString(31376));
-						text2 = StringResources.GetString(31759);
-						text3 = StringResources.GetString(31820);
-						int startIndex4 = text.IndexOf(text2, 0);
-						int num4 = text.IndexOf(text3, startIndex4);
-						num4 += text3.Length;
-						text = text.Remove(startIndex4, num4 - startIndex4);
+						startMarker = StringResources.GetString(31759);
+						endMarker = StringResources.GetString(31820);
+						int startIndex4 = page.IndexOf(startMarker, 0);
+						int num4 = page.IndexOf(endMarker, startIndex4);
+						num4 += endMarker.Length;
+						page = page.Remove(startIndex4, num4 - startIndex4);
 						string value4 = string.Empty;
-						value4 = text2 + StringResources.GetString(31494) + fieldValue + text3;
-						text = text.Insert(startIndex4, value4);
+						value4 = startMarker + StringResources.GetString(31494) + fieldValue + endMarker;
+						page = page.Insert(startIndex4, value4);
 					}
 				}
 				catch
@@ -109,19 +109,19 @@ namespace PSTConverterWizard
 				}
 				try
 				{
-					string fieldValue = main.PhysicalAddresses.WorkAddress.Country;
+					string fieldValue = contact.PhysicalAddresses.WorkAddress.Country;
 					if (fieldValue.Length > 0)
 					{
 						fieldValue = fieldValue.Replace(StringResources.GetString(31373), StringResources.GetString(31376));
-						text2 = StringResources.GetString(31885);
-						text3 = StringResources.GetString(31946);
-						int startIndex5 = text.IndexOf(text2, 0);
-						int num5 = text.IndexOf(text3, startIndex5);
-						num5 += text3.Length;
-						text = text.Remove(startIndex5, num5 - startIndex5);
+						startMarker = StringResources.GetString(31885);
+						endMarker = StringResources.GetString(31946);
+						int startIndex5 = page.IndexOf(startMarker, 0);
+						int num5 = page.IndexOf(endMarker, startIndex5);
+						num5 += endMarker.Length;
+						page = page.Remove(startIndex5, num5 - startIndex5);
 						string value5 = string.Empty;
-						value5 = text2 + StringResources.GetString(31494) + fieldValue + text3;
-						text = text.Insert(startIndex5, value5);
+						value5 = startMarker + StringResources.GetString(31494) + fieldValue + endMarker;
+						page = page.Insert(startIndex5, value5);
 					}
 				}
 				catch
@@ -129,19 +129,19 @@ namespace PSTConverterWizard
 				}
 				try
 				{
-					string fieldValue = main.ElectronicAddresses.BusinessFax.FaxNumber;
+					string fieldValue = contact.ElectronicAddresses.BusinessFax.FaxNumber;
 					if (fieldValue.Length > 0)
 					{
 						fieldValue = fieldValue.Replace(StringResources.GetString(31373), StringResources.GetString(31376));
-						text2 = StringResources.GetString(32011);
-						text3 = StringResources.GetString(32064);
-						int startIndex6 = text.IndexOf(text2, 0);
-						int num6 = text.IndexOf(text3, startIndex6);
-						num6 += text3.Length;
-						text = text.Remove(startIndex6, num6 - startIndex6);
+						startMarker = StringResources.GetString(32011);
+						endMarker = StringResources.GetString(32064);
+						int startIndex6 = page.IndexOf(startMarker, 0);
+						int num6 = page.IndexOf(endMarker, startIndex6);
+						num6 += endMarker.Length;
+						page = page.Remove(startIndex6, num6 - startIndex6);
 						string value6 = string.Empty;
-						value6 = text2 + StringResources.GetString(31494) + fieldValue + text3;
-						text = text.Insert(startIndex6, value6);
+						value6 = startMarker + StringResources.GetString(31494) + fieldValue + endMarker;
+						page = page.Insert(startIndex6, value6);
 					}
 				}
 				catch
@@ -149,19 +149,19 @@ namespace PSTConverterWizard
 				}
 				try
 				{
-					string fieldValue = main.ProfessionalInfo.DepartmentName;
+					string fieldValue = contact.ProfessionalInfo.DepartmentName;
 					if (fieldValue.Length > 0)
 					{
 						fieldValue = fieldValue.Replace(StringResources.GetString(31373), StringResources.GetString(31376));
-						text2 = StringResources.GetString(32121);
-						text3 = StringResources.GetString(32180);
-						int startIndex7 = text.IndexOf(text2, 0);
-						int num7 = text.IndexOf(text3, startIndex7);
-						num7 += text3.Length;
-						text = text.Remove(startIndex7, num7 - startIndex7);
+						startMarker = StringResources.GetString(32121);
+						endMarker = StringResources.GetString(32180);
+						int startIndex7 = page.IndexOf(startMarker, 0);
+						int num7 = page.IndexOf(endMarker, startIndex7);
+						num7 += endMarker.Length;
+						page = page.Remove(startIndex7, num7 - startIndex7);
 						string value7 = string.Empty;
-						value7 = text2 + StringResources.GetString(31494) + fieldValue + text3;
-						text = text.Insert(startIndex7, value7);
+						value7 = startMarker + StringResources.GetString(31494) + fieldValue + endMarker;
+						page = page.Insert(startIndex7, value7);
 					}
 				}
 				catch
@@ -169,19 +169,19 @@ namespace PSTConverterWizard
 				}
 				try
 				{
-					string fieldValue = main.Telephones.BusinessTelephoneNumber;
+					string fieldValue = contact.Telephones.BusinessTelephoneNumber;
 					if (fieldValue.Length > 0)
 					{
 						fieldValue = fieldValue.Replace(StringResources.GetString(31373), StringResources.GetString(31376));
-						text2 = StringResources.GetString(32243);
-						text3 = StringResources.GetString(32300);
-						int startIndex8 = text.IndexOf(text2, 0);
-						int num8 = text.IndexOf(text3, startIndex8);
-						num8 += text3.Length;
-						text = text.Remove(startIndex8, num8 - startIndex8);
+						startMarker = StringResources.GetString(32243);
+						endMarker = StringResources.GetString(32300);
+						int startIndex8 = page.IndexOf(startMarker, 0);
+						int num8 = page.IndexOf(endMarker, startIndex8);
+						num8 += endMarker.Length;
+						page = page.Remove(startIndex8, num8 - startIndex8);
 						string value8 = string.Empty;
-						value8 = text2 + StringResources.GetString(31494) + fieldValue + text3;
-						text = text.Insert(startIndex8, value8);
+						value8 = startMarker + StringResources.GetString(31494) + fieldValue + endMarker;
+						page = page.Insert(startIndex8, value8);
 					}
 				}
 				catch
@@ -189,19 +189,19 @@ namespace PSTConverterWizard
 				}
 				try
 				{
-					string fieldValue = main.PhysicalAddresses.WorkAddress.StateOrProvince;
+					string fieldValue = contact.PhysicalAddresses.WorkAddress.StateOrProvince;
 					if (fieldValue.Length > 0)
 					{
 						fieldValue = fieldValue.Replace(StringResources.GetString(31373), StringResources.GetString(31376));
-						text2 = StringResources.GetString(32361);
-						text3 = StringResources.GetString(32420);
-						int startIndex9 = text.IndexOf(text2, 0);
-						int num9 = text.IndexOf(text3, startIndex9);
-						num9 += text3.Length;
-						text = text.Remove(startIndex9, num9 - startIndex9);
+						startMarker = StringResources.GetString(32361);
+						endMarker = StringResources.GetString(32420);
+						int startIndex9 = page.IndexOf(startMarker, 0);
+						int num9 = page.IndexOf(endMarker, startIndex9);
+						num9 += endMarker.Length;
+						page = page.Remove(startIndex9, num9 - startIndex9);
 						string value9 = string.Empty;
-						value9 = text2 + StringResources.GetString(31494) + fieldValue + text3;
-						text = text.Insert(startIndex9, value9);
+						value9 = startMarker + StringResources.GetString(31494) + fieldValue + endMarker;
+						page = page.Insert(startIndex9, value9);
 					}
 				}
 				catch
@@ -209,19 +209,19 @@ namespace PSTConverterWizard
 				}
 				try
 				{
-					string fieldValue = main.PhysicalAddresses.WorkAddress.Street;
+					string fieldValue = contact.PhysicalAddresses.WorkAddress.Street;
 					if (fieldValue.Length > 0)
 					{
 						fieldValue = fieldValue.Replace(StringResources.GetString(31373), StringResources.GetString(31376));
-						text2 = StringResources.GetString(32483);
-						text3 = StringResources.GetString(32556);
-						int startIndex10 = text.IndexOf(text2, 0);
-						int num10 = text.IndexOf(text3, startIndex10);
-						num10 += text3.Length;
-						text = text.Remove(startIndex10, num10 - startIndex10);
+						startMarker = StringResources.GetString(32483);
+						endMarker = StringResources.GetString(32556);
+						int startIndex10 = page.IndexOf(startMarker, 0);
+						int num10 = page.IndexOf(endMarker, startIndex10);
+						num10 += endMarker.Length;
+						page = page.Remove(startIndex10, num10 - startIndex10);
 						string value10 = string.Empty;
-						value10 = text2 + StringResources.GetString(31494) + fieldValue + text3;
-						text = text.Insert(startIndex10, value10);
+						value10 = startMarker + StringResources.GetString(31494) + fieldValue + endMarker;
+						page = page.Insert(startIndex10, value10);
 					}
 				}
 				catch
@@ -229,19 +229,19 @@ namespace PSTConverterWizard
 				}
 				try
 				{
-					string fieldValue = main.ProfessionalInfo.Title;
+					string fieldValue = contact.ProfessionalInfo.Title;
 					if (fieldValue.Length > 0)
 					{
 						fieldValue = fieldValue.Replace(StringResources.GetString(31373), StringResources.GetString(31376));
-						text2 = StringResources.GetString(32633);
-						text3 = StringResources.GetString(32690);
-						int startIndex11 = text.IndexOf(text2, 0);
-						int num11 = text.IndexOf(text3, startIndex11);
-						num11 += text3.Length;
-						text = text.Remove(startIndex11, num11 - startIndex11);
+						startMarker = StringResources.GetString(32633);
+						endMarker = StringResources.GetString(32690);
+						int startIndex11 = page.IndexOf(startMarker, 0);
+						int num11 = page.IndexOf(endMarker, startIndex11);
+						num11 += endMarker.Length;
+						page = page.Remove(startIndex11, num11 - startIndex11);
 						string value11 = string.Empty;
-						value11 = text2 + StringResources.GetString(31494) + fieldValue + text3;
-						text = text.Insert(startIndex11, value11);
+						value11 = startMarker + StringResources.GetString(31494) + fieldValue + endMarker;
+						page = page.Insert(startIndex11, value11);
 					}
 				}
 				catch
@@ -249,16 +249,16 @@ namespace PSTConverterWizard
 				}
 				try
 				{
-					string fieldValue = main.ElectronicAddresses.Email1.EmailAddress;
+					string fieldValue = contact.ElectronicAddresses.Email1.EmailAddress;
 					if (fieldValue.Length > 0)
 					{
 						fieldValue = fieldValue.Replace(StringResources.GetString(31373), StringResources.GetString(31376));
-						text2 = StringResources.GetString(32751);
-						text3 = StringResources.GetString(32820);
-						int startIndex12 = text.IndexOf(text2, 0);
-						int num12 = text.IndexOf(text3, startIndex12);
-						num12 += text3.Length;
-						text = text.Remove(startIndex12, num12 - startIndex12);
+						startMarker = StringResources.GetString(32751);
+						endMarker = StringResources.GetString(32820);
+						int startIndex12 = page.IndexOf(startMarker, 0);
+						int num12 = page.IndexOf(endMarker, startIndex12);
+						num12 += endMarker.Length;
+						page = page.Remove(startIndex12, num12 - startIndex12);
 						string value12 = string.Empty;
 						string emailAddress = string.Empty;
 						value12 = StringResources.GetString(32893);
@@ -276,7 +276,7 @@ namespace PSTConverterWizard
 						value12 += StringResources.GetString(33152);
 						value12 += StringResources.GetString(33288);
 						value12 += StringResources.GetString(32820);
-						text = text.Insert(startIndex12, value12);
+						page = page.Insert(startIndex12, value12);
 					}
 				}
 				catch
@@ -284,19 +284,19 @@ namespace PSTConverterWizard
 				}
 				try
 				{
-					string fieldValue = main.NameInfo.GivenName;
+					string fieldValue = contact.NameInfo.GivenName;
 					if (fieldValue.Length > 0)
 					{
 						fieldValue = fieldValue.Replace(StringResources.GetString(31373), StringResources.GetString(31376));
-						text2 = StringResources.GetString(33333);
-						text3 = StringResources.GetString(33382);
-						int startIndex13 = text.IndexOf(text2, 0);
-						int num13 = text.IndexOf(text3, startIndex13);
-						num13 += text3.Length;
-						text = text.Remove(startIndex13, num13 - startIndex13);
+						startMarker = StringResources.GetString(33333);
+						endMarker = StringResources.GetString(33382);
+						int startIndex13 = page.IndexOf(startMarker, 0);
+						int num13 = page.IndexOf(endMarker, startIndex13);
+						num13 += endMarker.Length;
+						page = page.Remove(startIndex13, num13 - startIndex13);
 						string value13 = string.Empty;
-						value13 = text2 + StringResources.GetString(31494) + fieldValue + text3;
-						text = text.Insert(startIndex13, value13);
+						value13 = startMarker + StringResources.GetString(31494) + fieldValue + endMarker;
+						page = page.Insert(startIndex13, value13);
 					}
 				}
 				catch
@@ -304,19 +304,19 @@ namespace PSTConverterWizard
 				}
 				try
 				{
-					string fieldValue = main.ElectronicAddresses.HomeFax.FaxNumber;
+					string fieldValue = contact.ElectronicAddresses.HomeFax.FaxNumber;
 					if (fieldValue.Length > 0)
 					{
 						fieldValue = fieldValue.Replace(StringResources.GetString(31373), StringResources.GetString(31376));
-						text2 = StringResources.GetString(33435);
-						text3 = StringResources.GetString(33480);
-						int startIndex14 = text.IndexOf(text2, 0);
-						int num14 = text.IndexOf(text3, startIndex14);
-						num14 += text3.Length;
-						text = text.Remove(startIndex14, num14 - startIndex14);
+						startMarker = StringResources.GetString(33435);
+						endMarker = StringResources.GetString(33480);
+						int startIndex14 = page.IndexOf(startMarker, 0);
+						int num14 = page.IndexOf(endMarker, startIndex14);
+						num14 += endMarker.Length;
+						page = page.Remove(startIndex14, num14 - startIndex14);
 						string value14 = string.Empty;
-						value14 = text2 + StringResources.GetString(31494) + fieldValue + text3;
-						text = text.Insert(startIndex14, value14);
+						value14 = startMarker + StringResources.GetString(31494) + fieldValue + endMarker;
+						page = page.Insert(startIndex14, value14);
 					}
 				}
 				catch
@@ -324,19 +324,19 @@ namespace PSTConverterWizard
 				}
 				try
 				{
-					string fieldValue = main.Telephones.HomeTelephoneNumber;
+					string fieldValue = contact.Telephones.HomeTelephoneNumber;
 					if (fieldValue.Length > 0)
 					{
 						fieldValue = fieldValue.Replace(StringResources.GetString(31373), StringResources.GetString(31376));
-						text2 = StringResources.GetString(33529);
-						text3 = StringResources.GetString(33578);
-						int startIndex15 = text.IndexOf(text2, 0);
-						int num15 = text.IndexOf(text3, startIndex15);
-						num15 += text3.Length;
-						text = text.Remove(startIndex15, num15 - startIndex15);
+						startMarker = StringResources.GetString(33529);
+						endMarker = StringResources.GetString(33578);
+						int startIndex15 = page.IndexOf(startMarker, 0);
+						int num15 = page.IndexOf(endMarker, startIndex15);
+						num15 += endMarker.Length;
+						page = page.Remove(startIndex15, num15 - startIndex15);
 						string value15 = string.Empty;
-						value15 = text2 + StringResources.GetString(31494) + fieldValue + text3;
-						text = text.Insert(startIndex15, value15);
+						value15 = startMarker + StringResources.GetString(31494) + fieldValue + endMarker;
+						page = page.Insert(startIndex15, value15);
 					}
 				}
 				catch
@@ -344,19 +344,19 @@ namespace PSTConverterWizard
 				}
 				try
 				{
-					string fieldValue = main.NameInfo.Surname;
+					string fieldValue = contact.NameInfo.Surname;
 					if (fieldValue.Length > 0)
 					{
 						fieldValue = fieldValue.Replace(StringResources.GetString(31373), StringResources.GetString(31376));
-						text2 = StringResources.GetString(33631);
-						text3 = StringResources.GetString(33678);
-						int startIndex16 = text.IndexOf(text2, 0);
-						int num16 = text.IndexOf(text3, startIndex16);
-						num16 += text3.Length;
-						text = text.Remove(startIndex16, num16 - startIndex16);
+						startMarker = StringResources.GetString(33631);
+						endMarker = StringResources.GetString(33678);
+						int startIndex16 = page.IndexOf(startMarker, 0);
+						int num16 = page.IndexOf(endMarker, startIndex16);
+						num16 += endMarker.Length;
+						page = page.Remove(startIndex16, num16 - startIndex16);
 						string value16 = string.Empty;
-						value16 = text2 + StringResources.GetString(31494) + fieldValue + text3;
-						text = text.Insert(startIndex16, value16);
+						value16 = startMarker + StringResources.GetString(31494) + fieldValue + endMarker;
+						page = page.Insert(startIndex16, value16);
 					}
 				}
 				catch
@@ -365,17 +365,17 @@ namespace PSTConverterWizard
 				
 				try
 				{
-					if (!File.Exists(fpath))
+					if (!File.Exists(filePath))
 					{
-						File.WriteAllBytes(fpath, Encoding.UTF8.GetBytes(text));
+						File.WriteAllBytes(filePath, Encoding.UTF8.GetBytes(page));
 						this.totalCount++;
-						no = no + 1;
+						written = written + 1;
 					}
 					else
 					{
-						File.AppendAllText(fpath, text);
+						File.AppendAllText(filePath, page);
 						this.totalCount++;
-						no = no + 1;
+						written = written + 1;
 					}
 				}
 				catch

@@ -31,9 +31,9 @@ namespace PSTConverterWizard
 							startMarker = StringResources.GetString(31387);
 							endMarker = StringResources.GetString(31428);
 							int startIndex = page.IndexOf(startMarker, 0);
-							int num = page.IndexOf(endMarker, startIndex);
-							num += endMarker.Length;
-							page = page.Remove(startIndex, num - startIndex);
+							int endIndex = page.IndexOf(endMarker, startIndex);
+							endIndex += endMarker.Length;
+							page = page.Remove(startIndex, endIndex - startIndex);
 							string value = string.Empty;
 							htmlText = htmlText.Replace(StringResources.GetString(31473), StringResources.GetString(31476));
 							htmlText = htmlText.Replace(StringResources.GetString(31320), StringResources.GetString(31485));
@@ -49,15 +49,15 @@ namespace PSTConverterWizard
 							bodyText = bodyText.Replace(StringResources.GetString(31373), StringResources.GetString(31376));
 							startMarker = StringResources.GetString(31539);
 							endMarker = StringResources.GetString(31590);
-							int startIndex2 = page.IndexOf(startMarker, 0);
-							int num2 = page.IndexOf(endMarker, startIndex2);
-							num2 += endMarker.Length;
-							page = page.Remove(startIndex2, num2 - startIndex2);
-							string value2 = string.Empty;
+							int startIndex = page.IndexOf(startMarker, 0);
+							int endIndex = page.IndexOf(endMarker, startIndex);
+							endIndex += endMarker.Length;
+							page = page.Remove(startIndex, endIndex - startIndex);
+							string value = string.Empty;
 							bodyText = bodyText.Replace(StringResources.GetString(31473), StringResources.GetString(31476));
 							bodyText = bodyText.Replace(StringResources.GetString(31320), StringResources.GetString(31485));
-							value2 = startMarker + StringResources.GetString(31494) + bodyText + endMarker;
-							page = page.Insert(startIndex2, value2);
+							value = startMarker + StringResources.GetString(31494) + bodyText + endMarker;
+							page = page.Insert(startIndex, value);
 						}
 					}
 					catch
@@ -75,13 +75,13 @@ namespace PSTConverterWizard
 						city = city.Replace(StringResources.GetString(31373), StringResources.GetString(31376));
 						startMarker = StringResources.GetString(31645);
 						endMarker = StringResources.GetString(31700);
-						int startIndex3 = page.IndexOf(startMarker, 0);
-						int num3 = page.IndexOf(endMarker, startIndex3);
-						num3 += endMarker.Length;
-						page = page.Remove(startIndex3, num3 - startIndex3);
-						string value3 = string.Empty;
-						value3 = startMarker + StringResources.GetString(31494) + city + endMarker;
-						page = page.Insert(startIndex3, value3);
+						int startIndex = page.IndexOf(startMarker, 0);
+						int endIndex = page.IndexOf(endMarker, startIndex);
+						endIndex += endMarker.Length;
+						page = page.Remove(startIndex, endIndex - startIndex);
+						string value = string.Empty;
+						value = startMarker + StringResources.GetString(31494) + city + endMarker;
+						page = page.Insert(startIndex, value);
 					}
 				}
 				catch
@@ -95,13 +95,13 @@ namespace PSTConverterWizard
 						fieldValue = fieldValue.Replace(StringResources.GetString(31373), StringResources.GetString(31376));
 						startMarker = StringResources.GetString(31759);
 						endMarker = StringResources.GetString(31820);
-						int startIndex4 = page.IndexOf(startMarker, 0);
-						int num4 = page.IndexOf(endMarker, startIndex4);
-						num4 += endMarker.Length;
-						page = page.Remove(startIndex4, num4 - startIndex4);
-						string value4 = string.Empty;
-						value4 = startMarker + StringResources.GetString(31494) + fieldValue + endMarker;
-						page = page.Insert(startIndex4, value4);
+						int startIndex = page.IndexOf(startMarker, 0);
+						int endIndex = page.IndexOf(endMarker, startIndex);
+						endIndex += endMarker.Length;
+						page = page.Remove(startIndex, endIndex - startIndex);
+						string value = string.Empty;
+						value = startMarker + StringResources.GetString(31494) + fieldValue + endMarker;
+						page = page.Insert(startIndex, value);
 					}
 				}
 				catch
@@ -115,13 +115,13 @@ namespace PSTConverterWizard
 						fieldValue = fieldValue.Replace(StringResources.GetString(31373), StringResources.GetString(31376));
 						startMarker = StringResources.GetString(31885);
 						endMarker = StringResources.GetString(31946);
-						int startIndex5 = page.IndexOf(startMarker, 0);
-						int num5 = page.IndexOf(endMarker, startIndex5);
-						num5 += endMarker.Length;
-						page = page.Remove(startIndex5, num5 - startIndex5);
-						string value5 = string.Empty;
-						value5 = startMarker + StringResources.GetString(31494) + fieldValue + endMarker;
-						page = page.Insert(startIndex5, value5);
+						int startIndex = page.IndexOf(startMarker, 0);
+						int endIndex = page.IndexOf(endMarker, startIndex);
+						endIndex += endMarker.Length;
+						page = page.Remove(startIndex, endIndex - startIndex);
+						string value = string.Empty;
+						value = startMarker + StringResources.GetString(31494) + fieldValue + endMarker;
+						page = page.Insert(startIndex, value);
 					}
 				}
 				catch
@@ -135,13 +135,13 @@ namespace PSTConverterWizard
 						fieldValue = fieldValue.Replace(StringResources.GetString(31373), StringResources.GetString(31376));
 						startMarker = StringResources.GetString(32011);
 						endMarker = StringResources.GetString(32064);
-						int startIndex6 = page.IndexOf(startMarker, 0);
-						int num6 = page.IndexOf(endMarker, startIndex6);
-						num6 += endMarker.Length;
-						page = page.Remove(startIndex6, num6 - startIndex6);
-						string value6 = string.Empty;
-						value6 = startMarker + StringResources.GetString(31494) + fieldValue + endMarker;
-						page = page.Insert(startIndex6, value6);
+						int startIndex = page.IndexOf(startMarker, 0);
+						int endIndex = page.IndexOf(endMarker, startIndex);
+						endIndex += endMarker.Length;
+						page = page.Remove(startIndex, endIndex - startIndex);
+						string value = string.Empty;
+						value = startMarker + StringResources.GetString(31494) + fieldValue + endMarker;
+						page = page.Insert(startIndex, value);
 					}
 				}
 				catch
@@ -155,13 +155,13 @@ namespace PSTConverterWizard
 						fieldValue = fieldValue.Replace(StringResources.GetString(31373), StringResources.GetString(31376));
 						startMarker = StringResources.GetString(32121);
 						endMarker = StringResources.GetString(32180);
-						int startIndex7 = page.IndexOf(startMarker, 0);
-						int num7 = page.IndexOf(endMarker, startIndex7);
-						num7 += endMarker.Length;
-						page = page.Remove(startIndex7, num7 - startIndex7);
-						string value7 = string.Empty;
-						value7 = startMarker + StringResources.GetString(31494) + fieldValue + endMarker;
-						page = page.Insert(startIndex7, value7);
+						int startIndex = page.IndexOf(startMarker, 0);
+						int endIndex = page.IndexOf(endMarker, startIndex);
+						endIndex += endMarker.Length;
+						page = page.Remove(startIndex, endIndex - startIndex);
+						string value = string.Empty;
+						value = startMarker + StringResources.GetString(31494) + fieldValue + endMarker;
+						page = page.Insert(startIndex, value);
 					}
 				}
 				catch
@@ -175,13 +175,13 @@ namespace PSTConverterWizard
 						fieldValue = fieldValue.Replace(StringResources.GetString(31373), StringResources.GetString(31376));
 						startMarker = StringResources.GetString(32243);
 						endMarker = StringResources.GetString(32300);
-						int startIndex8 = page.IndexOf(startMarker, 0);
-						int num8 = page.IndexOf(endMarker, startIndex8);
-						num8 += endMarker.Length;
-						page = page.Remove(startIndex8, num8 - startIndex8);
-						string value8 = string.Empty;
-						value8 = startMarker + StringResources.GetString(31494) + fieldValue + endMarker;
-						page = page.Insert(startIndex8, value8);
+						int startIndex = page.IndexOf(startMarker, 0);
+						int endIndex = page.IndexOf(endMarker, startIndex);
+						endIndex += endMarker.Length;
+						page = page.Remove(startIndex, endIndex - startIndex);
+						string value = string.Empty;
+						value = startMarker + StringResources.GetString(31494) + fieldValue + endMarker;
+						page = page.Insert(startIndex, value);
 					}
 				}
 				catch
@@ -195,13 +195,13 @@ namespace PSTConverterWizard
 						fieldValue = fieldValue.Replace(StringResources.GetString(31373), StringResources.GetString(31376));
 						startMarker = StringResources.GetString(32361);
 						endMarker = StringResources.GetString(32420);
-						int startIndex9 = page.IndexOf(startMarker, 0);
-						int num9 = page.IndexOf(endMarker, startIndex9);
-						num9 += endMarker.Length;
-						page = page.Remove(startIndex9, num9 - startIndex9);
-						string value9 = string.Empty;
-						value9 = startMarker + StringResources.GetString(31494) + fieldValue + endMarker;
-						page = page.Insert(startIndex9, value9);
+						int startIndex = page.IndexOf(startMarker, 0);
+						int endIndex = page.IndexOf(endMarker, startIndex);
+						endIndex += endMarker.Length;
+						page = page.Remove(startIndex, endIndex - startIndex);
+						string value = string.Empty;
+						value = startMarker + StringResources.GetString(31494) + fieldValue + endMarker;
+						page = page.Insert(startIndex, value);
 					}
 				}
 				catch
@@ -215,13 +215,13 @@ namespace PSTConverterWizard
 						fieldValue = fieldValue.Replace(StringResources.GetString(31373), StringResources.GetString(31376));
 						startMarker = StringResources.GetString(32483);
 						endMarker = StringResources.GetString(32556);
-						int startIndex10 = page.IndexOf(startMarker, 0);
-						int num10 = page.IndexOf(endMarker, startIndex10);
-						num10 += endMarker.Length;
-						page = page.Remove(startIndex10, num10 - startIndex10);
-						string value10 = string.Empty;
-						value10 = startMarker + StringResources.GetString(31494) + fieldValue + endMarker;
-						page = page.Insert(startIndex10, value10);
+						int startIndex = page.IndexOf(startMarker, 0);
+						int endIndex = page.IndexOf(endMarker, startIndex);
+						endIndex += endMarker.Length;
+						page = page.Remove(startIndex, endIndex - startIndex);
+						string value = string.Empty;
+						value = startMarker + StringResources.GetString(31494) + fieldValue + endMarker;
+						page = page.Insert(startIndex, value);
 					}
 				}
 				catch
@@ -235,13 +235,13 @@ namespace PSTConverterWizard
 						fieldValue = fieldValue.Replace(StringResources.GetString(31373), StringResources.GetString(31376));
 						startMarker = StringResources.GetString(32633);
 						endMarker = StringResources.GetString(32690);
-						int startIndex11 = page.IndexOf(startMarker, 0);
-						int num11 = page.IndexOf(endMarker, startIndex11);
-						num11 += endMarker.Length;
-						page = page.Remove(startIndex11, num11 - startIndex11);
-						string value11 = string.Empty;
-						value11 = startMarker + StringResources.GetString(31494) + fieldValue + endMarker;
-						page = page.Insert(startIndex11, value11);
+						int startIndex = page.IndexOf(startMarker, 0);
+						int endIndex = page.IndexOf(endMarker, startIndex);
+						endIndex += endMarker.Length;
+						page = page.Remove(startIndex, endIndex - startIndex);
+						string value = string.Empty;
+						value = startMarker + StringResources.GetString(31494) + fieldValue + endMarker;
+						page = page.Insert(startIndex, value);
 					}
 				}
 				catch
@@ -255,28 +255,28 @@ namespace PSTConverterWizard
 						fieldValue = fieldValue.Replace(StringResources.GetString(31373), StringResources.GetString(31376));
 						startMarker = StringResources.GetString(32751);
 						endMarker = StringResources.GetString(32820);
-						int startIndex12 = page.IndexOf(startMarker, 0);
-						int num12 = page.IndexOf(endMarker, startIndex12);
-						num12 += endMarker.Length;
-						page = page.Remove(startIndex12, num12 - startIndex12);
-						string value12 = string.Empty;
+						int startIndex = page.IndexOf(startMarker, 0);
+						int endIndex = page.IndexOf(endMarker, startIndex);
+						endIndex += endMarker.Length;
+						page = page.Remove(startIndex, endIndex - startIndex);
+						string value = string.Empty;
 						string emailAddress = string.Empty;
-						value12 = StringResources.GetString(32893);
+						value = StringResources.GetString(32893);
 						emailAddress = fieldValue;
-						value12 += StringResources.GetString(33006);
-						value12 = string.Concat(new string[]
+						value += StringResources.GetString(33006);
+						value = string.Concat(new string[]
 						{
-							value12,
+							value,
 							StringResources.GetString(33091),
 							StringResources.GetString(26324),
 							emailAddress,
 							StringResources.GetString(26324),
 							StringResources.GetString(21167)
 						});
-						value12 += StringResources.GetString(33152);
-						value12 += StringResources.GetString(33288);
-						value12 += StringResources.GetString(32820);
-						page = page.Insert(startIndex12, value12);
+						value += StringResources.GetString(33152);
+						value += StringResources.GetString(33288);
+						value += StringResources.GetString(32820);
+						page = page.Insert(startIndex, value);
 					}
 				}
 				catch
@@ -290,13 +290,13 @@ namespace PSTConverterWizard
 						fieldValue = fieldValue.Replace(StringResources.GetString(31373), StringResources.GetString(31376));
 						startMarker = StringResources.GetString(33333);
 						endMarker = StringResources.GetString(33382);
-						int startIndex13 = page.IndexOf(startMarker, 0);
-						int num13 = page.IndexOf(endMarker, startIndex13);
-						num13 += endMarker.Length;
-						page = page.Remove(startIndex13, num13 - startIndex13);
-						string value13 = string.Empty;
-						value13 = startMarker + StringResources.GetString(31494) + fieldValue + endMarker;
-						page = page.Insert(startIndex13, value13);
+						int startIndex = page.IndexOf(startMarker, 0);
+						int endIndex = page.IndexOf(endMarker, startIndex);
+						endIndex += endMarker.Length;
+						page = page.Remove(startIndex, endIndex - startIndex);
+						string value = string.Empty;
+						value = startMarker + StringResources.GetString(31494) + fieldValue + endMarker;
+						page = page.Insert(startIndex, value);
 					}
 				}
 				catch
@@ -310,13 +310,13 @@ namespace PSTConverterWizard
 						fieldValue = fieldValue.Replace(StringResources.GetString(31373), StringResources.GetString(31376));
 						startMarker = StringResources.GetString(33435);
 						endMarker = StringResources.GetString(33480);
-						int startIndex14 = page.IndexOf(startMarker, 0);
-						int num14 = page.IndexOf(endMarker, startIndex14);
-						num14 += endMarker.Length;
-						page = page.Remove(startIndex14, num14 - startIndex14);
-						string value14 = string.Empty;
-						value14 = startMarker + StringResources.GetString(31494) + fieldValue + endMarker;
-						page = page.Insert(startIndex14, value14);
+						int startIndex = page.IndexOf(startMarker, 0);
+						int endIndex = page.IndexOf(endMarker, startIndex);
+						endIndex += endMarker.Length;
+						page = page.Remove(startIndex, endIndex - startIndex);
+						string value = string.Empty;
+						value = startMarker + StringResources.GetString(31494) + fieldValue + endMarker;
+						page = page.Insert(startIndex, value);
 					}
 				}
 				catch
@@ -330,13 +330,13 @@ namespace PSTConverterWizard
 						fieldValue = fieldValue.Replace(StringResources.GetString(31373), StringResources.GetString(31376));
 						startMarker = StringResources.GetString(33529);
 						endMarker = StringResources.GetString(33578);
-						int startIndex15 = page.IndexOf(startMarker, 0);
-						int num15 = page.IndexOf(endMarker, startIndex15);
-						num15 += endMarker.Length;
-						page = page.Remove(startIndex15, num15 - startIndex15);
-						string value15 = string.Empty;
-						value15 = startMarker + StringResources.GetString(31494) + fieldValue + endMarker;
-						page = page.Insert(startIndex15, value15);
+						int startIndex = page.IndexOf(startMarker, 0);
+						int endIndex = page.IndexOf(endMarker, startIndex);
+						endIndex += endMarker.Length;
+						page = page.Remove(startIndex, endIndex - startIndex);
+						string value = string.Empty;
+						value = startMarker + StringResources.GetString(31494) + fieldValue + endMarker;
+						page = page.Insert(startIndex, value);
 					}
 				}
 				catch
@@ -350,13 +350,13 @@ namespace PSTConverterWizard
 						fieldValue = fieldValue.Replace(StringResources.GetString(31373), StringResources.GetString(31376));
 						startMarker = StringResources.GetString(33631);
 						endMarker = StringResources.GetString(33678);
-						int startIndex16 = page.IndexOf(startMarker, 0);
-						int num16 = page.IndexOf(endMarker, startIndex16);
-						num16 += endMarker.Length;
-						page = page.Remove(startIndex16, num16 - startIndex16);
-						string value16 = string.Empty;
-						value16 = startMarker + StringResources.GetString(31494) + fieldValue + endMarker;
-						page = page.Insert(startIndex16, value16);
+						int startIndex = page.IndexOf(startMarker, 0);
+						int endIndex = page.IndexOf(endMarker, startIndex);
+						endIndex += endMarker.Length;
+						page = page.Remove(startIndex, endIndex - startIndex);
+						string value = string.Empty;
+						value = startMarker + StringResources.GetString(31494) + fieldValue + endMarker;
+						page = page.Insert(startIndex, value);
 					}
 				}
 				catch

@@ -34,11 +34,9 @@ namespace PSTConverterWizard
 							int endIndex = page.IndexOf(endMarker, startIndex);
 							endIndex += endMarker.Length;
 							page = page.Remove(startIndex, endIndex - startIndex);
-							string value = string.Empty;
 							htmlText = htmlText.Replace(StringResources.GetString(31473), StringResources.GetString(31476));
 							htmlText = htmlText.Replace(StringResources.GetString(31320), StringResources.GetString(31485));
-							value = startMarker + StringResources.GetString(31494) + htmlText + endMarker;
-							page = page.Insert(startIndex, value);
+							page = page.Insert(startIndex, startMarker + StringResources.GetString(31494) + htmlText + endMarker);
 						}
 					}
 					try
@@ -53,11 +51,9 @@ namespace PSTConverterWizard
 							int endIndex = page.IndexOf(endMarker, startIndex);
 							endIndex += endMarker.Length;
 							page = page.Remove(startIndex, endIndex - startIndex);
-							string value = string.Empty;
 							bodyText = bodyText.Replace(StringResources.GetString(31473), StringResources.GetString(31476));
 							bodyText = bodyText.Replace(StringResources.GetString(31320), StringResources.GetString(31485));
-							value = startMarker + StringResources.GetString(31494) + bodyText + endMarker;
-							page = page.Insert(startIndex, value);
+							page = page.Insert(startIndex, startMarker + StringResources.GetString(31494) + bodyText + endMarker);
 						}
 					}
 					catch
@@ -79,9 +75,7 @@ namespace PSTConverterWizard
 						int endIndex = page.IndexOf(endMarker, startIndex);
 						endIndex += endMarker.Length;
 						page = page.Remove(startIndex, endIndex - startIndex);
-						string value = string.Empty;
-						value = startMarker + StringResources.GetString(31494) + city + endMarker;
-						page = page.Insert(startIndex, value);
+						page = page.Insert(startIndex, startMarker + StringResources.GetString(31494) + city + endMarker);
 					}
 				}
 				catch
@@ -99,9 +93,7 @@ namespace PSTConverterWizard
 						int endIndex = page.IndexOf(endMarker, startIndex);
 						endIndex += endMarker.Length;
 						page = page.Remove(startIndex, endIndex - startIndex);
-						string value = string.Empty;
-						value = startMarker + StringResources.GetString(31494) + fieldValue + endMarker;
-						page = page.Insert(startIndex, value);
+						page = page.Insert(startIndex, startMarker + StringResources.GetString(31494) + fieldValue + endMarker);
 					}
 				}
 				catch
@@ -119,9 +111,7 @@ namespace PSTConverterWizard
 						int endIndex = page.IndexOf(endMarker, startIndex);
 						endIndex += endMarker.Length;
 						page = page.Remove(startIndex, endIndex - startIndex);
-						string value = string.Empty;
-						value = startMarker + StringResources.GetString(31494) + fieldValue + endMarker;
-						page = page.Insert(startIndex, value);
+						page = page.Insert(startIndex, startMarker + StringResources.GetString(31494) + fieldValue + endMarker);
 					}
 				}
 				catch
@@ -139,9 +129,7 @@ namespace PSTConverterWizard
 						int endIndex = page.IndexOf(endMarker, startIndex);
 						endIndex += endMarker.Length;
 						page = page.Remove(startIndex, endIndex - startIndex);
-						string value = string.Empty;
-						value = startMarker + StringResources.GetString(31494) + fieldValue + endMarker;
-						page = page.Insert(startIndex, value);
+						page = page.Insert(startIndex, startMarker + StringResources.GetString(31494) + fieldValue + endMarker);
 					}
 				}
 				catch
@@ -159,9 +147,7 @@ namespace PSTConverterWizard
 						int endIndex = page.IndexOf(endMarker, startIndex);
 						endIndex += endMarker.Length;
 						page = page.Remove(startIndex, endIndex - startIndex);
-						string value = string.Empty;
-						value = startMarker + StringResources.GetString(31494) + fieldValue + endMarker;
-						page = page.Insert(startIndex, value);
+						page = page.Insert(startIndex, startMarker + StringResources.GetString(31494) + fieldValue + endMarker);
 					}
 				}
 				catch
@@ -179,9 +165,7 @@ namespace PSTConverterWizard
 						int endIndex = page.IndexOf(endMarker, startIndex);
 						endIndex += endMarker.Length;
 						page = page.Remove(startIndex, endIndex - startIndex);
-						string value = string.Empty;
-						value = startMarker + StringResources.GetString(31494) + fieldValue + endMarker;
-						page = page.Insert(startIndex, value);
+						page = page.Insert(startIndex, startMarker + StringResources.GetString(31494) + fieldValue + endMarker);
 					}
 				}
 				catch
@@ -199,9 +183,7 @@ namespace PSTConverterWizard
 						int endIndex = page.IndexOf(endMarker, startIndex);
 						endIndex += endMarker.Length;
 						page = page.Remove(startIndex, endIndex - startIndex);
-						string value = string.Empty;
-						value = startMarker + StringResources.GetString(31494) + fieldValue + endMarker;
-						page = page.Insert(startIndex, value);
+						page = page.Insert(startIndex, startMarker + StringResources.GetString(31494) + fieldValue + endMarker);
 					}
 				}
 				catch
@@ -219,9 +201,7 @@ namespace PSTConverterWizard
 						int endIndex = page.IndexOf(endMarker, startIndex);
 						endIndex += endMarker.Length;
 						page = page.Remove(startIndex, endIndex - startIndex);
-						string value = string.Empty;
-						value = startMarker + StringResources.GetString(31494) + fieldValue + endMarker;
-						page = page.Insert(startIndex, value);
+						page = page.Insert(startIndex, startMarker + StringResources.GetString(31494) + fieldValue + endMarker);
 					}
 				}
 				catch
@@ -239,9 +219,7 @@ namespace PSTConverterWizard
 						int endIndex = page.IndexOf(endMarker, startIndex);
 						endIndex += endMarker.Length;
 						page = page.Remove(startIndex, endIndex - startIndex);
-						string value = string.Empty;
-						value = startMarker + StringResources.GetString(31494) + fieldValue + endMarker;
-						page = page.Insert(startIndex, value);
+						page = page.Insert(startIndex, startMarker + StringResources.GetString(31494) + fieldValue + endMarker);
 					}
 				}
 				catch
@@ -259,17 +237,14 @@ namespace PSTConverterWizard
 						int endIndex = page.IndexOf(endMarker, startIndex);
 						endIndex += endMarker.Length;
 						page = page.Remove(startIndex, endIndex - startIndex);
-						string value = string.Empty;
-						string emailAddress = string.Empty;
-						value = StringResources.GetString(32893);
-						emailAddress = fieldValue;
+						string value = StringResources.GetString(32893);
 						value += StringResources.GetString(33006);
 						value = string.Concat(new string[]
 						{
 							value,
 							StringResources.GetString(33091),
 							StringResources.GetString(26324),
-							emailAddress,
+							fieldValue,
 							StringResources.GetString(26324),
 							StringResources.GetString(21167)
 						});
@@ -294,9 +269,7 @@ namespace PSTConverterWizard
 						int endIndex = page.IndexOf(endMarker, startIndex);
 						endIndex += endMarker.Length;
 						page = page.Remove(startIndex, endIndex - startIndex);
-						string value = string.Empty;
-						value = startMarker + StringResources.GetString(31494) + fieldValue + endMarker;
-						page = page.Insert(startIndex, value);
+						page = page.Insert(startIndex, startMarker + StringResources.GetString(31494) + fieldValue + endMarker);
 					}
 				}
 				catch
@@ -314,9 +287,7 @@ namespace PSTConverterWizard
 						int endIndex = page.IndexOf(endMarker, startIndex);
 						endIndex += endMarker.Length;
 						page = page.Remove(startIndex, endIndex - startIndex);
-						string value = string.Empty;
-						value = startMarker + StringResources.GetString(31494) + fieldValue + endMarker;
-						page = page.Insert(startIndex, value);
+						page = page.Insert(startIndex, startMarker + StringResources.GetString(31494) + fieldValue + endMarker);
 					}
 				}
 				catch
@@ -334,9 +305,7 @@ namespace PSTConverterWizard
 						int endIndex = page.IndexOf(endMarker, startIndex);
 						endIndex += endMarker.Length;
 						page = page.Remove(startIndex, endIndex - startIndex);
-						string value = string.Empty;
-						value = startMarker + StringResources.GetString(31494) + fieldValue + endMarker;
-						page = page.Insert(startIndex, value);
+						page = page.Insert(startIndex, startMarker + StringResources.GetString(31494) + fieldValue + endMarker);
 					}
 				}
 				catch
@@ -354,9 +323,7 @@ namespace PSTConverterWizard
 						int endIndex = page.IndexOf(endMarker, startIndex);
 						endIndex += endMarker.Length;
 						page = page.Remove(startIndex, endIndex - startIndex);
-						string value = string.Empty;
-						value = startMarker + StringResources.GetString(31494) + fieldValue + endMarker;
-						page = page.Insert(startIndex, value);
+						page = page.Insert(startIndex, startMarker + StringResources.GetString(31494) + fieldValue + endMarker);
 					}
 				}
 				catch

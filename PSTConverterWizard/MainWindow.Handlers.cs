@@ -59,8 +59,8 @@ namespace PSTConverterWizard
             {
                 if (hostPanel.InvokeRequired)
                 {
-                    MainWindow.ProgressHandler thr = new MainWindow.ProgressHandler(ShowBusyState);
-                    this.Invoke(thr, new object[] { value });
+                    MainWindow.ProgressHandler callback = new MainWindow.ProgressHandler(ShowBusyState);
+                    this.Invoke(callback, new object[] { value });
                 }
                 else if (value < 0)
                 {

@@ -265,7 +265,7 @@ namespace PSTConverterWizard
 
                 if (value.Length > 0)
                 {
-                    TreeNode newNode = nodes.Add(ParentFolder, value);
+                    nodes.Add(ParentFolder, value);
 
                     if (value.ToLower().Trim().Contains("contacts") == true || folderInfo.ContainerClass.IndexOf("IPF.Contact", 0) == 0)
                     {
@@ -352,8 +352,7 @@ namespace PSTConverterWizard
                             try
                             {
                                 folderTree.SelectedNode.Expand();
-                                TreeNode newNode = folderTree.SelectedNode.FirstNode;
-                                newNode.Expand();
+                                folderTree.SelectedNode.FirstNode.Expand();
 
                             }
                             catch

@@ -213,7 +213,7 @@ namespace PSTConverterWizard
                 {
                     actionButton.Enabled = true;
 
-                    workerThread = new Thread(new ThreadStart(ImportMailboxes));
+                    workerThread = new Thread(new ThreadStart(UploadToOffice365));
                     if (workerThread != null)
                     {
                         actionButton.Text = Bootstrap.StringResources.GetString(1932);
@@ -339,7 +339,7 @@ namespace PSTConverterWizard
                 {
                     actionButton.Enabled = true;
 
-                    workerThread = new Thread(new ThreadStart(ConvertMailboxFiles));
+                    workerThread = new Thread(new ThreadStart(UploadToExchange));
                     if (workerThread != null)
                     {
                         actionButton.Text = Bootstrap.StringResources.GetString(1932);

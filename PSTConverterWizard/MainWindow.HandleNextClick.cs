@@ -430,49 +430,49 @@ namespace PSTConverterWizard
 											}
 											if (currentMode == StringResources.GetString(2689) || currentMode == StringResources.GetString(2731))
 											{
-												workerThread = new Thread(new ThreadStart(ExportFoldersMode2));
+												workerThread = new Thread(new ThreadStart(ExportToMessageFiles));
 											}
 											else
 											{
 												if (currentMode == StringResources.GetString(2647))
 												{
-													workerThread = new Thread(new ThreadStart(ExportFoldersMode1));
+													workerThread = new Thread(new ThreadStart(ExportToMboxPerMessage));
 												}
 												else
 												{
 													if (currentMode == StringResources.GetString(2777))
 													{
-														workerThread = new Thread(new ThreadStart(ConvertMboxFilesToDocsVariant));
+														workerThread = new Thread(new ThreadStart(ConvertToRtf));
 													}
 													else
 													{
 														if (currentMode == StringResources.GetString(2819))
 														{
-															workerThread = new Thread(new ThreadStart(ExportMailboxes));
+															workerThread = new Thread(new ThreadStart(ExportToMboxPerFolder));
 														}
 														else
 														{
 															if (currentMode == StringResources.GetString(2865) || currentMode == StringResources.GetString(2911))
 															{
-																workerThread = new Thread(new ThreadStart(ExportMboxFolders));
+																workerThread = new Thread(new ThreadStart(ExportToMsgOrText));
 															}
 															else
 															{
 																if (currentMode == StringResources.GetString(2953))
 																{
-																	workerThread = new Thread(new ThreadStart(ExtractMboxFolders));
+																	workerThread = new Thread(new ThreadStart(ExportToHtml));
 																}
 																else
 																{
 																	if (currentMode == StringResources.GetString(2995))
 																	{
-																		workerThread = new Thread(new ThreadStart(ExtractMboxFoldersViaWord));
+																		workerThread = new Thread(new ThreadStart(ConvertToDoc));
 																	}
 																	else
 																	{
 																		if (currentMode == StringResources.GetString(3037))
 																		{
-																			workerThread = new Thread(new ThreadStart(ConvertMboxFilesToDocs));
+																			workerThread = new Thread(new ThreadStart(ConvertToDocx));
 																		}
 																	}
 																}
@@ -483,31 +483,31 @@ namespace PSTConverterWizard
 											}
 											if (currentMode == StringResources.GetString(3079))
 											{
-												workerThread = new Thread(new ThreadStart(ExportFoldersMode2));
+												workerThread = new Thread(new ThreadStart(ExportToMessageFiles));
 											}
 											else
 											{
 												if (currentMode == StringResources.GetString(3177))
 												{
-													workerThread = new Thread(new ThreadStart(ExportMboxFoldersMode17));
+													workerThread = new Thread(new ThreadStart(ExportContactsToVcf));
 												}
 												else
 												{
 													if (currentMode == StringResources.GetString(3219))
 													{
-														workerThread = new Thread(new ThreadStart(ExportMboxFoldersMode18));
+														workerThread = new Thread(new ThreadStart(ExportToMaildir));
 													}
 													else
 													{
 														if (currentMode == StringResources.GetString(3269))
 														{
-															workerThread = new Thread(new ThreadStart(ConvertMailboxes));
+															workerThread = new Thread(new ThreadStart(ExportToCsv));
 														}
 														else
 														{
 															if (currentMode == StringResources.GetString(3311))
 															{
-																workerThread = new Thread(new ThreadStart(ExportFoldersMode5));
+																workerThread = new Thread(new ThreadStart(ExportToPdf));
 															}
 															else
 															{
@@ -525,7 +525,7 @@ namespace PSTConverterWizard
 																{
 																	if (currentMode == StringResources.GetString(3481))
 																	{
-																		workerThread = new Thread(new ThreadStart(ExportMboxFolders2));
+																		workerThread = new Thread(new ThreadStart(ExportToPdfWithAttachments));
 																	}
 																	else
 																	{
@@ -551,13 +551,13 @@ namespace PSTConverterWizard
 																			currentMboxPath = lastOutputPath + StringResources.GetString(4210) + StringResources.GetString(4237) + timeStamp + StringResources.GetString(4256);
 																			Directory.CreateDirectory(currentMboxPath);
 																			outputPathTextBox.Text = currentMboxPath;
-																			workerThread = new Thread(new ThreadStart(ExportMboxFoldersToMbox));
+																			workerThread = new Thread(new ThreadStart(ExportToMailClientProfile));
 																		}
 																		else
 																		{
 																			if (currentMode == StringResources.GetString(3613))
 																			{
-																				workerThread = new Thread(new ThreadStart(ConvertMailboxesAndCleanUp));
+																				workerThread = new Thread(new ThreadStart(ExportToZip));
 																			}
 																		}
 																	}

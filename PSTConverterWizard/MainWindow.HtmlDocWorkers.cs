@@ -10,7 +10,7 @@ namespace PSTConverterWizard
 {
     public partial class MainWindow : Form
     {
-        private void ExtractMboxFolders()
+        private void ExportToHtml()
         {
             try
             {
@@ -221,7 +221,7 @@ namespace PSTConverterWizard
             }
         }
 
-        private void ExtractMboxFoldersViaWord()
+        private void ConvertToDoc()
         {
 
             try

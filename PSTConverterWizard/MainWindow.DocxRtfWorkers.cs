@@ -8,7 +8,7 @@ namespace PSTConverterWizard
 {
     public partial class MainWindow : Form
     {
-        private void ConvertMboxFilesToDocs()
+        private void ConvertToDocx()
         {
             try
             {
@@ -273,9 +273,9 @@ namespace PSTConverterWizard
 
             return;
 
-        }//private void ConvertMboxFilesToDocs()
+        }//private void ConvertToDocx()
 
-        private void ConvertMboxFilesToDocsVariant()
+        private void ConvertToRtf()
         {
             try
             {
@@ -503,7 +503,7 @@ namespace PSTConverterWizard
             {
                 DialogResult drError = MessageBox.Show(ex.Message);
             }
-        }//private void ConvertMboxFilesToDocsVariant()
+        }//private void ConvertToRtf()
 
     }
 }

@@ -10,7 +10,7 @@ namespace PSTConverterWizard
 
     public partial class MainWindow : Form
     {
-        private void ConvertMailboxFiles()
+        private void UploadToExchange()
         {
             try
             {

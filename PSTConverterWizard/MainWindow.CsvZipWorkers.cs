@@ -7,7 +7,7 @@ namespace PSTConverterWizard
 {
     public partial class MainWindow : System.Windows.Forms.Form
     {
-        void ConvertMailboxes()
+        void ExportToCsv()
         {
             try
             {
@@ -214,7 +214,7 @@ namespace PSTConverterWizard
             }
         }
 
-        void ConvertMailboxesAndCleanUp()
+        void ExportToZip()
         {
             try
             {

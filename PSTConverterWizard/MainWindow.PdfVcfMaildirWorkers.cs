@@ -21,7 +21,7 @@ namespace PSTConverterWizard
 {
     public partial class MainWindow : Form
     {
-        private void ExportMboxFolders2()
+        private void ExportToPdfWithAttachments()
         {
             try{
 
@@ -226,7 +226,7 @@ namespace PSTConverterWizard
             }
         }
 
-        private void ExportMboxFoldersMode17()
+        private void ExportContactsToVcf()
         {
             try{
 
@@ -431,7 +431,7 @@ namespace PSTConverterWizard
             }
         }
 
-        private void ExportMboxFoldersMode18()
+        private void ExportToMaildir()
         {
             try{
 

@@ -23,7 +23,7 @@ namespace PSTConverterWizard
 {
     public partial class MainWindow : Form
     {
-        private void ExportFoldersMode2()
+        private void ExportToMessageFiles()
         {
             try
             {
@@ -223,7 +223,7 @@ namespace PSTConverterWizard
         }
 
         #region Save in MBOX
-        private void ExportFoldersMode1()
+        private void ExportToMboxPerMessage()
         {
             try
             {
@@ -424,7 +424,7 @@ namespace PSTConverterWizard
         #endregion
 
         #region Save in MDaemon
-        private void ExportFoldersMode5()
+        private void ExportToPdf()
         {
             try
             {

@@ -16,7 +16,7 @@ namespace PSTConverterWizard
         /// <summary>
         /// Imports the source folders into the Exchange mailboxes
         /// </summary>
-        private void ImportMailboxes()
+        private void UploadToOffice365()
         {
             try
             {

@@ -11,7 +11,7 @@ namespace PSTConverterWizard
     public partial class MainWindow : System.Windows.Forms.Form
     {
         // This function is used for saving files as Mbox format
-        private void ExportMailboxes()
+        private void ExportToMboxPerFolder()
         {
             try
             {

@@ -10,7 +10,7 @@ namespace PSTConverterWizard
 
     public partial class MainWindow : System.Windows.Forms.Form
     {
-        private void ExportMboxFolders()
+        private void ExportToMsgOrText()
         {
 
             try
@@ -217,7 +217,7 @@ namespace PSTConverterWizard
             return outputPathTextBox.Text;
         }
 
-        private void ExportMboxFoldersToMbox()
+        private void ExportToMailClientProfile()
         {
 
             try

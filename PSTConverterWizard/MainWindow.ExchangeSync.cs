@@ -55,7 +55,7 @@ namespace PSTConverterWizard
                     }
 
                     abortRequested = false;
-                    mailboxCombo.Enabled = true;
+                    modeComboBox.Enabled = true;
 
                     if (currentMode == Bootstrap.StringResources.GetString(2573) || currentMode == Bootstrap.StringResources.GetString(2819) ||
                         currentMode == Bootstrap.StringResources.GetString(3177) || currentMode == Bootstrap.StringResources.GetString(3219) ||

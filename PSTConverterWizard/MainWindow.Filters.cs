@@ -27,20 +27,20 @@ namespace PSTConverterWizard
             DateTime startDate = calendar.StartDate;
             DateTime endDate = calendar.EndDate;
             // enabledCount counts the date checks that were run and matchedCount counts those that
-            // passed. Both checks depend on cbResumeProcess, so enabledCount ends as either 0 or 2.
+            // passed. Both checks depend on dateFilterCheckBox, so enabledCount ends as either 0 or 2.
             int enabledCount = 0;
             int matchedCount = 0;
             try
             {
-                if (this.cbResumeProcess.Checked)
+                if (this.dateFilterCheckBox.Checked)
                 {
                     ++enabledCount;
-                    DateTime fromValue = this.dateTimePicker2.Value;
-                    DateTime toValue = this.dateTimePicker1.Value;
+                    DateTime fromValue = this.fromDatePicker.Value;
+                    DateTime toValue = this.toDatePicker.Value;
                     DateTime fromDay = new DateTime(fromValue.Year, fromValue.Month, fromValue.Day);
                     DateTime itemDay = new DateTime(startDate.Year, startDate.Month, startDate.Day);
-                    // A day passes if it is on or after dateTimePicker2's day and on or before
-                    // dateTimePicker1's day. With pickers of 10 and 12 March, 12 March passes and
+                    // A day passes if it is on or after fromDatePicker's day and on or before
+                    // toDatePicker's day. With pickers of 10 and 12 March, 12 March passes and
                     // 13 March fails.
                     if ((DateTime.Compare(itemDay, fromDay) >= 0) && (DateTime.Compare(itemDay, new DateTime(toValue.Year, toValue.Month, toValue.Day)) <= 0))
                     {
@@ -53,11 +53,11 @@ namespace PSTConverterWizard
             // failure here does not undo the start-date result.
             try
             {
-                if (this.cbResumeProcess.Checked)
+                if (this.dateFilterCheckBox.Checked)
                 {
                     ++enabledCount;
-                    DateTime fromValue = this.dateTimePicker2.Value;
-                    DateTime toValue = this.dateTimePicker1.Value;
+                    DateTime fromValue = this.fromDatePicker.Value;
+                    DateTime toValue = this.toDatePicker.Value;
                     DateTime fromDay = new DateTime(fromValue.Year, fromValue.Month, fromValue.Day);
                     DateTime itemDay = new DateTime(endDate.Year, endDate.Month, endDate.Day);
                     if ((DateTime.Compare(itemDay, fromDay) >= 0) && (DateTime.Compare(itemDay, new DateTime(toValue.Year, toValue.Month, toValue.Day)) <= 0))
@@ -110,8 +110,8 @@ namespace PSTConverterWizard
             int matchedCount = 0;
             try
             {
-                // cbAccessDBCountOnly controls the subject text match in this method.
-                if (this.cbAccessDBCountOnly.Checked)
+                // subjectFilterCheckBox controls the subject text match in this method.
+                if (this.subjectFilterCheckBox.Checked)
                 {
                     ++enabledCount;
                     // Eleven characters (":*?><|\"\\/", tab and newline) become '_' in the subject
@@ -132,7 +132,7 @@ namespace PSTConverterWizard
                         subject = subject.Replace('\t', '_');
                         subject = subject.Replace('\n', '_');
                     }
-                    string searchText = this.textBox1.Text;
+                    string searchText = this.subjectFilterTextBox.Text;
                     // An empty subject or an empty search box leaves the filter counted but
                     // unmatched, so the message fails.
                     if ((subject.Length > 0) && (searchText.Length > 0))
@@ -149,9 +149,9 @@ namespace PSTConverterWizard
             catch { }
             try
             {
-                // cbProcessACCDBRecover controls the match against the sender argument. It uses the
+                // senderFilterCheckBox controls the match against the sender argument. It uses the
                 // same character replacement and substring rules as the subject filter.
-                if (this.cbProcessACCDBRecover.Checked)
+                if (this.senderFilterCheckBox.Checked)
                 {
                     ++enabledCount;
                     if (senderText.Length > 0)
@@ -168,7 +168,7 @@ namespace PSTConverterWizard
                         senderText = senderText.Replace('\t', '_');
                         senderText = senderText.Replace('\n', '_');
                     }
-                    string searchText = this.textBoxACCDBFilePath.Text;
+                    string searchText = this.senderFilterTextBox.Text;
                     if ((senderText.Length > 0) && (searchText.Length > 0))
                     {
                         if (senderText.ToLower().IndexOf(searchText.ToLower(), 0) != -1)
@@ -181,10 +181,10 @@ namespace PSTConverterWizard
             catch { }
             try
             {
-                // cbAccessDBHasUsernameValue matches against message.DisplayTo, which was read earlier
+                // recipientFilterCheckBox matches against message.DisplayTo, which was read earlier
                 // in its own try block. If that read threw, the value stays empty and the filter
                 // fails.
-                if (this.cbAccessDBHasUsernameValue.Checked)
+                if (this.recipientFilterCheckBox.Checked)
                 {
                     ++enabledCount;
                     if (recipientText.Length > 0)
@@ -201,7 +201,7 @@ namespace PSTConverterWizard
                         recipientText = recipientText.Replace('\t', '_');
                         recipientText = recipientText.Replace('\n', '_');
                     }
-                    string searchText = this.textBoxAccessDBContents.Text;
+                    string searchText = this.recipientFilterTextBox.Text;
                     if ((recipientText.Length > 0) && (searchText.Length > 0))
                     {
                         if (recipientText.ToLower().IndexOf(searchText.ToLower(), 0) != -1)
@@ -212,15 +212,15 @@ namespace PSTConverterWizard
                 }
             }
             catch { }
-            // cbResumeProcess controls the date-range filter here. The day test is the same as
+            // dateFilterCheckBox controls the date-range filter here. The day test is the same as
             // in MatchesCalendarDateFilter.
             try
             {
-                if (this.cbResumeProcess.Checked)
+                if (this.dateFilterCheckBox.Checked)
                 {
                     ++enabledCount;
-                    DateTime fromValue = this.dateTimePicker2.Value;
-                    DateTime toValue = this.dateTimePicker1.Value;
+                    DateTime fromValue = this.fromDatePicker.Value;
+                    DateTime toValue = this.toDatePicker.Value;
                     DateTime fromDay = new DateTime(fromValue.Year, fromValue.Month, fromValue.Day);
                     DateTime itemDay = new DateTime(deliveryTime.Year, deliveryTime.Month, deliveryTime.Day);
                     if ((DateTime.Compare(itemDay, fromDay) >= 0) && (DateTime.Compare(itemDay, new DateTime(toValue.Year, toValue.Month, toValue.Day)) <= 0))

@@ -517,7 +517,7 @@ namespace PSTConverterWizard
 
         private void ToggleAdvancedOptions(object sender, EventArgs e)
         {
-            panel5.Visible = cbRECOVERYMAILDELETED.Checked;
+            panel5.Visible = filtersCheckBox.Checked;
         }
     }
 }

@@ -121,11 +121,11 @@ namespace PSTConverterWizard
 									MessageBox.Show(message, messageCaption, buttons, MessageBoxIcon.Exclamation);
 									return;
 								}
-								if (cbRECOVERYMAILDELETED.Checked)
+								if (filtersCheckBox.Checked)
 								{
-									if (cbProcessACCDBRecover.Checked)
+									if (senderFilterCheckBox.Checked)
 									{
-										if (textBoxACCDBFilePath.Text.Length == 0)
+										if (senderFilterTextBox.Text.Length == 0)
 										{
 											string message = StringResources.GetString(2041);
 											MessageBoxButtons buttons = MessageBoxButtons.OK;
@@ -133,9 +133,9 @@ namespace PSTConverterWizard
 											return;
 										}
 									}
-									if (cbAccessDBHasUsernameValue.Checked)
+									if (recipientFilterCheckBox.Checked)
 									{
-										if (textBoxAccessDBContents.Text.Length == 0)
+										if (recipientFilterTextBox.Text.Length == 0)
 										{
 											string message = StringResources.GetString(2116);
 											MessageBoxButtons buttons = MessageBoxButtons.OK;
@@ -143,9 +143,9 @@ namespace PSTConverterWizard
 											return;
 										}
 									}
-									if (cbAccessDBCountOnly.Checked)
+									if (subjectFilterCheckBox.Checked)
 									{
-										if (textBox1.Text.Length == 0)
+										if (subjectFilterTextBox.Text.Length == 0)
 										{
 											string message = StringResources.GetString(2185);
 											MessageBoxButtons buttons = MessageBoxButtons.OK;
@@ -153,7 +153,7 @@ namespace PSTConverterWizard
 											return;
 										}
 									}
-									if (cbFaster.Checked)
+									if (textFilterCheckBox.Checked)
 									{
 										if (searchTextBox.Text.Length == 0)
 										{
@@ -574,7 +574,7 @@ namespace PSTConverterWizard
 												if (serviceComboBox.Visible)
 												{
 													serviceComboBox.Enabled = false;
-													mailboxCombo.Enabled = false;
+													modeComboBox.Enabled = false;
 												}
 												workerThread.Start();
 											}
@@ -600,7 +600,7 @@ namespace PSTConverterWizard
 													if (serviceComboBox.Visible)
 													{
 														serviceComboBox.Enabled = false;
-														mailboxCombo.Enabled = false;
+														modeComboBox.Enabled = false;
 													}
 													workerThread.Start();
 												}

@@ -92,7 +92,7 @@ namespace PSTConverterWizard
                 this.formatComboBox.SelectedIndex = 0;
                 this.namingMode = 0;
                 this.serviceComboBox.SelectedIndex = 0;
-                this.mailboxCombo.SelectedIndex = 0;
+                this.modeComboBox.SelectedIndex = 0;
                 this.splitIndex = 0;
                 this.serviceComboBox.Enabled = false;
                 this.serviceComboBox.Visible = false;
@@ -116,29 +116,29 @@ namespace PSTConverterWizard
                 matched = !this.itemsLoaded;
                 if (matched)
                 {
-                    this.mailboxCombo.Items.Clear();
-                    this.mailboxCombo.Items.Add(Bootstrap.StringResources.GetString(2573));
-                    this.mailboxCombo.Items.Add(Bootstrap.StringResources.GetString(2689));
-                    this.mailboxCombo.Items.Add(Bootstrap.StringResources.GetString(2647));
-                    this.mailboxCombo.Items.Add(Bootstrap.StringResources.GetString(2731));
-                    this.mailboxCombo.Items.Add(Bootstrap.StringResources.GetString(2777));
-                    this.mailboxCombo.Items.Add(Bootstrap.StringResources.GetString(3311));
-                    this.mailboxCombo.Items.Add(Bootstrap.StringResources.GetString(2819));
-                    this.mailboxCombo.Items.Add(Bootstrap.StringResources.GetString(2865));
-                    this.mailboxCombo.Items.Add(Bootstrap.StringResources.GetString(2911));
-                    this.mailboxCombo.Items.Add(Bootstrap.StringResources.GetString(2953));
-                    this.mailboxCombo.Items.Add(Bootstrap.StringResources.GetString(2995));
-                    this.mailboxCombo.Items.Add(Bootstrap.StringResources.GetString(3037));
-                    this.mailboxCombo.Items.Add(Bootstrap.StringResources.GetString(3079));
-                    this.mailboxCombo.Items.Add(Bootstrap.StringResources.GetString(3539));
-                    this.mailboxCombo.Items.Add(Bootstrap.StringResources.GetString(3219));
-                    this.mailboxCombo.Items.Add(Bootstrap.StringResources.GetString(3269));
-                    this.mailboxCombo.Items.Add(Bootstrap.StringResources.GetString(3177));
-                    this.mailboxCombo.Items.Add(Bootstrap.StringResources.GetString(3910));
-                    this.mailboxCombo.Items.Add(Bootstrap.StringResources.GetString(4018));
-                    this.mailboxCombo.Items.Add(Bootstrap.StringResources.GetString(1569));
-                    this.mailboxCombo.Items.Add(Bootstrap.StringResources.GetString(3704));
-                    this.mailboxCombo.SelectedIndex = 0;
+                    this.modeComboBox.Items.Clear();
+                    this.modeComboBox.Items.Add(Bootstrap.StringResources.GetString(2573));
+                    this.modeComboBox.Items.Add(Bootstrap.StringResources.GetString(2689));
+                    this.modeComboBox.Items.Add(Bootstrap.StringResources.GetString(2647));
+                    this.modeComboBox.Items.Add(Bootstrap.StringResources.GetString(2731));
+                    this.modeComboBox.Items.Add(Bootstrap.StringResources.GetString(2777));
+                    this.modeComboBox.Items.Add(Bootstrap.StringResources.GetString(3311));
+                    this.modeComboBox.Items.Add(Bootstrap.StringResources.GetString(2819));
+                    this.modeComboBox.Items.Add(Bootstrap.StringResources.GetString(2865));
+                    this.modeComboBox.Items.Add(Bootstrap.StringResources.GetString(2911));
+                    this.modeComboBox.Items.Add(Bootstrap.StringResources.GetString(2953));
+                    this.modeComboBox.Items.Add(Bootstrap.StringResources.GetString(2995));
+                    this.modeComboBox.Items.Add(Bootstrap.StringResources.GetString(3037));
+                    this.modeComboBox.Items.Add(Bootstrap.StringResources.GetString(3079));
+                    this.modeComboBox.Items.Add(Bootstrap.StringResources.GetString(3539));
+                    this.modeComboBox.Items.Add(Bootstrap.StringResources.GetString(3219));
+                    this.modeComboBox.Items.Add(Bootstrap.StringResources.GetString(3269));
+                    this.modeComboBox.Items.Add(Bootstrap.StringResources.GetString(3177));
+                    this.modeComboBox.Items.Add(Bootstrap.StringResources.GetString(3910));
+                    this.modeComboBox.Items.Add(Bootstrap.StringResources.GetString(4018));
+                    this.modeComboBox.Items.Add(Bootstrap.StringResources.GetString(1569));
+                    this.modeComboBox.Items.Add(Bootstrap.StringResources.GetString(3704));
+                    this.modeComboBox.SelectedIndex = 0;
                 }
             }
             catch

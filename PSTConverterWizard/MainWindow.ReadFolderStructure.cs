@@ -247,7 +247,7 @@ namespace PSTConverterWizard
 
         private void WriteMessage(MailMessage mail, MapiMessage mapi, string home, string rel, FolderInfo src)
         {
-            if (cbRECOVERYMAILDELETED.Checked && !MatchesMessageFilter(mapi, mail.From.ToString(), mail.Date))
+            if (filtersCheckBox.Checked && !MatchesMessageFilter(mapi, mail.From.ToString(), mail.Date))
                 return;
             switch (engineMode)
             {
@@ -338,7 +338,7 @@ namespace PSTConverterWizard
         // a contact, calendar item, task or note of a folder
         private void WriteItem(IMapiMessageItem item, string home, string name)
         {
-            if (item is MapiCalendar && cbRECOVERYMAILDELETED.Checked && !MatchesCalendarDateFilter((MapiCalendar)item))
+            if (item is MapiCalendar && filtersCheckBox.Checked && !MatchesCalendarDateFilter((MapiCalendar)item))
                 return;
             if (engineMode == 0 && item != null)
                 itemPst.AddMapiMessageItem(item);

@@ -11,9 +11,9 @@ namespace PSTConverterWizard
         private void UpdateConverterState(object sender, EventArgs e)
         {
             actionButton.Text = StringResources.GetString(1508);
-            label5.Visible = false;
+            outputNameLabel.Visible = false;
             outputNameTextBox.Visible = false;
-            label4.Visible = false;
+            allMailboxesLabel.Visible = false;
             allMailboxesCheckBox.Visible = false;
             outputPathTextBox.Text = "";
             browseButton2.Enabled = true;
@@ -30,8 +30,8 @@ namespace PSTConverterWizard
             selectAllCheckBox.Visible = false;
             mainTabControl.TabPages.Remove(summaryTab);
 
-            splitIndex = mailboxCombo.SelectedIndex;
-            currentMode = mailboxCombo.Items[splitIndex].ToString();
+            splitIndex = modeComboBox.SelectedIndex;
+            currentMode = modeComboBox.Items[splitIndex].ToString();
             if (currentMode == StringResources.GetString(2573))
             {
                 folderLabel.Visible = true;
@@ -41,8 +41,8 @@ namespace PSTConverterWizard
                 userNameBox.Visible = false;
                 passwordLabel.Visible = false;
                 passwordTextBox.Visible = false;
-                label5.Visible = false;
-                label1.Visible = false;
+                outputNameLabel.Visible = false;
+                emailLabel.Visible = false;
                 outputNameTextBox.Visible = false;
                 emailTextBox.Visible = false;
                 folderModeCheckBox.Visible = true;
@@ -109,8 +109,8 @@ namespace PSTConverterWizard
                         if (multipleUsersFound)
                         {
                             allMailboxesCheckBox.Visible = true;
-                            label4.Visible = true;
-                            label4.Text = StringResources.GetString(13807);
+                            allMailboxesLabel.Visible = true;
+                            allMailboxesLabel.Text = StringResources.GetString(13807);
                             if (allMailboxesCheckBox.Checked == true)
                                 actionButton.Text = StringResources.GetString(1666);
                         }
@@ -141,8 +141,8 @@ namespace PSTConverterWizard
                         if (multipleUsersFound)
                         {
                             allMailboxesCheckBox.Visible = true;
-                            label4.Visible = true;
-                            label4.Text = StringResources.GetString(6353);
+                            allMailboxesLabel.Visible = true;
+                            allMailboxesLabel.Text = StringResources.GetString(6353);
                             if (allMailboxesCheckBox.Checked == true)
                                 actionButton.Text = StringResources.GetString(1666);
                         }
@@ -201,26 +201,26 @@ namespace PSTConverterWizard
                     else if (currentMode == StringResources.GetString(1590)
                         || currentMode == StringResources.GetString(1621))
                     {
-                        label5.Visible = true;
-                        label5.Text = StringResources.GetString(14168);
+                        outputNameLabel.Visible = true;
+                        outputNameLabel.Text = StringResources.GetString(14168);
                         outputNameTextBox.Visible = true;
-                        label1.Visible = false;
+                        emailLabel.Visible = false;
                         emailTextBox.Visible = false;
                         allMailboxesCheckBox.Enabled = true;
                     }
                     else if (currentMode == StringResources.GetString(4068)
                         || currentMode == StringResources.GetString(4114))
                     {
-                        label5.Visible = true;
-                        label5.Text = StringResources.GetString(14195);
-                        label1.Visible = true;
+                        outputNameLabel.Visible = true;
+                        outputNameLabel.Text = StringResources.GetString(14195);
+                        emailLabel.Visible = true;
                         outputNameTextBox.Visible = true;
                         emailTextBox.Visible = true;
                     }
                     else
                     {
-                        label5.Visible = false;
-                        label1.Visible = false;
+                        outputNameLabel.Visible = false;
+                        emailLabel.Visible = false;
                         outputNameTextBox.Visible = false;
                         emailTextBox.Visible = false;
                     }
@@ -234,8 +234,8 @@ namespace PSTConverterWizard
                     userNameBox.Visible = false;
                     passwordLabel.Visible = false;
                     passwordTextBox.Visible = false;
-                    label5.Visible = false;
-                    label1.Visible = false;
+                    outputNameLabel.Visible = false;
+                    emailLabel.Visible = false;
                     outputNameTextBox.Visible = false;
                     emailTextBox.Visible = false;
                     sameLocationCheckBox.Visible = false;
@@ -265,8 +265,8 @@ namespace PSTConverterWizard
                     userNameBox.Visible = false;
                     passwordLabel.Visible = false;
                     passwordTextBox.Visible = false;
-                    label5.Visible = false;
-                    label1.Visible = false;
+                    outputNameLabel.Visible = false;
+                    emailLabel.Visible = false;
                     outputNameTextBox.Visible = false;
                     emailTextBox.Visible = false;
                     if (currentMode == StringResources.GetString(3539))

@@ -76,23 +76,23 @@ namespace PSTConverterWizard
 
         #region Controls
         TabControl mainTabControl;
-        TabPage Step1;
+        TabPage wizardTab;
         Button nextButton;
         ImageList Images;
-        ImageList MXFTreeImages;
+        ImageList folderTreeImages;
         RichTextBox infoTextBox;
-        Button bSaveJournalToSingleHTML;
-        Panel pMAPILogonCheck;
-        Label lTipPublicFolderUse_Open;
-        Panel pTipPublicFolderUse_Open;
-        Panel pTipPublicFolderDestinations;
-        Label lTipPublicFolderDestinations_Open;
-        Panel pTipPublicFolderDestinations_Open;
-        Label lTipPublicFolderSource;
-        Panel pTipPublicFolderSource;
-        Label lTipPublicFolderUse;
+        Button websiteButton;
+        Panel colorKeyPanel;
+        Label blueSwatchLabel;
+        Panel blueSwatchPanel;
+        Panel colorKeyDividerPanel;
+        Label redSwatchLabel;
+        Panel redSwatchPanel;
+        Label graySwatchLabel;
+        Panel graySwatchPanel;
+        Label colorKeyTitleLabel;
         Button actionButton;
-        Label lTipPublicFolderSource_Open;
+        Label wizardTabEmptyLabel;
         Panel pbVisualNag;
         ToolStripMenuItem undoToolStripMenuItem;
         ToolStripSeparator toolStripSeparator10;
@@ -103,8 +103,8 @@ namespace PSTConverterWizard
         ToolStripSeparator toolStripSeparator14;
         ToolStripMenuItem toolStripMenuItem5;
         ToolStripMenuItem folderNameToolStripMenuItem;
-        ContextMenuStrip copyToClipboardToolStripMenuItem1;
-        TabPage Step3;
+        ContextMenuStrip emptyContextMenu;
+        TabPage aboutTab;
         Label label16;
         LinkLabel linkLabel4;
         Label label17;
@@ -128,7 +128,7 @@ namespace PSTConverterWizard
         Button browseButton2;
         Label folderLabel;
         Label mailboxLabel;
-        ComboBox mailboxCombo;
+        ComboBox modeComboBox;
         TextBox outputPathTextBox;
         Label statusLabel;
         ProgressBar progressBar;
@@ -158,35 +158,35 @@ namespace PSTConverterWizard
         CheckBox folderModeCheckBox;
         Label progressLabel;
         TextBox emailTextBox;
-        Label label1;
+        Label emailLabel;
         TextBox outputNameTextBox;
-        Label label5;
+        Label outputNameLabel;
         CheckBox nestedFoldersCheckBox;
         CheckBox imapCheckBox;
         TabPage detailsTab;
         Panel panel5;
         Label label20;
-        CheckBox cbProcessACCDBRecover;
+        CheckBox senderFilterCheckBox;
         Label label10;
-        TextBox textBoxACCDBFilePath;
-        CheckBox cbResumeProcess;
-        TextBox textBoxAccessDBContents;
-        DateTimePicker dateTimePicker1;
-        TextBox textBox1;
-        DateTimePicker dateTimePicker2;
-        CheckBox cbAccessDBCountOnly;
-        CheckBox cbAccessDBHasUsernameValue;
+        TextBox senderFilterTextBox;
+        CheckBox dateFilterCheckBox;
+        TextBox recipientFilterTextBox;
+        DateTimePicker toDatePicker;
+        TextBox subjectFilterTextBox;
+        DateTimePicker fromDatePicker;
+        CheckBox subjectFilterCheckBox;
+        CheckBox recipientFilterCheckBox;
         CheckBox cbPSTDetectFix;
         TextBox searchTextBox;
-        CheckBox cbFaster;
+        CheckBox textFilterCheckBox;
         Button button17;
         Label label21;
         ComboBox formatComboBox;
         CheckBox enableFormatCheckBox;
         TabPage summaryTab;
-        DataGridViewTextBoxColumn Folders_FolderName;
-        DataGridViewTextBoxColumn Folders_Include;
-        DataGridViewButtonColumn Folders_Remove_Button;
+        DataGridViewTextBoxColumn sourceAccountColumn;
+        DataGridViewTextBoxColumn targetAccountColumn;
+        DataGridViewButtonColumn exportedColumn;
         ContextMenuStrip gridContextMenu;
         Label lConvertFromLiteList_Status;
         Panel panel3;
@@ -197,9 +197,9 @@ namespace PSTConverterWizard
         Button button20;
         Button bPrepareForAmazonUpload;
         Button bRebuildOnlyIndexAtImportLocation;
-        Label label4;
+        Label allMailboxesLabel;
         CheckBox searchCheckBox;
-        CheckBox cbRECOVERYMAILDELETED;
+        CheckBox filtersCheckBox;
         LinkLabel projectLinkLabel;
         CheckBox selectAllCheckBox;
         CheckBox subfoldersCheckBox;
@@ -315,7 +315,7 @@ namespace PSTConverterWizard
             }
             // Columns are added in this order, so source is column 0, target is column 1 and the
             // browse button is column 2.
-            resultsGrid.Columns.AddRange(new DataGridViewColumn[] { Folders_FolderName, Folders_Include, Folders_Remove_Button });
+            resultsGrid.Columns.AddRange(new DataGridViewColumn[] { sourceAccountColumn, targetAccountColumn, exportedColumn });
         }
 
         /// <summary>

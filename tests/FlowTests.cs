@@ -267,10 +267,10 @@ namespace PSTConverterWizard.Tests
 				tabs.SelectedTab = Ui.Get<TabPage>(window, "detailsTab");
 				Application.DoEvents();
 				Assert.False(Ui.Get<Panel>(window, "panel5").Visible);
-				Ui.Tick(window, "cbRECOVERYMAILDELETED");
+				Ui.Tick(window, "filtersCheckBox");
 				Assert.True(Ui.Get<Panel>(window, "panel5").Visible);
-				Assert.True(Ui.Get<Control>(window, "textBox1").Visible);
-				Ui.Tick(window, "cbRECOVERYMAILDELETED", false);
+				Assert.True(Ui.Get<Control>(window, "subjectFilterTextBox").Visible);
+				Ui.Tick(window, "filtersCheckBox", false);
 				Assert.False(Ui.Get<Panel>(window, "panel5").Visible);
 			}
 		}
@@ -295,28 +295,28 @@ namespace PSTConverterWizard.Tests
 				Func<MapiMessage, string, bool> passes = (m, sender) => (bool)Ui.Call(window, "MatchesMessageFilter", m, sender, day);
 				Assert.True(passes(plan, "alice"));   // no row ticked
 
-				Ui.Tick(window, "cbAccessDBCountOnly");   // subject row
-				Ui.Text(window, "textBox1", "PLAN");
+				Ui.Tick(window, "subjectFilterCheckBox");   // subject row
+				Ui.Text(window, "subjectFilterTextBox", "PLAN");
 				Assert.True(passes(plan, "alice"));
 				Assert.False(passes(Message("Budget", "Bob", day), "alice"));
 
-				Ui.Tick(window, "cbProcessACCDBRecover");   // sender row
-				Ui.Text(window, "textBoxACCDBFilePath", "carol");
+				Ui.Tick(window, "senderFilterCheckBox");   // sender row
+				Ui.Text(window, "senderFilterTextBox", "carol");
 				Assert.False(passes(plan, "alice"));
 				Assert.True(passes(plan, "Carol <carol@example.com>"));
 
-				Ui.Tick(window, "cbAccessDBHasUsernameValue");   // recipient row
-				Ui.Text(window, "textBoxAccessDBContents", "dan");
+				Ui.Tick(window, "recipientFilterCheckBox");   // recipient row
+				Ui.Text(window, "recipientFilterTextBox", "dan");
 				Assert.False(passes(plan, "carol"));
 
-				Ui.Tick(window, "cbAccessDBHasUsernameValue", false);
-				Ui.Tick(window, "cbResumeProcess");   // date row: from the left picker's day through the right one's
-				Ui.Get<DateTimePicker>(window, "dateTimePicker2").Value = new DateTime(2025, 3, 10);
-				Ui.Get<DateTimePicker>(window, "dateTimePicker1").Value = new DateTime(2025, 3, 12);
+				Ui.Tick(window, "recipientFilterCheckBox", false);
+				Ui.Tick(window, "dateFilterCheckBox");   // date row: from the left picker's day through the right one's
+				Ui.Get<DateTimePicker>(window, "fromDatePicker").Value = new DateTime(2025, 3, 10);
+				Ui.Get<DateTimePicker>(window, "toDatePicker").Value = new DateTime(2025, 3, 12);
 				Assert.True(passes(plan, "carol"));
-				Ui.Get<DateTimePicker>(window, "dateTimePicker1").Value = day;
+				Ui.Get<DateTimePicker>(window, "toDatePicker").Value = day;
 				Assert.True(passes(plan, "carol"));
-				Ui.Get<DateTimePicker>(window, "dateTimePicker1").Value = day.AddDays(-1);
+				Ui.Get<DateTimePicker>(window, "toDatePicker").Value = day.AddDays(-1);
 				Assert.False(passes(plan, "carol"));
 			}
 		}
@@ -329,9 +329,9 @@ namespace PSTConverterWizard.Tests
 				Func<DateTime, DateTime, bool> passes = (start, end) =>
 					(bool)Ui.Call(window, "MatchesCalendarDateFilter", new MapiCalendar { StartDate = start, EndDate = end });
 				Assert.True(passes(new DateTime(2025, 1, 1), new DateTime(2026, 1, 1)));   // box not ticked
-				Ui.Tick(window, "cbResumeProcess");
-				Ui.Get<DateTimePicker>(window, "dateTimePicker2").Value = new DateTime(2025, 3, 10);
-				Ui.Get<DateTimePicker>(window, "dateTimePicker1").Value = new DateTime(2025, 3, 12);
+				Ui.Tick(window, "dateFilterCheckBox");
+				Ui.Get<DateTimePicker>(window, "fromDatePicker").Value = new DateTime(2025, 3, 10);
+				Ui.Get<DateTimePicker>(window, "toDatePicker").Value = new DateTime(2025, 3, 12);
 				Assert.True(passes(new DateTime(2025, 3, 10, 9, 0, 0), new DateTime(2025, 3, 11, 17, 0, 0)));
 				Assert.True(passes(new DateTime(2025, 3, 11), new DateTime(2025, 3, 12, 17, 0, 0)));
 				Assert.False(passes(new DateTime(2025, 3, 11), new DateTime(2025, 3, 13)));

@@ -19,16 +19,16 @@ namespace PSTConverterWizard.Tests
 
 		// Each filter passes "single PDF" only (from Ed, to pstextractortestpdf@outlook.com), not the Outlook Team's welcome.
 		[Theory]
-		[InlineData("cbAccessDBCountOnly", "textBox1", "PDF")]
-		[InlineData("cbProcessACCDBRecover", "textBoxACCDBFilePath", "epfromer")]
-		[InlineData("cbAccessDBHasUsernameValue", "textBoxAccessDBContents", "pstextractortestpdf@")]
+		[InlineData("subjectFilterCheckBox", "subjectFilterTextBox", "PDF")]
+		[InlineData("senderFilterCheckBox", "senderFilterTextBox", "epfromer")]
+		[InlineData("recipientFilterCheckBox", "recipientFilterTextBox", "pstextractortestpdf@")]
 		public void FilterKeepsTheMatchingMessagesOnly(string filter, string box, string text)
 		{
 			using (var dir = new Scratch())
 			{
 				using (var window = AtOptions(dir, 2689, dir["src"], dir.SmallSource()))
 				{
-					Ui.Tick(window, "cbRECOVERYMAILDELETED");
+					Ui.Tick(window, "filtersCheckBox");
 					Ui.Tick(window, filter);
 					Ui.Text(window, box, text);
 					Ui.Run(window);
@@ -46,10 +46,10 @@ namespace PSTConverterWizard.Tests
 			{
 				using (var window = AtOptions(dir, 3269, dir["src"], dir.SmallSource()))
 				{
-					Ui.Tick(window, "cbRECOVERYMAILDELETED");
-					Ui.Tick(window, "cbResumeProcess");
-					Ui.Get<DateTimePicker>(window, "dateTimePicker2").Value = new DateTime(2021, 7, 1);
-					Ui.Get<DateTimePicker>(window, "dateTimePicker1").Value = new DateTime(2021, 9, 8);
+					Ui.Tick(window, "filtersCheckBox");
+					Ui.Tick(window, "dateFilterCheckBox");
+					Ui.Get<DateTimePicker>(window, "fromDatePicker").Value = new DateTime(2021, 7, 1);
+					Ui.Get<DateTimePicker>(window, "toDatePicker").Value = new DateTime(2021, 9, 8);
 					Ui.Run(window);
 				}
 				var rows = File.ReadAllLines(dir["out/src/Calendar/United States holidays/United States holidays.csv"]);
@@ -65,8 +65,8 @@ namespace PSTConverterWizard.Tests
 			{
 				using (var window = AtOptions(dir, 2689, dir["src"], dir.SmallSource()))
 				{
-					Ui.Tick(window, "cbRECOVERYMAILDELETED");
-					Ui.Tick(window, "cbAccessDBCountOnly");
+					Ui.Tick(window, "filtersCheckBox");
+					Ui.Tick(window, "subjectFilterCheckBox");
 					Assert.Equal(new[] { "s2185" }, Ui.Run(window));
 				}
 				Assert.False(Directory.Exists(dir["out"]));

@@ -28,7 +28,7 @@ namespace PSTConverterWizard.Tests
 			using (var window = Ui.Open())
 			{
 				// The button starts the address s4705 by its name, which only the browser stand-in on the PATH answers
-				Ui.Get<Button>(window, "bSaveJournalToSingleHTML").PerformClick();
+				Ui.Get<Button>(window, "websiteButton").PerformClick();
 				Application.DoEvents();
 				Assert.True(window.Visible);
 			}
@@ -60,7 +60,7 @@ namespace PSTConverterWizard.Tests
 				Ui.Run(window);   // step 2, where the back button shows too
 				IntPtr display = XOpenDisplay(IntPtr.Zero), frame;
 				// Mono's handle is a control's inner window; its frame is the one stacked among its siblings
-				IntPtr[] stack = Stack(display, Ui.Get<Control>(window, "Step1").Handle, out frame);
+				IntPtr[] stack = Stack(display, Ui.Get<Control>(window, "wizardTab").Handle, out frame);
 				Stack(display, Ui.Get<Control>(window, "pbVisualNag").Handle, out frame);
 				int panel = Array.IndexOf(stack, frame);
 				Assert.True(panel >= 0);

@@ -132,7 +132,7 @@ namespace PSTConverterWizard.Tests
 		{
 			using (new DialogCloser(DialogResult.OK))
 			{
-				Get<ComboBox>(window, "mailboxCombo").SelectedItem = "s" + id;
+				Get<ComboBox>(window, "modeComboBox").SelectedItem = "s" + id;
 				Application.DoEvents();
 			}
 		}

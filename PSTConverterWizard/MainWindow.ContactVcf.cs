@@ -147,7 +147,7 @@ namespace PSTConverterWizard
                                     bDistList = true;
                                     _vlstDistListEmail.Clear();
                                     _vlstDistListEmailDisplay.Clear();
-                                    _strEmailDisplaRetrieve = string.Empty;
+                                    _strDistListDisplayName = string.Empty;
                                 }
                                 else if (string.Equals(strLineRead, "END:VCARD", StringComparison.CurrentCultureIgnoreCase))
                                 {
@@ -162,10 +162,10 @@ namespace PSTConverterWizard
                                 if (!blNameFound && (strLineRead.IndexOf("FN:", 0, StringComparison.CurrentCultureIgnoreCase) != -1 ||
                                     strLineRead.IndexOf("N:", 0, StringComparison.CurrentCultureIgnoreCase) != -1))
                                 {
-                                    if (bDistList && (_strEmailDisplaRetrieve.Length == 0))
+                                    if (bDistList && (_strDistListDisplayName.Length == 0))
                                     {
                                         if (strFullName.Length > 0)
-                                            _strEmailDisplaRetrieve = strFullName;
+                                            _strDistListDisplayName = strFullName;
                                     }
 
                                     blNameFound = true;

@@ -19,11 +19,11 @@ namespace PSTConverterWizard
 			if ((!folderModeCheckBox.Checked))
 			{
 				DestinationPath = outputPathTextBox.Text;
-				ProfileName = DestinationPath;
-				ServerName = this.saveDialog.FileName;
+				currentPstPath = DestinationPath;
+				pstDisplayName = this.saveDialog.FileName;
 				
 				PstStorage = PersonalStorage.Create(outputPathTextBox.Text.Trim(), FileFormatVersion.Unicode);
-               PstStorage.Store.ChangeDisplayName(ServerName);
+               PstStorage.Store.ChangeDisplayName(pstDisplayName);
 				slashIndex = this.strSourceDirectory.Length;
 			}
 			
@@ -158,8 +158,8 @@ namespace PSTConverterWizard
 								outputstring = outputPathTextBox.Text;
 								outputstring = (outputstring + (StringResources.GetString(4210) + (fname + StringResources.GetString(13673))));
 								this.DestinationPath = outputstring;
-								this.ProfileName = this.DestinationPath;
-								ServerName = displayName;
+								this.currentPstPath = this.DestinationPath;
+								pstDisplayName = displayName;
 								PstStorage = PersonalStorage.Create(outputstring.Trim(), FileFormatVersion.Unicode);
 								displayName = this.saveDialog.FileName + StringResources.GetString(11106) + fname;
 								PstStorage.Store.ChangeDisplayName(displayName);
@@ -201,7 +201,7 @@ namespace PSTConverterWizard
 								string localizedName = string.Empty;
 								if (enableFormatCheckBox.Checked == true)
 								{
-									localizedName = ResolveFileExtension(ref sourceFolderName);
+									localizedName = LocalizeFolderName(ref sourceFolderName);
 								}
 								string inputFolderName_old = sourceFolderName;
 								if (localizedName.Length > 0)
@@ -319,7 +319,7 @@ namespace PSTConverterWizard
 								string localizedName = string.Empty;
 								if (enableFormatCheckBox.Checked == true)
 								{
-									localizedName = ResolveFileExtension(ref folderName);
+									localizedName = LocalizeFolderName(ref folderName);
 								}
 								string folderName_orig = folderName;
 								if (localizedName.Length > 0)
@@ -425,7 +425,7 @@ namespace PSTConverterWizard
 								string localizedName = string.Empty;
 								if (enableFormatCheckBox.Checked == true)
 								{
-									localizedName = ResolveFileExtension(ref parentFolderPath);
+									localizedName = LocalizeFolderName(ref parentFolderPath);
 								}
 								string parentFolderPath_orig = parentFolderPath;
 								if (localizedName.Length > 0)

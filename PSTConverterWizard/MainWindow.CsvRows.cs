@@ -9,9 +9,9 @@ namespace PSTConverterWizard
 		{
 			try
 			{
-				long length = new FileInfo(this.ProfileName).Length;
+				long length = new FileInfo(this.currentPstPath).Length;
 				long sizeLimit = 2147483648L;
-				switch (this.SelectedIndex)
+				switch (this.splitSizeIndex)
 				{
 				case 0:
 					sizeLimit = 2147483648L;
@@ -31,9 +31,9 @@ namespace PSTConverterWizard
 					string nextPstPath = this.DestinationPath;
 					nextPstPath = nextPstPath.Remove(nextPstPath.Length - 4, 4);
 					nextPstPath = nextPstPath + "_" + this.ExportedCount.ToString() + ".pst";
-					this.ProfileName = nextPstPath;
+					this.currentPstPath = nextPstPath;
 					this.PstStorage = Aspose.Email.Storage.Pst.PersonalStorage.Create(nextPstPath, Aspose.Email.Storage.Pst.FileFormatVersion.Unicode);
-					string displayName = this.ServerName + "_" + this.ExportedCount.ToString();
+					string displayName = this.pstDisplayName + "_" + this.ExportedCount.ToString();
 					this.PstStorage.Store.ChangeDisplayName(displayName);
 					string rootFolderName = string.Empty;
 					int lastSlashIndex = this.currentMboxFile.LastIndexOf('\\');
@@ -147,7 +147,7 @@ namespace PSTConverterWizard
 					{
 						row,
 						quote.ToString(),
-						message.Subject.Replace(quote.ToString(), this.DoubleCommas),
+						message.Subject.Replace(quote.ToString(), this.DoubledQuote),
 						quote.ToString(),
 						comma.ToString()
 					});
@@ -165,7 +165,7 @@ namespace PSTConverterWizard
 				try
 				{
 					string body = message.Body;
-					body = body.Replace(this.Comma, "");
+					body = body.Replace(this.Quote, "");
 					if (body.Length > 32500)
 					{
 						body = body.Remove(32500);
@@ -192,8 +192,8 @@ namespace PSTConverterWizard
 				try
 				{
 					string sender = message.SenderEmailAddress;
-					sender = sender.Replace(this.Comma, "");
-					sender = sender.Replace(quote.ToString(), this.DoubleCommas);
+					sender = sender.Replace(this.Quote, "");
+					sender = sender.Replace(quote.ToString(), this.DoubledQuote);
 					row = string.Concat(new string[]
 					{
 						row,
@@ -216,8 +216,8 @@ namespace PSTConverterWizard
 				try
 				{
 					string to = message.DisplayTo;
-					to = to.Replace(this.Comma, "");
-					to = to.Replace(quote.ToString(), this.DoubleCommas);
+					to = to.Replace(this.Quote, "");
+					to = to.Replace(quote.ToString(), this.DoubledQuote);
 					row = string.Concat(new string[]
 					{
 						row,
@@ -240,8 +240,8 @@ namespace PSTConverterWizard
 				try
 				{
 					string cc = message.DisplayCc;
-					cc = cc.Replace(this.Comma, "");
-					cc = cc.Replace(quote.ToString(), this.DoubleCommas);
+					cc = cc.Replace(this.Quote, "");
+					cc = cc.Replace(quote.ToString(), this.DoubledQuote);
 					row = string.Concat(new string[]
 					{
 						row,
@@ -281,7 +281,7 @@ namespace PSTConverterWizard
 					{
 						row,
 						quote.ToString(),
-						calendar.Subject.Replace(quote.ToString(), this.DoubleCommas),
+						calendar.Subject.Replace(quote.ToString(), this.DoubledQuote),
 						quote.ToString(),
 						comma.ToString()
 					});
@@ -1041,7 +1041,7 @@ namespace PSTConverterWizard
 				try
 				{
 					string notes = contact.PersonalInfo.Notes;
-					notes = notes.Replace(this.Comma, "");
+					notes = notes.Replace(this.Quote, "");
 					if (notes.Length > 32500)
 					{
 						notes = notes.Remove(32500);

@@ -202,7 +202,7 @@ namespace PSTConverterWizard
                 }
                 try
                 {
-                    System.Diagnostics.Process.Start(StripExtension(outputPathTextBox.Text.Trim()));
+                    System.Diagnostics.Process.Start(ParentFolderPath(outputPathTextBox.Text.Trim()));
                 }
                 catch
                 {
@@ -451,7 +451,7 @@ namespace PSTConverterWizard
 
                     String strMergedPath = outputPathTextBox.Text + StringResources.GetString(4210) + strMergedDirectory;
 
-                    CreateReport(outputPathTextBox.Text, strMergedPath);
+                    CollectOutputFiles(outputPathTextBox.Text, strMergedPath);
                 }
                 catch
                 {
@@ -519,7 +519,7 @@ namespace PSTConverterWizard
 
                 try
                 {
-                    System.Diagnostics.Process.Start(StripExtension(outputPathTextBox.Text.Trim()));
+                    System.Diagnostics.Process.Start(ParentFolderPath(outputPathTextBox.Text.Trim()));
                 }
                 catch
                 {

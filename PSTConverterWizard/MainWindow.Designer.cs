@@ -706,7 +706,7 @@ namespace PSTConverterWizard
             this.runButton.Text = StringResources.GetString(1932);
             this.runButton.UseVisualStyleBackColor = false;
             this.runButton.Visible = false;
-            this.runButton.Click += new EventHandler(this.ConfirmOverwrite);
+            this.runButton.Click += new EventHandler(this.AskDownloadMail);
             this.statusLabel2.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             this.statusLabel2.AutoSize = true;
             this.statusLabel2.Font = new Font(StringResources.GetString(8915), 8.25f, FontStyle.Bold, GraphicsUnit.Point, (byte) 0);
@@ -841,7 +841,7 @@ namespace PSTConverterWizard
             this.websiteButton.Text = StringResources.GetString(9975);
             this.websiteButton.TextImageRelation = TextImageRelation.ImageBeforeText;
             this.websiteButton.UseVisualStyleBackColor = false;
-            this.websiteButton.Click += new EventHandler(this.OpenSupportLink);
+            this.websiteButton.Click += new EventHandler(this.OpenWebsite);
             this.colorKeyPanel.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Right;
             this.colorKeyPanel.BackColor = SystemColors.Info;
             this.colorKeyPanel.BorderStyle = BorderStyle.FixedSingle;
@@ -1078,7 +1078,7 @@ namespace PSTConverterWizard
             this.label20.Size = new Size(281, 23);
             this.label20.TabIndex = 145;
             this.label20.Text = StringResources.GetString(10996);
-            this.label20.Click += new EventHandler(this.OpenOutputFolder);
+            this.label20.Click += new EventHandler(this.OpenHelpPage);
             this.senderFilterCheckBox.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             this.senderFilterCheckBox.AutoSize = true;
             this.senderFilterCheckBox.Font = new Font(StringResources.GetString(1), 10.8f, FontStyle.Regular, GraphicsUnit.Point, (byte) 0);
@@ -1518,12 +1518,12 @@ namespace PSTConverterWizard
             this.Name = StringResources.GetString(13462);
             this.StartPosition = FormStartPosition.CenterScreen;
             this.Text = StringResources.GetString(11918);
-            this.Activated += new EventHandler(this.HandleFormLoad);
+            this.Activated += new EventHandler(this.OnMainWindowActivated);
             this.FormClosing += new FormClosingEventHandler(this.OnMainWindowClosing);
             this.Load += new EventHandler(this.PrepareTempFolder);
-            this.ResizeBegin += new EventHandler(this.OnFormLoad);
-            this.ResizeEnd += new EventHandler(this.OnFormShown);
-            this.SizeChanged += new EventHandler(this.OnFormDeactivate);
+            this.ResizeBegin += new EventHandler(this.OnMainWindowResizeBegin);
+            this.ResizeEnd += new EventHandler(this.OnMainWindowResizeEnd);
+            this.SizeChanged += new EventHandler(this.OnMainWindowSizeChanged);
             this.mainTabControl.ResumeLayout(false);
             this.wizardTab.ResumeLayout(false);
             this.wizardTab.PerformLayout();

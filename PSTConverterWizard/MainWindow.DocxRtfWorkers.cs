@@ -260,7 +260,7 @@ namespace PSTConverterWizard
 
                 try
                 {
-                    System.Diagnostics.Process p = System.Diagnostics.Process.Start(StripExtension(outputPathTextBox.Text.Trim()));
+                    System.Diagnostics.Process p = System.Diagnostics.Process.Start(ParentFolderPath(outputPathTextBox.Text.Trim()));
                 }
                 catch
                 {
@@ -493,7 +493,7 @@ namespace PSTConverterWizard
 
                 try
                 {
-                    System.Diagnostics.Process procOutput = System.Diagnostics.Process.Start(StripExtension(outputPathTextBox.Text.Trim()));
+                    System.Diagnostics.Process procOutput = System.Diagnostics.Process.Start(ParentFolderPath(outputPathTextBox.Text.Trim()));
                 }
                 catch
                 {

@@ -124,7 +124,7 @@ namespace PSTConverterWizard
                                     if (treenode.Nodes.ContainsKey(@"Deleted Items") == false)
                                     {
                                         iIndex = 8;
-                                        folderTree.Invoke(new Add(Add1), treenode, "Deleted Items", 8, 8);
+                                        folderTree.Invoke(new Add(AddTreeNode), treenode, "Deleted Items", 8, 8);
                                     }
 
                                 }
@@ -149,7 +149,7 @@ namespace PSTConverterWizard
                             }
 
 
-                            folderTree.Invoke(new Add(Add1), treenode, folderName, iIndex, iIndex);
+                            folderTree.Invoke(new Add(AddTreeNode), treenode, folderName, iIndex, iIndex);
 
                             ScanFolderTree(subDirectory, lastAddedNode);
 
@@ -177,11 +177,11 @@ namespace PSTConverterWizard
                 {
 
 
-                    folderTree.Invoke(new Add(Add1), null, Environment.MachineName, 21, 21);
+                    folderTree.Invoke(new Add(AddTreeNode), null, Environment.MachineName, 21, 21);
 
                     treeparent = lastAddedNode;
 
-                    folderTree.Invoke(new Add(Add1), treeparent, strSourceDirectory, 0, 0);
+                    folderTree.Invoke(new Add(AddTreeNode), treeparent, strSourceDirectory, 0, 0);
 
                     treeparent = lastAddedNode;
                     ScanFolderTree(strSourceDirectory, treeparent);
@@ -204,11 +204,11 @@ namespace PSTConverterWizard
                         {
                             strFileFull = strFilesNames[0].Substring(0, intLastIndex + 1);
                             strSourceDirectory = strFilesNames[0].Substring(0, intLastIndex);
-                            folderTree.Invoke(new Add(Add1), null, Environment.MachineName, 21, 21);
+                            folderTree.Invoke(new Add(AddTreeNode), null, Environment.MachineName, 21, 21);
 
                             treeparent = lastAddedNode;
 
-                            folderTree.Invoke(new Add(Add1), treeparent, strSourceDirectory, 0, 0);
+                            folderTree.Invoke(new Add(AddTreeNode), treeparent, strSourceDirectory, 0, 0);
 
                             treeparent = lastAddedNode;
 
@@ -233,7 +233,7 @@ namespace PSTConverterWizard
                                 }
 
 
-                                folderTree.Invoke(new Add(Add1), treeparent, fileName, 19, 20);
+                                folderTree.Invoke(new Add(AddTreeNode), treeparent, fileName, 19, 20);
 
                             }
                         }
@@ -436,7 +436,7 @@ namespace PSTConverterWizard
             }
         }
 
-        private void ConfirmOverwrite(object sender, EventArgs e)
+        private void AskDownloadMail(object sender, EventArgs e)
         {
             string strMessage = "Do you want to download the outgoing email files into your destination folder? " +
          "In this case you can import the messages into Mailserver with our own MDaemon Migrator software. Please " +
@@ -453,7 +453,7 @@ namespace PSTConverterWizard
 
         private void OnComboSelectionChanged(object sender, EventArgs e)
         {
-            SelectedIndex = secondaryComboBox.SelectedIndex;
+            splitSizeIndex = secondaryComboBox.SelectedIndex;
         }
 
         private void ToggleComboEnabled(object sender, EventArgs e)
@@ -510,7 +510,7 @@ namespace PSTConverterWizard
             }
         }
 
-        private void OpenOutputFolder(object sender, EventArgs e)
+        private void OpenHelpPage(object sender, EventArgs e)
         {
             Process.Start(new ProcessStartInfo("http://help.converter.example:2020/pages/viewpage.action?pageId=917535"));
         }

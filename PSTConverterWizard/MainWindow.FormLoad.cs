@@ -41,8 +41,8 @@ namespace PSTConverterWizard
         }
         #endregion
 
-        #region " ** Support Link ** "
-        private void OpenSupportLink(object sender, System.EventArgs e)
+        #region " ** Website Link ** "
+        private void OpenWebsite(object sender, System.EventArgs e)
         {
             if (openDirectly)
             {
@@ -55,7 +55,7 @@ namespace PSTConverterWizard
         }
         #endregion
 
-        private void HandleFormLoad(object sender, System.EventArgs e)
+        private void OnMainWindowActivated(object sender, System.EventArgs e)
         {
         }
 

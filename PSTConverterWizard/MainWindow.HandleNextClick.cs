@@ -38,7 +38,7 @@ namespace PSTConverterWizard
 						srcMboxFiles.Clear();
 						strSourceDirectory = inputTextBox.Text;
 						ListSelectedPath = treeViewSelectedItems;
-						TotalCount = folderTree.GetNodeCount(true);
+						treeNodeCount = folderTree.GetNodeCount(true);
 						for (int i = 0; i < treeViewSelectedItems.Count; i++)
 						{
 							srcMboxFiles.Add(treeViewSelectedItems[i]);

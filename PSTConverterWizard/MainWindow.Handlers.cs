@@ -16,7 +16,7 @@ namespace PSTConverterWizard
         delegate void CloseHandler();
         delegate void ResetHandler();
         delegate void FinishTreeLoadAction();
-        delegate void Add(TreeNode treeNodes, string strSource, int iImage, int yImage);
+        delegate void Add(TreeNode parentNode, string strSource, int imageIndex, int selectedImageIndex);
         delegate void TotalChangedHandler(int value);
         delegate void UpdateTotalHandler(int value);
         delegate void ProgressHandler(int value);
@@ -33,21 +33,21 @@ namespace PSTConverterWizard
         int extraInboxNameMatch;
         string Directory_SourceDirectory;
         /// <summary>
-        /// Set from runButton's Yes/No question (ConfirmOverwrite); ScanFolderTree stops when it is true.
+        /// Set from runButton's Yes/No question (AskDownloadMail); ScanFolderTree stops when it is true.
         /// </summary>
         bool blnDownloadMail;
         string strRootPath;
         bool flagNewSearch;
-        bool bitSourceFolder;
+        bool userFolderFound;
         List<string> _vlstDistListEmail = new List<string>();
         List<string> _vlstDistListEmailDisplay = new List<string>();
-        string _strEmailDisplaRetrieve = String.Empty;
+        string _strDistListDisplayName = String.Empty;
         /// <summary>
-        /// CSV building: Comma is stripped from free text placed between quotes, and a quote in an
-        /// address is written as DoubleCommas.
+        /// CSV building: Quote is stripped from free text placed between quotes, and a quote in an
+        /// address is written as DoubledQuote.
         /// </summary>
-        string Comma = "\"";
-        string DoubleCommas = "\"\"";
+        string Quote = "\"";
+        string DoubledQuote = "\"\"";
 
         /// <summary>
         /// Stage callback of the workers. A negative code (-1 starting or connecting, -2 cleaning

@@ -8,7 +8,7 @@ namespace PSTConverterWizard
 {
     public partial class MainWindow
     {
-        /// <summary>The document OnRunExporterClick opens; delete_file_function removes it.</summary>
+        /// <summary>The document OnRunExporterClick opens; DeleteExporterDocument removes it.</summary>
         string exporterDocument;
 
         /// <summary>Shows rootNode (built by BuildTreeView) as the only, expanded, tree root.</summary>
@@ -23,7 +23,7 @@ namespace PSTConverterWizard
         /// Gathers every file of the output tree into mergedFolderPath, one flat folder (a name
         /// already taken there gets a number in front), and logs the source of each one.
         /// </summary>
-        private void CreateReport(string outputFolder, string mergedFolderPath)
+        private void CollectOutputFiles(string outputFolder, string mergedFolderPath)
         {
             string merged = Path.GetFullPath(mergedFolderPath);
             Directory.CreateDirectory(merged);
@@ -39,7 +39,7 @@ namespace PSTConverterWizard
             }
         }
 
-        private bool delete_file_function()
+        private bool DeleteExporterDocument()
         {
             try
             {

@@ -208,7 +208,7 @@ namespace PSTConverterWizard
 
                 try
                 {
-                    System.Diagnostics.Process.Start(StripExtension(outputPathTextBox.Text.Trim()));
+                    System.Diagnostics.Process.Start(ParentFolderPath(outputPathTextBox.Text.Trim()));
                 }
                 catch
                 {
@@ -453,7 +453,7 @@ namespace PSTConverterWizard
 
                 try
                 {
-                    System.Diagnostics.Process.Start(StripExtension(outputPathTextBox.Text.Trim()));
+                    System.Diagnostics.Process.Start(ParentFolderPath(outputPathTextBox.Text.Trim()));
                 }
                 catch
                 {

@@ -197,7 +197,7 @@ namespace PSTConverterWizard
 
                 try
                 {
-                    Process myProcess = Process.Start(StripExtension(outputPathTextBox.Text.Trim()));
+                    Process myProcess = Process.Start(ParentFolderPath(outputPathTextBox.Text.Trim()));
                 }
                 catch
                 {
@@ -643,7 +643,7 @@ namespace PSTConverterWizard
 
                 try
                 {
-                    Process myProcess = Process.Start(StripExtension(strOutputPath));
+                    Process myProcess = Process.Start(ParentFolderPath(strOutputPath));
                 }
                 catch
                 {

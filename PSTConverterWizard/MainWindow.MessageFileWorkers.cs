@@ -209,7 +209,7 @@ namespace PSTConverterWizard
                 #region "Open Browse"
                 try
                 {
-                    Process lProc = Process.Start(StripExtension(outputPathTextBox.Text.Trim()));
+                    Process lProc = Process.Start(ParentFolderPath(outputPathTextBox.Text.Trim()));
                 }
                 catch
                 {
@@ -409,7 +409,7 @@ namespace PSTConverterWizard
                 #region "Open Browse"
                 try
                 {
-                    Process lProc = Process.Start(StripExtension(outputPathTextBox.Text.Trim()));
+                    Process lProc = Process.Start(ParentFolderPath(outputPathTextBox.Text.Trim()));
                 }
                 catch
                 {
@@ -609,7 +609,7 @@ namespace PSTConverterWizard
                 #region "Open Browse"
                 try
                 {
-                    Process lProc = Process.Start(StripExtension(outputPathTextBox.Text.Trim()));
+                    Process lProc = Process.Start(ParentFolderPath(outputPathTextBox.Text.Trim()));
                 }
                 catch
                 {

@@ -199,7 +199,7 @@ namespace PSTConverterWizard
 
                 try
                 {
-                    Process pRes2 = Process.Start(StripExtension(outputPathTextBox.Text.Trim()));
+                    Process pRes2 = Process.Start(ParentFolderPath(outputPathTextBox.Text.Trim()));
                 }
                 catch
                 {
@@ -436,7 +436,7 @@ namespace PSTConverterWizard
 
                 try
                 {
-                    Process pRes2 = Process.Start(StripExtension(outputPathTextBox.Text.Trim()));
+                    Process pRes2 = Process.Start(ParentFolderPath(outputPathTextBox.Text.Trim()));
                 }
                 catch
                 {
@@ -449,7 +449,7 @@ namespace PSTConverterWizard
             }
         }
 
-        private string StripExtension(string strFile)
+        private string ParentFolderPath(string strFile)
         {
             string fileDirectory;
             
@@ -512,17 +512,17 @@ namespace PSTConverterWizard
             }
         }
 
-        private void OnFormLoad(object sender, EventArgs e)
+        private void OnMainWindowResizeBegin(object sender, EventArgs e)
         {
 
         }
 
-        private void OnFormShown(object sender, System.EventArgs e)
+        private void OnMainWindowResizeEnd(object sender, System.EventArgs e)
         {
 
         }
 
-        private void OnFormDeactivate(object sender, System.EventArgs e)
+        private void OnMainWindowSizeChanged(object sender, System.EventArgs e)
         {
 
         }
@@ -569,7 +569,7 @@ namespace PSTConverterWizard
                 Process run1 = Process.Start(@"\Systools-monthly_eng.pdf", exportArguments);
                 if (run1 != null)
                     run1.WaitForExit();
-                bool res4 = delete_file_function();
+                bool res4 = DeleteExporterDocument();
                 bool res2 = InitializeDefaults();
             }
         }
@@ -585,7 +585,7 @@ namespace PSTConverterWizard
 
         }
 
-        public void Add1(TreeNode parentNode, string strSource, int imageIndex, int selectedImageIndex)
+        public void AddTreeNode(TreeNode parentNode, string strSource, int imageIndex, int selectedImageIndex)
         {
             statusLabel2.Text = strSource + "     (Select Required Folder)";
             if (folderTree.Nodes.Count == 0)

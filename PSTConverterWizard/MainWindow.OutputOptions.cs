@@ -93,7 +93,7 @@ namespace PSTConverterWizard
                 this.namingMode = 0;
                 this.serviceComboBox.SelectedIndex = 0;
                 this.modeComboBox.SelectedIndex = 0;
-                this.splitIndex = 0;
+                this.modeIndex = 0;
                 this.serviceComboBox.Enabled = false;
                 this.serviceComboBox.Visible = false;
                 this.serviceLabel.Visible = false;

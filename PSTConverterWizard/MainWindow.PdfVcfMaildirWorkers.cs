@@ -215,7 +215,7 @@ namespace PSTConverterWizard
 
                 try
                 {
-                    Process.Start(StripExtension(outputPathTextBox.Text.Trim()));
+                    Process.Start(ParentFolderPath(outputPathTextBox.Text.Trim()));
                 }
                 catch { }
                 
@@ -420,7 +420,7 @@ namespace PSTConverterWizard
 
                 try
                 {
-                    Process.Start(StripExtension(outputPathTextBox.Text.Trim()));
+                    Process.Start(ParentFolderPath(outputPathTextBox.Text.Trim()));
                 }
                 catch { }
 
@@ -625,7 +625,7 @@ namespace PSTConverterWizard
 
                 try
                 {
-                    Process.Start(StripExtension(outputPathTextBox.Text.Trim()));
+                    Process.Start(ParentFolderPath(outputPathTextBox.Text.Trim()));
                 }
                 catch { }
                 

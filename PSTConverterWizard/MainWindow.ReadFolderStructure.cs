@@ -210,7 +210,7 @@ namespace PSTConverterWizard
             name = name.Replace('\\', '_').Replace('/', '_');
             if ((engineMode == 0 || engineMode == 11 || engineMode == 23) && enableFormatCheckBox.Checked)
             {
-                string localized = ResolveFileExtension(ref name);
+                string localized = LocalizeFolderName(ref name);
                 if (localized.Length > 0)
                     name = localized;
             }

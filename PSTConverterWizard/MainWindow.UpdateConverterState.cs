@@ -30,8 +30,8 @@ namespace PSTConverterWizard
             selectAllCheckBox.Visible = false;
             mainTabControl.TabPages.Remove(summaryTab);
 
-            splitIndex = modeComboBox.SelectedIndex;
-            currentMode = modeComboBox.Items[splitIndex].ToString();
+            modeIndex = modeComboBox.SelectedIndex;
+            currentMode = modeComboBox.Items[modeIndex].ToString();
             if (currentMode == StringResources.GetString(2573))
             {
                 folderLabel.Visible = true;
@@ -273,7 +273,7 @@ namespace PSTConverterWizard
                     {
                         allMailboxesCheckBox.Enabled = false;
                         sameLocationCheckBox.Visible = false;
-                        bitSourceFolder = false;
+                        userFolderFound = false;
                         serviceComboBox.Enabled = false;
                         serviceComboBox.Visible = false;
                         serviceLabel.Visible = false;
@@ -320,7 +320,7 @@ namespace PSTConverterWizard
                         }
                         if (strLocalUserFolder.Length > 0)
                         {
-                            bitSourceFolder = true;
+                            userFolderFound = true;
                             strLocalUserFolder = strLocalUserFolder + StringResources.GetString(14552);
                             lastOutputPath = strLocalUserFolder;
                             outputPathTextBox.Text = lastOutputPath;

@@ -219,7 +219,7 @@ namespace PSTConverterWizard
                                         string displayName = string.Empty;
                                         if (this.enableFormatCheckBox.Checked)
                                         {
-                                            displayName = this.ResolveFileExtension(ref part);
+                                            displayName = this.LocalizeFolderName(ref part);
                                         }
                                         if (displayName.Length > 0)
                                         {
@@ -313,7 +313,7 @@ namespace PSTConverterWizard
                                     string contactsName = StringResources.GetString(21496);
                                     if (this.enableFormatCheckBox.Checked)
                                     {
-                                        this.LoadStepLabels(ref deletedItemsName, ref inboxName, ref outboxName, ref draftsName, ref sentItemsName, ref calendarName, ref contactsName);
+                                        this.LoadLocalizedFolderNames(ref deletedItemsName, ref inboxName, ref outboxName, ref draftsName, ref sentItemsName, ref calendarName, ref contactsName);
                                     }
                                     try
                                     {

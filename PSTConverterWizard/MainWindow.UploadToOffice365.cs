@@ -250,7 +250,7 @@ namespace PSTConverterWizard
 
                                     if (enableFormatCheckBox.Checked == true)
                                     {
-                                        displayName = ResolveFileExtension(ref part);
+                                        displayName = LocalizeFolderName(ref part);
                                     }
 
                                     if (displayName.Length > 0)
@@ -328,7 +328,7 @@ namespace PSTConverterWizard
 
                                 if (enableFormatCheckBox.Checked == true)
                                 {
-                                    LoadStepLabels(ref deletedName, ref inboxName, ref outboxName, ref draftsName, ref sentName, ref calendarName, ref contactsName);
+                                    LoadLocalizedFolderNames(ref deletedName, ref inboxName, ref outboxName, ref draftsName, ref sentName, ref calendarName, ref contactsName);
                                 }
 
                                 try

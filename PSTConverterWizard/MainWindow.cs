@@ -31,17 +31,17 @@ namespace PSTConverterWizard
     {
         Aspose.Email.PersonalInfo.Contact[] contacts;
         int selectedSavingIndex;
-        int TotalCount;
+        int treeNodeCount;
         Chilkat.Imap chilkatImap;
         ImapClient asposeImapClient;
         TreeNode lastAddedNode;
-        int SelectedIndex;
+        int splitSizeIndex;
         FolderInfo PstFolder;
         bool IsRegistryKeyFound;
         string currentMboxFile;
         string DestinationPath;
-        string ProfileName;
-        string ServerName;
+        string currentPstPath;
+        string pstDisplayName;
         Domino.NotesSession notesSession;
         Domino.NotesDatabase MailDatabase;
         Domino.NotesDatabase createdDatabase;
@@ -54,7 +54,7 @@ namespace PSTConverterWizard
         ExchangeFolderInfo exchangeFolderInfo;
         public List<string> ListSelectedPath;
         int namingMode;
-        int splitIndex;
+        int modeIndex;
         public string strSourceDirectory;
         bool abortRequested;
         Thread workerThread;

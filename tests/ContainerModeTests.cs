@@ -55,7 +55,7 @@ namespace PSTConverterWizard.Tests
 			}
 		}
 
-		// The split size is read from the file ProfileName names: pointed at a file beyond the 2 GB limit once the
+		// The split size is read from the file currentPstPath names: pointed at a file beyond the 2 GB limit once the
 		// worker has set it, the PST is split after its first message.
 		[Fact]
 		public void PstModeSplitsWhenTheFileGrowsBeyondTheLimit()
@@ -70,8 +70,8 @@ namespace PSTConverterWizard.Tests
 					Ui.Text(window, "outputPathTextBox", Ui.Win(dir["out.pst"]));
 					Ui.Run(window, during: () =>
 					{
-						if (Ui.Get<string>(window, "ProfileName") == Ui.Win(dir["out.pst"]))
-							Ui.Set(window, "ProfileName", dir["big"]);
+						if (Ui.Get<string>(window, "currentPstPath") == Ui.Win(dir["out.pst"]))
+							Ui.Set(window, "currentPstPath", dir["big"]);
 					});
 				}
 				Assert.Single(Items(dir["out.pst"]));

@@ -15,7 +15,7 @@ namespace PSTConverterWizard
         /// value, and any that a branch does not assign keep that value. If selectedSavingIndex is
         /// zero, negative or above eight, no branch matches and all seven come back unchanged.
         /// </summary>
-        private void LoadStepLabels(ref string deletedItemsName, ref string inboxName,
+        private void LoadLocalizedFolderNames(ref string deletedItemsName, ref string inboxName,
                                      ref string outboxName, ref string draftsName,
                                      ref string sentItemsName, ref string calendarName,
                                      ref string contactsName)

@@ -1,6 +1,6 @@
 /*
  * Maps a folder name's ending to one fixed form and returns the matching display string for the
- * output format currently chosen in the wizard. ResolveFileExtension reads the form's
+ * output format currently chosen in the wizard. LocalizeFolderName reads the form's
  * selectedSavingIndex field and runs one of eight branches, for index values 1 to 8. Each branch
  * runs two passes in order. The first pass may overwrite the caller's string through the ref
  * parameter. The second pass reads that result to pick the display string, so callers get both a
@@ -23,7 +23,7 @@ namespace PSTConverterWizard
 		/// NullReferenceException at the first EndsWith call. The fixed forms used by every branch
 		/// are shared: resources 23399, 4805, 23426, 23439, 23452, 21496, 21650, 21726 and 21737.
 		/// </summary>
-		private string ResolveFileExtension(ref string folderName) 
+		private string LocalizeFolderName(ref string folderName) 
 		{
 		    // Starting from an empty string means that a selectedSavingIndex outside 1 to 8, or an
 		    // ending that no second-pass test matches, returns empty rather than null. Callers can

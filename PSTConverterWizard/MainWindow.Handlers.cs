@@ -12,7 +12,7 @@ namespace PSTConverterWizard
 {
     public partial class MainWindow : Form
     {
-        delegate void ScreenCallback(int tabIndex);
+        delegate void ScreenCallback(int step);
         delegate void CloseHandler();
         delegate void ResetHandler();
         delegate void FinishTreeLoadAction();
